@@ -1,0 +1,11 @@
+namespace TpsView_Calibration
+{
+    /// <summary>
+    /// Region selector used with DebugLevel.
+    /// </summary>
+    public enum DebugRegion
+    {
+        General = 0,
+        Rule = 1
+    }
+}
