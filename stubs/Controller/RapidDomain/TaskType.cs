@@ -1,0 +1,10 @@
+// Stand-in for the robot controller's PC API: the kind of a RAPID task.
+namespace ABB.Robotics.Controllers.RapidDomain
+{
+    public enum TaskType
+    {
+        Normal,
+        Static,
+        SemiStatic
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for the robot controller's PC API: the callers import this namespace but use none of its types.
+namespace ABB.Robotics.Controllers.UserDomain
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
