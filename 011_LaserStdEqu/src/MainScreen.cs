@@ -724,15 +724,14 @@ namespace LaserStdEqu
                 bLsFailed.Value = SmkMethods.Methods.Int2Bool(double.Parse(iLsFailed2.Value.ToString()));
                 
                 // Activate and Deactivate sit at the same spot. Hiding one and showing the other
-                // makes the pair behave as a toggle. The order keeps at most one of them visible
-                // between the two assignments.
+                // makes the pair behave as a toggle.
                 ABB.Robotics.ScreenMaker.Base.IApplicationVariable bDeact = this.ScreenServices.ApplicationVariables["bDeact"];
-                bDeact.Value = SmkMethods.Methods.ConvertBool(false);
+                bDeact.Value = SmkMethods.Methods.ConvertBool(true);
                 
                 // This runs after the result flags are set, even when a timeout or failure was
                 // sampled, so the toggle flips whatever the controller answered.
                 ABB.Robotics.ScreenMaker.Base.IApplicationVariable bActive = this.ScreenServices.ApplicationVariables["bActive"];
-                bActive.Value = SmkMethods.Methods.ConvertBool(true);
+                bActive.Value = SmkMethods.Methods.ConvertBool(false);
             }
             catch (Exception ex)
             {
@@ -776,13 +775,12 @@ namespace LaserStdEqu
                 ABB.Robotics.ScreenMaker.Base.IApplicationVariable iLsFailed2 = this.ScreenServices.ApplicationVariables["iLsFailed"];
                 bLsFailed.Value = SmkMethods.Methods.Int2Bool(double.Parse(iLsFailed2.Value.ToString()));
                 
-                // Hide Deactivate first and then show Activate, so the overlapping buttons never
-                // both appear.
+                // Show Activate again and hide Deactivate, which overlaps it.
                 ABB.Robotics.ScreenMaker.Base.IApplicationVariable bActive = this.ScreenServices.ApplicationVariables["bActive"];
-                bActive.Value = SmkMethods.Methods.ConvertBool(false);
+                bActive.Value = SmkMethods.Methods.ConvertBool(true);
                 
                 ABB.Robotics.ScreenMaker.Base.IApplicationVariable bDeact = this.ScreenServices.ApplicationVariables["bDeact"];
-                bDeact.Value = SmkMethods.Methods.ConvertBool(true);
+                bDeact.Value = SmkMethods.Methods.ConvertBool(false);
             }
             catch (Exception ex)
             {
@@ -827,10 +825,10 @@ namespace LaserStdEqu
                 // OptCh On and OptCh Reset overlap at the same point, and the pair is swapped here
                 // the same way as Activate/Deactivate.
                 ABB.Robotics.ScreenMaker.Base.IApplicationVariable bOptReset = this.ScreenServices.ApplicationVariables["bOptReset"];
-                bOptReset.Value = SmkMethods.Methods.ConvertBool(false);
+                bOptReset.Value = SmkMethods.Methods.ConvertBool(true);
                 
                 ABB.Robotics.ScreenMaker.Base.IApplicationVariable bOptOn = this.ScreenServices.ApplicationVariables["bOptOn"];
-                bOptOn.Value = SmkMethods.Methods.ConvertBool(true);
+                bOptOn.Value = SmkMethods.Methods.ConvertBool(false);
             }
             catch (Exception ex)
             {
@@ -871,13 +869,12 @@ namespace LaserStdEqu
                 ABB.Robotics.ScreenMaker.Base.IApplicationVariable iLsFailed2 = this.ScreenServices.ApplicationVariables["iLsFailed"];
                 bLsFailed.Value = SmkMethods.Methods.Int2Bool(double.Parse(iLsFailed2.Value.ToString()));
                 
-                // Hide OptCh On, then show OptCh Reset, in the same hide-then-show order as the
-                // other toggles.
+                // Show OptCh On again and hide OptCh Reset, which overlaps it.
                 ABB.Robotics.ScreenMaker.Base.IApplicationVariable bOptOn = this.ScreenServices.ApplicationVariables["bOptOn"];
-                bOptOn.Value = SmkMethods.Methods.ConvertBool(false);
+                bOptOn.Value = SmkMethods.Methods.ConvertBool(true);
                 
                 ABB.Robotics.ScreenMaker.Base.IApplicationVariable bOptReset = this.ScreenServices.ApplicationVariables["bOptReset"];
-                bOptReset.Value = SmkMethods.Methods.ConvertBool(true);
+                bOptReset.Value = SmkMethods.Methods.ConvertBool(false);
             }
             catch (Exception ex)
             {
@@ -998,12 +995,12 @@ namespace LaserStdEqu
                 ABB.Robotics.ScreenMaker.Base.IApplicationVariable iLsFailed2 = this.ScreenServices.ApplicationVariables["iLsFailed"];
                 bLsFailed.Value = SmkMethods.Methods.Int2Bool(double.Parse(iLsFailed2.Value.ToString()));
                 
-                // Teach On and Teach Off overlap; hide Teach Off, then show Teach On.
+                // Teach On and Teach Off overlap; show Teach Off and hide Teach On.
                 ABB.Robotics.ScreenMaker.Base.IApplicationVariable bTeachOff = this.ScreenServices.ApplicationVariables["bTeachOff"];
-                bTeachOff.Value = SmkMethods.Methods.ConvertBool(false);
+                bTeachOff.Value = SmkMethods.Methods.ConvertBool(true);
                 
                 ABB.Robotics.ScreenMaker.Base.IApplicationVariable bTeachOn = this.ScreenServices.ApplicationVariables["bTeachOn"];
-                bTeachOn.Value = SmkMethods.Methods.ConvertBool(true);
+                bTeachOn.Value = SmkMethods.Methods.ConvertBool(false);
             }
             catch (Exception ex)
             {
@@ -1044,12 +1041,12 @@ namespace LaserStdEqu
                 ABB.Robotics.ScreenMaker.Base.IApplicationVariable iLsFailed2 = this.ScreenServices.ApplicationVariables["iLsFailed"];
                 bLsFailed.Value = SmkMethods.Methods.Int2Bool(double.Parse(iLsFailed2.Value.ToString()));
                 
-                // Teach On and Teach Off overlap; hide Teach On, then show Teach Off.
+                // Teach On and Teach Off overlap; show Teach On again and hide Teach Off.
                 ABB.Robotics.ScreenMaker.Base.IApplicationVariable bTeachOn = this.ScreenServices.ApplicationVariables["bTeachOn"];
-                bTeachOn.Value = SmkMethods.Methods.ConvertBool(false);
+                bTeachOn.Value = SmkMethods.Methods.ConvertBool(true);
                 
                 ABB.Robotics.ScreenMaker.Base.IApplicationVariable bTeachOff = this.ScreenServices.ApplicationVariables["bTeachOff"];
-                bTeachOff.Value = SmkMethods.Methods.ConvertBool(true);
+                bTeachOff.Value = SmkMethods.Methods.ConvertBool(false);
             }
             catch (Exception ex)
             {

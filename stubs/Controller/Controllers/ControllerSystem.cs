@@ -58,7 +58,7 @@ namespace ABB.Robotics.Controllers
                 string dir = Environment.GetEnvironmentVariable(DirVariable);
                 if (string.IsNullOrEmpty(dir))
                 {
-                    dir = Path.Combine(Path.GetDirectoryName(typeof(ControllerSystem).Assembly.Location), "SampleSystem");
+                    dir = Path.Combine(Path.GetDirectoryName(new Uri(typeof(ControllerSystem).Assembly.CodeBase).LocalPath), "SampleSystem");
                 }
                 return Path.GetFullPath(dir);
             }
