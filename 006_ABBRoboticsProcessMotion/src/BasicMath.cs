@@ -4,6 +4,8 @@ using ABB.Robotics.Math;
 
 namespace ABB.Robotics.Process.Motion
 {
+    using Math = System.Math;
+
     class BasicMath
     {
         public static double[] XFormIdentity = { 1, 0, 0, 0,

@@ -5,6 +5,8 @@ using System.Collections.Generic;
 
 namespace ABB.Robotics.Process.Motion
 {
+    using Math = System.Math;
+
     /// <summary>
     /// Six-axis inverse kinematics for one robot. Call DefineRobotDH once, then SetBase, SetTool
     /// and SetWorkObject, then PrepareIKCalculation before any solve. The solve methods read only
@@ -133,7 +135,7 @@ namespace ABB.Robotics.Process.Motion
 
             // Static limits must be read here, before IsParallelArm runs. That method compares
             // them with the dynamic limits.
-            mech.GetStaticJointLimits(ref DHMinLimitRad, ref DHMaxLimitRad);
+            mech.GetStaticJointLimits(out DHMinLimitRad, out DHMaxLimitRad);
 
             for (int i = 0; i < 6; i++)
             {
@@ -173,7 +175,7 @@ namespace ABB.Robotics.Process.Motion
             double[] minABB = new double[6];
             double[] maxABB = new double[6];
 
-            mech.GetJointLimits(ref min, ref max);
+            mech.GetJointLimits(out min, out max);
             for (int i = 0; i < 6; i++)
             {
                 maxABB[i] = Math.Round((max[i] * 180.0) / Math.PI, 3);

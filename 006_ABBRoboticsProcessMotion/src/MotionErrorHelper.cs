@@ -1,5 +1,3 @@
-using ABB.Robotics.Process.Motion.MathUtility;
-
 namespace ABB.Robotics.Process.Motion
 {
     public class MotionErrorHelper
