@@ -1,7 +1,7 @@
 namespace TpsView_Calibration
 {
     /// <summary>
-    /// Argument names; End_define is the count of named entries (27) and must stay last.
+    /// Argument names; End_define is the count of named entries (32) and must stay last.
     /// </summary>
     public enum ArgNames
     {
@@ -32,6 +32,11 @@ namespace TpsView_Calibration
         BiasCut = 24,
         LeadParam = 25,
         CutDirection = 26,
-        End_define = 27
+        SizeX = 27,
+        SizeY = 28,
+        ExFocusState = 29,
+        ExILCState = 30,
+        RetractDist = 31,
+        End_define = 32
     }
 }

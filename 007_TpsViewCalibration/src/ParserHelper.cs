@@ -5,6 +5,7 @@ using System.Reflection;
 
 using ABB.Robotics.Controllers;
 using ABB.Robotics.Controllers.RapidDomain;
+using Module = ABB.Robotics.Controllers.RapidDomain.Module;
 
 namespace TpsView_Calibration
 {

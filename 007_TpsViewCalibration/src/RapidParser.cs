@@ -122,9 +122,9 @@ namespace TpsView_Calibration
         public void FillArgIndexCollect()
         {
             List<int[]> lsList = new List<int[]>();
-            // Each row holds one index for every ArgNames value cast from 0 to 26. Row i belongs
+            // Each row holds one index for every ArgNames value before End_define. Row i belongs
             // to cmdFmtList[i], so the rows follow the format list order.
-            int c = 27;
+            int c = (int)ArgNames.End_define;
             for (int i = 0, j = cmdFmtList.Count; i < j; i++)
             {
                 int[] intArray = new int[c];

@@ -13,6 +13,7 @@ using ABB.Robotics.Controllers.MotionDomain;
 using ABB.Robotics.Controllers.FileSystemDomain;
 
 using System.Windows.Forms;
+using ABB.Robotics;
 
 
 namespace TpsView_Calibration

@@ -135,14 +135,14 @@ namespace TpsView_Calibration
             this.label_oldwobjvalue.Text = sWobjValue.Substring(1, iIndex);
             // The second part starts at the "[" after the comma and drops the final bracket. For
             // the same input it gives "[1,0,0,0]".
-            this.tpsLabel1.Text = sWobjValue.Substring(iIndex + 2, sWobjValue.Length - iIndex - 3);
+            this.tpsLabel2.Text = sWobjValue.Substring(iIndex + 2, sWobjValue.Length - iIndex - 3);
 
             // The same string is reused by ref, so the new frame overwrites the old text before it
             // is split.
             CalibrationHelper.Instance().ReadWobj(CalibrationData.Instance().NewWobj, ref sWobjValue);
             iIndex = sWobjValue.IndexOf("],[");
             this.label_newwobjvalue.Text = sWobjValue.Substring(1, iIndex);
-            this.tpsLabel2.Text = sWobjValue.Substring(iIndex + 2, sWobjValue.Length - iIndex - 3);
+            this.tpsLabel1.Text = sWobjValue.Substring(iIndex + 2, sWobjValue.Length - iIndex - 3);
         }
 
         #region Windows Form Designer generated code

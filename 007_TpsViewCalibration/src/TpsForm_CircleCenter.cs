@@ -1,4 +1,4 @@
-using SDKWrapper;
+using static TpsView_Calibration.SDKWrapper;
 using System;
 using System.ComponentModel;
 using System.Drawing;

@@ -12,6 +12,7 @@ using ABB.Robotics.Tps.Resources;
 using ABB.Robotics.Tps.Taf;
 using ABB.Robotics.Tps.Windows.Forms;
 using ABB.Robotics.Taf.Base;
+using ListViewItem = ABB.Robotics.Tps.Windows.Forms.ListViewItem;
 
 namespace TpsView_Calibration
 {
@@ -166,7 +167,7 @@ namespace TpsView_Calibration
     /// <returns>(bool)</returns>
     private bool _IsRunning()
     {
-        if (ABB.Robotics.Tps.Windows.Forms.SDKWrapper.GetController().Rapid.ExecutionStatus == ABB.Robotics.Controllers.RapidDomain.ExecutionStatus.Running)
+        if (SDKWrapper.GetController().Rapid.ExecutionStatus == ABB.Robotics.Controllers.RapidDomain.ExecutionStatus.Running)
         {
             GRM.ShowWarningMsg(this, GRM.TpsRM.GetString("TXT_PGMRUNNING"));
             return true;
@@ -183,7 +184,7 @@ namespace TpsView_Calibration
     /// <returns>(bool)</returns>
     private bool _IsAuto()
     {
-        if (ABB.Robotics.Tps.Windows.Forms.SDKWrapper.GetController().OperatingMode == ABB.Robotics.Controllers.ControllerOperatingMode.Auto)
+        if (SDKWrapper.GetController().OperatingMode == ABB.Robotics.Controllers.ControllerOperatingMode.Auto)
         {
             GRM.ShowWarningMsg(this, GRM.TpsRM.GetString("TXT_NOTMANUALMODE"));
             return true;
@@ -556,7 +557,7 @@ namespace TpsView_Calibration
         {
             string picPath = SDKWrapper.FileSystem.RemoteDirectory;
             string picSrc = picPath + "/" + CalibrationData.Instance().PicFulName;
-            String picPathTemp = SDKWrapper.FileSystem.LocalDirectory + "/" + CalibrationData.Instance().PicFulName;
+            string picPathTemp = SDKWrapper.FileSystem.LocalDirectory + "/" + CalibrationData.Instance().PicFulName;
             if (!File.Exists(picPathTemp))
             {
                 FileSysHandle.CopyHomeFileToTemp(picSrc, picPathTemp);

@@ -1,4 +1,4 @@
-using SDKWrapper;
+using static TpsView_SelbeVia.SDKWrapper;
 using System;
 using System.Collections.Generic;
 using ABB.Robotics.Controllers.RapidDomain;
@@ -21,6 +21,7 @@ namespace TpsView_SelbeVia
         private string _sToolName = string.Empty;
         private string _sOldWobj = string.Empty;
         private string _sNewWobj = string.Empty;
+        private string _sMidWobj = string.Empty;
         private string _sDate = string.Empty;
         private List<double> _dErrList = new List<double>();
         #endregion
@@ -29,7 +30,7 @@ namespace TpsView_SelbeVia
         /// <summary>
         /// calibration targets
         /// </summary>
-        public List<TargetData> targetList = new List<TargetData>();
+        public List<TpsView_Calibration.TargetData> targetList = new List<TpsView_Calibration.TargetData>();
         #endregion
 
         /// <summary>
@@ -175,7 +176,7 @@ namespace TpsView_SelbeVia
         public void LoadCalib()
         {
             CalibrationHelper.Instance().ReadRapidDate
-                (ref targetList, ref _sCalibName, ref _dErrMax, ref _dErrMean, ref _sDate, ref _sNewWobj, ref _sOldWobj, ref _sPicFulName, ref _sToolName);
+                (ref targetList, ref _sCalibName, ref _dErrMax, ref _dErrMean, ref _sDate, ref _sNewWobj, ref _sMidWobj, ref _sOldWobj, ref _sPicFulName, ref _sToolName);
             Notify();
         }
 
@@ -187,7 +188,7 @@ namespace TpsView_SelbeVia
         {
             // Only the first target whose UI name matches exactly is used; an unknown name does
             // nothing.
-            foreach (TargetData item in targetList)
+            foreach (TpsView_Calibration.TargetData item in targetList)
             {
                 if (sPtUIName.Equals(item.sUIName))
                 {
@@ -205,7 +206,7 @@ namespace TpsView_SelbeVia
         public void ModifyPt(string sPtUIName)
         {
             // Maps the UI name to the controller target name; an unknown name changes nothing.
-            foreach (TargetData item in targetList)
+            foreach (TpsView_Calibration.TargetData item in targetList)
             {
                 if (sPtUIName.Equals(item.sUIName))
                 {
@@ -224,7 +225,7 @@ namespace TpsView_SelbeVia
         {
             // Same lookup as above, but writes the given position instead of reading the arm
             // position.
-            foreach (TargetData item in targetList)
+            foreach (TpsView_Calibration.TargetData item in targetList)
             {
                 if (sPtUIName.Equals(item.sUIName))
                 {

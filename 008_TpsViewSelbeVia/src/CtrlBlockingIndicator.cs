@@ -1,7 +1,7 @@
 using System.Drawing;
 using ABB.Robotics.Controllers.RapidDomain;
 using ABB.Robotics.Tps.Windows.Forms;
-using GRM = ABB.Robotics.Tps.Resources.GlobalResourceManager;
+using GRM = TpsView_Calibration.GRM;
 
 namespace TpsView_SelbeVia
 {

@@ -1,4 +1,4 @@
-using SDKWrapper;
+using static TpsView_SelbeVia.SDKWrapper;
 using System.Threading;
 using System;
 
@@ -77,7 +77,7 @@ namespace TpsView_SelbeVia
             GetParserHelper.GetAllInformation();
 
             if (RefreshEnd != null)
-                RefreshEnd(this, new RefreshEndEventArgs());
+                RefreshEnd(this, new TpsView_Calibration.RefreshEndEventArgs());
 
             // Clearing the fields here lets StartRefresh accept a new request once this pass has
             // finished.

@@ -8,7 +8,6 @@ using ABB.Robotics.Controllers.RapidDomain;
 using ABB.Robotics.Controllers.ConfigurationDomain;
 using ABB.Robotics.Controllers.FileSystemDomain;
 using System.Resources;
-using Console2;
 using ABB.Robotics.Tps.Taf.Services;
 
 namespace TpsView_SelbeVia
@@ -269,6 +268,7 @@ namespace TpsView_SelbeVia
             // Cleared last, so a later GetController or Initialize call rebuilds the domain
             // objects.
             _bInitialized = false;
+            TpsView_Calibration.SDKWrapper.Destroy();
         }
 
         public static ParserHelper GetParserHelper
@@ -382,6 +382,7 @@ namespace TpsView_SelbeVia
             set
             {
                 _setTaskName = value;
+                TpsView_Calibration.SDKWrapper.SettingTaskName = value;
             }
         }
 
@@ -1038,6 +1039,7 @@ namespace TpsView_SelbeVia
                 _motionSystem = _controller.MotionSystem;
                 _rapidParser = new ParserHelper();
                 _shapeController = new ShapeController();
+                TpsView_Calibration.SDKWrapper.Initialize();
 
                 _bInitialized = true;
                 return true;

@@ -492,7 +492,7 @@ namespace TpsView_SelbeVia
             this.listView_fricdataStatus.ScrollButtonSize = ABB.Robotics.Tps.Windows.Forms.ScrollImageSize.Small;
             this.listView_fricdataStatus.SelectionEnabledOverScrollbuttons = true;
             this.listView_fricdataStatus.Size = new System.Drawing.Size(132, 197);
-            this.listView_fricdataStatus.Sorting = ABB.Robotics.Tps.Windows.Forms.SortOrder.Ascending;
+            this.listView_fricdataStatus.Sorting = ABB.Robotics.Tps.Windows.Forms.SortOrder.None;
             this.listView_fricdataStatus.TabIndex = 15;
             this.listView_fricdataStatus.TopItemIndex = 0;
             this.listView_fricdataStatus.View = System.Windows.Forms.View.Details;

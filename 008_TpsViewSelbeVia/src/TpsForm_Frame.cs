@@ -12,6 +12,7 @@ using ABB.Robotics.Controllers;
 using ABB.Robotics.Controllers.RapidDomain;
 using ABB.Robotics.GTPU;
 using ABB.Robotics.GTPU.Windows.Forms;
+using String = System.String;
 
 namespace TpsView_SelbeVia
 {
@@ -644,12 +645,12 @@ namespace TpsView_SelbeVia
 			}
 		}
 		/// <summary>
-		/// Returns true, after showing a warning, when the controller is in neither Auto nor
-		/// ManualR mode, or when RAPID is running. Callers then abort.
+		/// Returns true, after showing a warning, when the controller is in neither manual mode,
+		/// or when RAPID is running. Callers then abort.
 		/// </summary>
 		private bool _IsAutoOrRunning()
 		{
-			if (SDKWrapper.GetController().OperatingMode != ControllerOperatingMode.Auto && SDKWrapper.GetController().OperatingMode != ControllerOperatingMode.ManualR)
+			if (SDKWrapper.GetController().OperatingMode != ControllerOperatingMode.ManualFull && SDKWrapper.GetController().OperatingMode != ControllerOperatingMode.ManualReduced)
 			{
 				GRM.ShowWarningMsg(this, GRM.TpsRM.GetString("TXT_NOTMANUALMODE"));
 				return true;

@@ -69,7 +69,7 @@ namespace TpsView_SelbeVia
                 FPDebug.WriteToLog("NULL table has been assigned to TpsForm_TableEditor.UpdateControl", DebugLevel.General);
 				return;
 			}
-			LsVisitor visitorVT = new VisitorValid();
+			TpsView_Calibration.LsVisitor visitorVT = new VisitorValid();
 			// A validation failure only shows a message. The table is still assigned and
 			// displayed, so the operator can correct it.
 			if (false == table.Accept(null, visitorVT)) 
@@ -85,7 +85,7 @@ namespace TpsView_SelbeVia
 			// Update the page of the selected param table
 			try 
 			{
-				LsVisitor visitorSTE = new VisitorShowTableEditor();
+				TpsView_Calibration.LsVisitor visitorSTE = new VisitorShowTableEditor();
 				// The table's group order decides the tab order, and the save visitor later
 				// rebuilds the groups from these tabs.
 				_table.Accept(tabControl1, visitorSTE);
@@ -238,7 +238,7 @@ namespace TpsView_SelbeVia
 						savestring =Path.ChangeExtension(savestring,".mod");
 					}
 
-					LsVisitor visitorSTE = new VisitorSaveTableEditor();
+					TpsView_Calibration.LsVisitor visitorSTE = new VisitorSaveTableEditor();
 					FPDebug.WriteToLog(savestring+ "1",DebugLevel.Debug);
 					// The copy receives the UI values, so a failed save-as leaves the displayed
 					// table untouched.
@@ -323,7 +323,7 @@ namespace TpsView_SelbeVia
 
 			try 
 			{
-				LsVisitor visitor = new VisitorSaveTableEditor();
+				TpsView_Calibration.LsVisitor visitor = new VisitorSaveTableEditor();
 				_table.Accept(tabControl1,visitor);
 				_table.Save(FileSysHandle.LocalDir + _table.Name + ".mod");
 				FileSysHandle.CopyTempFileToHome(FileSysHandle.LocalDir + _table.Name +".mod",this.strCutTable + '/' + _table.Name +".mod");

@@ -13,6 +13,7 @@ using ABB.Robotics.Controllers.IOSystemDomain;
 using ABB.Robotics.Controllers.MotionDomain;
 using ABB.Robotics.Controllers.RapidDomain;
 using ABB.Robotics.Controllers.EventLogDomain;
+using String = System.String;
 
 using ABB.Robotics.Tps.Windows.Forms;
 using ABB.Robotics.Tps.Taf;

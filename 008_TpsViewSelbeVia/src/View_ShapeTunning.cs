@@ -10,7 +10,7 @@ namespace TpsView_SelbeVia
     using System.ComponentModel;
     using System.IO;
     using System.Windows.Forms;
-    using TpsView_SelbeVia.CustomizedCtrls;
+    using global::TpsView_SelbeVia.CustomizedCtrls;
 
     public class View_ShapeTunning : TpsForm
     {
@@ -479,7 +479,7 @@ namespace TpsView_SelbeVia
             this.lv_Instrutions.ShowSelection = true;
             this.lv_Instrutions.Size = new System.Drawing.Size(0x125, 0x142);
             this.lv_Instrutions.SmallImageList = this.imgs_shape;
-            this.lv_Instrutions.Sorting = ABB.Robotics.Tps.Windows.Forms.SortOrder.Descending;
+            this.lv_Instrutions.Sorting = ABB.Robotics.Tps.Windows.Forms.SortOrder.None;
             this.lv_Instrutions.SubItemsImageList = this.imgs_state;
             this.lv_Instrutions.TabIndex = 4;
             this.lv_Instrutions.TopItemIndex = 0;
@@ -2441,7 +2441,7 @@ namespace TpsView_SelbeVia
                         string parampath = FileSysHandle.RemoteDir + GRM.TpsRM.GetString("DIR_TABLE_MOD") + "/" + SDKWrapper.GetActiveParamTable() + ".mod";
                         FileSysHandle.CopyHomeFileToTemp(parampath, FileSysHandle.LocalDir + SDKWrapper.GetActiveParamTable() + ".mod");
                         CuttingParamTable CPT = new CuttingParamTable(string.Empty, FileSysHandle.LocalDir + SDKWrapper.GetActiveParamTable() + ".mod");
-                        LsVisitor lsv = new VisitorValid();
+                        TpsView_Calibration.LsVisitor lsv = new VisitorValid();
                         if (CPT.Accept("TABLE", lsv))
                         {
                             string[] Rdsi;
@@ -2588,7 +2588,7 @@ namespace TpsView_SelbeVia
         #endregion
 
         #region shape_RefreshEnd: handle this RefreshEnd event.
-        private void shape_RefreshEnd(object sender, RefreshEndEventArgs e)
+        private void shape_RefreshEnd(object sender, TpsView_Calibration.RefreshEndEventArgs e)
         {
             // The refresh ends on another thread. The handler re-posts itself to the UI thread
             // with BeginInvoke and returns, so controls are touched only there.

@@ -7,7 +7,7 @@ namespace TpsView_SelbeVia
     /// <summary>
     /// This class defined the operation methods of controls on Table Editor.
     /// </summary>
-    public class VisitorSaveTableEditor : LsVisitor
+    public class VisitorSaveTableEditor : TpsView_Calibration.LsVisitor
     {
         /// <summary>
         /// Rebuilds the cutting and piercing group lists from the tabs. Group 0 of each list is

@@ -1,13 +1,14 @@
 using System;
 using ABB.Robotics;
 using ABB.Robotics.Tps.Windows.Forms;
+using TpsView_SelbeVia.CustomizedCtrls;
 
 namespace TpsView_SelbeVia
 {
     /// <summary>
     /// This class defines the operation methods of controls on Table Editor.
     /// </summary>
-    public class VisitorShowTableEditor : LsVisitor
+    public class VisitorShowTableEditor : TpsView_Calibration.LsVisitor
     {
         #region local var
         private string strTableName = string.Empty;

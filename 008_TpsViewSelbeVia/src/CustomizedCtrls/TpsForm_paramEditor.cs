@@ -3,7 +3,7 @@ using System.Text;
 
 using System.Windows.Forms;
 
-using GRM = ABB.Robotics.Tps.Resources.GlobalResourceManager;
+using GRM = TpsView_Calibration.GRM;
 using ABB.Robotics.Controllers.RapidDomain;
 
 using System.Drawing;
