@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System;
 using ProcessPac;
 using ProcessPac.Common;
-using ProcessPac.Common.Defines;
 
 namespace ProcessPac
 {

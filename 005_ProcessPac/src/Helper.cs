@@ -4,7 +4,7 @@ using ABB.Robotics.Controllers.RapidDomain;
 using ABB.Robotics.Math;
 using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Environment;
-using ABB.Robotics.RobotStudio.Quantity;
+using static ABB.Robotics.RobotStudio.Quantity;
 using ABB.Robotics.RobotStudio.Stations;
 using ABB.Robotics.RobotStudio.Stations.Forms;
 using ProcessPac.WELSAVO;
@@ -574,7 +574,7 @@ namespace ProcessPac
     {
       Helper.GetStation();
       List<RsToolData> taskToolData = new List<RsToolData>();
-      foreach (RsDataDeclaration rsDataDeclaration in task.FindDataDeclarationsByType("tooldata"))
+      foreach (RsDataDeclaration rsDataDeclaration in task.FindDataDeclarationsByType(typeof(RsToolData)))
       {
         if (rsDataDeclaration is RsToolData)
           taskToolData.Add(rsDataDeclaration as RsToolData);

@@ -1059,7 +1059,7 @@ namespace ProcessPac
                 double radius = -1;
                 Vector3 center = new Vector3();
                 Vector3 xVect = new Vector3();
-                if (MathFunctions.ThreePointCircle(verts[0], verts[1], verts[2], out radius, out center, out xVect))
+                if (MathFunctions.ThreePointCircle(verts[0], verts[1], verts[2], ref radius, ref center, ref xVect))
                 {
                     Vector3 entryVectX;
                     int startIndex; // leadin:start;leadout:end
@@ -1133,7 +1133,7 @@ namespace ProcessPac
             double radius = -1;
             Vector3 center = new Vector3();
             Vector3 xVect = new Vector3();
-            if (MathFunctions.ThreePointCircle(verts[0], verts[1], verts[2], out radius, out center, out xVect))
+            if (MathFunctions.ThreePointCircle(verts[0], verts[1], verts[2], ref radius, ref center, ref xVect))
             {
                 Matrix4 arcPosition = position;
                 arcPosition.Translation = center;
@@ -1192,12 +1192,12 @@ namespace ProcessPac
         {
             List<TemporaryGraphic> nodeGraphics = new List<TemporaryGraphic>();
             bool isLeadInExist = false;
-            if (leadData.LeadIn.Type != eLeadType.Off)
+            if (leadData.LeadIn.Type != eLeadType.None)
             {
                 isLeadInExist = true;
             }
             bool isLeadOutExist = false;
-            if (leadData.LeadOut.Type != eLeadType.Off)
+            if (leadData.LeadOut.Type != eLeadType.None)
             {
                 isLeadOutExist = true;
             }

@@ -1272,6 +1272,10 @@ namespace ProcessPac
             {
                 PpBrowser pb = BrowserToolWindow.Control as PpBrowser;
                 nodeToRemove = pb.m_ActiveProcTree.SelectedNode;
+                if (nodeToRemove == null)
+                {
+                    return;
+                }
                 pb.RefreshViewsIfNeeded();
                 NodeBase nb = (NodeBase)nodeToRemove.Tag;
 

@@ -20,7 +20,6 @@ using ProcessPac.InstTemplates;
 using ProcessPac.ObjectLogic;
 using ProcessPac.PathImportExport;
 using ProcessPac.PathViews;
-using ProcessPac.ppObjects;
 using ProcessPac.ppSupport;
 using ProcessPac.ppUserControls;
 using ProcessPac.Resources;
@@ -762,7 +761,7 @@ namespace ProcessPac
             catch (Exception ex)
             {
                 pathFile = null;
-                ApplicationLogger.LogException("GenerateTargetsAndPath", ex,false);
+                PpHelper.OutputLog(ex.Message, "GenerateTargetsAndPath", ex.StackTrace, LogMessageSeverity.Error);
                 // The exception is logged and then rethrown, so the caller sees the failure and no
                 // partial path file is returned.
                 throw;
@@ -1146,6 +1145,14 @@ namespace ProcessPac
                 this.m_btnRemoveLast.Enabled = false;
                 EnableCreateButton(false);
             }
+        }
+
+        /// <summary>
+        /// Creating needs edges and, as SetRelatedToolWindowStatus sets it, an active path item.
+        /// </summary>
+        private void EnableCreateButton(bool Enable)
+        {
+            m_btnCreateInst.Enabled = Enable && m_txtCutName.Enabled;
         }
 
         private void SetViewCenter(Vector3 Position)
@@ -1599,8 +1606,8 @@ namespace ProcessPac
             Vector3 p = point;
             if(toTransform)
                 p = face.Body.Transform.GlobalMatrix.MultiplyPoint(p);
-            Vector3 closest_point;
-            return face.GetNormalToSurface(p, out closest_point, out normal);
+            Vector3 closest_point = new Vector3();
+            return face.GetNormalToSurface(p, ref closest_point, ref normal);
         }
 
         private List<Edge> FindNextTangentEdges(Vertex srcVectex, Vector3 srcTangent, Edge startEdge, Edge endEdge, ref List<Edge> listSelectedEdge, double TolAngleInRadian)
@@ -2457,7 +2464,7 @@ namespace ProcessPac
                 PpXmlRapidDescription xmlRapidDescription = pathFile.XmlRapidDescription;
                 LgTask LogicTask = new LgTask(station.ActiveTask.ActivePathProcedure.Parent as RsTask); // active task
                 Process process = (Process)m_cmbActiveProcess.SelectedItem;
-                ProcessSectionDescription processSectionDescription = pathFile.XmlRapidDescription.ProcessSectionDescription;
+                PpProcessSectionDescription processSectionDescription = pathFile.XmlRapidDescription.ProcessSectionDescription;
                 RobotConfigurationTools.RobotConfiguration rcData = listItemLists.ActiveView.GetConfigSetting(viewIndex);
                 if (xmlRapidDescription.ProcedureDescriptions[0].InstructionList.Count > 0) {
                     pathLogic.AddInstructionsFromPathFile(xmlRapidDescription.ProcedureDescriptions[0], (string)m_cmbTool.SelectedItem,
@@ -2946,10 +2953,10 @@ namespace ProcessPac
         {
             matStartPt = cirStartPt;
             matMiddlePt = cirMiddlePt;
-            Vector3 center, axis;
-            double radius;
+            Vector3 center = new Vector3(), axis = new Vector3();
+            double radius = 0;
             if(!MathFunctions.ThreePointCircle(cirStartPt.Translation, cirMiddlePt.Translation, cirEndPt.Translation,
-                out radius, out center, out axis)) {
+                ref radius, ref center, ref axis)) {
                 MainClass.OutputLog(LogMessageSeverity.Error, "Axis Configuration - Following Tool Path", "Three points are not in one circle.");
                 return;
             }

@@ -352,8 +352,8 @@ namespace ProcessPac
             ps.Edge.Facet(ps.Start, ps.End, factor, MaxDistance, 0, out points, out param);
             if (ps.Reversed)
             {
-                points = points.Reverse().ToArray();
-                param = param.Reverse().ToArray();
+                points = Enumerable.Reverse(points).ToArray();
+                param = Enumerable.Reverse(param).ToArray();
             }
         }
 
@@ -1133,7 +1133,7 @@ namespace ProcessPac
                     ps.Draw(true);
 
                     ParameterRange param = default(ParameterRange);
-                    if (ps.Edge.GetParameterRange(ref param))
+                    if (ps.Edge.GetParameterRange(out param))
                     {
                         try
                         {
@@ -1188,7 +1188,7 @@ namespace ProcessPac
             {
                 PathSegment ps = _segments[0];
                 ParameterRange param = default(ParameterRange);
-                if (ps.Edge.GetParameterRange(ref param))
+                if (ps.Edge.GetParameterRange(out param))
                 {
                     if (ps.Reversed == true)
                     {
@@ -1228,7 +1228,7 @@ namespace ProcessPac
                     ps.Clear();
                     ps.Draw(true);
                     ParameterRange param = default(ParameterRange);
-                    if (ps.Edge.GetParameterRange(ref param))
+                    if (ps.Edge.GetParameterRange(out param))
                     {
                         try
                         {
@@ -1257,7 +1257,7 @@ namespace ProcessPac
             {
                 PathSegment ps = _segments[0];
                 ParameterRange param = default(ParameterRange);
-                if (ps.Edge.GetParameterRange(ref param))
+                if (ps.Edge.GetParameterRange(out param))
                 {
                     try
                     {
@@ -1286,7 +1286,7 @@ namespace ProcessPac
             {
                 PathSegment ps = _segments[_segments.Count - 1];
                 ParameterRange param = default(ParameterRange);
-                if (ps.Edge.GetParameterRange(ref param))
+                if (ps.Edge.GetParameterRange(out param))
                 {
                     try
                     {
@@ -1315,7 +1315,7 @@ namespace ProcessPac
             {
                 PathSegment ps = _segments[_segments.Count - 1];
                 ParameterRange param = default(ParameterRange);
-                if (ps.Edge.GetParameterRange(ref param))
+                if (ps.Edge.GetParameterRange(out param))
                 {
                     if (ps.Reversed == true)
                     {

@@ -101,7 +101,7 @@ namespace ProcessPac
                         {
                             // Every part in the station is tested against the stored picked point.
                             // The part owning the closest surface hit is kept.
-                            ip.GetNormalToSurface(_point, out p, out n, out face);
+                            ip.GetNormalToSurface(_point, ref p, ref n, ref face);
                             if (face != null)
                             {
                                 if (_point.Distance(p) < dist)

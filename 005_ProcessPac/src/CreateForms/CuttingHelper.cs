@@ -370,7 +370,7 @@ namespace ProcessPac.CreateForms
             }
 
             // Set storagetype to variable.
-            genData.RapidStorageType = PpRapidStorageType.VARIABLE;
+            genData.RapidStorageType = (int)RapidStorageType.Variable;
             // Create data variable
             cd.CreateNew(genData, true);
 

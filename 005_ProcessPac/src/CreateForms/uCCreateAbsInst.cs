@@ -400,7 +400,7 @@ namespace ProcessPac.CreateForms
 				this.InitControls();
 				//
 				// Undo data
-				this.UndoEventData = new PathViewEventData((int)ePathViewUndoAction.Undefined, View.TaskName + " " + Text);
+				this.UndoEventData = new PathViewEventData((int)PathViews.PathViewEventData.eAction.None, View.TaskName + " " + Text);
 				//
 				//---------------------------------------
 				// Initialize Form-Controls
@@ -495,7 +495,7 @@ namespace ProcessPac.CreateForms
 									else
 									{
 										this.SetExtAxesValues(ExtAxMap, ref ExtAxValues);
-										ppSupport.MainClass.OutputLog("EditAxesValues", "Not moving" + iIndex + " jointIndex: " + JointIndex[iIndex] + " logicalAxis: " + LogicalAxis[iIndex]);
+										MainClass.OutputLog("EditAxesValues", "Not moving" + iIndex + " jointIndex: " + JointIndex[iIndex] + " logicalAxis: " + LogicalAxis[iIndex]);
 									} //else
 								} //for
 							} //if
@@ -569,7 +569,7 @@ namespace ProcessPac.CreateForms
 				//
 				RsInstruction RsInstruction = null;
 				//
-				if(PathItem.ItemType == (int)ePathViewType.ViewTail)
+				if(PathItem.ItemType == (int)PathItem.eType.PathDivider)
 				{
 					// When the procedure is empty, RsInstruction stays null and CreateAbsJointMove
 					// appends with a plain Add.
@@ -1202,7 +1202,7 @@ namespace ProcessPac.CreateForms
 				{
 					// Only an open group (Action == Start) schedules an end. A LostFocus while no
 					// group is open does nothing, so it never queues a stray End.
-					if(this.UndoEventData.Action == (int)ePathViewUndoAction.Start)
+					if(this.UndoEventData.Action == (int)PathViews.PathViewEventData.eAction.Start)
 					{
 						// stop the end of the undo operation
 						this.tiUndoEnd.Stop();
@@ -1227,9 +1227,9 @@ namespace ProcessPac.CreateForms
 			if(this.UndoEventData != null)
 			{
 				this.UndoEventData.ObjectName = ObjectName;
-				if(this.UndoEventData.Action != (int)ePathViewUndoAction.Start)
+				if(this.UndoEventData.Action != (int)PathViews.PathViewEventData.eAction.Start)
 				{
-					this.UndoEventData.Action = (int)ePathViewUndoAction.Start;
+					this.UndoEventData.Action = (int)PathViews.PathViewEventData.eAction.Start;
 					// give event to undo command object
 					this.SendUndoHandler();
 				}
@@ -1243,9 +1243,9 @@ namespace ProcessPac.CreateForms
 		{
 			if(this.UndoEventData != null)
 			{
-				if(this.UndoEventData.Action == (int)ePathViewUndoAction.Start)
+				if(this.UndoEventData.Action == (int)PathViews.PathViewEventData.eAction.Start)
 				{
-					this.UndoEventData.Action = (int)ePathViewUndoAction.End;
+					this.UndoEventData.Action = (int)PathViews.PathViewEventData.eAction.End;
 					// give event to undo command object
 					this.SendUndoHandler();
 				}

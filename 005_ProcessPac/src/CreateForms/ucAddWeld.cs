@@ -1131,7 +1131,7 @@ namespace ProcessPac.CreateForms
             stn.ActiveTask.ActivePathProcedure = pathItem.PathProcedure;
             
             // Copy value from current item
-            if (pathItem.ItemType == (int)PathItem.eType.Motion)
+            if (pathItem.ItemType == (int)PathItem.eType.Target)
             {
                 stn.ActiveTask.ActiveWorkObject = pathItem.LgTarget.Target.WorkObject;
             }
@@ -1299,7 +1299,7 @@ namespace ProcessPac.CreateForms
                 // instruction is added as a temporary anchor and removed after all insertions,
                 // which keeps indexing consistent. If the procedure has no instructions, the
                 // anchor is null.
-                if (activePathItem.ItemType == (int)PathItem.eType.Spline)
+                if (activePathItem.ItemType == (int)PathItem.eType.PathDivider)
                 {
                     if (station.ActiveTask.ActivePathProcedure.Instructions.Count > 0) //If there are instructions available, copy first one
                     {
@@ -1375,62 +1375,62 @@ namespace ProcessPac.CreateForms
             switch (GeometryTemplateIndex)
             {
                 case 0:
-                    lastInstruction = ProcessPac.ObjectLogic.LgPathHelper.CreateWeldInstruction((int)PathItem.eActivity.Approach, process,
+                    lastInstruction = ProcessPac.ObjectLogic.LgPathHelper.CreateWeldInstruction((int)LgTarget.e_InstructionType.ProcStart, process,
                         InstBefore, GeometryPositions[0].Frame, Offset, AngleXYS, GeometryPositions[0].MotionType,
                         GeometryPositions[0].IsCircTarget, true, ref LastIndex, SeamName, ApproachOffset, ConfigSetting);
                     // Only the first instruction carries the seam name. Later calls pass
                     // String.Empty so the name appears once per seam.
-                    lastInstruction = ProcessPac.ObjectLogic.LgPathHelper.CreateWeldInstruction((int)PathItem.eActivity.Depart, process,
+                    lastInstruction = ProcessPac.ObjectLogic.LgPathHelper.CreateWeldInstruction((int)LgTarget.e_InstructionType.ProcEnd, process,
                         lastInstruction, GeometryPositions[1].Frame, Offset, AngleXYS, GeometryPositions[1].MotionType,
                         GeometryPositions[1].IsCircTarget, true, ref LastIndex, String.Empty, DepartOffset, ConfigSetting);
                     break;
 
                 case 1:
-                    lastInstruction = ProcessPac.ObjectLogic.LgPathHelper.CreateWeldInstruction((int)PathItem.eActivity.Approach, process,
+                    lastInstruction = ProcessPac.ObjectLogic.LgPathHelper.CreateWeldInstruction((int)LgTarget.e_InstructionType.ProcStart, process,
                         InstBefore, GeometryPositions[0].Frame, Offset, AngleXYS, GeometryPositions[0].MotionType,
                         GeometryPositions[0].IsCircTarget, true, ref LastIndex, SeamName, ApproachOffset, ConfigSetting);
                     // The target just before point 1 and the one just after it, each at a distance
                     // of 0.01, bracket the intrusion point with extra following targets.
-                    lastInstruction = ProcessPac.ObjectLogic.LgPathHelper.CreateWeldInstruction((int)PathItem.eActivity.Following, process,
+                    lastInstruction = ProcessPac.ObjectLogic.LgPathHelper.CreateWeldInstruction((int)LgTarget.e_InstructionType.ProcVia, process,
                         lastInstruction, GeometryPositions.FrameBefore(1, -0.01), Offset, AngleXYS, GeometryPositions[1].MotionType,
                         GeometryPositions[1].IsCircTarget, true, ref LastIndex, String.Empty, new Vector3(0, 0, 0), ConfigSetting);
-                    lastInstruction = ProcessPac.ObjectLogic.LgPathHelper.CreateWeldInstruction((int)PathItem.eActivity.Following, process,
+                    lastInstruction = ProcessPac.ObjectLogic.LgPathHelper.CreateWeldInstruction((int)LgTarget.e_InstructionType.ProcVia, process,
                         lastInstruction, GeometryPositions[1].Frame, Offset, AngleXYS, GeometryPositions[1].MotionType,
                         GeometryPositions[1].IsCircTarget, true, ref LastIndex, String.Empty, new Vector3(0, 0, 0), ConfigSetting);
-                    lastInstruction = ProcessPac.ObjectLogic.LgPathHelper.CreateWeldInstruction((int)PathItem.eActivity.Following, process,
+                    lastInstruction = ProcessPac.ObjectLogic.LgPathHelper.CreateWeldInstruction((int)LgTarget.e_InstructionType.ProcVia, process,
                         lastInstruction, GeometryPositions.FrameAfter(1, 0.01), Offset, AngleXYS, GeometryPositions[1].MotionType,
                         GeometryPositions[1].IsCircTarget, true, ref LastIndex, String.Empty, new Vector3(0, 0, 0), ConfigSetting);
-                    lastInstruction = ProcessPac.ObjectLogic.LgPathHelper.CreateWeldInstruction((int)PathItem.eActivity.Depart, process,
+                    lastInstruction = ProcessPac.ObjectLogic.LgPathHelper.CreateWeldInstruction((int)LgTarget.e_InstructionType.ProcEnd, process,
                         lastInstruction, GeometryPositions[2].Frame, Offset, AngleXYS, GeometryPositions[2].MotionType,
                         GeometryPositions[2].IsCircTarget, true, ref LastIndex, String.Empty, DepartOffset, ConfigSetting);
                     break;
 
                 case 2:
-                    lastInstruction = ProcessPac.ObjectLogic.LgPathHelper.CreateWeldInstruction((int)PathItem.eActivity.Approach, process,
+                    lastInstruction = ProcessPac.ObjectLogic.LgPathHelper.CreateWeldInstruction((int)LgTarget.e_InstructionType.ProcStart, process,
                         InstBefore, GeometryPositions[0].Frame, Offset, AngleXYS, GeometryPositions[0].MotionType,
                         GeometryPositions[0].IsCircTarget, true, ref LastIndex, SeamName, ApproachOffset, ConfigSetting);
-                    lastInstruction = ProcessPac.ObjectLogic.LgPathHelper.CreateWeldInstruction((int)PathItem.eActivity.Following, process,
+                    lastInstruction = ProcessPac.ObjectLogic.LgPathHelper.CreateWeldInstruction((int)LgTarget.e_InstructionType.ProcVia, process,
                         lastInstruction, GeometryPositions[1].Frame, Offset, AngleXYS, GeometryPositions[1].MotionType,
                         GeometryPositions[1].IsCircTarget, true, ref LastIndex, String.Empty, new Vector3(0, 0, 0), ConfigSetting);
-                    lastInstruction = ProcessPac.ObjectLogic.LgPathHelper.CreateWeldInstruction((int)PathItem.eActivity.Following, process,
+                    lastInstruction = ProcessPac.ObjectLogic.LgPathHelper.CreateWeldInstruction((int)LgTarget.e_InstructionType.ProcVia, process,
                         lastInstruction, GeometryPositions[2].Frame, Offset, AngleXYS, GeometryPositions[2].MotionType,
                         GeometryPositions[2].IsCircTarget, true, ref LastIndex, String.Empty, new Vector3(0, 0, 0), ConfigSetting);
-                    lastInstruction = ProcessPac.ObjectLogic.LgPathHelper.CreateWeldInstruction((int)PathItem.eActivity.Following, process,
+                    lastInstruction = ProcessPac.ObjectLogic.LgPathHelper.CreateWeldInstruction((int)LgTarget.e_InstructionType.ProcVia, process,
                         lastInstruction, GeometryPositions[3].Frame, Offset, AngleXYS, GeometryPositions[3].MotionType,
                         GeometryPositions[3].IsCircTarget, true, ref LastIndex, String.Empty, new Vector3(0, 0, 0), ConfigSetting);
-                    lastInstruction = ProcessPac.ObjectLogic.LgPathHelper.CreateWeldInstruction((int)PathItem.eActivity.Depart, process,
+                    lastInstruction = ProcessPac.ObjectLogic.LgPathHelper.CreateWeldInstruction((int)LgTarget.e_InstructionType.ProcEnd, process,
                         lastInstruction, GeometryPositions[4].Frame, Offset, AngleXYS, GeometryPositions[4].MotionType,
                         GeometryPositions[4].IsCircTarget, true, ref LastIndex, String.Empty, DepartOffset, ConfigSetting);
                     break;
 
                 case 3:
-                    lastInstruction = ProcessPac.ObjectLogic.LgPathHelper.CreateWeldInstruction((int)PathItem.eActivity.Approach, process,
+                    lastInstruction = ProcessPac.ObjectLogic.LgPathHelper.CreateWeldInstruction((int)LgTarget.e_InstructionType.ProcStart, process,
                         InstBefore, GeometryPositions[0].Frame, Offset, AngleXYS, GeometryPositions[0].MotionType,
                         GeometryPositions[0].IsCircTarget, true, ref LastIndex, SeamName, ApproachOffset, ConfigSetting);
-                    lastInstruction = ProcessPac.ObjectLogic.LgPathHelper.CreateWeldInstruction((int)PathItem.eActivity.Following, process,
+                    lastInstruction = ProcessPac.ObjectLogic.LgPathHelper.CreateWeldInstruction((int)LgTarget.e_InstructionType.ProcVia, process,
                         lastInstruction, GeometryPositions[1].Frame, Offset, AngleXYS, GeometryPositions[1].MotionType,
                         GeometryPositions[1].IsCircTarget, true, ref LastIndex, String.Empty, new Vector3(0, 0, 0), ConfigSetting);
-                    lastInstruction = ProcessPac.ObjectLogic.LgPathHelper.CreateWeldInstruction((int)PathItem.eActivity.Depart, process,
+                    lastInstruction = ProcessPac.ObjectLogic.LgPathHelper.CreateWeldInstruction((int)LgTarget.e_InstructionType.ProcEnd, process,
                         lastInstruction, GeometryPositions[2].Frame, Offset, AngleXYS, GeometryPositions[2].MotionType,
                         GeometryPositions[2].IsCircTarget, true, ref LastIndex, String.Empty, DepartOffset, ConfigSetting);
                     break;
@@ -1633,22 +1633,22 @@ namespace ProcessPac.CreateForms
             // into it by template index and input index, so templates at index 4 or above, or a
             // fifth pick, fall outside it.
             posInputData = new PosInputData[4, 4];
-            posInputData[0, 0] = new PosInputData("First point", String.Empty, 16, (int)PathItem.eType.Linear, false, true);
-            posInputData[0, 1] = new PosInputData("Second Point", String.Empty, 16, (int)PathItem.eType.Linear, false, true);
-            posInputData[0, 2] = new PosInputData("Third Point", String.Empty, 16, (int)PathItem.eType.Linear, false, true);
+            posInputData[0, 0] = new PosInputData("First point", String.Empty, 16, (int)SnapMode.Points, false, true);
+            posInputData[0, 1] = new PosInputData("Second Point", String.Empty, 16, (int)SnapMode.Points, false, true);
+            posInputData[0, 2] = new PosInputData("Third Point", String.Empty, 16, (int)SnapMode.Points, false, true);
 
-            posInputData[1, 0] = new PosInputData("First point on edge 1 ", String.Empty, 16, (int)PathItem.eType.Linear, false, true);
-            posInputData[1, 1] = new PosInputData("Second Point on edge 1", String.Empty, 16, (int)PathItem.eType.Linear, false, true);
-            posInputData[1, 2] = new PosInputData("Third Point on arc 1 and edge 2", String.Empty, 16, (int)PathItem.eType.Linear, false, true);
-            posInputData[1, 3] = new PosInputData("Fourth Point on arc 2 and edge 2", String.Empty, 16, (int)PathItem.eType.Linear, false, true);
+            posInputData[1, 0] = new PosInputData("First point on edge 1 ", String.Empty, 16, (int)SnapMode.Points, false, true);
+            posInputData[1, 1] = new PosInputData("Second Point on edge 1", String.Empty, 16, (int)SnapMode.Points, false, true);
+            posInputData[1, 2] = new PosInputData("Third Point on arc 1 and edge 2", String.Empty, 16, (int)SnapMode.Points, false, true);
+            posInputData[1, 3] = new PosInputData("Fourth Point on arc 2 and edge 2", String.Empty, 16, (int)SnapMode.Points, false, true);
 
-            posInputData[2, 0] = new PosInputData("First point on edge 1", String.Empty, 16, (int)PathItem.eType.Linear, false, true);
-            posInputData[2, 1] = new PosInputData("Second Point on edge 1", String.Empty, 16, (int)PathItem.eType.Linear, false, true);
-            posInputData[2, 2] = new PosInputData("Third Point on edge 2", String.Empty, 16, (int)PathItem.eType.Linear, false, true);
+            posInputData[2, 0] = new PosInputData("First point on edge 1", String.Empty, 16, (int)SnapMode.Points, false, true);
+            posInputData[2, 1] = new PosInputData("Second Point on edge 1", String.Empty, 16, (int)SnapMode.Points, false, true);
+            posInputData[2, 2] = new PosInputData("Third Point on edge 2", String.Empty, 16, (int)SnapMode.Points, false, true);
 
-            posInputData[3, 0] = new PosInputData("First point on corner 1", String.Empty, 16, (int)PathItem.eType.Linear, false, true);
-            posInputData[3, 1] = new PosInputData("Second Point on corner 2", String.Empty, 16, (int)PathItem.eType.Linear, false, true);
-            posInputData[3, 2] = new PosInputData("Third Point on corner 3", String.Empty, 16, (int)PathItem.eType.Linear, false, true);
+            posInputData[3, 0] = new PosInputData("First point on corner 1", String.Empty, 16, (int)SnapMode.Points, false, true);
+            posInputData[3, 1] = new PosInputData("Second Point on corner 2", String.Empty, 16, (int)SnapMode.Points, false, true);
+            posInputData[3, 2] = new PosInputData("Third Point on corner 3", String.Empty, 16, (int)SnapMode.Points, false, true);
         }
 
         private void pvActivateGeometryTemplate(int GeometryTemplateIndex)
@@ -2091,8 +2091,8 @@ namespace ProcessPac.CreateForms
                     // _ProcDescription and consumed by template 4 in CreateWeld.
                     _ProcDescription = new PpProcedureDescription();
                     Process process = ActiveProcess;
-                    PpInstructionDescription PIDescript = new PpInstructionDescription((int)PathItem.eActivity.Approach, process.Start.DefinitionName, process.Start.TemplateName);
-                    PIDescript.TargetData = new PpTargetData(new PpTargetDescription(new ReferenceFrameData(FrameN)), (int)PathItem.eType.Linear, "", "");
+                    PpInstructionDescription PIDescript = new PpInstructionDescription((int)LgTarget.e_InstructionType.ProcStart, process.Start.DefinitionName, process.Start.TemplateName);
+                    PIDescript.TargetData = new PpTargetData(new PpTargetDescription(new ReferenceFrameData(FrameN)), (int)MotionType.Linear, "", "");
                     _ProcDescription.InstructionList.Add(PIDescript);
 
 
@@ -2111,11 +2111,11 @@ namespace ProcessPac.CreateForms
                     {
                         if (i == NumSegments) // last instruction
                         {
-                            PIDescript = new PpInstructionDescription((int)PathItem.eActivity.Depart, process.End.DefinitionName, process.End.TemplateName);
+                            PIDescript = new PpInstructionDescription((int)LgTarget.e_InstructionType.ProcEnd, process.End.DefinitionName, process.End.TemplateName);
                         }
                         else
                         {
-                            PIDescript = new PpInstructionDescription((int)PathItem.eActivity.Following, process.Via.DefinitionName, process.Via.TemplateName);
+                            PIDescript = new PpInstructionDescription((int)LgTarget.e_InstructionType.ProcVia, process.Via.DefinitionName, process.Via.TemplateName);
                         }
 
                         // Rotates the base frame in two half steps. The first half step yields the
@@ -2130,7 +2130,7 @@ namespace ProcessPac.CreateForms
                         RotationBase.Rotate(frameCirc.Translation, RotVector, mangle / 2);
                         Matrix4 targetFrame = RotationBase.Multiply(PathBlendM);
 
-                        PIDescript.TargetData = new PpTargetData(new PpTargetDescription(new ReferenceFrameData(targetFrame)), (int)PathItem.eType.Circular, "", "");
+                        PIDescript.TargetData = new PpTargetData(new PpTargetDescription(new ReferenceFrameData(targetFrame)), (int)MotionType.Circular, "", "");
                         PIDescript.TargetData.CircPoint = new PpTargetDescription(new ReferenceFrameData(circFrame));
 
                         _ProcDescription.InstructionList.Add(PIDescript);

@@ -350,7 +350,7 @@ namespace ProcessPac.CreateForms
 				RsInstruction ratherneartoinstruction = null;
 				// To insert into an empty procedure with an anchor, the first instruction is
 				// copied and added. That copy is removed again after the insert.
-				if (activePathItem.ItemType == eItemListType.EmptySentence)
+				if (activePathItem.ItemType == (int)PathItem.eType.PathDivider)
 				{
 					if (station.ActiveTask.ActivePathProcedure.Instructions.Count > 0)
 					{
@@ -1270,11 +1270,11 @@ namespace ProcessPac.CreateForms
 						}
 						lgTarget.Target.RobTarget.IsInline = GenDataProp.GenericDataDescription.SyncAsInline;
 						lgTarget.SyncToModuleSetting = GenDataProp.GenericDataDescription.SyncToModuleSetting;
-						if (lgTarget.SyncToModuleSetting == RsSyncToModule.DivideToModToProgDataModule)
+						if (lgTarget.SyncToModuleSetting == (int)ProcessPac.ObjectLogic.LgGenericDataDeclaration.eSyncToModuleSetting.ProgramModule)
 						{
 							modName = task.VcProcDataModuleName;
 						}
-						else if (lgTarget.SyncToModuleSetting == RsSyncToModule.DivideToModToCalibDataModule)
+						else if (lgTarget.SyncToModuleSetting == (int)ProcessPac.ObjectLogic.LgGenericDataDeclaration.eSyncToModuleSetting.CalibDataModule)
 						{
 							modName = task.VcCalibDataModuleName;
 						}
@@ -1331,11 +1331,11 @@ namespace ProcessPac.CreateForms
 						}
 						lgTarget.JointTarget.IsInline = GenDataProp.GenericDataDescription.SyncAsInline;
 						lgTarget.SyncToModuleSetting = GenDataProp.GenericDataDescription.SyncToModuleSetting;
-						if (lgTarget.SyncToModuleSetting == RsSyncToModule.DivideToModToProgDataModule)
+						if (lgTarget.SyncToModuleSetting == (int)ProcessPac.ObjectLogic.LgGenericDataDeclaration.eSyncToModuleSetting.ProgramModule)
 						{
 							modName = task.VcProcDataModuleName;
 						}
-						else if (lgTarget.SyncToModuleSetting == RsSyncToModule.DivideToModToCalibDataModule)
+						else if (lgTarget.SyncToModuleSetting == (int)ProcessPac.ObjectLogic.LgGenericDataDeclaration.eSyncToModuleSetting.CalibDataModule)
 						{
 							modName = task.VcCalibDataModuleName;
 						}

@@ -12,7 +12,6 @@ using ABB.Robotics.RobotStudio.Stations;
 using ABB.Robotics.RobotStudio.Stations.Forms;
 
 using ProcessPac.InstTemplates;
-using ProcessPac.ObjectEvents;
 using ProcessPac.ObjectLogic;
 using ProcessPac.OtherForms;
 using ProcessPac.PathViews;
@@ -1721,7 +1720,7 @@ namespace ProcessPac.CreateForms
 				if (m_Indicator == null)
 				{
 					m_Indicator = new IndicatorObject(
-						1, false, Data.TargetMatrix, AppSettings.Global.TemporaryObjectSizes.ModifyToolHeight, ppSupport.SignType.Pos);
+						1, false, Data.TargetMatrix, AppSettings.Global.TemporaryObjectSizes.ModifyToolHeight, 1);
 				}
 				else
 				{
@@ -1812,7 +1811,7 @@ namespace ProcessPac.CreateForms
 
 			if (m_Indicator == null)
 			{
-				m_Indicator = new IndicatorObject(1, false, Data.TargetMatrix, AppSettings.Global.TemporaryObjectSizes.ModifyToolHeight, ppSupport.SignType.Pos);
+				m_Indicator = new IndicatorObject(1, false, Data.TargetMatrix, AppSettings.Global.TemporaryObjectSizes.ModifyToolHeight, 1);
 			}
 			else
 			{
@@ -1857,7 +1856,7 @@ namespace ProcessPac.CreateForms
 				SetInputDataAsActiveTool();
 				UpdateNumTextBoxArrays();
 
-				UndoEventData.Action = UnDoReDoAction.END;
+				UndoEventData.Action = (int)PathViews.PathViewEventData.eAction.End;
 				SendUndoHandler();
 			}
 			
@@ -1899,7 +1898,7 @@ namespace ProcessPac.CreateForms
 
 					UpdateNumTextBoxArrays();
 
-					UndoEventData.Action = UnDoReDoAction.END;
+					UndoEventData.Action = (int)PathViews.PathViewEventData.eAction.End;
 					SendUndoHandler();
 				}
 

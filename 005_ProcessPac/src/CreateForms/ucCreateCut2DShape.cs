@@ -12,7 +12,6 @@ using ProcessPac.ppSupport;
 using ProcessPac.ppUserControls;
 using ProcessPac.InstTemplates;
 using ProcessPac.ObjectLogic;
-using ProcessPac.RapidCodeGeneration;
 
 namespace ProcessPac.CreateForms
 {
@@ -36,7 +35,7 @@ namespace ProcessPac.CreateForms
             {
                 // Each input is initialised with Z as its target frame axis and the current
                 // reference frame.
-                posInputs[i].InitControl(i, (int)eTargetFrame.Z, refCoordSys);
+                posInputs[i].InitControl(i, PosInput.ZVECTOR, refCoordSys);
             }
 
             int top = 0;
@@ -278,8 +277,8 @@ namespace ProcessPac.CreateForms
             this.SuspendLayout();
 
             // These two inputs are created with Z and X as their target frame axes.
-            ref_Z_Vector = new PosInput(0, (int)eTargetFrame.Z);
-            ref_X_Vector = new PosInput(1, (int)eTargetFrame.X);
+            ref_Z_Vector = new PosInput(0, PosInput.ZVECTOR);
+            ref_X_Vector = new PosInput(1, PosInput.XVECTOR);
 
             refCBCoordSystem = new ReferenceComboBox();
 

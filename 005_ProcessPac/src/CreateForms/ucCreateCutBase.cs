@@ -16,8 +16,6 @@ using ABB.Robotics.Math;
 
 using ProcessPac.InstTemplates;
 using ProcessPac.PathViews;
-using ProcessPac.jobParameterSteering;
-using ProcessPac.InstructionListViews;
 using ProcessPac.ObjectLogic;
 using ProcessPac.ppSupport;
 using ProcessPac.ppUserControls;
@@ -1424,13 +1422,13 @@ namespace ProcessPac.CreateForms
             this.Controls.Add(this.chkAutoOK);
           
 
-            airPosInputData = new PosInputData(ResManager.GetString("Label_Text_POSITION"), string.Empty, 16, (int)InterfaceHelper.e_ObjectSnapSetting.Point, false, true);
+            airPosInputData = new PosInputData(ResManager.GetString("Label_Text_POSITION"), string.Empty, 16, (int)SnapMode.Points, false, true);
 
             int margin = 8;
             int clientWidth = this.ClientSize.Width - 2 * margin;
             int rightBound = margin + clientWidth;
 
-            InterfaceHelper.DefineButton(this, this.btnNailed, e_ProcessPowerPacIconIndex.PinnedUp);
+            InterfaceHelper.DefineButton(this, this.btnNailed, (int)eInterfaceButtonType.Nail, -1);
             int ypos = 0;
 
             this.btnNailed.Location = new System.Drawing.Point(rightBound - this.btnNailed.Width, ypos);
@@ -1514,9 +1512,9 @@ namespace ProcessPac.CreateForms
 
             ypos = this.pbCutPicture.Top + this.pbCutPicture.Height + 4;
 
-            InterfaceHelper.DefineButton(this, this.btnCancel, e_ProcessPowerPacIconIndex.Undo);
-            InterfaceHelper.DefineButton(this, this.btnOK, e_ProcessPowerPacIconIndex.OK);
-            InterfaceHelper.DefineButton(this, this.btnPresent, e_ProcessPowerPacIconIndex.EditGraphical);
+            InterfaceHelper.DefineButton(this, this.btnCancel, (int)eInterfaceButtonType.Cancel, -1);
+            InterfaceHelper.DefineButton(this, this.btnOK, (int)eInterfaceButtonType.OK, -1);
+            InterfaceHelper.DefineButton(this, this.btnPresent, (int)eInterfaceButtonType.Present, -1);
 
             this.chkAutoOK.Location = new System.Drawing.Point(this.gbDataInputs.Left, ypos);
 
@@ -1548,7 +1546,7 @@ namespace ProcessPac.CreateForms
             {
                 // The tool indicator is created once and only moved afterwards.
                 this.toolIndicator = new IndicatorObject(1, false, lgTargetMath.TargetMatrix,
-                    AppSettings.Global.TemporaryObjectSizes.ModifyToolHeight, (int)CubeData.CubeStyle.closed);
+                    AppSettings.Global.TemporaryObjectSizes.ModifyToolHeight, 0);
             }
             else
             {

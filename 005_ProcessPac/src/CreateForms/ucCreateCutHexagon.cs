@@ -2,7 +2,7 @@ namespace ProcessPac.CreateForms
 {
 	using ABB.Robotics.Math;
 	using ABB.Robotics.RobotStudio.Environment;
-	using ABB.Robotics.RobotStudio.Quantity;
+	using static ABB.Robotics.RobotStudio.Quantity;
 	using ABB.Robotics.RobotStudio.Stations;
 	using ProcessPac.InstTemplates;
 	using ProcessPac.ObjectLogic;

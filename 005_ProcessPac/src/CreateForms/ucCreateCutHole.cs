@@ -2,7 +2,7 @@ namespace ProcessPac.CreateForms
 {
 	using ABB.Robotics.Math;
 	using ABB.Robotics.RobotStudio.Environment;
-	using ABB.Robotics.RobotStudio.Quantity;
+	using static ABB.Robotics.RobotStudio.Quantity;
 	using ABB.Robotics.RobotStudio.Stations;
 	using ProcessPac.InstTemplates;
 	using ProcessPac.ObjectLogic;
@@ -302,7 +302,7 @@ namespace ProcessPac.CreateForms
 			ClearInfo();
 			if (IsThreePointsCollinear(posInputs[0].Matrix.Translation, posInputs[1].Matrix.Translation, posInputs[2].Matrix.Translation))
 			{
-				infoLevel = ProcessPac.ppUserControls.ucCreateCutBase.eInfoLevel.ERROR;
+				infoLevel = eInfoLevel.ERROR;
 				msgErrorWarning = ResManager.GetString("MSG_CreateCut_Collinear");
 				return;
 			}
@@ -320,11 +320,11 @@ namespace ProcessPac.CreateForms
 			if (normal.Dot(new Vector3(posInputs[0].Matrix.z)) < 0)
 			{
 				normal = -normal;
-				cutDirection = ProcessPac.ppUserControls.ucCreateCutBase.eCutDirection.iCW;
+				cutDirection = eCutDirection.iCW;
 			}
 			else
 			{
-				cutDirection = ProcessPac.ppUserControls.ucCreateCutBase.eCutDirection.iCCW;
+				cutDirection = eCutDirection.iCCW;
 			}
 			// The frame X axis points from the center toward point 3, so the cut starts at the
 			// third picked point.
@@ -357,7 +357,7 @@ namespace ProcessPac.CreateForms
 				{
 					msgErrorWarning = ResManager.GetString("MSG_CreateCut_MaximumShape");
 				}
-				infoLevel = ProcessPac.ppUserControls.ucCreateCutBase.eInfoLevel.ERROR;
+				infoLevel = eInfoLevel.ERROR;
 			}
 		}
 	}

@@ -13,11 +13,9 @@ using ABB.Robotics.Controllers;
 
 using ProcessPac.ppUserControls;
 using ProcessPac.ppSupport;
-using ProcessPac.MainForms;
 using ProcessPac.OtherForms;
 using ProcessPac.ObjectLogic;
 using ProcessPac.InstTemplates;
-using ProcessPac.TagTableDefinitions;
 using ProcessPac.RobotConfigurationTools;
 
 namespace ProcessPac.CreateForms

@@ -677,7 +677,7 @@ namespace ProcessPac.CreateForms
                     {
                         // Event senden.
                         CreateGenDataEventData = new PathViewEventData(
-                            ePathViewEventActions.DataOperation,
+                            (int)PathViews.PathViewEventData.eAction.Start,
                             UserControlHeader + " " + "Create" + ": " + Dlg.DataName);
                         // The event goes out before the data is created. The follow-up below
                         // switches its action to DataCreated.
@@ -694,7 +694,7 @@ namespace ProcessPac.CreateForms
                             // is restored, so the "create new" entry never stays selected.
                             cb.SelectedIndex = Tag.LastSelectedIndex;
                         }
-                        CreateGenDataEventData.Action = (int)ePathViewEventActions.DataCreated;
+                        CreateGenDataEventData.Action = (int)PathViews.PathViewEventData.eAction.End;
                         SendCreateGenDataEvent();
                     }
                     else

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Microsoft.WindowsAPICodePack.Shell;
 
 using ABB.Robotics.Controllers;
 using ABB.Robotics.Controllers.Discovery;
@@ -19,7 +18,6 @@ using ProcessPac.ppUserControls;
 using ProcessPac.ppSupport;
 using ProcessPac.PathViews;
 using ProcessPac.ObjectLogic;
-using ProcessPac.RapidEditor;
 
 namespace ProcessPac.CreateForms
 {
@@ -338,7 +336,7 @@ namespace ProcessPac.CreateForms
                 // station.ActiveTask.
                 station.ActiveTask.ActivePathProcedure = SelPathItem.PathProcedure;
                 RsInstruction oInstr = null;
-                    if (SelPathItem.ItemType == eProgItemType.Comment) // we really go after the code item associated with this comment
+                    if (SelPathItem.ItemType == (int)PathItem.eType.PathDivider) // we really go after the code item associated with this comment
                     {
                         if (station.ActiveTask.ActivePathProcedure.Instructions.Count > 0)
                         {

@@ -469,7 +469,7 @@ namespace ProcessPac.CreateForms
 
             // When the active item is not a motion, the previous motion item supplies the start
             // target, the work object and the process template.
-            if (SelPathItem.ItemType != ItemType.motion)
+            if (SelPathItem.ItemType != (int)PathItem.eType.Target)
             {
                 SelPathItem = View.GetPriorMotionPathItemByIndex(
                     SelPathItem.Index, true, true, true);
@@ -704,7 +704,7 @@ namespace ProcessPac.CreateForms
 
              station.ActiveTask.ActivePathProcedure = PathItemInsertBefore.PathProcedure;
             
-            int Sync = (int)Function.None;
+            int Sync = (int)LgTarget.e_InstructionType.None;
 
 
 
@@ -713,17 +713,17 @@ namespace ProcessPac.CreateForms
             // An insertion before a TrapProc item moves the trap marker onto the new moves. The
             // old item becomes a plain move with the Via process, and an Arc move that follows
             // gets its approach point from the last new instruction.
-            if (PathItemInsertBefore.InstructionType == (int)Function.TrapProc)
+            if (PathItemInsertBefore.InstructionType == (int)LgTarget.e_InstructionType.ProcStart)
             {
-                PathItemInsertBefore.LgTarget.InstructionType = (int)Function.None;
-                Sync = (int)Function.TrapProc;
+                PathItemInsertBefore.LgTarget.InstructionType = (int)LgTarget.e_InstructionType.None;
+                Sync = (int)LgTarget.e_InstructionType.ProcStart;
 
                 LgPath lgPath = new LgPath(PathItemInsertBefore.PathProcedure);
                 lgPath.ApplyNewProcess(this.ActiveProcess.Via, PathItemInsertBefore.InstructionIndex);
 
                 PathItem Next = _itemLists.ActiveView.GetNextMotionItem(  PathItemInsertBefore.Index);
 
-                if (Next != null && Next.InstructionType == (int)Function.Arc)
+                if (Next != null && Next.InstructionType == (int)LgTarget.e_InstructionType.ProcVia)
                 {
                     Nextax = Next.LgTarget;
                 }
@@ -757,7 +757,7 @@ namespace ProcessPac.CreateForms
                     , AngleXYS
                     , this.GeometryPositions[i].MotionType
                     , this.GeometryPositions[i].IsCircTarget
-                    , bCreateToolPose: false
+                    , NewWeld: false
                     , ref InstructionIndex, String.Empty, new Vector3(0, 0, 0) , Config);
 
                 InstructionAfter = NewInstruction;
@@ -1163,13 +1163,13 @@ namespace ProcessPac.CreateForms
                         this.m_PosInputs[0].Position,
                         this.m_PosInputs[2].Position,
                         this.m_PosInputs[0].FaceNormal,
-                        (int)Function.None, 2, true);
+                        (int)LgTarget.e_InstructionType.None, 2, true);
 
                     TempFrame = new Frames(
                         this.m_PosInputs[2].Position,
                         this.m_PosInputs[1].Position,
                         this.m_PosInputs[0].FaceNormal,
-                        1, (int)Function.None, 2, false);
+                        1, (int)LgTarget.e_InstructionType.None, 2, false);
                 }
                 else
                 {
@@ -1177,7 +1177,7 @@ namespace ProcessPac.CreateForms
                         this.m_PosInputs[1].Position,
                         this.m_PosInputs[0].Position,
                         this.m_PosInputs[0].FaceNormal,
-                        1, (int)Function.None, 1, false);
+                        1, (int)LgTarget.e_InstructionType.None, 1, false);
                 }
 
                 double Alpha = 0;
@@ -2029,16 +2029,16 @@ namespace ProcessPac.CreateForms
         private bool IsValidCircleSegment(Vector3 p1, Vector3 p2, Vector3 p3)
         {
             bool Result = false;
-            Vector3 center, normal;
-            double radius;
+            Vector3 center = new Vector3(), normal = new Vector3();
+            double radius = 0;
 
             try
             {
 
                 // Collinear or coincident points leave ThreePointCircle false, and any exception
                 // is swallowed. Both cases count as invalid.
-                if (ABB.Robotics.Math.MathFunctions.ThreePointCircle(p1, p2, p3, out radius,
-                    out center, out normal))
+                if (ABB.Robotics.Math.MathFunctions.ThreePointCircle(p1, p2, p3, ref radius,
+                    ref center, ref normal))
                 {
                     Vector3 vec21 = p1.Subtract(center);
                     vec21.Normalize();
@@ -2097,13 +2097,13 @@ namespace ProcessPac.CreateForms
                     this.m_PosInputs[0].Position,
                     this.m_PosInputs[2].Position,
                     this.m_Ref_Z_Vector.FaceNormal,
-                    (int)Function.None, 2, true));
+                    (int)LgTarget.e_InstructionType.None, 2, true));
 
                 this.GeometryPositions.Add( new Frames(
                     this.m_PosInputs[2].Position,
                     this.m_PosInputs[1].Position,
                     this.m_Ref_Z_Vector.FaceNormal,
-                    1, (int)Function.None, 2, false));
+                    1, (int)LgTarget.e_InstructionType.None, 2, false));
             }
             else
             {
@@ -2111,7 +2111,7 @@ namespace ProcessPac.CreateForms
                     this.m_PosInputs[1].Position,
                     this.m_PosInputs[0].Position,
                     this.m_Ref_Z_Vector.FaceNormal,
-                    1, (int)Function.None, 1, false));
+                    1, (int)LgTarget.e_InstructionType.None, 1, false));
             }
 
             base.SendOKPressed();

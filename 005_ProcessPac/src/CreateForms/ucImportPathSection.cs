@@ -767,8 +767,8 @@ namespace ProcessPac.CreateForms
          pvInitializePosInputData();
          pvInitializeRefSystem();
 
-         InterfaceHelper.DefineButton(this, m_Cancel, (int)InterfaceHelper.e_DefinedButtonType.CancelButton, (int)-1);
-         InterfaceHelper.DefineButton(this, m_OK, (int)InterfaceHelper.e_DefinedButtonType.OkButton, (int)-1);
+         InterfaceHelper.DefineButton(this, m_Cancel, (int)eInterfaceButtonType.Cancel, (int)-1);
+         InterfaceHelper.DefineButton(this, m_OK, (int)eInterfaceButtonType.OK, (int)-1);
 
          m_RefCoordSystem.SelectionChanged += m_RefCoordSystem_SelectionChanged;
          m_RefCoordSystem.ShowGraphicalFrame = false;
@@ -840,7 +840,7 @@ namespace ProcessPac.CreateForms
             // Import as template section 
             _isImportPathAsTemplate = true;
 
-            if (_PathFile.XmlRapidDescription.ProcessSectionDescription.MotionTypeFirstSegment == (int)MoveInstruction.MotionType.Joint)
+            if (_PathFile.XmlRapidDescription.ProcessSectionDescription.MotionTypeFirstSegment == (int)MotionType.Joint)
                m_activeManualInputType = e_FirstTargetType.Linear;
             else
                m_activeManualInputType = e_FirstTargetType.Circular;
@@ -852,7 +852,7 @@ namespace ProcessPac.CreateForms
             //Import as a standard path
             _isImportPathAsTemplate = false;
 
-            if (_PathFile.XmlRapidDescription.MotionTypeFirstProcessSegment == (int)MoveInstruction.MotionType.Joint)
+            if (_PathFile.XmlRapidDescription.MotionTypeFirstProcessSegment == (int)MotionType.Joint)
                m_activeManualInputType = e_FirstTargetType.Linear;
             else
                m_activeManualInputType = e_FirstTargetType.Circular;
@@ -1111,7 +1111,7 @@ namespace ProcessPac.CreateForms
             Station.ActiveTask.ActiveTool = SelectedToolData;
             Station.ActiveTask.ActiveWorkObject = SelectedWorkObject;
            
-            if (Item.ItemType == (int)ePathItemType.Path)
+            if (Item.ItemType == (int)PathItem.eType.PathDivider)
             {
                if (Station.ActiveTask.ActivePathProcedure.Instructions.Count > 0)
                {
@@ -1389,9 +1389,9 @@ namespace ProcessPac.CreateForms
                   posInputs[0].Position,
                   posInputs[1].Position,
                   posInputs[2].FaceNormal,
-                  (int)Path.PathUseTool.Tool,
-                  (int)Path.PathUseWobj.Wobj,
-                  (int)MoveInstruction.MotionType.Joint,
+                  (int)PositionData.eCalcMethod.FirstSegment,
+                  (int)LgTarget.e_InstructionType.ProcStart,
+                  (int)MotionType.Joint,
                   false));
 
             GeometryPositions.Add(
@@ -1399,9 +1399,9 @@ namespace ProcessPac.CreateForms
                   posInputs[1].Position,
                   posInputs[0].Position,
                   posInputs[2].FaceNormal,
-                  (int)Path.PathUseTool.NewTool,
-                  (int)Path.PathUseWobj.NewWobj,
-                  (int)MoveInstruction.MotionType.Joint,
+                  (int)PositionData.eCalcMethod.LastSegment,
+                  (int)LgTarget.e_InstructionType.ProcEnd,
+                  (int)MotionType.Joint,
                   false));
          }
          else
@@ -1414,9 +1414,9 @@ namespace ProcessPac.CreateForms
                   posInputs[0].Position,
                   posInputs[1].Position,
                   posInputs[2].FaceNormal,
-                  (int)Path.PathUseTool.Tool,
-                  (int)Path.PathUseWobj.Wobj,
-                  (int)MoveInstruction.MotionType.Joint,
+                  (int)PositionData.eCalcMethod.FirstSegment,
+                  (int)LgTarget.e_InstructionType.ProcStart,
+                  (int)MotionType.Joint,
                   false));
 
             // The middle frame is the circle point, built from start, circle point and end.
@@ -1427,7 +1427,7 @@ namespace ProcessPac.CreateForms
                   posInputs[3].Position,
                   posInputs[2].FaceNormal,
                   64,
-                  (int)MoveInstruction.MotionType.Circular,
+                  (int)MotionType.Circular,
                   true));
 
             GeometryPositions.Add(
@@ -1435,9 +1435,9 @@ namespace ProcessPac.CreateForms
                   posInputs[3].Position,
                   posInputs[1].Position,
                   posInputs[2].FaceNormal,
-                  (int)Path.PathUseTool.NewTool,
-                  (int)Path.PathUseWobj.NewWobj,
-                  (int)MoveInstruction.MotionType.Circular,
+                  (int)PositionData.eCalcMethod.LastSegment,
+                  (int)LgTarget.e_InstructionType.ProcEnd,
+                  (int)MotionType.Circular,
                   false));
 
             // For the circular case the frames are passed through the path math. Any reference
@@ -1572,7 +1572,7 @@ namespace ProcessPac.CreateForms
       {
          try
          {
-            m_pickCursor = new Cursor(new MemoryStream(Resources.editpick));
+            m_pickCursor = new Cursor(new MemoryStream(Properties.Resources.editpick));
          }
          catch (Exception e)
          {
@@ -1595,7 +1595,7 @@ namespace ProcessPac.CreateForms
          string WObjName = LgTask.Task.ActiveWorkObject.Name;
          string ToolName = LgTask.Task.ActiveTool.Name;
 
-         if ( Item.ItemType == (int)ePathItemType.Target )
+         if ( Item.ItemType == (int)PathItem.eType.Target )
          {
             // For a target item, the target's own work object and tool become the preselection.
             // Otherwise the nearest earlier motion item is used, falling back to the task's active
@@ -1679,7 +1679,7 @@ namespace ProcessPac.CreateForms
          {
             string FoundProcessName = null;
             string ProcessName = _PathFile.XmlRapidDescription.ProcessSectionDescription.PpProcessName;
-            string[] PpProcessNames = LgTask.GetNamesForAllPpProcesses();
+            System.Collections.ArrayList PpProcessNames = LgTask.GetNamesForAllPpProcesses();
             foreach (string N in PpProcessNames)
             {
                if (N == ProcessName)
@@ -1871,7 +1871,7 @@ namespace ProcessPac.CreateForms
             }
          }
 
-         if (Desc.ReferenceType == (int)PpXmlRapidDescription.e_ImportRefType.InputAt)
+         if (Desc.ReferenceType == (int)PpPathFile.eReferenceType.RcsFirstProcessStart)
          {
             // Index 3 is the manual-input entry added above. A template import locks the choice
             // there.
@@ -1882,7 +1882,7 @@ namespace ProcessPac.CreateForms
                m_ImportReference.Enabled = false;
             }
          }
-         else if (Desc.ReferenceType == (int)PpXmlRapidDescription.e_ImportRefType.CreateNew)
+         else if (Desc.ReferenceType == (int)PpPathFile.eReferenceType.WorkObject)
          {
             m_ImportReference.SelectedIndex = I;
             EnableDataInput(false);
@@ -1989,17 +1989,17 @@ namespace ProcessPac.CreateForms
       private bool IsValidCircleSegment()
       {
          bool RetVal = false;
-         Vector3 CirclePoint1, CirclePoint2;
-         double CircleRadie;
+         Vector3 CirclePoint1 = new Vector3(), CirclePoint2 = new Vector3();
+         double CircleRadie = 0;
          try
          {
             if( MathFunctions.ThreePointCircle(
                          posInputs[0].Position, 
                          posInputs[1].Position, 
                          posInputs[3].Position,
-                         out CircleRadie,
-                         out CirclePoint1,
-                         out CirclePoint2) == true)
+                         ref CircleRadie,
+                         ref CirclePoint1,
+                         ref CirclePoint2) == true)
             {
                Vector3 Line1 = posInputs[0].Position.Subtract(CirclePoint1);
                Line1.Normalize();

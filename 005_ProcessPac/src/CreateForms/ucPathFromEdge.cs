@@ -13,7 +13,6 @@ using ProcessPac.PathGeneration;
 using ProcessPac.PathViews;
 using ProcessPac.ppUserControls;
 using ProcessPac.ppSupport;
-using ProcessPac.ppAddIn;
 using ProcessPac.ObjectLogic;
 
 namespace ProcessPac.CreateForms

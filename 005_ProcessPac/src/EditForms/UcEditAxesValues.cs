@@ -70,7 +70,7 @@ namespace ProcessPac.EditForms
 		/// </summary>
 		void Control_LostFocus(object sender, EventArgs e)
 		{
-			if (!_blockEventFlag && UndoEventData != null && UndoEventData.Action == eUndoAction.Record)
+			if (!_blockEventFlag && UndoEventData != null && UndoEventData.Action == (int)PathViews.PathViewEventData.eAction.Start)
 			{
 				tiUndoEnd.Stop();       // If Timer was already running... Stop it
 				Control SenderControl = (Control)sender;
@@ -88,9 +88,9 @@ namespace ProcessPac.EditForms
 			tiUndoEnd.Stop();      // If Timer was already running... Stop it
 
 			UndoEventData.ObjectName = ObjectName;
-			if (UndoEventData.Action != eUndoAction.Record)
+			if (UndoEventData.Action != (int)PathViews.PathViewEventData.eAction.Start)
 			{
-				UndoEventData.Action = eUndoAction.Record;
+				UndoEventData.Action = (int)PathViews.PathViewEventData.eAction.Start;
 				if (UndoHandler != null)
 				{
 					UndoHandler(this, UndoEventData);
@@ -104,9 +104,9 @@ namespace ProcessPac.EditForms
 		/// </summary>
 		private void UndoEnd()
 		{
-			if (UndoEventData != null && UndoEventData.Action == eUndoAction.Record)
+			if (UndoEventData != null && UndoEventData.Action == (int)PathViews.PathViewEventData.eAction.Start)
 			{
-				UndoEventData.Action = eUndoAction.RecordEnd;
+				UndoEventData.Action = (int)PathViews.PathViewEventData.eAction.End;
 				if (UndoHandler != null)
 				{
 					UndoHandler(this, UndoEventData);
@@ -637,7 +637,7 @@ namespace ProcessPac.EditForms
 			base.ActivateControl(View);
 
 			PathItem PItem = View.ActivePathItem;
-			if (View.RangeSelected || PItem == null || !PItem.IsValid || PItem.ItemType == (int)ptPathItemType.Comment)
+			if (View.RangeSelected || PItem == null || !PItem.IsValid || PItem.ItemType == (int)PathItem.eType.PathDivider)
 			{
 				DeactivateControl();
 				return;
@@ -654,11 +654,11 @@ namespace ProcessPac.EditForms
 			bool UsesExternalAxes = false;
 			bool[] EnableExtAxSlider = new bool[6];
 
-			UndoEventData = new PathViewEventData(eUndoAction.On, View.TaskName + " " + Text);
+			UndoEventData = new PathViewEventData((int)PathViews.PathViewEventData.eAction.None, View.TaskName + " " + Text);
 
 			// A MoveL target has no stored robot joints, so only floor and gantry units in
 			// automatic activation get sliders here.
-			if (PItem.ItemType == (int)ptPathItemType.MoveL)
+			if (PItem.ItemType == (int)PathItem.eType.Target)
 			{
 				ExternalAxesValues = PItem.LgTarget.Target.RobTarget.GetExternalAxes(true);
 				RsTask task = LgTask.GetRsTask(PItem.PathProcedure);
@@ -709,7 +709,7 @@ namespace ProcessPac.EditForms
 					}
 				}
 			}
-			else if (PItem.ItemType == (int)ptPathItemType.MoveAbsJ)
+			else if (PItem.ItemType == (int)PathItem.eType.JointTarget)
 			{
 				ExternalAxesValues = PItem.JointTarget.GetExternalAxes(true);
 				RsTask task = LgTask.GetRsTask(PItem.PathProcedure);

@@ -2,13 +2,15 @@ using System;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using ABB.Robotics.RobotStudio.Quantity;
+using static ABB.Robotics.RobotStudio.Quantity;
 using ABB.Robotics.RobotStudio.Stations.Forms;
 using ABB.Robotics.Math;
 using ABB.Robotics.RobotStudio.Stations;
 using ABB.Robotics.Controllers.RapidDomain;
 using ProcessPac.ObjectLogic;
 using ProcessPac.PathViews;
+
+using static ProcessPac.ppSupport.PpMoveInstructionGeneric;
 
 namespace ProcessPac.EditForms
 {
@@ -203,7 +205,7 @@ namespace ProcessPac.EditForms
         /// </summary>
         private bool IsValidPathItem(ppUserControls.PathItem Item)
         {
-            if (Item.ItemType == ppUserControls.eViewItemType.Instruction)
+            if (Item.ItemType == (int)ppUserControls.PathItem.eType.Target)
             {
                 if (Item.LgTarget.IsProcessSection)
                     return true;
@@ -334,8 +336,8 @@ namespace ProcessPac.EditForms
             ClientSize = new System.Drawing.Size(ClientSize.Width, m_Cancel.Top + m_Cancel.Height + InterfaceHelper.BottomBorder);
             this.Layout += new LayoutEventHandler(FormModifyOffset_Layout);
 
-            InterfaceHelper.DefineButton(this, m_Cancel, eButtonType.Cancel, 10);
-            InterfaceHelper.DefineButton(this, m_OK, eButtonType.OK, 10);
+            InterfaceHelper.DefineButton(this, m_Cancel, (int)eInterfaceButtonType.Cancel, 10);
+            InterfaceHelper.DefineButton(this, m_OK, (int)eInterfaceButtonType.OK, 10);
 
             this.ResumeLayout(true);
             _blockEventFlag = false;

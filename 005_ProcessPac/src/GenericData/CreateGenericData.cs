@@ -35,7 +35,7 @@ namespace ProcessPac.GenericData
                     if (GenericData.ModuleName != GenericDataDescription.ModuleName)
                     {
                         Updated = true;
-                        LgGenericData.SyncToModuleSetting = (int)ProcessPac.ppSupport.AppSettings.SyncToModule.User;
+                        LgGenericData.SyncToModuleSetting = (int)ProcessPac.ObjectLogic.LgGenericDataDeclaration.eSyncToModuleSetting.DefinedModule;
                         GenericData.ModuleName = GenericDataDescription.ModuleName;
                     }
 
@@ -43,7 +43,7 @@ namespace ProcessPac.GenericData
                     if(GenericDataDescription.ModuleName == _LgTask.VcProcDataModuleName)
                     {
                         Updated = true;
-                        LgGenericData.SyncToModuleSetting = (int)ProcessPac.ppSupport.AppSettings.SyncToModule.Process;
+                        LgGenericData.SyncToModuleSetting = (int)ProcessPac.ObjectLogic.LgGenericDataDeclaration.eSyncToModuleSetting.ProcDataModule;
                         GenericData.ModuleName = GenericDataDescription.ModuleName;
                     }
 
@@ -51,7 +51,7 @@ namespace ProcessPac.GenericData
                     if(GenericDataDescription.ModuleName == _LgTask.VcCalibDataModuleName)
                     {
                         Updated = true;
-                        LgGenericData.SyncToModuleSetting = (int)ProcessPac.ppSupport.AppSettings.SyncToModule.Calibrational;
+                        LgGenericData.SyncToModuleSetting = (int)ProcessPac.ObjectLogic.LgGenericDataDeclaration.eSyncToModuleSetting.CalibDataModule;
                         GenericData.ModuleName = GenericDataDescription.ModuleName;
 
                     }
@@ -115,15 +115,15 @@ namespace ProcessPac.GenericData
                 // user module.
                 if(GenericDataDescription.ModuleName == _LgTask.VcProcDataModuleName)
                 {
-                    GenericDataDescription.SyncToModuleSetting = (int)ProcessPac.ppSupport.AppSettings.SyncToModule.Process;
+                    GenericDataDescription.SyncToModuleSetting = (int)ProcessPac.ObjectLogic.LgGenericDataDeclaration.eSyncToModuleSetting.ProcDataModule;
                 }
                 else if (GenericDataDescription.ModuleName == _LgTask.VcCalibDataModuleName)
                 {
-                    GenericDataDescription.SyncToModuleSetting = (int)ProcessPac.ppSupport.AppSettings.SyncToModule.Calibrational;
+                    GenericDataDescription.SyncToModuleSetting = (int)ProcessPac.ObjectLogic.LgGenericDataDeclaration.eSyncToModuleSetting.CalibDataModule;
                 }
                 else
                 {
-                    GenericDataDescription.SyncToModuleSetting = (int)ProcessPac.ppSupport.AppSettings.SyncToModule.User;
+                    GenericDataDescription.SyncToModuleSetting = (int)ProcessPac.ObjectLogic.LgGenericDataDeclaration.eSyncToModuleSetting.DefinedModule;
                 }
 
                 // The overload used here passes no name list, so no renaming happens before the
@@ -172,7 +172,7 @@ namespace ProcessPac.GenericData
         public bool CreateNew(ProcessPac.ObjectLogic.PpGenericDataDescription GenericData, bool ShowUserMessage, ProcessPac.PathImportExport.PpAllRapidNames RapidNames, bool CreateNewProgramData)
         {
             string NewRapidName;
-            if ((CreateNewProgramData == true) && (RapidNames != null) && (GenericData.SyncToModuleSetting == (int)ProcessPac.ppSupport.AppSettings.SyncToModule.ProgramData))
+            if ((CreateNewProgramData == true) && (RapidNames != null) && (GenericData.SyncToModuleSetting == (int)ProcessPac.ObjectLogic.LgGenericDataDeclaration.eSyncToModuleSetting.ProgramModule))
             {
                 if (RapidNames.NameHasBeenDefined(GenericData.DataName) == false)
                 {
@@ -261,19 +261,19 @@ namespace ProcessPac.GenericData
                         // treated as a user module declaration.
                         if (GenericData.SyncToProgramModule == true)
                         {
-                            LgGenericDataDec.SyncToModuleSetting = (int)ProcessPac.ppSupport.AppSettings.SyncToModule.ProgramData;
+                            LgGenericDataDec.SyncToModuleSetting = (int)ProcessPac.ObjectLogic.LgGenericDataDeclaration.eSyncToModuleSetting.ProgramModule;
                         }
                         else if (GenericData.SyncToProcDataModule == true)
                         {
-                            LgGenericDataDec.SyncToModuleSetting = (int)ProcessPac.ppSupport.AppSettings.SyncToModule.Process;
+                            LgGenericDataDec.SyncToModuleSetting = (int)ProcessPac.ObjectLogic.LgGenericDataDeclaration.eSyncToModuleSetting.ProcDataModule;
                         }
                         else if (GenericData.SyncToCalibDataModule == true)
                         {
-                            LgGenericDataDec.SyncToModuleSetting = (int)ProcessPac.ppSupport.AppSettings.SyncToModule.Calibrational;
+                            LgGenericDataDec.SyncToModuleSetting = (int)ProcessPac.ObjectLogic.LgGenericDataDeclaration.eSyncToModuleSetting.CalibDataModule;
                         }
                         else
                         {
-                            LgGenericDataDec.SyncToModuleSetting = (int)ProcessPac.ppSupport.AppSettings.SyncToModule.User;
+                            LgGenericDataDec.SyncToModuleSetting = (int)ProcessPac.ObjectLogic.LgGenericDataDeclaration.eSyncToModuleSetting.DefinedModule;
                         }
 
                         string ModuleName = LgGenericDataDec.GenericDataDeclaration.ModuleName;

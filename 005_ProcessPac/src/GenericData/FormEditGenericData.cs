@@ -230,7 +230,7 @@ namespace ProcessPac.GenericData
 					{
 						switch(dataComponent.AtomicDataType)
 						{
-							case DataType.BoolData:
+							case (int)PpRapidExpressionEditor.eRapidAtomicDataType.BOOL:
 								ComboBox	cmbBox = new ComboBox();
 
 								cmbBox.DropDownStyle = ComboBoxStyle.DropDownList;
@@ -264,7 +264,7 @@ namespace ProcessPac.GenericData
 								m_DataComponentList.Controls.Add(cmbBox);
 								break;
 
-							case DataType.NumData:
+							case (int)PpRapidExpressionEditor.eRapidAtomicDataType.NUM:
 								// Numbers with enumerations use a combo box; when only enumerated
 								// values are allowed the box is a fixed list, otherwise free text
 								// is also accepted and validated.
@@ -351,7 +351,7 @@ namespace ProcessPac.GenericData
 								}
 								break;
 
-							case DataType.StringData:
+							case (int)PpRapidExpressionEditor.eRapidAtomicDataType.STRING:
 								// A non-empty ListDataTypeName makes the field a pick list of data
 								// names of that type in the task.
 								if(dataComponent.StringDataDescriptor.ListDataTypeName != "")
@@ -465,11 +465,11 @@ namespace ProcessPac.GenericData
 
 						switch(dataComponent.AtomicDataType)
 						{
-							case DataType.BoolData:
+							case (int)PpRapidExpressionEditor.eRapidAtomicDataType.BOOL:
 								valueLabel.Width = pvCalcObjectWidth(headerLabel, 75);
 								break;
 
-							case DataType.NumData:
+							case (int)PpRapidExpressionEditor.eRapidAtomicDataType.NUM:
 								if(dataComponent.NumDataDescriptor.Enumerations.Enabled)
 								{
 									valueLabel.Width = pvCalcObjectWidth(headerLabel, 150);
@@ -480,7 +480,7 @@ namespace ProcessPac.GenericData
 								}
 								break;
 
-							case DataType.StringData:
+							case (int)PpRapidExpressionEditor.eRapidAtomicDataType.STRING:
 								valueLabel.Width = pvCalcObjectWidth(headerLabel, 200);
 								break;
 

@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Windows.Forms.Integration;
-using Xceed.Wpf.Toolkit.Core;
 using ProcessPac.PpSettingCtrl;
 
 namespace HostWpfUserControl

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Environment;
-using ProcessPac.Common.Defines;
 using ProcessPac.PpSettingCtrl;
 using ProcessPac.GUISupport;
 using ProcessPac;

@@ -11,9 +11,7 @@ using System.Xml;
 
 // Using RobotStudio
 using ABB.Robotics.RobotStudio;
-using ABB.Robotics.RobotStudio.Simulation;
 using ABB.Robotics.RobotStudio.Controllers;
-using ABB.Robotics.RobotStudio.Collision;
 using ABB.Robotics.RobotStudio.Stations;
 
 

@@ -1,6 +1,5 @@
 using System;
 using ProcessPac.ppSupport;
-using ProcessPac.Commands;
 
 
 namespace ProcessPac.InstTemplates

@@ -4,7 +4,6 @@ using System.Xml.Serialization;
 using System;
 using System.Windows.Forms;
 using ProcessPac.ppSupport;
-using ProcessPac.Commands;
 
 
 namespace ProcessPac.InstTemplates

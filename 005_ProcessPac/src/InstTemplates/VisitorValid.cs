@@ -1,5 +1,4 @@
 using ProcessPac.ppSupport;
-using ProcessPac.Commands;
 
 
 namespace ProcessPac.InstTemplates

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using System.IO;
 using ProcessPac.ppSupport;
-using ProcessPac.Commands;
 
 
 namespace ProcessPac.InstTemplates

@@ -9,7 +9,6 @@ using System.ComponentModel;
 using ABB.Robotics.Math;
 using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Controllers;
-using ABB.Robotics.RobotStudio.Enums;
 using ABB.Robotics.RobotStudio.Environment;
 using ABB.Robotics.RobotStudio.Stations;
 using ABB.Robotics.RobotStudio.Stations.Forms;
@@ -18,7 +17,6 @@ using ProcessPac;
 using ProcessPac.PathViews;
 using ProcessPac.ObjectLogic;
 using ProcessPac.ppUserControls;
-using ProcessPac.ppSensorSupport;
 using ProcessPac.ModifyUserControls;
 using ProcessPac.ppSupport;
 

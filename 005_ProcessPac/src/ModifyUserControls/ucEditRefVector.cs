@@ -100,8 +100,8 @@ namespace ProcessPac.ModifyUserControls
             this._AirVectPosInputData[0] = new PosInputData(ResManager.GetString("Label_Text_POSITION"), InterfaceHelper.TextVectorIndex(0) + " " + InterfaceHelper.Textvector, 0, 5, false, false, true);
             this._AirVectPosInputData[2] = new PosInputData(ResManager.GetString("Label_Text_POSITION"), InterfaceHelper.TextVectorIndex(2) + " " + InterfaceHelper.Textvector, 16, 0, false, false, true);
             top += this.m_RefVectPos.Height + 4;
-            InterfaceHelper.DefineButton(this, this.m_Cancel, eUserControlButtons.Cancel, -1);
-            InterfaceHelper.DefineButton(this, this.m_Apply, eUserControlButtons.Ok, -1);
+            InterfaceHelper.DefineButton(this, this.m_Cancel, (int)eInterfaceButtonType.Cancel, -1);
+            InterfaceHelper.DefineButton(this, this.m_Apply, (int)eInterfaceButtonType.OK, -1);
             this.m_Cancel.Location = new Point(base.ClientSize.Width - this.m_Cancel.Width - 50, top);
             this.m_Apply.Location = new Point(this.m_Cancel.Left - this.m_Apply.Width - 4, this.m_Cancel.Top);
             base.MinimumSize = new Size(3 * this.m_Cancel.Width + 48, 100);
@@ -120,7 +120,7 @@ namespace ProcessPac.ModifyUserControls
         {
             base.ActivateControl(View);
             PathItem activePathItem = View.ActivePathItem;
-            if (View.RangeSelected || activePathItem == null || !activePathItem.IsValid || activePathItem.ItemType == PathItem.eItemType.Wait || activePathItem.ItemType != PathItem.eItemType.Move)
+            if (View.RangeSelected || activePathItem == null || !activePathItem.IsValid || activePathItem.ItemType == (int)PathItem.eType.WaitSyncTask || activePathItem.ItemType != (int)PathItem.eType.Target)
             {
                 this.DeactivateControl();
                 return;

@@ -7,6 +7,7 @@ using ABB.Robotics.RobotStudio.Stations.Forms;
 using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Stations;
 using ABB.Robotics.Math;
+using ProcessPac.ppUserControls;
 
 namespace ProcessPac.ModifyUserControls
 {
@@ -39,7 +40,7 @@ namespace ProcessPac.ModifyUserControls
 		bool _ValidSelection = false;
 
 		ProcessPac.ObjectLogic.LgTargetMath Data = null;
-		public Matrix4 Reference = null;
+		public Matrix4 Reference;
 		private ReferenceComboBox m_RefCoordSystem;
 		private Label m_lbRefCoordSystem;
 		private TreeView m_MaskSel;
@@ -460,7 +461,7 @@ namespace ProcessPac.ModifyUserControls
 		{
 			// Only targets can be edited, and only when they lie in a process section or have
 			// instruction type 1.
-			if (Item.ItemType == (int)ProcessPac.ppUserControls.ItemType.Target)
+			if (Item.ItemType == (int)ProcessPac.ppUserControls.PathItem.eType.Target)
 			{
 				if (Item.LgTarget.IsProcessSection)
 					return true;

@@ -12,6 +12,8 @@ using ABB.Robotics.RobotStudio.Stations;
 using ABB.Robotics.RobotStudio.Stations.Forms;
 using ProcessPac.ObjectLogic;
 
+using static ProcessPac.ppSupport.PpMoveInstructionGeneric;
+
 namespace ProcessPac.ModifyUserControls
 {
     public partial class ucModifyRcsRot : ProcessPac.PathViews.CommonUCInterface
@@ -344,8 +346,8 @@ namespace ProcessPac.ModifyUserControls
 
             this.ClientSize = new System.Drawing.Size(this.ClientSize.Width, Top + InterfaceHelper.BottomBorder);
 
-            InterfaceHelper.DefineButton(this, this.m_Cancel, (int)ppUserControls.eButtons.Cancel, 10);
-            InterfaceHelper.DefineButton(this, this.m_OK, (int)ppUserControls.eButtons.Ok, 10);
+            InterfaceHelper.DefineButton(this, this.m_Cancel, (int)eInterfaceButtonType.Cancel, 10);
+            InterfaceHelper.DefineButton(this, this.m_OK, (int)eInterfaceButtonType.OK, 10);
 
             this.m_RefCoordSystem.SelectionChanged += new EventHandler(m_RefCoordSystem_SelectionChanged);
             this.m_RefCoordSystem.ShowGraphicalFrame = false;
@@ -664,7 +666,7 @@ namespace ProcessPac.ModifyUserControls
         /// </summary>
         private bool IsValidPathItem(ppUserControls.PathItem Item)
         {
-            if (Item.ItemType == (int)ppUserControls.PathView.ItemType.Instruction)
+            if (Item.ItemType == (int)ppUserControls.PathItem.eType.Target)
                 if (Item.LgTarget.IsProcessSection)
                     return true;
                 else

@@ -6,20 +6,18 @@ using System.Windows.Forms;
 using ABB.Robotics.Math;
 using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Environment;
-using ABB.Robotics.RobotStudio.Forms;
 using ABB.Robotics.RobotStudio.Stations;
 using ABB.Robotics.RobotStudio.Stations.Forms;
 using ProcessPac.ObjectLogic;
 using ProcessPac.PathViews;
 using ProcessPac.ppUserControls;
-using ProcessPac.GetValsAux;
 using System.ComponentModel;
-using ABB.Robotics.RobotStudio.Services;
 
-using RG=RobotStudio.Services.Kinematics;
 using Path = System.IO.Path;
-using Length = ABB.Robotics.RobotStudio.Quantity.Length;
+using static ABB.Robotics.RobotStudio.Quantity;
 
+
+using static ProcessPac.ppSupport.PpMoveInstructionGeneric;
 
 namespace ProcessPac.ModifyUserControls
 {
@@ -200,8 +198,8 @@ namespace ProcessPac.ModifyUserControls
         public bool IsValidInstructionType(int InstructionType)
         {
             // MoveC and Undefined are rejected; every other instruction type is accepted.
-            if (InstructionType == (int)TargetTypes.MoveC ||
-                InstructionType == (int)TargetTypes.Undefined)
+            if (InstructionType == (int)eInstructionType.CirclePoint ||
+                InstructionType == (int)LgTarget.e_InstructionType.None)
                 return false;
             else
                 return true;
@@ -426,13 +424,13 @@ namespace ProcessPac.ModifyUserControls
         /// </summary>
         private bool IsValidPathItem(PathItem Item)
         {
-            if (Item.ItemType == PathItemType.Target)
+            if (Item.ItemType == (int)PathItem.eType.Target)
             {
                 if (Item.LgTarget.IsProcessSection)
                 {
                     return true;
                 }
-                else if (Item.LgTarget.InstructionType == (int)TargetTypes.MoveL)
+                else if (Item.LgTarget.InstructionType == (int)LgTarget.e_InstructionType.Air)
                 {
                     return true;
                 }

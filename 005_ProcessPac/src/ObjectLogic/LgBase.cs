@@ -3,7 +3,6 @@ using ABB.Robotics.RobotStudio.Environment;
 using ABB.Robotics.RobotStudio.Stations;
 using ABB.Robotics.RobotStudio.Stations.Forms;
 using ProcessPac.ppSupport;
-using RobotStudio.Services.Kinematics;
 using System.Timers;
 using System.Windows.Forms;
 using System.Xml.Serialization;

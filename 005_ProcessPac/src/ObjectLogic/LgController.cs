@@ -193,9 +193,9 @@ namespace ProcessPac.ObjectLogic
 				MechUnits = RsIrc5Controller.FindMechanicalUnitsByTask(CurTask);
 				if (MechUnits.Length > 0)
 				{
-					if (CurTask.Mechanism.MechanismType == MechanismType.SerialArm)
+					if (CurTask.Mechanism.MechanismType == MechanismType.Robot)
 					{
-						NewItem = new PpRsTaskInfo(CurTask, Count, CtrlIndex, i, MechanismType.SerialArm);
+						NewItem = new PpRsTaskInfo(CurTask, Count, CtrlIndex, i, MechanismType.Robot);
 						Count++;
 						Items.Add(NewItem);
 					}
@@ -206,7 +206,7 @@ namespace ProcessPac.ObjectLogic
 							if (MechUnits[n].MechanicalUnitType == MechanicalUnitType.Robot ||
 								MechUnits[n].MechanicalUnitType == MechanicalUnitType.Arm)
 							{
-								NewItem = new PpRsTaskInfo(CurTask, Count, CtrlIndex, i, MechanismType.Normal);
+								NewItem = new PpRsTaskInfo(CurTask, Count, CtrlIndex, i, MechanismType.Robot);
 								Count++;
 								Items.Add(NewItem);
 								break;

@@ -1,7 +1,5 @@
 using ABB.Robotics.RobotStudio;
-using ABB.Robotics.RobotStudio.Controllers.FileSystem;
 using ABB.Robotics.RobotStudio.Environment;
-using ABB.Robotics.RobotStudio.Services.RapidObjects;
 using ABB.Robotics.RobotStudio.Stations;
 using ABB.Robotics.RobotStudio.Stations.Forms;
 using ProcessPac.OtherForms;

@@ -25,7 +25,7 @@ namespace ProcessPac.ObjectLogic
 		{
 			get
 			{
-				if (Mechanism.MechanismType == MechanismType.SerialArm)
+				if (Mechanism.MechanismType == MechanismType.Robot)
 				{
 					double[] StaticLo, StaticHi;
 					Mechanism.GetStaticJointLimits(out StaticLo, out StaticHi);
@@ -72,7 +72,7 @@ namespace ProcessPac.ObjectLogic
         {
             get
             {
-				if (Mechanism.MechanismType == MechanismType.SerialArm)
+				if (Mechanism.MechanismType == MechanismType.Robot)
 				{
 					double[] StaticLo, StaticHi;
 					Mechanism.GetStaticJointLimits(out StaticLo, out StaticHi);
@@ -127,7 +127,7 @@ namespace ProcessPac.ObjectLogic
 		{
 			RobotConfigurationTools.RobotConfiguration ConfigOut = new RobotConfigurationTools.RobotConfiguration();
 
-			if (Mechanism.MechanismType != MechanismType.SerialArm) 
+			if (Mechanism.MechanismType != MechanismType.Robot) 
 				return ConfigOut;
 
 			// When JointTarget is given, its robot axes and the configuration derived from them

@@ -816,7 +816,7 @@ namespace ProcessPac.ObjectLogic
 				}
 				else
 				{
-					return (int)ProcessPac.PPInstructionType.Process;
+					return (int)PpInstructionType.PpProcVia;
 				}
 			}
 			// Without a to-point nothing is written. Otherwise the circle point, or failing that
@@ -863,7 +863,7 @@ namespace ProcessPac.ObjectLogic
 		{
 			get
 			{
-				RsProcessTemplate JointProcTemplate;
+				RsInstructionTemplate JointProcTemplate;
 				try
 				{
 					JointProcTemplate = MoveInstruction.GetProcessTemplate().GetTemplate(MotionType.Joint);
@@ -888,7 +888,7 @@ namespace ProcessPac.ObjectLogic
 		{
 			get
 			{
-				RsProcessTemplate JointProcTemplate;
+				RsInstructionTemplate JointProcTemplate;
 				try
 				{
 					JointProcTemplate = MoveInstruction.GetProcessTemplate().GetTemplate(MotionType.Linear);
@@ -913,7 +913,7 @@ namespace ProcessPac.ObjectLogic
 		{
 			get
 			{
-				RsProcessTemplate JointProcTemplate;
+				RsInstructionTemplate JointProcTemplate;
 				try
 				{
 					JointProcTemplate = MoveInstruction.GetProcessTemplate().GetTemplate(MotionType.Circular);

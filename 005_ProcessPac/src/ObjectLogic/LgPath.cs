@@ -440,7 +440,7 @@ namespace ProcessPac.ObjectLogic
 
             try
             {
-                RsInstructionTemplate InstTempl = MoveInstruction.GetProcessTemplate();
+                RsProcessTemplate InstTempl = MoveInstruction.GetProcessTemplate();
             }
             catch
             {

@@ -4,6 +4,11 @@ namespace ProcessPac.ObjectLogic
 {
 	public class LgTargetMath
 	{
+		/// <summary>
+		/// The target the frames were read from; null when built from matrices.
+		/// </summary>
+		public ABB.Robotics.RobotStudio.Stations.RsTarget RsTarget { get; private set; }
+
 		public LgTargetMath()
 		{
 			m_RefMatrix = new ABB.Robotics.Math.Matrix4(new ABB.Robotics.Math.Vector3());
@@ -32,6 +37,7 @@ namespace ProcessPac.ObjectLogic
 		/// </summary>
 		public LgTargetMath(ABB.Robotics.RobotStudio.Stations.RsTarget Target)
 		{
+			RsTarget = Target;
 			// Init m_RefMatrix
 			m_RefMatrix = Target.ReferenceFrame.GlobalMatrix;
 			// Force Ref matrix to be rigid

@@ -18,7 +18,6 @@ using ABB.Robotics.RobotStudio.Stations;
 
 using ProcessPac.ppSupport;
 using ProcessPac.OtherForms;
-using ProcessPac.Extensions.EventArgsPopups;
 using ProcessPac.TreeViewNodeData;
 using ProcessPac.PathImportExport;
 
@@ -281,7 +280,7 @@ namespace ProcessPac.ObjectLogic
         /// Deactivates first and activates afterwards, so units that must not be active together
         /// are never switched on at the same time.
         /// </summary>
-        public bool SetMechanicalUnitActivationMode(ppActiveMechUnits ActiveMechUnits)
+        public bool SetMechanicalUnitActivationMode(PpActiveMechUnits ActiveMechUnits)
         {
             bool Success = true;
             RsMechanicalUnit[] MechUnitList = RsIrc5Controller.FindMechanicalUnitsByTask(Task);
@@ -289,7 +288,7 @@ namespace ProcessPac.ObjectLogic
             {
                 // Only units that allow deactivation are changed. The others keep their current
                 // mode.
-                if (Mechanism.DeactivationAllowed && Mechanism.ActivationMode == MechanicalUnitActivationMode.Activated &&
+                if (Mechanism.DeactivationAllowed && Mechanism.ActivationMode == MechanicalUnitActivationMode.Active &&
                              !ActiveMechUnits.Contains(Mechanism.Name))
                 {
                     Mechanism.ActivationMode = MechanicalUnitActivationMode.Deactivated;
@@ -299,10 +298,10 @@ namespace ProcessPac.ObjectLogic
             {
                 if (Mechanism.DeactivationAllowed && Mechanism.ActivationMode == MechanicalUnitActivationMode.Deactivated && ActiveMechUnits.Contains(Mechanism.Name))
                 {
-                    Mechanism.ActivationMode = MechanicalUnitActivationMode.Activated;
+                    Mechanism.ActivationMode = MechanicalUnitActivationMode.Active;
                     // The activation mode is read back, because setting it may not take effect. A
                     // refused activation is reported and makes the result false.
-                    if (Mechanism.ActivationMode != MechanicalUnitActivationMode.Activated)
+                    if (Mechanism.ActivationMode != MechanicalUnitActivationMode.Active)
                     {
                         Success = false;
                         string[] Messages = new string[2] { Mechanism.Mechanism.Name, ResManager.GetString("OUTPUT_NotAbleToActivate") + ": " + Mechanism.Name };
@@ -995,12 +994,12 @@ namespace ProcessPac.ObjectLogic
             {
                 if (Mechanism.MechanicalUnitType == MechanicalUnitType.TrackOrPositioner || Mechanism.MechanicalUnitType == MechanicalUnitType.Robot)
                 {
-                    if (Mechanism.ActivationMode == MechanicalUnitActivationMode.Activated)
+                    if (Mechanism.ActivationMode == MechanicalUnitActivationMode.Active)
                     {
                         double[] JointValues = Mechanism.Mechanism.GetJointValues();
                         int[] MechanismJointIndex = Mechanism.GetMechanismJointIndex();
                         int[] LogicalAxis = Mechanism.GetLogicalAxis();
-                        int[] MechanismJointType = Mechanism.Mechanism.GetJointTypes();
+                        JointType[] MechanismJointType = Mechanism.Mechanism.GetJointTypes();
                         // MechanismJointIndex and LogicalAxis are parallel arrays. Each joint
                         // value is stored under the logical axis it maps to.
                         for (int i = 0; i < MechanismJointIndex.Length; i++)
@@ -2039,7 +2038,7 @@ namespace ProcessPac.ObjectLogic
         public string GetJointTargetName(string Prefix)
         {
            // Starts at the joint target count plus one.
-           int JointTargetCount = Task.FindDataDeclarationsByType(typeof(RsJointTarget)).Length;
+           int JointTargetCount = Task.FindDataDeclarationsByType(typeof(RsJointTarget)).Count;
             JointTargetCount++;
             // Joint target names use an underscore before the index, for example "jt_3", unlike
             // robtarget names.

@@ -280,7 +280,7 @@ namespace ProcessPac.Operations
         private double[] RobotAxisValues(PathItem Item)     
         {
             double[] RobAxesValues = new double[6];
-            if (Item.ItemType == ItemType.Target)
+            if (Item.ItemType == (int)PathItem.eType.Target)
             {
                 // With active external axes, these are moved to the item first, because the
                 // inverse kinematics depends on where they are.
@@ -293,7 +293,7 @@ namespace ProcessPac.Operations
                     MainClass.OutputLog("CalculateInverseKinematics failed");
                 }
             }
-            else if (Item.ItemType == ItemType.Joint)
+            else if (Item.ItemType == (int)PathItem.eType.JointTarget)
             {
                 RobotAxisValues Axval = Item.JointTarget.GetRobotAxes(true);
                 RobAxesValues = Axval.GetAxisValues();
@@ -304,12 +304,12 @@ namespace ProcessPac.Operations
         {
             // Item types other than Target or Joint give six zeros.
             double[] ExtAxesValues = new double[6];
-            if (Item.ItemType == ItemType.Target)
+            if (Item.ItemType == (int)PathItem.eType.Target)
             {
                 ExternalAxisValues Axval = Item.LgTarget.Target.RobTarget.GetExternalAxes(true);
                 ExtAxesValues = Axval.GetAxisValues();
             }
-            else if (Item.ItemType == ItemType.Joint)
+            else if (Item.ItemType == (int)PathItem.eType.JointTarget)
             {
                 ExternalAxisValues Axval = Item.JointTarget.GetExternalAxes(true);
                 ExtAxesValues = Axval.GetAxisValues();

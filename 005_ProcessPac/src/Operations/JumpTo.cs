@@ -119,7 +119,7 @@ namespace ProcessPac.Operations
 
                     // Only targets and joint targets hold a position; all other item types are
                     // passed over.
-                    if ((Item.ItemType & (ItemType.Target | ItemType.Joint)) != ItemType.None)
+                    if ((Item.ItemType & (int)(PathItem.eType.Target | PathItem.eType.JointTarget)) != (int)PathItem.eType.Any)
                     {
                         if (Item.Selected | Item.Marked)
                         {
@@ -274,7 +274,7 @@ namespace ProcessPac.Operations
             {
                 PathItem Item = (PathItem)_ItemLists.ActiveView.pnItemList.Controls[PathItemIndex];
 
-                if ((Item.ItemType & (ItemType.Target | ItemType.Joint)) != ItemType.None)
+                if ((Item.ItemType & (int)(PathItem.eType.Target | PathItem.eType.JointTarget)) != (int)PathItem.eType.Any)
                 {
                     // Moves the robot that moves the object (sync)
                     string MovedByTaskName = string.Empty;

@@ -91,7 +91,7 @@ namespace ProcessPac.Operations
                         }
                     }
                 }
-                else if ((Item.ItemType & ItemType.Target) != ItemType.None)
+                else if ((Item.ItemType & (int)PathItem.eType.Target) != (int)PathItem.eType.Any)
                 {
                     ExternalAxisValues ExtAxesValues = Item.LgTarget.Target.RobTarget.GetExternalAxes(true);
                     AllAxesMoved = JumpToHelper.MoveAllExtAxesMechs(RsTask, ExtAxesValues, MoveExtAxesOnly);
@@ -144,7 +144,7 @@ namespace ProcessPac.Operations
                         }
                     }
                 }
-                else if ((Item.ItemType & ItemType.Joint) != ItemType.None)
+                else if ((Item.ItemType & (int)PathItem.eType.JointTarget) != (int)PathItem.eType.Any)
                 {
                     ExternalAxisValues ExtAxesValues = Item.JointTarget.GetExternalAxes(true);
                     AllAxesMoved = MoveAllExtAxesMechs(RsTask, ExtAxesValues, MoveExtAxesOnly);

@@ -5,7 +5,6 @@ namespace ProcessPac.Optimization
     using System.Text;
     using System.Windows.Forms;
     using ProcessPac.PathViews;
-    using ProcessPac.PathControl;
     using ABB.Robotics.Math;
 
     /// <summary>

@@ -1,6 +1,5 @@
 using ABB.Robotics.RobotStudio.Stations;
 using ProcessPac.ppSupport;
-using ProcessPac.ppSupport.Dialogs;
 using System.Xml.Serialization;
 
 namespace ProcessPac.Optimization

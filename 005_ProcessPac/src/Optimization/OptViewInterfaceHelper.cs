@@ -1,13 +1,10 @@
 using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Environment;
 using ABB.Robotics.RobotStudio.Stations;
-using ABB.Robotics.RobotStudio.UI;
 using ProcessPac;
 using ProcessPac.ObjectLogic;
 using ProcessPac.OtherForms;
 using ProcessPac.ppSupport;
-using ProcessPac.ppSupport.Dialogs;
-using RobotStudio.Services.Tracing.Internal;
 using System.Runtime.CompilerServices;
 using System.Timers;
 using System.Windows;

@@ -668,13 +668,13 @@ namespace ProcessPac.Optimization
                 LgTarget.ClearCollisionFlagForRsTarget(lgTarget.Target);
                 switch (resultPt.ErrorType)
                 {
-                    case (MotionErrorType.NoErrorFound):
+                    case (MotionErrorType.None):
                         {
                             lgTarget.SetConfiguration(resultPt.ConfigData, newRC, ConfigurationStatus.UserDefined);
                             break;
                         }
-                    case (MotionErrorType.PointIsOutsideReach):
-                    case (MotionErrorType.PointIsOutOfRange):
+                    case (MotionErrorType.OutsideReach):
+                    case (MotionErrorType.OutOfRange):
                     case (MotionErrorType.Singularity):
                         {
                             lgTarget.Target.RobTarget.ConfigurationStatus = ConfigurationStatus.NotUpdated;
@@ -689,7 +689,7 @@ namespace ProcessPac.Optimization
                             break;
                         }
                     case (MotionErrorType.WristFlip):
-                    case (MotionErrorType.RotateExceeded90Deg):
+                    case (MotionErrorType.LargeJointChange):
                         {
                             lgTarget.Target.RobTarget.ConfigurationStatus = ConfigurationStatus.ChangedByOptimizer;
                             break;
@@ -949,17 +949,17 @@ namespace ProcessPac.Optimization
 
             foreach (ToolOrientOptResultViewData ptResView in m_listTOResultStatic)
             {
-                DrawErrorWithRange(objGraphics, ptResView.List_OutsideReach, MotionErrorType.PointIsOutsideReach);
-                DrawErrorWithRange(objGraphics, ptResView.List_OutOfRange, MotionErrorType.PointIsOutOfRange);
+                DrawErrorWithRange(objGraphics, ptResView.List_OutsideReach, MotionErrorType.OutsideReach);
+                DrawErrorWithRange(objGraphics, ptResView.List_OutOfRange, MotionErrorType.OutOfRange);
                 DrawErrorWithRange(objGraphics, ptResView.List_Singularity, MotionErrorType.Singularity);
-                DrawErrorWithRange(objGraphics, ptResView.List_Other, MotionErrorType.UnknownError);
+                DrawErrorWithRange(objGraphics, ptResView.List_Other, MotionErrorType.Other);
             }
 
             foreach (ToolOrientOptResultViewData ptResView in m_listTOResultDynamic)
             {
                 DrawErrorWithRange(objGraphics, ptResView.List_WristFlip, MotionErrorType.WristFlip);
-                DrawErrorWithRange(objGraphics, ptResView.List_LargeJointChange, MotionErrorType.RotateExceeded90Deg);
-                DrawErrorWithRange(objGraphics, ptResView.List_Other, MotionErrorType.UnknownError);
+                DrawErrorWithRange(objGraphics, ptResView.List_LargeJointChange, MotionErrorType.LargeJointChange);
+                DrawErrorWithRange(objGraphics, ptResView.List_Other, MotionErrorType.Other);
             }
 
             if (m_chkCollision.Checked)
@@ -1177,9 +1177,9 @@ namespace ProcessPac.Optimization
         /// <param name="errType">Type of error the list points show</param>
         private void DrawError(Graphics objGraphics, List<Point> listError, MotionErrorType errType)
         {
-            if (errType == (MotionErrorType.PointIsOutsideReach))
+            if (errType == (MotionErrorType.OutsideReach))
                 aGradientBrush = brushStatic1;
-            else if (errType == (MotionErrorType.PointIsOutOfRange))
+            else if (errType == (MotionErrorType.OutOfRange))
                 aGradientBrush = brushStatic2;
             else if (errType == (MotionErrorType.Singularity))
                 aGradientBrush = brushStatic3;
@@ -1187,7 +1187,7 @@ namespace ProcessPac.Optimization
                 aGradientBrush = brushCollision;
             else if (errType == (MotionErrorType.WristFlip))
                 aGradientBrush = brushDynamic5;
-            else if (errType == (MotionErrorType.RotateExceeded90Deg))
+            else if (errType == (MotionErrorType.LargeJointChange))
                 aGradientBrush = brushDynamic6;
             else
                 aGradientBrush = brushOther;
@@ -1376,6 +1376,7 @@ namespace ProcessPac.Optimization
             if (this.m_OptType == OptimizationType.TO)
             {
                 pvPrepareOptOrientData();
+                manager.TO_Curve.DeltaAngles = m_bsplineView.GetDiscreteVaules(m_listLgTarget.Count, false).ToArray();
             }
         }
 
@@ -1568,7 +1569,7 @@ namespace ProcessPac.Optimization
                         LgTarget.ClearCollisionFlagForRsTarget(lgTarget.Target);
                         switch (resultPt.ErrorType)
                         {
-                            case (MotionErrorType.NoErrorFound):
+                            case (MotionErrorType.None):
                                 {
                                     lgTarget.SetConfiguration(resultPt.ConfigData, newRC, ConfigurationStatus.UserDefined);
                                     if (rbDetector != null)
@@ -1585,15 +1586,15 @@ namespace ProcessPac.Optimization
                                     }
                                     break;
                                 }
-                            case (MotionErrorType.PointIsOutsideReach):
-                            case (MotionErrorType.PointIsOutOfRange):
+                            case (MotionErrorType.OutsideReach):
+                            case (MotionErrorType.OutOfRange):
                             case (MotionErrorType.Singularity):
                                 {
                                     lgTarget.Target.RobTarget.ConfigurationStatus = ConfigurationStatus.NotUpdated;
                                     break;
                                 }
                             case (MotionErrorType.WristFlip):
-                            case (MotionErrorType.RotateExceeded90Deg):
+                            case (MotionErrorType.LargeJointChange):
                                 {
                                     lgTarget.Target.RobTarget.ConfigurationStatus = ConfigurationStatus.ChangedByOptimizer;
                                     break;

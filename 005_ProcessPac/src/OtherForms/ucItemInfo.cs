@@ -282,7 +282,7 @@ namespace ProcessPac.OtherForms
 
             py += m_StickOut.Height + 8;
 
-            this.InterfaceHelper.DefineButton(this, m_Cancel, px, -1);
+            InterfaceHelper.DefineButton(this, m_Cancel, (int)eInterfaceButtonType.Cancel, -1);
             // Right-aligns the button with the instruction box, 4 px in from its right edge.
             m_Cancel.Location = new System.Drawing.Point(m_ItemToolTipText.Left + m_ItemToolTipText.Width - m_Cancel.Width - 4, py);
 

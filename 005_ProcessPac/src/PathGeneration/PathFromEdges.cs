@@ -1,11 +1,11 @@
 using ABB.Robotics.Math;
+using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Stations;
 using ProcessPac;
 using ProcessPac.CreateForms;
 using ProcessPac.InstTemplates;
 using ProcessPac.ObjectLogic;
 using ProcessPac.RobotConfigurationTools;
-using ProcessPac.Services;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -765,9 +765,9 @@ namespace ProcessPac.PathGeneration
             Edge currentEdge = edge;
 
             //Get Surface Normal at the picked position
-            Vector3 SurfaceNormal;
-            Vector3 wcsPos;
-            selectedFace.GetNormalToSurface(TargetPosition, out wcsPos, out SurfaceNormal);
+            Vector3 SurfaceNormal = new Vector3();
+            Vector3 wcsPos = new Vector3();
+            selectedFace.GetNormalToSurface(TargetPosition, ref wcsPos, ref SurfaceNormal);
             SurfaceNormal.Normalize();
 
             // The tangent is looked up in the edge body's local space, so the global target is

@@ -75,8 +75,8 @@ namespace ProcessPac.PathImportExport
 			m_posPtX.ShowArrow = false;
 			m_posPtY.ShowArrow = false;
 
-			InterfaceHelper.DefineButton(this, m_Cancel, ButtonType.Cancel, -1);
-			InterfaceHelper.DefineButton(this, m_OK, ButtonType.OK, -1);
+			InterfaceHelper.DefineButton(this, m_Cancel, (int)eInterfaceButtonType.Cancel, -1);
+			InterfaceHelper.DefineButton(this, m_OK, (int)eInterfaceButtonType.OK, -1);
 
 			_CurSelectIndex = 0;
 			EnableGraphicPick();

@@ -9,9 +9,8 @@ using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Environment;
 using ProcessPac.OtherForms;
 using ProcessPac.ObjectLogic;
-using ProcessPac.TreeViewNodeData.NodeBase;
+using static ProcessPac.TreeViewNodeData.NodeBase;
 using ProcessPac.GenericData;
-using ProcessPac.ProcessData;
 using ProcessPac.WELSAVO;
 using ProcessPac.ppSupport;
 
@@ -81,7 +80,7 @@ namespace ProcessPac.PathImportExport
 
 			Text = FormHeader;
 
-			InterfaceHelper.FormSettings(this, InterfaceHelper.eFormLevel.ChildFormInsideForm);
+			InterfaceHelper.FormSettings(this, 2);
 
 			Left	= 4;
 			Top		= 4;

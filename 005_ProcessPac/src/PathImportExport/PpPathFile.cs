@@ -6,20 +6,16 @@ using System.Xml.Serialization;
 using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Environment;
 using ABB.Robotics.RobotStudio.Stations;
-using ABB.Robotics.RobotStudio.UI;
 using ABB.Robotics.Math;
 using System.Windows.Forms;
 using System.Windows;
 using System.Collections.Generic;
 using System.Data;
 using System.Xml.XPath;
-using ABB.Robotics.Math.Plotting;
 using ABB.Robotics.RobotStudio.Controllers;
 using ABB.Robotics.Controllers;
-using ProcessPac.ppData.OLPData;
 using ProcessPac.ppSupport;
 
-using VirtualFactory;
 using ProcessPac;
 using ProcessPac.ObjectLogic;
 

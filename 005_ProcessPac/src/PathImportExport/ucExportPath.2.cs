@@ -487,7 +487,7 @@ namespace ProcessPac.PathImportExport
 
             // A single active ProcessStart item is widened to its whole section, from its start
             // item to its end item. If either end cannot be found, the selection is rejected.
-            if (!View.RangeSelected && View.ActivePathItem.InstructionType == (int)PathItem.InstructionTypes.ProcessStart)
+            if (!View.RangeSelected && View.ActivePathItem.InstructionType == (int)LgTarget.e_InstructionType.ProcStart)
             {
                 PathItem startSectionItem = View.GetStartOfProcessItem(View.ActivePathItem.Index, true);
                 if (startSectionItem == null)
@@ -519,8 +519,8 @@ namespace ProcessPac.PathImportExport
                 {
                     // Action and service items contribute the procedures they call. They are added
                     // checked and enabled as service cycles.
-                    if (item.ItemType == (int)PathItem.InstructionTypes.Action
-                        || item.ItemType == (int)PathItem.InstructionTypes.Service)
+                    if (item.ItemType == (int)PathItem.eType.Rapid
+                        || item.ItemType == (int)PathItem.eType.Rapid)
                     {
                         LgActionInstruction lg = new LgActionInstruction((RsActionInstruction)item.PathProcedure.Instructions[item.InstructionIndex]);
                         if (lg.IsPathProcedureCall)
@@ -546,17 +546,17 @@ namespace ProcessPac.PathImportExport
                     // depart, ends with an approach, or ends on a circle or via point. A lone
                     // selected approach gets its own message.
                     if (j == _MinPathViewIndex && _MinPathViewIndex == _MaxPathViewIndex
-                          && item.InstructionType == (int)PathItem.InstructionTypes.Approach)
+                          && item.InstructionType == (int)LgTarget.e_InstructionType.Approach)
                     {
                         ErrorMessage = ResManager.GetString("MSG_OnlySelectedItemCannotBeApproach");
                         return false;
                     }
-                    if (j == _MinPathViewIndex && item.InstructionType == (int)PathItem.InstructionTypes.Depart)
+                    if (j == _MinPathViewIndex && item.InstructionType == (int)LgTarget.e_InstructionType.Depart)
                     {
                         ErrorMessage = ResManager.GetString("MSG_FirstCannotBeDepart");
                         return false;
                     }
-                    if (j == _MaxPathViewIndex && item.InstructionType == (int)PathItem.InstructionTypes.Approach)
+                    if (j == _MaxPathViewIndex && item.InstructionType == (int)LgTarget.e_InstructionType.Approach)
                     {
                         ErrorMessage = ResManager.GetString("MSG_LastCannotBeApproach");
                         return false; 
@@ -603,7 +603,7 @@ namespace ProcessPac.PathImportExport
                         }
 
                         //process section
-                        if (item.InstructionType == (int)PathItem.InstructionTypes.ProcessStart)
+                        if (item.InstructionType == (int)LgTarget.e_InstructionType.ProcStart)
                         {
                             n_ProcessStart++;
                             // Only the first ProcessStart in the selection fills the section
@@ -640,7 +640,7 @@ namespace ProcessPac.PathImportExport
                                     PathItem startsectionItem = View.GetPathItemByIndex(item.RelatedIndex);
                                     if (startsectionItem != null)
                                     {
-                                        if (startsectionItem.InstructionType == (int)PathItem.InstructionTypes.Approach)
+                                        if (startsectionItem.InstructionType == (int)LgTarget.e_InstructionType.Approach)
                                         {
                                             LgTarget lt = startsectionItem.LgTarget;
                                             _ProcessSectionDescription.ApproachOffset
@@ -650,7 +650,7 @@ namespace ProcessPac.PathImportExport
                                 }
                             }
                         }
-                        else if (item.InstructionType == (int)PathItem.InstructionTypes.Process)
+                        else if (item.InstructionType == (int)LgTarget.e_InstructionType.ProcVia)
                         {
                             n_Process++;
                             // The motion type of the first process segment is recorded only while
@@ -660,7 +660,7 @@ namespace ProcessPac.PathImportExport
                                 _ProcessSectionDescription.MotionTypeFirstSegment = item.MotionType;
                             }
                         }
-                        else if (item.InstructionType == (int)PathItem.InstructionTypes.ProcessStyleSync)
+                        else if (item.InstructionType == (int)LgTarget.e_InstructionType.ProcEnd)
                         {
                             n_ProcessStyleSync++;
                             if (n_ProcessStart == 1)
@@ -678,7 +678,7 @@ namespace ProcessPac.PathImportExport
                                     {
                                         // The depart offset is stored only when the item linked to
                                         // the style sync is a depart.
-                                        if (endSectionItem.InstructionType == (int)PathItem.InstructionTypes.Depart)
+                                        if (endSectionItem.InstructionType == (int)LgTarget.e_InstructionType.Depart)
                                         {
                                             LgTarget lt = endSectionItem.LgTarget;
                                             _ProcessSectionDescription.DepartOffset = new TargetFrameData(new LgTargetMath(lt.Target));
@@ -687,15 +687,15 @@ namespace ProcessPac.PathImportExport
                                 }
                             }
                         }
-                        else if (item.InstructionType == (int)PathItem.InstructionTypes.Approach)
+                        else if (item.InstructionType == (int)LgTarget.e_InstructionType.Approach)
                         {
                             n_Approach++;
                         }
-                        else if (item.InstructionType == (int)PathItem.InstructionTypes.Depart)
+                        else if (item.InstructionType == (int)LgTarget.e_InstructionType.Depart)
                         {
                             n_Depart++;
                         }
-                        else if (item.InstructionType == (int)PathItem.InstructionTypes.Motion
+                        else if (item.InstructionType == (int)LgTarget.e_InstructionType.Air
                                   && !firstProcessTargetFound
                                   && lgMove.HasToPoint)
                         {

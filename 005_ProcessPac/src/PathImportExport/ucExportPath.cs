@@ -14,7 +14,6 @@ using ProcessPac.ObjectLogic;
 using ProcessPac.PathImportExport;
 using ProcessPac.ppSupport;
 using ProcessPac.Resources;
-using ProcessPac.UserDefinedData;
 using ProcessPac.InstTemplates;
 
 namespace ProcessPac.PathImportExport

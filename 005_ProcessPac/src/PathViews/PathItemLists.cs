@@ -10,6 +10,7 @@ using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Stations;
 using ABB.Robotics.RobotStudio.Stations.Forms;
 using ABB.Robotics.Controllers.RapidDomain;
+using String = System.String;
 using ABB.Robotics.Controllers.IOSystemDomain;
 using System.Windows.Forms.DataVisualization.Charting;
 
@@ -372,7 +373,7 @@ namespace ProcessPac.PathViews
                         {
                             CircViaPoint = MatrixWorld.Translation;
                         }
-                        else if (PathItem.MotionType == ProcessPac.ppUserControls.ePathItem.eMotionType.Circ)
+                        else if (PathItem.MotionType == (int)ABB.Robotics.RobotStudio.Stations.MotionType.Circular)
                         {
                             ToPoint = MatrixWorld.Translation;
                             // The arc runs from the previous end point through the stored via
@@ -441,7 +442,7 @@ namespace ProcessPac.PathViews
 
                             // A circular move's via point is the item just before it. It gets the
                             // same angles so the arc does not carry a different orientation.
-                            if (PathItem.MotionType == ProcessPac.ppUserControls.ePathItem.eMotionType.Circ)
+                            if (PathItem.MotionType == (int)ABB.Robotics.RobotStudio.Stations.MotionType.Circular)
                             {
                                 ListView.GetPathItemByIndex(PathItem.Index - 1).LgTarget.SetAngleXYS(PathItem.LgTarget.AngleXYS);
                             }
@@ -480,7 +481,7 @@ namespace ProcessPac.PathViews
                                 TargetMath.SetAngleXYS(NewXYS);
                                 TargetMath.UpdateTarget(ref Target);
 
-                                if (PathItem.MotionType == ProcessPac.ppUserControls.ePathItem.eMotionType.Circ)
+                                if (PathItem.MotionType == (int)ABB.Robotics.RobotStudio.Stations.MotionType.Circular)
                                 {
                                     ListView.GetPathItemByIndex(PathItem.Index - 1).LgTarget.SetAngleXYS(PathItem.LgTarget.AngleXYS);
                                 }
@@ -516,7 +517,7 @@ namespace ProcessPac.PathViews
                                 TargetMath.TargetMatrix_SetZ_Of_EulerXYZ(FirstMatrix, PathItemEulerZ);
                                 TargetMath.UpdateTarget(ref Target);
 
-                                if (PathItem.MotionType == ProcessPac.ppUserControls.ePathItem.eMotionType.Circ)
+                                if (PathItem.MotionType == (int)ABB.Robotics.RobotStudio.Stations.MotionType.Circular)
                                 {
                                     ListView.GetPathItemByIndex(PathItem.Index - 1).LgTarget.SetAngleXYS(PathItem.LgTarget.AngleXYS);
                                 }
@@ -578,7 +579,7 @@ namespace ProcessPac.PathViews
                         {
                             CircViaPoint = MatrixWorld.Translation;
                         }
-                        else if (PathItem.MotionType == ProcessPac.ppUserControls.ePathItem.eMotionType.Circ)
+                        else if (PathItem.MotionType == (int)ABB.Robotics.RobotStudio.Stations.MotionType.Circular)
                         {
                             ToPoint = MatrixWorld.Translation;
                             CircPointDistance += GetCircleSegmentLength(NewXYZ, CircViaPoint, ToPoint);
@@ -625,7 +626,7 @@ namespace ProcessPac.PathViews
                     NewOffset.z = PathItemsOffset.z + DeltaOffset.z * (Length / CircPointDistance);
                     PathItem.LgTarget.SetOffset(NewOffset, false);
 
-                    if (PathItem.MotionType == ProcessPac.ppUserControls.ePathItem.eMotionType.Circ)
+                    if (PathItem.MotionType == (int)ABB.Robotics.RobotStudio.Stations.MotionType.Circular)
                     {
                         // A circular move's via point receives the same offset as the move's end
                         // target.
@@ -694,7 +695,7 @@ namespace ProcessPac.PathViews
                             double[] Joints_deg = Motor.GetJointValues();
                             // Zeroing axis 2 in the reference keeps the ranking from favouring
                             // axis 2 values near the seed pose.
-                            if (SetAxis2_InitZero) { Joints_deg[(int)ProcessPac.RobotMath.Angle.AXIS_2] = 0; }
+                            if (SetAxis2_InitZero) { Joints_deg[1] = 0; }
                             JointData = new ProcessPac.ObjectLogic.PpRobotJointAnglesData(Joints_deg, AxesWeight, JointAxis5_MinAngle);
 
                             GraphicControl.UpdateAll();
@@ -704,7 +705,7 @@ namespace ProcessPac.PathViews
                             // move below.
                             Thread.Sleep(500);
 
-                            int[] ConfigSetting = PathItem.LgTarget.ConfigSetting;
+                            var ConfigSetting = PathItem.LgTarget.ConfigSetting;
 
                             if (DebugSpinAngle)
                             {
@@ -717,7 +718,7 @@ namespace ProcessPac.PathViews
                                                      Target.RobTarget.ConfigurationData.Cf4.ToString() + ", " +
                                                      Target.RobTarget.ConfigurationData.Cf6.ToString() + ", " +
                                                      Target.RobTarget.ConfigurationData.Cfx.ToString() + ")";
-                                MainClass.OutputLog(LogMessageSeverity.Information, Msg);
+                                MainClass.OutputLog(LogMessageSeverity.Information, string.Empty, Msg);
                             }
                         }
                         continue;
@@ -737,7 +738,7 @@ namespace ProcessPac.PathViews
                             ConfigSearchDone = true;
                             if (!JumpToInst.JumpToIndex(i, true, false, false))
                             {
-                                MainClass.OutputLog(LogMessageSeverity.Warning, "Optimization Targets: " + PathItem.ItemName + " Not able to JumpTo current target pose");
+                                MainClass.OutputLog(LogMessageSeverity.Warning, string.Empty, "Optimization Targets: " + PathItem.ItemName + " Not able to JumpTo current target pose");
                                 ConfigSearchDone = false;
                             }
                         }
@@ -768,7 +769,7 @@ namespace ProcessPac.PathViews
                                     {
                                         ProcessPac.ObjectLogic.LgMech LgMech = new ProcessPac.ObjectLogic.LgMech(Motor);
                                         PathItem.LgTarget.SetConfiguration(Motor.GetConfiguration(), LgMech.GetConfigSetting(), ConfigurationStatus.Value);
-                                        MainClass.OutputLog(LogMessageSeverity.Information, "Optimization Targets: " + PathItem.ItemName + " New configuration found: " + Target.RobTarget.ConfigurationData.ToString());
+                                        MainClass.OutputLog(LogMessageSeverity.Information, string.Empty, "Optimization Targets: " + PathItem.ItemName + " New configuration found: " + Target.RobTarget.ConfigurationData.ToString());
                                     }
                                 }
                             }
@@ -790,11 +791,11 @@ namespace ProcessPac.PathViews
                         //....I/K solution 0
                         if (ConfigSearchDone)
                         {
-                            ProcessPac.ppUserControls.ePathItem.eMotionType MotionType = PathItem.MotionType;
+                            int MotionType = PathItem.MotionType;
                             ProcessPac.ObjectLogic.PpRobotJointAngle JointAngles;
                             // Joint moves use the caller's axis 5 checks. Every other motion type
                             // always applies both checks.
-                            if (MotionType == ProcessPac.ppUserControls.ePathItem.eMotionType.Joint)
+                            if (MotionType == (int)ABB.Robotics.RobotStudio.Stations.MotionType.Joint)
                             {
                                 JointAngles = JointData.AddItem(Angle, TestJointAngles_deg, CheckJointAxis5_Sign, CheckJointAxis5_MinAngle);
                             }
@@ -804,7 +805,7 @@ namespace ProcessPac.PathViews
                             }
                             if (JointAngles != null && DebugSpinAngle)
                             {
-                                MainClass.OutputLog(LogMessageSeverity.Information, "Debugging...SpinAngle: " + (0).ToString("0.0") + " Valid: " + JointAngles.ToString());
+                                MainClass.OutputLog(LogMessageSeverity.Information, string.Empty, "Debugging...SpinAngle: " + (0).ToString("0.0") + " Valid: " + JointAngles.ToString());
                             }
                         }
                         // Test angles are +step, +2·step, ... up to NumberOfTests steps, and then
@@ -842,9 +843,9 @@ namespace ProcessPac.PathViews
 
                                 if (Motor.CalculateInverseKinematics(TestTarget1, LgTask.Task.ActiveTool, true, ref TestJointAngles_deg))   //calcjoints using configuration checking
                                 {
-                                    ProcessPac.ppUserControls.ePathItem.eMotionType MotionType = PathItem.MotionType;
+                                    int MotionType = PathItem.MotionType;
                                     ProcessPac.ObjectLogic.PpRobotJointAngle JointAngles;
-                                    if (MotionType == ProcessPac.ppUserControls.ePathItem.eMotionType.Joint)
+                                    if (MotionType == (int)ABB.Robotics.RobotStudio.Stations.MotionType.Joint)
                                     {
                                         JointAngles = JointData.AddItem(Angle, TestJointAngles_deg, CheckJointAxis5_Sign, CheckJointAxis5_MinAngle);
                                     }
@@ -860,15 +861,15 @@ namespace ProcessPac.PathViews
                                         Thread.Sleep(5);
                                         if (DebugSpinAngle)
                                         {
-                                            MainClass.OutputLog(LogMessageSeverity.Information, "Debugging...SpinAngle: " + (TestTargetSpin * 180 / Math.PI).ToString("0.0") + " Valid: " + JointAngles.ToString());
+                                            MainClass.OutputLog(LogMessageSeverity.Information, string.Empty, "Debugging...SpinAngle: " + (TestTargetSpin * 180 / Math.PI).ToString("0.0") + " Valid: " + JointAngles.ToString());
                                         }
                                     }
                                 }
                                 else if (Motor.CalculateInverseKinematics(TestTarget1, LgTask.Task.ActiveTool, false, ref TestJointAngles_deg))   //calcjoints NOT using configuration checking
                                 {
-                                    ProcessPac.ppUserControls.ePathItem.eMotionType MotionType = PathItem.MotionType;
+                                    int MotionType = PathItem.MotionType;
                                     ProcessPac.ObjectLogic.PpRobotJointAngle JointAngles;
-                                    if (MotionType == ProcessPac.ppUserControls.ePathItem.eMotionType.Joint)
+                                    if (MotionType == (int)ABB.Robotics.RobotStudio.Stations.MotionType.Joint)
                                     {
                                         JointAngles = JointData.AddItem(Angle, TestJointAngles_deg, CheckJointAxis5_Sign, CheckJointAxis5_MinAngle);
                                     }
@@ -884,7 +885,7 @@ namespace ProcessPac.PathViews
                                         Thread.Sleep(5);
                                         if (DebugSpinAngle)
                                         {
-                                            MainClass.OutputLog(LogMessageSeverity.Information, "Debugging...SpinAngle: " + (TestTargetSpin * 180 / Math.PI).ToString("0.0") + " Valid: " + JointAngles.ToString());
+                                            MainClass.OutputLog(LogMessageSeverity.Information, string.Empty, "Debugging...SpinAngle: " + (TestTargetSpin * 180 / Math.PI).ToString("0.0") + " Valid: " + JointAngles.ToString());
                                         }
                                     }
                                 }
@@ -892,7 +893,7 @@ namespace ProcessPac.PathViews
                                 {
                                     if (DebugSpinAngle)
                                     {
-                                        MainClass.OutputLog(LogMessageSeverity.Error, "Debugging...SpinAngle: " + (TestTargetSpin * 180 / Math.PI).ToString("0.0") + " Unreachable");
+                                        MainClass.OutputLog(LogMessageSeverity.Error, string.Empty, "Debugging...SpinAngle: " + (TestTargetSpin * 180 / Math.PI).ToString("0.0") + " Unreachable");
                                     }
                                 }
 
@@ -926,9 +927,9 @@ namespace ProcessPac.PathViews
 
                                 if (Motor.CalculateInverseKinematics(TestTarget2, LgTask.Task.ActiveTool, true, ref TestJointAngles_deg))   //calcjoints using configuration checking
                                 {
-                                    ProcessPac.ppUserControls.ePathItem.eMotionType MotionType = PathItem.MotionType;
+                                    int MotionType = PathItem.MotionType;
                                     ProcessPac.ObjectLogic.PpRobotJointAngle JointAngles;
-                                    if (MotionType == ProcessPac.ppUserControls.ePathItem.eMotionType.Joint)
+                                    if (MotionType == (int)ABB.Robotics.RobotStudio.Stations.MotionType.Joint)
                                     {
                                         JointAngles = JointData.AddItem(Angle, TestJointAngles_deg, CheckJointAxis5_Sign, CheckJointAxis5_MinAngle);
                                     }
@@ -944,15 +945,15 @@ namespace ProcessPac.PathViews
                                         Thread.Sleep(5);
                                         if (DebugSpinAngle)
                                         {
-                                            MainClass.OutputLog(LogMessageSeverity.Information, "Debugging...SpinAngle: " + (TestTargetSpin * 180 / Math.PI).ToString("0.0") + " Valid: " + JointAngles.ToString());
+                                            MainClass.OutputLog(LogMessageSeverity.Information, string.Empty, "Debugging...SpinAngle: " + (TestTargetSpin * 180 / Math.PI).ToString("0.0") + " Valid: " + JointAngles.ToString());
                                         }
                                     }
                                 }
                                 else if (Motor.CalculateInverseKinematics(TestTarget2, LgTask.Task.ActiveTool, false, ref TestJointAngles_deg))   //calcjoints NOT using configuration checking
                                 {
-                                    ProcessPac.ppUserControls.ePathItem.eMotionType MotionType = PathItem.MotionType;
+                                    int MotionType = PathItem.MotionType;
                                     ProcessPac.ObjectLogic.PpRobotJointAngle JointAngles;
-                                    if (MotionType == ProcessPac.ppUserControls.ePathItem.eMotionType.Joint)
+                                    if (MotionType == (int)ABB.Robotics.RobotStudio.Stations.MotionType.Joint)
                                     {
                                         JointAngles = JointData.AddItem(Angle, TestJointAngles_deg, CheckJointAxis5_Sign, CheckJointAxis5_MinAngle);
                                     }
@@ -968,7 +969,7 @@ namespace ProcessPac.PathViews
                                         Thread.Sleep(5);
                                         if (DebugSpinAngle)
                                         {
-                                            MainClass.OutputLog(LogMessageSeverity.Information, "Debugging...SpinAngle: " + (TestTargetSpin * 180 / Math.PI).ToString("0.0") + " Valid: " + JointAngles.ToString());
+                                            MainClass.OutputLog(LogMessageSeverity.Information, string.Empty, "Debugging...SpinAngle: " + (TestTargetSpin * 180 / Math.PI).ToString("0.0") + " Valid: " + JointAngles.ToString());
                                         }
                                     }
                                 }
@@ -976,7 +977,7 @@ namespace ProcessPac.PathViews
                                 {
                                     if (DebugSpinAngle)
                                     {
-                                        MainClass.OutputLog(LogMessageSeverity.Error, "Debugging...SpinAngle: " + (TestTargetSpin * 180 / Math.PI).ToString("0.0") + " Unreachable");
+                                        MainClass.OutputLog(LogMessageSeverity.Error, string.Empty, "Debugging...SpinAngle: " + (TestTargetSpin * 180 / Math.PI).ToString("0.0") + " Unreachable");
                                     }
                                 }
 
@@ -1004,7 +1005,7 @@ namespace ProcessPac.PathViews
 
                                 PathItem.ShowProgPointer = true;
                                 IndexSelectedItem = PathItem.Index;
-                                int[] ConfigSetting = PathItem.LgTarget.ConfigSetting;
+                                var ConfigSetting = PathItem.LgTarget.ConfigSetting;
 
                                 GraphicControl.UpdateAll();
                                 System.Windows.Forms.Application.DoEvents();
@@ -1013,14 +1014,14 @@ namespace ProcessPac.PathViews
                                 // The chosen joints become the reference for the next target. This
                                 // makes consecutive targets prefer solutions close to each other.
                                 JointData.InitJointAngles = BestAngles.JointAngles;
-                                if (SetAxis2_InitZero) { JointData.InitJointAngles[(int)ProcessPac.RobotMath.Angle.AXIS_2] = 0; }
-                                MainClass.OutputLog(LogMessageSeverity.Information, "Optimization Targets Succeeded: " + PathItem.ItemName + " Spin angle:" + (TargetMath.AngleXYS.z * 180 / Math.PI).ToString("0.0"));
-                                if (DebugSpinAngle) { MainClass.OutputLog(LogMessageSeverity.Information, "Optimization Targets Succeeded: " + PathItem.ItemName + " Spin angle:" + (TargetMath.AngleXYS.z * 180 / Math.PI).ToString("0.0") + "  " + BestAngles.ToString()); }
+                                if (SetAxis2_InitZero) { JointData.InitJointAngles[1] = 0; }
+                                MainClass.OutputLog(LogMessageSeverity.Information, string.Empty, "Optimization Targets Succeeded: " + PathItem.ItemName + " Spin angle:" + (TargetMath.AngleXYS.z * 180 / Math.PI).ToString("0.0"));
+                                if (DebugSpinAngle) { MainClass.OutputLog(LogMessageSeverity.Information, string.Empty, "Optimization Targets Succeeded: " + PathItem.ItemName + " Spin angle:" + (TargetMath.AngleXYS.z * 180 / Math.PI).ToString("0.0") + "  " + BestAngles.ToString()); }
                             }
                             else
                             {
                                 PathItem.LgTarget.SetConfiguration(ConfigurationStatus.Unknown);
-                                MainClass.OutputLog(LogMessageSeverity.Error, "Optimization Targets Failed: " + PathItem.ItemName + " robot cannot reach the target with best spin angle. Angle to Spin: " + (BestAngles.SpinAngle * 180 / Math.PI).ToString("0.0"));
+                                MainClass.OutputLog(LogMessageSeverity.Error, string.Empty, "Optimization Targets Failed: " + PathItem.ItemName + " robot cannot reach the target with best spin angle. Angle to Spin: " + (BestAngles.SpinAngle * 180 / Math.PI).ToString("0.0"));
                             }
                             ConfigLoopDone = true;
                         }
@@ -1035,7 +1036,7 @@ namespace ProcessPac.PathViews
                                 ConfigSearchDone = false;
                             }
                             PathItem.LgTarget.SetConfiguration(ConfigurationStatus.Unknown);
-                            MainClass.OutputLog(LogMessageSeverity.Error, "Optimization Targets Failed: " + PathItem.ItemName + " No valid spin angle found.");
+                            MainClass.OutputLog(LogMessageSeverity.Error, string.Empty, "Optimization Targets Failed: " + PathItem.ItemName + " No valid spin angle found.");
                         }
                         // Results are per target and per pass. They are cleared so the next pass
                         // or target ranks only its own candidates.
@@ -1137,7 +1138,7 @@ namespace ProcessPac.PathViews
                             PathItem.LgTarget.SetTargetMatrix(TargetMath);
                             // After an end or section item is turned, its related approach or
                             // depart point is rebuilt from the new orientation.
-                            if (PathItem.InstructionType == Instruction.ProdExpEnd || PathItem.InstructionType == Instruction.ProSec)
+                            if (PathItem.InstructionType == (int)ProcessPac.ObjectLogic.LgTarget.e_InstructionType.ProcEnd || PathItem.InstructionType == (int)ProcessPac.ObjectLogic.LgTarget.e_InstructionType.ProcStart)
                             {
                                 if (PathItem.RelatedIndex != -1)
                                 {
@@ -1185,7 +1186,7 @@ namespace ProcessPac.PathViews
                             if (PathItem.IsProcessSection)
                             {//...plasma cutting
                                 PathItem.LgTarget.ApplyOrientFromReference(ReferenceMatrix);
-                                if ((PathItem.InstructionType == Instruction.ProdExpEnd | PathItem.InstructionType == Instruction.ProSec))
+                                if ((PathItem.InstructionType == (int)ProcessPac.ObjectLogic.LgTarget.e_InstructionType.ProcEnd | PathItem.InstructionType == (int)ProcessPac.ObjectLogic.LgTarget.e_InstructionType.ProcStart))
                                 {
                                     if (PathItem.RelatedIndex != -1)
                                     {
@@ -1197,13 +1198,13 @@ namespace ProcessPac.PathViews
                                     }
                                 }
                             }
-                            else if (PathItem.InstructionType == Instruction.ArcL)
+                            else if (PathItem.InstructionType == (int)ProcessPac.ObjectLogic.LgTarget.e_InstructionType.ProcVia)
                             {
                                 // For ArcL targets with the Z-align search type, the frame is
                                 // tilted about its X axis toward the reference tool Z, expressed
                                 // in the target's reference frame, and then spun to the reference
                                 // X.
-                                if (PathItem.LgTarget.SearchType == ProcessPac.ppUserControls.ePathItem.eOrientationSearch.ToolZAlign && !PathItem.IsViaTarget)
+                                if (PathItem.LgTarget.SearchType == (int)ProcessPac.ObjectLogic.LgTarget.eSearchType.Grove && !PathItem.IsViaTarget)
                                 {
                                     ProcessPac.ObjectLogic.LgTargetMath TargetMath = new ProcessPac.ObjectLogic.LgTargetMath(PathItem.LgTarget.Target);
                                     Matrix4 RCS_Matrix = PathItem.LgTarget.Target.ReferenceFrame.GlobalMatrix.Inverse();
@@ -1262,7 +1263,7 @@ namespace ProcessPac.PathViews
             // them must be AirMove. The last item may not be a circular move.
             if (!ListView.GetPathItemByIndex(FirstIndex).IsMotionInst && !ListView.GetPathItemByIndex(LastIndex).IsMotionInst) { return pvShowUserErrorMessage(ListView, FirstIndex, ProcessPac.OtherForms.UserMessage.eType.InterpolateError, ResManager.GetString("MSG_MUST_BE_MOTION_ITEM")); }
             if (!ListView.GetPathItemByIndex(LastIndex).IsMotionInst) { return pvShowUserErrorMessage(ListView, LastIndex, ProcessPac.OtherForms.UserMessage.eType.InterpolateError, ResManager.GetString("MSG_MUST_BE_MOTION_ITEM")); }
-            if (ListView.GetPathItemByIndex(LastIndex).MotionType == ProcessPac.ppUserControls.ePathItem.eMotionType.Circ) { return pvShowUserErrorMessage(ListView, LastIndex, ProcessPac.OtherForms.UserMessage.eType.InterpolateError, ResManager.GetString("MSG_CAN_NOT_BE_CIRCULAR")); }
+            if (ListView.GetPathItemByIndex(LastIndex).MotionType == (int)ABB.Robotics.RobotStudio.Stations.MotionType.Circular) { return pvShowUserErrorMessage(ListView, LastIndex, ProcessPac.OtherForms.UserMessage.eType.InterpolateError, ResManager.GetString("MSG_CAN_NOT_BE_CIRCULAR")); }
 
             ProcessPac.ppUserControls.PpInterpolateInfoList CartItems = new ProcessPac.ppUserControls.PpInterpolateInfoList();
             Vector3 PrePoint = new Vector3();
@@ -1274,7 +1275,7 @@ namespace ProcessPac.PathViews
                     ProcessPac.ppUserControls.PathItem PathItem = ListView.GetPathItemByIndex(i);
                     if (PathItem.IsMotionInst)
                     {
-                        if (i != FirstIndex && i != LastIndex && (PathItem.InstructionType != Instruction.AirMove))
+                        if (i != FirstIndex && i != LastIndex && (PathItem.InstructionType != (int)ProcessPac.ObjectLogic.LgTarget.e_InstructionType.Air))
                         { return pvShowUserErrorMessage(ListView, i, ProcessPac.OtherForms.UserMessage.eType.InterpolateError, (ResManager.GetString("MSG_NOT_AN_AIR_MOVE")) + ": " + ResManager.GetString("MSG_OnlyInterpolateAirMove")); }
 
                         if (JumpToInst.JumpToIndex(i, true, false, false))
@@ -1440,7 +1441,7 @@ namespace ProcessPac.PathViews
                             {
                                 PathItem.LgTarget.SetExternalAxes(CartItems[i].GetExternalAxisValues, true, true);
                             }
-                            if (i > 0 && PathItem.MotionType == ProcessPac.ppUserControls.ePathItem.eMotionType.Circ)
+                            if (i > 0 && PathItem.MotionType == (int)ABB.Robotics.RobotStudio.Stations.MotionType.Circular)
                             {
                                 ProcessPac.ppUserControls.PathItem PathItemPrior = ListView.GetPathItemByIndex(CartItems[i].ItemIndex - 1);
                                 if (PathItemPrior.HasTarget)

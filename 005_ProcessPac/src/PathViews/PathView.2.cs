@@ -8,7 +8,6 @@ using ProcessPac.ModifyUserControls;
 using ProcessPac.OtherForms;
 using ProcessPac.ppUserControls;
 using ProcessPac.RobotConfigurationTools;
-using ProcessPac.Utils;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -259,11 +258,11 @@ namespace ProcessPac.PathViews
 
             // Enumerable.All is true for an empty sequence, so an empty selection satisfies this
             // test and returns Joint with an empty conversion list.
-            var joinList = GetSelectedPathItemList().All(item => item.MotionType == MotionType.Joint && item.HasJointProcTemplate);
-            var linearList = GetSelectedPathItemList().All(item => item.MotionType == MotionType.Linear && item.HasLinearProcTemplate);
+            var joinList = GetSelectedPathItemList().All(item => item.MotionType == (int)MotionType.Joint && item.HasJointProcTemplate);
+            var linearList = GetSelectedPathItemList().All(item => item.MotionType == (int)MotionType.Linear && item.HasLinearProcTemplate);
             // The && parts bind tighter than ||, so each item must meet either the joint condition
             // or the linear condition in full.
-            var mixedList = GetSelectedPathItemList().All(item => item.MotionType == MotionType.Joint && item.HasJointProcTemplate || item.MotionType == MotionType.Linear && item.HasLinearProcTemplate);
+            var mixedList = GetSelectedPathItemList().All(item => item.MotionType == (int)MotionType.Joint && item.HasJointProcTemplate || item.MotionType == (int)MotionType.Linear && item.HasLinearProcTemplate);
 
             if (joinList)
             {

@@ -17,23 +17,17 @@ using ABB.Robotics.RobotStudio.Environment;
 using ABB.Robotics.RobotStudio.Controllers;
 using ABB.Robotics.RobotStudio.Stations;
 using ABB.Robotics.RobotStudio.Stations.Forms;
-using ABB.Robotics.RobotStudio.Collision;
-using ABB.Robotics.RobotStudio.Simulation;
-using ABB.Robotics.RobotStudio.Library;
-using ABB.Robotics.RobotStudio.Activities;
 
 using ProcessPac.RobotConfigurationTools;
 using ProcessPac.EditForms;
-using ProcessPac.ppTemplates;
 using ProcessPac.ppSupport;
 using ProcessPac.WELSAVO;
 using ProcessPac.PathLists;
+using ProcessPac.ObjectLogic;
 using ProcessPac.ppUserControls;
-using ProcessPac.RunTime;
-using CmnStd.Application;
 using System.Collections.Generic;
 using Microsoft.Win32;
-using static ProcessPac.PpBrowser;
+using static ProcessPac.PathViews.PpBrowser;
 
 namespace ProcessPac.PathViews
 {
@@ -176,17 +170,17 @@ namespace ProcessPac.PathViews
                         MotionType MotionType = GetSelectedPathItemMotionType();
                         switch (MotionType)
                         {
-                            case MotionType.JOINT :
+                            case MotionType.Joint :
                                 SetEnableComandBarButtonById("PathView_Edit", "PathView_Convert_Joint_To_Linear", true);
                                 break;
-                            case MotionType.LINEAR :
+                            case MotionType.Linear :
                                 SetEnableComandBarButtonById("PathView_Edit", "PathView_Convert_Linear_To_Joint", true);
                                 break;
-                            case MotionType.NONE :
+                            case MotionType.Any :
                                 SetEnableComandBarButtonById("PathView_Edit", "PathView_Convert_Joint_To_Linear", false);
                                 SetEnableComandBarButtonById("PathView_Edit", "PathView_Convert_Linear_To_Joint", false);
                                 break;
-                            case MotionType.MIXED :
+                            case MotionType.Circular :
                                 SetEnableComandBarButtonById("PathView_Edit", "PathView_Convert_Joint_To_Linear", true);
                                 SetEnableComandBarButtonById("PathView_Edit", "PathView_Convert_Linear_To_Joint", true);
                                 break;
@@ -218,13 +212,13 @@ namespace ProcessPac.PathViews
                         SetEnableComandBarButtonById("PathView_Edit", "PathView_Edit_SelectedTargets", false);
                         SetEnableComandBarButtonById("PathView_Edit", "PathView_Convert_Linear_To_Joint", false);
                         SetEnableComandBarButtonById("PathView_Edit", "PathView_Convert_Joint_To_Linear", false);
-                        if (ItemLists.ActiveView.ActivePathItem.MotionType == (int)MotionType.LINEAR &&
+                        if (ItemLists.ActiveView.ActivePathItem.MotionType == (int)MotionType.Linear &&
                             ItemLists.ActiveView.ActivePathItem.HasJointProcTemplate)
                         {
                             SetEnableComandBarButtonById("PathView_Edit", "PathView_Convert_Linear_To_Joint", true);
                             SetEnableComandBarButtonById("PathView_Edit", "PathView_Convert_Joint_To_Linear", false);
                         }
-                        if (ItemLists.ActiveView.ActivePathItem.MotionType == (int)MotionType.JOINT &&
+                        if (ItemLists.ActiveView.ActivePathItem.MotionType == (int)MotionType.Joint &&
                             ItemLists.ActiveView.ActivePathItem.HasLinearProcTemplate)
                         {
                             SetEnableComandBarButtonById("PathView_Edit", "PathView_Convert_Joint_To_Linear", true);
@@ -290,7 +284,7 @@ namespace ProcessPac.PathViews
                                 // The restricted branch keeps cutting and action instructions but
                                 // never air, joint, search or procedure items. After an approach,
                                 // even cutting and action instructions are blocked.
-                                if (ItemLists.ActiveView.ActivePathItem.InstructionType == PpData.iProcCode.approach)
+                                if (ItemLists.ActiveView.ActivePathItem.InstructionType == (int)LgTarget.e_InstructionType.Approach)
                                 {
                                     SetEnableComandBarButtonById("PathView_Create", "PathView_Create_Cutting_Instruction", false);
                                     SetEnableComandBarButtonById("PathView_Create", "PathView_Create_Action_Instruction", false);
@@ -321,7 +315,7 @@ namespace ProcessPac.PathViews
                             }
                             // A process section item has no single instruction to edit, so
                             // instruction editing is off for it.
-                            if (ItemLists.ActiveView.ActivePathItem.ItemType != (int)ItemType.ProcessSection)
+                            if (ItemLists.ActiveView.ActivePathItem.ItemType != (int)PathItem.eType.PathDivider)
                             {
                                 SetEnableComandBarButtonById("PathView_Edit", "PathView_Edit_Instruction", true);
                             }
@@ -384,7 +378,7 @@ namespace ProcessPac.PathViews
                                 SetEnableComandBarButtonById("PathView_Create", "PathView_Create_Action_Instruction", true );
                                 SetEnableComandBarButtonById("PathView_Create", "PathView_Create_Procedure_Call", false);
                             }
-                            if (ItemLists.ActiveView.ActivePathItem.ItemType != (int)ItemType.ProcessSection)
+                            if (ItemLists.ActiveView.ActivePathItem.ItemType != (int)PathItem.eType.PathDivider)
                             {
                                 SetEnableComandBarButtonById("PathView_Edit", "PathView_Edit_Instruction", true);
                             }
@@ -541,7 +535,7 @@ namespace ProcessPac.PathViews
             
             // A double click on the path header offers only closing. Close All is added only when
             // more than one path is open.
-            if (e.Action == (int)PathItem.MouseAction.PathViewDblClick)
+            if (e.Action == (int)PathItemEventData.eAction.ClosePath)
             {
                 ItemListView r1 = (ItemListView)r;
                 m_Menu.MenuItems.Add(ResManager.GetString("PathView_Close_Path") + ": " + r1.TaskName, new System.EventHandler(this.mnuClosePath));
@@ -555,10 +549,10 @@ namespace ProcessPac.PathViews
             // A connector click offers one preset approach or depart distance per entry in
             // _AppDepOffsetArray. Each is shown converted from SI to the active length unit, for
             // example 0.01 becomes 10 mm.
-            if (e.Action == (int)PathItem.MouseAction.ConnectorClick)
+            if (e.Action == (int)PathItemEventData.eAction.ConnectorMenu)
             {
                 string Text;
-                if ( ActiveItem.InstructionType == PpData.iProcCode.approach )
+                if ( ActiveItem.InstructionType == (int)LgTarget.e_InstructionType.Approach )
                 {
                     Text = ResManager.GetString("PathView_Edit_Approach_Distance") + ": ";
                 }
@@ -580,7 +574,7 @@ namespace ProcessPac.PathViews
                 m_Menu.Show((System.Windows.Forms.Control)ItemLists.ActiveView, e.MousePosition);
                 return;
             }
-            if ( ItemLists.ActiveView.ActivePathItem.ItemType == (int)ItemType.ProcessSection )
+            if ( ItemLists.ActiveView.ActivePathItem.ItemType == (int)PathItem.eType.PathDivider )
             {
                 ShowCreateMenu();
                 
@@ -604,11 +598,11 @@ namespace ProcessPac.PathViews
                 
                 ShowConfigMenu();
 
-                if (ActiveItem.ItemType == (int)ItemType.Instruction)
+                if (ActiveItem.ItemType == (int)PathItem.eType.JointTarget)
                 {
                     m_Menu.MenuItems.Add(ResManager.GetString("PathView_Menu_JumpTo"), new System.EventHandler(this.mnuJumpTo_Click));
                 }
-                else if (ActiveItem.ItemType == (int)ItemType.Target)
+                else if (ActiveItem.ItemType == (int)PathItem.eType.Target)
                 {
                     m_Menu.MenuItems.Add(ResManager.GetString("PathView_Menu_JumpTo"), new System.EventHandler(this.mnuJumpTo_Click));
                     m_Menu.MenuItems.Add(ResManager.GetString("PathView_Menu_MoveTo"), new System.EventHandler(this.mnuMoveTo_Click));
@@ -630,12 +624,12 @@ namespace ProcessPac.PathViews
                     m_Menu.MenuItems.Add(ResManager.GetString("PathView_Show_ItemInfo"), new System.EventHandler(this.mnuShowItemInfo_Click));
                     // A single item offers export unless it is a process section, an approach or a
                     // depart. Action items always offer it.
-                    if ( ActiveItem.InstructionType == PpData.iProcCode.action )
+                    if ( ActiveItem.InstructionType == (int)LgTarget.e_InstructionType.None )
                     {
                         m_Menu.MenuItems.Add(ResManager.GetString("PathView_Export_PathSection") + "...", new System.EventHandler(this.mnuExportPathSection_Click));
                     }
-                    else if ( !ActiveItem.IsProcessSection && ActiveItem.InstructionType != PpData.iProcCode.approach && 
-                                                              ActiveItem.InstructionType != PpData.iProcCode.depart )
+                    else if ( !ActiveItem.IsProcessSection && ActiveItem.InstructionType != (int)LgTarget.e_InstructionType.Approach && 
+                                                              ActiveItem.InstructionType != (int)LgTarget.e_InstructionType.Depart )
                     {
                         m_Menu.MenuItems.Add(ResManager.GetString("PathView_Export_PathSection") + "...", new System.EventHandler(this.mnuExportPathSection_Click));
                     }

@@ -10,8 +10,6 @@ using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Environment;
 using ABB.Robotics.RobotStudio.Stations;
 using ABB.Robotics.RobotStudio.Stations.Forms;
-using Microsoft.WindowsAPICodePack.Shell;
-using Xceed.Wpf.Toolkit.PropertyGrid;
 using ProcessPac.ObjectLogic;
 using ProcessPac.OtherForms;
 using ProcessPac.ppUserControls;
@@ -20,10 +18,9 @@ using ProcessPac.CreateUserControls;
 using ProcessPac.CreateForms;
 using ProcessPac.Common;
 using ProcessPac.EditForms;
-using ProcessPac.RapidLogic;
 using ProcessPac.ModifyUserControls;
 using ProcessPac.PathImportExport;
-using CommonUCInterface;
+using static ProcessPac.PathViews.CommonUCInterface;
 
 namespace ProcessPac.PathViews
 {
@@ -81,7 +78,7 @@ namespace ProcessPac.PathViews
             if (m_ucCreateSearch == null)
             {
                 m_ucCreateSearch = new ucCreateSearch();
-                m_ucCreateSearch.OKPressed += new global::CommonUCInterface.CommonUCEventPressed(m_CreateSearch_OKPressed);
+                m_ucCreateSearch.OKPressed += new CommonUCInterface.CommonUCEventPressed(m_CreateSearch_OKPressed);
                 pvInitializeNewUC(m_ucCreateSearch);
             }
             pvSetOpenUC(m_ucCreateSearch);
@@ -304,8 +301,8 @@ namespace ProcessPac.PathViews
                     {
                         // Only process section templates and path sections of file version 1 or
                         // later are accepted for import.
-                        if ((PpPath.FileType == PpXmlRapidDescription.PpFileType.PP_PROCESS_SECTION_TEMPLATE
-                            || PpPath.FileType == PpXmlRapidDescription.PpFileType.PP_PATH_SECTION)
+                        if ((PpPath.FileType == (int)PpPathFile.eFileType.ProcessSection
+                            || PpPath.FileType == (int)PpPathFile.eFileType.PathViewSection)
                             && (PpPath.XmlRapidDescription.FileVersion >= 1)
                             )
                         {
@@ -405,11 +402,11 @@ namespace ProcessPac.PathViews
                     if (m_ucEditInst == null && ItemLists.ActiveView.ActivePathItem != null)
                     {
                         m_ucEditInst = new ucEditInst();
-                        m_ucEditInst.ApplyPressed += new global::CommonUCInterface.CommonUCEventPressed(m_EditInst_ApplyPressed);
+                        m_ucEditInst.ApplyPressed += new CommonUCInterface.CommonUCEventPressed(m_EditInst_ApplyPressed);
                         // Data generation and user-modify undo requests from the edit control are
                         // routed into this view's undo handling.
-                        m_ucEditInst.CreateGenData += new global::CommonUCInterface.CommonUCEventGenData(UndoStartEnd_EventHandler);
-                        m_ucEditInst.UndoHandler += new global::CommonUCInterface.CommonUCEventUndo(UndoUserModify_EventHandler);
+                        m_ucEditInst.CreateGenData += new CommonUCInterface.CommonUCEventGenData(UndoStartEnd_EventHandler);
+                        m_ucEditInst.UndoHandler += new CommonUCInterface.CommonUCEventUndo(UndoUserModify_EventHandler);
                         pvInitializeNewUC(m_ucEditInst);
                     }
                     if (ItemLists.ActiveView.ActivePathItem != null)
@@ -459,7 +456,7 @@ namespace ProcessPac.PathViews
                     if (m_ucEditTarget == null && ItemLists.ActiveView.ActivePathItem != null)
                     {
                         m_ucEditTarget = new ucEditTarget();
-                        m_ucEditTarget.ApplyPressed += new global::CommonUCInterface.CommonUCEventPressed(m_EditTarget_ApplyPressed);
+                        m_ucEditTarget.ApplyPressed += new CommonUCInterface.CommonUCEventPressed(m_EditTarget_ApplyPressed);
                         pvInitializeNewUC(m_ucEditTarget);
                     }
                     if (ItemLists.ActiveView.ActivePathItem != null)
@@ -507,11 +504,11 @@ namespace ProcessPac.PathViews
                 if (m_ucEditAxesValues == null && ItemLists.ActiveView.ActivePathItem != null)
                 {
                     m_ucEditAxesValues = new ucEditAxesValues();
-                    m_ucEditAxesValues.ApplyPressed += new global::CommonUCInterface.CommonUCEventPressed(m_EditAxesValues_ApplyPressed);
+                    m_ucEditAxesValues.ApplyPressed += new CommonUCInterface.CommonUCEventPressed(m_EditAxesValues_ApplyPressed);
                     m_ucEditAxesValues.UpdateToolIndicator += new ucEditAxesValues.FormEditAxesValuesEventHandler(m_EditAxesValues_UpdateToolIndicator);
                     // Undo requests from the axes control are routed to the same start/end undo
                     // handler used by the other controls.
-                    m_ucEditAxesValues.UndoHandler += new global::CommonUCInterface.CommonUCEventUndo(UndoStartEnd_EventHandler);
+                    m_ucEditAxesValues.UndoHandler += new CommonUCInterface.CommonUCEventUndo(UndoStartEnd_EventHandler);
                     pvInitializeNewUC(m_ucEditAxesValues);
                 }
                 if (ItemLists.ActiveView.ActivePathItem != null)
@@ -565,7 +562,7 @@ namespace ProcessPac.PathViews
                     if (m_ucEditRefVector == null && ItemLists.ActiveView.ActivePathItem != null)
                     {
                         m_ucEditRefVector = new ucEditRefVector();
-                        m_ucEditRefVector.ApplyPressed += new global::CommonUCInterface.CommonUCEventPressed(m_EditRefVect_ApplyPressed);
+                        m_ucEditRefVector.ApplyPressed += new CommonUCInterface.CommonUCEventPressed(m_EditRefVect_ApplyPressed);
                         pvInitializeNewUC(m_ucEditRefVector);
                     }
                     // The reference vector control opens only when a path item is active.
@@ -609,7 +606,7 @@ namespace ProcessPac.PathViews
             PathItem ppItem = ItemLists.ActiveView.ActivePathItem;
             // The item must be a valid move row. Other item types have no move instruction to read
             // arguments from.
-            if (ppItem == null || ppItem.IsValid == false || ppItem.ItemType != (int)PathItem.TYPE.MOVE)
+            if (ppItem == null || ppItem.IsValid == false || ppItem.ItemType != (int)PathItem.eType.Target)
                 return false;
 
             try
@@ -648,7 +645,7 @@ namespace ProcessPac.PathViews
             if (m_ucModifyRcsPos == null)
             {
                 m_ucModifyRcsPos = new ucModifyRcsPos();
-                m_ucModifyRcsPos.OKPressed += new global::CommonUCInterface.CommonUCEventPressed(m_ModifyRcsPos_OKPressed);
+                m_ucModifyRcsPos.OKPressed += new CommonUCInterface.CommonUCEventPressed(m_ModifyRcsPos_OKPressed);
                 pvInitializeNewUC(m_ucModifyRcsPos);
             }
             // The offset, position, rotation, stick-out and external axes controls share this
@@ -700,7 +697,7 @@ namespace ProcessPac.PathViews
             if (m_ucModifyRcsRot == null)
             {
                 m_ucModifyRcsRot = new ucModifyRcsRot();
-                m_ucModifyRcsRot.OKPressed += new global::CommonUCInterface.CommonUCEventPressed(m_ModifyRcsRot_OKPressed);
+                m_ucModifyRcsRot.OKPressed += new CommonUCInterface.CommonUCEventPressed(m_ModifyRcsRot_OKPressed);
                 pvInitializeNewUC(m_ucModifyRcsRot);
             }
             pvSetOpenUC(m_ucModifyRcsRot);
@@ -747,7 +744,7 @@ namespace ProcessPac.PathViews
             if (m_ucModifyOffset == null)
             {
                 m_ucModifyOffset = new ucModifyOffset();
-                m_ucModifyOffset.OKPressed += new global::CommonUCInterface.CommonUCEventPressed(m_ModifyOffset_OKPressed);
+                m_ucModifyOffset.OKPressed += new CommonUCInterface.CommonUCEventPressed(m_ModifyOffset_OKPressed);
                 pvInitializeNewUC(m_ucModifyOffset);
             }
             pvSetOpenUC(m_ucModifyOffset);
@@ -792,7 +789,7 @@ namespace ProcessPac.PathViews
             if (m_ucModifyTargetPos == null)
             {
                 m_ucModifyTargetPos = new ucModifyTargetPos();
-                m_ucModifyTargetPos.OKPressed += new global::CommonUCInterface.CommonUCEventPressed(m_ucModifyTargetPos_OKPressed);
+                m_ucModifyTargetPos.OKPressed += new CommonUCInterface.CommonUCEventPressed(m_ucModifyTargetPos_OKPressed);
                 pvInitializeNewUC(m_ucModifyTargetPos);
             }
             pvSetOpenUC(m_ucModifyTargetPos);
@@ -839,7 +836,7 @@ namespace ProcessPac.PathViews
             if (m_ucModifyStickOut == null)
             {
                 m_ucModifyStickOut = new ucModifyStickOut();
-                m_ucModifyStickOut.OKPressed += new global::CommonUCInterface.CommonUCEventPressed(m_ModifyStickOut_OKPressed);
+                m_ucModifyStickOut.OKPressed += new CommonUCInterface.CommonUCEventPressed(m_ModifyStickOut_OKPressed);
                 pvInitializeNewUC(m_ucModifyStickOut);
             }
             pvSetOpenUC(m_ucModifyStickOut);
@@ -886,7 +883,7 @@ namespace ProcessPac.PathViews
             if (m_ucModifyExtAxes == null)
             {
                 m_ucModifyExtAxes = new ucModifyExtAxes();
-                m_ucModifyExtAxes.OKPressed += new global::CommonUCInterface.CommonUCEventPressed(m_ModifyExtAxes_OKPressed);
+                m_ucModifyExtAxes.OKPressed += new CommonUCInterface.CommonUCEventPressed(m_ModifyExtAxes_OKPressed);
                 pvInitializeNewUC(m_ucModifyExtAxes);
             }
             pvSetOpenUC(m_ucModifyExtAxes);
@@ -933,10 +930,10 @@ namespace ProcessPac.PathViews
             if (m_ucCreateMultiMoveSection == null)
             {
                 m_ucCreateMultiMoveSection = new ucCreateMultiMoveSection();
-                m_ucCreateMultiMoveSection.OKPressed += new global::CommonUCInterface.CommonUCEventPressed(m_CreateMultiMoveSection_OKPressed);
+                m_ucCreateMultiMoveSection.OKPressed += new CommonUCInterface.CommonUCEventPressed(m_CreateMultiMoveSection_OKPressed);
                 // Data generation in the multi-move control is routed through the shared undo
                 // start/end handler.
-                m_ucCreateMultiMoveSection.CreateGenData += new global::CommonUCInterface.CommonUCEventGenData(UndoStartEnd_EventHandler);
+                m_ucCreateMultiMoveSection.CreateGenData += new CommonUCInterface.CommonUCEventGenData(UndoStartEnd_EventHandler);
                 pvInitializeNewUC(m_ucCreateMultiMoveSection);
             }
             pvSetOpenUC(m_ucCreateMultiMoveSection);

@@ -8,15 +8,10 @@ namespace ProcessPac.PathViews
     using ABB.Robotics.RobotStudio.Environment;
     using ABB.Robotics.RobotStudio.Stations;
     using ABB.Robotics.RobotStudio.Stations.Forms;
-    using ppCommon.ppControls;
-    using ppCommon.ppExtensions;
     using ProcessPac.ObjectLogic;
-    using ProcessPac.PullTargetIntoPpV3_2_6_2;
     using ProcessPac.ppUserControls;
     using ProcessPac.SimulationLog;
-    using ProcessPac.SimulationSetup;
     using System.Collections.Generic;
-    using ppCommon.Utilities;
     using ProcessPac.WELSAVO;
 
     /// <summary>
@@ -276,7 +271,7 @@ namespace ProcessPac.PathViews
         //Undo steps logic
         public void UndoStepStart(string name)
         {
-            PathViewEventData args = new PathViewEventData((int)PathViewEventData.Action.startRecording, name);
+            PathViewEventData args = new PathViewEventData((int)PathViews.PathViewEventData.eAction.Start, name);
             if(this.UserModify != null)
                 UserModify(this, args);
         }
@@ -287,14 +282,14 @@ namespace ProcessPac.PathViews
         /// </summary>
         public void UndoStepStart(string name, Boolean AppendIfPossible)
         {
-            PathViewEventData args = new PathViewEventData((int)PathViewEventData.Action.startRecording, name, AppendIfPossible);
+            PathViewEventData args = new PathViewEventData((int)PathViews.PathViewEventData.eAction.Start, name, AppendIfPossible);
             if (this.UserModify != null)
                 UserModify(this, args);
         }
 
         public void UndoStepEnd(string Name)
         {
-            PathViewEventData args = new PathViewEventData((int)PathViewEventData.Action.endRecording, Name);
+            PathViewEventData args = new PathViewEventData((int)PathViews.PathViewEventData.eAction.End, Name);
             if (this.UserModify != null)
                 UserModify(this, args);
         }
@@ -303,7 +298,7 @@ namespace ProcessPac.PathViews
         /// </summary>
         public void UndoStepEnd(string Name, Boolean ForceEndUndoStep)
         {
-            PathViewEventData args = new PathViewEventData((int)PathViewEventData.Action.endRecording, Name, false, ForceEndUndoStep);
+            PathViewEventData args = new PathViewEventData((int)PathViews.PathViewEventData.eAction.End, Name, false, ForceEndUndoStep);
             if (this.UserModify != null)
                 UserModify(this, args);
         }

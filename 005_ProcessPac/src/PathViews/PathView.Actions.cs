@@ -18,8 +18,6 @@ using ProcessPac.ObjectLogic;
 using ProcessPac.ppUserControls;
 using ProcessPac.InstTemplates;
 using ppCommonData = ProcessPac.ppSupport.AppSettings;
-using ProcessPac.ControllerData;
-using ProcessPac.RsAlgorithm;
 
 namespace ProcessPac.PathViews
 {
@@ -65,13 +63,13 @@ namespace ProcessPac.PathViews
       UndoStepStart(title);
 
       LgPath lgPath = new LgPath(item.PathProcedure);
-      lgPath.ChangeInstructionType(item.InstructionIndex, (int)CmdTypes.cpvia);
+      lgPath.ChangeInstructionType(item.InstructionIndex, (int)LgTarget.e_InstructionType.ProcVia);
 
       item.UpdateMotionItem(false, false);
 
       // After converting a joint move to a process via, the preceding item is refreshed as well,
       // since its displayed motion depends on this item.
-      if(item.MotionType == (int)MotionTypes.MOVEJ)
+      if(item.MotionType == (int)MotionType.Joint)
       {
         PathItem prevItem = ItemLists.ActiveView.GetPathItemByIndex(item.Index - 1);
         if (prevItem != null)
@@ -105,7 +103,7 @@ namespace ProcessPac.PathViews
       bool mainProc = false;
       // Only an approach belongs to the main process; any other item here is read as a departure
       // and looks up the departure-side process definition.
-      if (item.InstructionType == (int)CmdTypes.cAppProc)
+      if (item.InstructionType == (int)LgTarget.e_InstructionType.Approach)
         mainProc = true;
 
       Process ppdef = ItemLists.ActiveView.GetPpProcessDefinitionByIndex(item.Index, mainProc);
@@ -639,7 +637,7 @@ namespace ProcessPac.PathViews
                 ABB.Robotics.RobotStudio.Selection.SelectedObjects.Add(item.LgTarget.Target);
               else if (item.HasJointTarget)
                 ABB.Robotics.RobotStudio.Selection.SelectedObjects.Add(item.JointTarget);
-              else if (item.ItemType == (int)ItemType.ProcedureCall)
+              else if (item.ItemType == (int)PathItem.eType.Rapid)
                 ABB.Robotics.RobotStudio.Selection.SelectedObjects.Add(item.PathProcedure);
             }
           }

@@ -12,7 +12,6 @@ using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Stations;
 using ABB.Robotics.RobotStudio.Stations.Forms;
 using ABB.Robotics.RobotStudio.Environment;
-using Microsoft.WindowsAPICodePack.Dialogs;
 using System.Runtime.InteropServices;
 using System.Security.AccessControl;
 using System.IO.Compression;
@@ -23,10 +22,8 @@ using ProcessPac.OtherControls;
 using ProcessPac.Simulation;
 using ProcessPac.ppUserControls;
 using ProcessPac.RobotConfigurationTools;
-using ProcessPac.PaintTemplates;
 using ProcessPac.SimulationLog;
 
-using ProcessPac.PathControlLogic;
 using Window = ABB.Robotics.RobotStudio.Environment.Window;
 
 namespace ProcessPac.PathViews

@@ -9,9 +9,8 @@ using ProcessPac.WELSAVO;
 using ABB.Robotics.RobotStudio.Stations;
 using ABB.Robotics.Math;
 using ABB.Robotics.RobotStudio.Environment;
-using ProcessPac.Programming;
 using ProcessPac.ppUserControls;
-using CommonUCInterface;
+using static ProcessPac.PathViews.CommonUCInterface;
 using ProcessPac.ObjectLogic;
 
 namespace ProcessPac.PathViews
@@ -154,7 +153,7 @@ namespace ProcessPac.PathViews
         {
             System.Windows.Forms.MenuItem rootItem = new System.Windows.Forms.MenuItem(ResManager.GetString("PathView_Edit"));
             PathItem TheItem;
-            RapidTask Task = (Project.ActiveProject as Station).Irc5Controllers[ItemLists.ActiveView.ControllerIndex].Tasks[ItemLists.ActiveView.TaskIndex];
+            RsTask Task = (Project.ActiveProject as Station).Irc5Controllers[ItemLists.ActiveView.ControllerIndex].Tasks[ItemLists.ActiveView.TaskIndex];
 
             // In the range branch, the multi-target edit items are always added, while the
             // conversion and multi-move items depend on what the selection allows.
@@ -207,22 +206,22 @@ namespace ProcessPac.PathViews
                 // item.
                 if (TheItem.IsMotionInst)
                 {
-                    if (TheItem.ItemType == PathItem.PpItemType.Move)
+                    if (TheItem.ItemType == (int)PathItem.eType.Target)
                         AddToModifyMenu(rootItem, MenuNames.PathView_Edit_Target, true);
 
                     // Joint values can be edited for external-axis-only moves too, while Cartesian
                     // target and reference-vector editing are limited to normal moves.
-                    if ((TheItem.ItemType == PathItem.PpItemType.Move) || (TheItem.ItemType == PathItem.PpItemType.ExtOnlyMove))
+                    if ((TheItem.ItemType == (int)PathItem.eType.Target) || (TheItem.ItemType == (int)PathItem.eType.JointTarget))
                         AddToModifyMenu(rootItem, MenuNames.PathView_Edit_JointTarget, true); 
 
-                    if ((TheItem.ItemType == PathItem.PpItemType.Move) && AcceptToEditRefVector())
+                    if ((TheItem.ItemType == (int)PathItem.eType.Target) && AcceptToEditRefVector())
                         AddToModifyMenu(rootItem, MenuNames.PathView_Edit_RefVect, true);
 
                     if (TheItem.IsProcessSection)
                     {
                         // Only the move that starts a process section can turn the section back
                         // into air moves.
-                        if (TheItem.InstructionType == PathItem.PpInstructionType.WeldStart)
+                        if (TheItem.InstructionType == (int)LgTarget.e_InstructionType.ProcStart)
                         {
                             AddToModifyMenu(rootItem, MenuNames.PathView_Convert_Weld_To_Air, false);
                         }
@@ -240,12 +239,12 @@ namespace ProcessPac.PathViews
                     // template rather than on its name.
                     if (TheItem.IsApproachOrDepart)
                     {
-                        if (TheItem.MotionType == PathItem.PpMoveType.Joint && TheItem.HasJointProcTemplate)
+                        if (TheItem.MotionType == (int)MotionType.Joint && TheItem.HasJointProcTemplate)
                         {
                             AddToModifyMenu(rootItem, MenuNames.PathView_Convert_Linear_To_Joint, false);
                         }
 
-                        if (TheItem.MotionType == PathItem.PpMoveType.Linear && TheItem.HasLinearProcTemplate)
+                        if (TheItem.MotionType == (int)MotionType.Linear && TheItem.HasLinearProcTemplate)
                         {
                             AddToModifyMenu(rootItem, MenuNames.PathView_Convert_Joint_To_Linear, false);
                         }
@@ -256,12 +255,12 @@ namespace ProcessPac.PathViews
                     {
                         // Outside approach/depart moves, linear/joint conversion is also limited
                         // to items whose RelatedIndex is -1.
-                        if (TheItem.MotionType == PathItem.PpMoveType.Joint && TheItem.HasJointProcTemplate && TheItem.RelatedIndex == -1)
+                        if (TheItem.MotionType == (int)MotionType.Joint && TheItem.HasJointProcTemplate && TheItem.RelatedIndex == -1)
                         {
                             AddToModifyMenu(rootItem, MenuNames.PathView_Convert_Linear_To_Joint, false);
                         }
 
-                        if (TheItem.MotionType == PathItem.PpMoveType.Linear && TheItem.HasLinearProcTemplate && TheItem.RelatedIndex == -1)
+                        if (TheItem.MotionType == (int)MotionType.Linear && TheItem.HasLinearProcTemplate && TheItem.RelatedIndex == -1)
                         {
                             AddToModifyMenu(rootItem, MenuNames.PathView_Convert_Joint_To_Linear, false);
                         }
@@ -277,7 +276,7 @@ namespace ProcessPac.PathViews
                         AddToModifyMenu(rootItem, MenuNames.PathView_Convert_To_Via, false);
 
                     //will start single optimize
-                    if (TheItem.ItemType == PathItem.PpItemType.Move && TheItem.InstructionType == PathItem.PpInstructionType.Robtarget)
+                    if (TheItem.ItemType == (int)PathItem.eType.Target && TheItem.InstructionType == (int)LgTarget.e_InstructionType.Air)
                     {
                         AddToModifyMenu(rootItem, MenuNames.PathView_Optimize_SelectedTargets, true);
                     }

@@ -2,7 +2,6 @@ using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Stations;
 using ABB.Robotics.RobotStudio.Stations.Forms;
 using ABB.Robotics.RobotStudio.Environment;
-using ABB.Robotics.RobotStudio.Stations.Graphics;
 using ABB.Robotics.Math;
 using ABB.Robotics.Controllers;
 using ABB.Robotics.Controllers.MotionDomain;
@@ -16,15 +15,13 @@ using System.Resources;
 using System.Windows.Forms;
 
 using ProcessPac.ObjectLogic;
-using ProcessPac.RsWrappers;
 using ProcessPac.TreeViewNodeData;
-using ProcessPac.ErrorHandling;
 using ProcessPac.OtherForms;
 using ProcessPac.TreeViewForms;
 using ProcessPac.ppSupport;
 
-using CommonUCInterface;
-using CommonFormInterface;
+using static ProcessPac.PathViews.CommonUCInterface;
+using static ProcessPac.PathViews.CommonFormInterface;
 
 namespace ProcessPac.PathViews
 {

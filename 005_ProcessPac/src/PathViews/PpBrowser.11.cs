@@ -20,8 +20,8 @@ using ProcessPac.Resources;
 using ProcessPac.OtherForms;
 using ProcessPac.InstTemplates;
 
-using CommonFormInterface;
-using CommonUCInterface;
+using static ProcessPac.PathViews.CommonFormInterface;
+using static ProcessPac.PathViews.CommonUCInterface;
 
 using ProcessPac.WELSAVO;
 
@@ -54,9 +54,9 @@ namespace ProcessPac.PathViews
         {
             // This relays the form's undo markers into this browser's undo steps. Other actions
             // are ignored.
-            if (e.Action == PathViewEventData.UndoAction.UndoStart)
+            if (e.Action == (int)PathViews.PathViewEventData.eAction.Start)
                 UndoStepStart(e.UndoStepName);
-            else if (e.Action == PathViewEventData.UndoAction.UndoEnd)
+            else if (e.Action == (int)PathViews.PathViewEventData.eAction.End)
                 UndoStepEnd(e.UndoStepName,false);
         }
 
@@ -293,7 +293,7 @@ namespace ProcessPac.PathViews
         /// </summary>
         private void Ctrl_CreateGenData(object r, PathViewEventData e)
         {
-            if (e.Action == PathViewEventData.UndoAction.UndoStart)
+            if (e.Action == (int)PathViews.PathViewEventData.eAction.Start)
                 UndoStepStart(e.UndoStepName);
             else
                 UndoStepEnd(e.UndoStepName,false);

@@ -7,8 +7,8 @@ using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Environment;
 using ABB.Robotics.RobotStudio.Stations;
 using ABB.Robotics.RobotStudio.Stations.Forms;
-using CommonFormInterface;
-using CommonUCInterface;
+using static ProcessPac.PathViews.CommonFormInterface;
+using static ProcessPac.PathViews.CommonUCInterface;
 
 using ProcessPac.ObjectLogic;
 using ProcessPac.ppSupport;
@@ -975,7 +975,7 @@ namespace ProcessPac.PathViews
         private void m_PathView_UserModify(object r, PathViewEventData e)
         {
             // Both Path and Path sections modifications should share the same undostep
-            if (e.Action == PathViewEventAction.UndoStart)
+            if (e.Action == (int)PathViews.PathViewEventData.eAction.Start)
             {
                 UndoStepStart(e.UndoStepName, e.AppendIfPossible);
             }

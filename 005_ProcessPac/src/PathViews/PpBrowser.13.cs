@@ -16,7 +16,6 @@ using ProcessPac.ObjectLogic;
 using ProcessPac.ppUserControls;
 using System.Windows.Forms.DataVisualization.Charting;
 
-using Microsoft.WindowsAPICodePack.Shell;
 
 namespace ProcessPac.PathViews
 {
@@ -109,7 +108,7 @@ namespace ProcessPac.PathViews
                 {
                     this.m_PathView.UndoActive = false;
                 }
-                Cursor.Current = Cursors.Default;
+                System.Windows.Forms.Cursor.Current = Cursors.Default;
 
                 // previously used EndHistoryStep cleared undo/redo history
                 if (ClearUndoBuffer)

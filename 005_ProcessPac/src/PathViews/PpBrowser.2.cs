@@ -11,12 +11,7 @@ using ABB.Robotics.RobotStudio.Stations;
 
 using ProcessPac.WELSAVO;
 using ProcessPac.InstTemplates;
-using ProcessPac.InstTemplates.SearchTemplates;
 using ProcessPac.ObjectLogic;
-using ProcessPac.ObjectLogic.Navigator;
-using ProcessPac.ObjectLogic.SmarTac;
-using ProcessPac.SearchTemplates;
-using ProcessPac.ToolTemplates;
 using ProcessPac.TreeViewForms;
 using ProcessPac.TreeViewNodeData;
 using ProcessPac.ppSupport;

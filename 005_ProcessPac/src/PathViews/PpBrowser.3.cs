@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Stations;
-using Microsoft.WindowsAPICodePack.Shell;
 using ProcessPac;
 using ProcessPac.WELSAVO;
 using ProcessPac.Calibration.Data;

@@ -17,21 +17,13 @@ using ProcessPac.GenericData;
 using ProcessPac.ObjectLogic;
 using ProcessPac.ppSupport;
 using ProcessPac.TreeViewNodeData;
-using ProcessPac.ExceptionClasses;
 using ProcessPac.CreateUserControls;
-using ProcessPac.StationFunctions;
 using ProcessPac.CreateForms;
 using ProcessPac.InstTemplates;
-using ProcessPac.Targets;
 using ProcessPac.Calibration.Data;
-using ProcessPac.Targets.ObjectLogic;
 using ProcessPac.Calibration;
-using ProcessPac.ProjectFunctions;
-using ProcessPac.EditorPanels;
 using ProcessPac.PpSettingCtrl;
-using ABB.Robotics.RobotStudio.ToolControls;
 
-using RobotStudio.Services.Kinematics;
 namespace ProcessPac.PathViews
 {
     public partial class PpBrowser : UserControl

@@ -3,7 +3,6 @@ namespace ProcessPac.PathViews
   using ABB.Robotics.RobotStudio;
   using ABB.Robotics.RobotStudio.Stations;
   using ABB.Robotics.RobotStudio.Stations.Forms;
-  using ProcessPac.Facades;
   using ProcessPac.ObjectLogic;
   using ProcessPac.Resources;
   using ProcessPac.TreeViewNodeData;

@@ -14,15 +14,11 @@ using ProcessPac.TreeViewNodeData;
 using ProcessPac.ObjectLogic;
 using ProcessPac.OtherForms;
 using ProcessPac.PpSettingCtrl;
-using ProcessPac.CommunicationManager;
 using ProcessPac.ppSupport;
-using Microsoft.WindowsAPICodePack.Shell;
-using Microsoft.WindowsAPICodePack.Dialogs;
 using System.Security.Cryptography;
 using System.Xml.Linq;
 using System.Xml.XPath;
 using System.Xml.Serialization;
-using ProcessPac.PpSettingCtrl.OptimizationParameter;
 
 namespace ProcessPac.PathViews
 {

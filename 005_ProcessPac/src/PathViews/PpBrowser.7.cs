@@ -7,7 +7,6 @@ using ProcessPac.Optimization;
 using ProcessPac.ppSupport;
 using ProcessPac.ppUserControls;
 using ProcessPac.Resources;
-using ProcessPac.ShortcutDialogs;
 using ProcessPac.TreeViewForms;
 using ProcessPac.TreeViewNodeData;
 using System;

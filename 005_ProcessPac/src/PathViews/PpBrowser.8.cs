@@ -12,7 +12,6 @@ using ProcessPac.OtherForms;
 using ProcessPac.TreeViewForms;
 using ProcessPac.ObjectLogic;
 using ProcessPac.TreeViewNodeData;
-using ProcessPac.SpotPerformance;
 using ProcessPac.PathImportExport;
 
 namespace ProcessPac.PathViews
@@ -553,7 +552,7 @@ namespace ProcessPac.PathViews
                     // Only PathFile4 files of version 1 or higher are accepted, and their
                     // mechanism type must equal the target task's. Any other file is rejected
                     // before any change is made.
-                    if (pathFile.FileType == EPathFileType.PathFile4 &&
+                    if (pathFile.FileType == (int)PpPathFile.eFileType.Part &&
                         pathFile.XmlRapidDescription.FileVersion >= 1)
                     {
                         if (pathFile.XmlRapidDescription.MechanismType != (int)lgTask.Task.Mechanism.MechanismType)

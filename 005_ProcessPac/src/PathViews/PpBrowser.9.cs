@@ -13,8 +13,6 @@ using System.Linq; // Required for LINQ queries
 using ABB.Robotics.Math;
 
 using ProcessPac.Common;
-using ProcessPac.Common.Converter;
-using ProcessPac.Common.ItemParser;
 using ProcessPac.GenericData;
 using ProcessPac.ObjectLogic;
 using ProcessPac.OtherForms;

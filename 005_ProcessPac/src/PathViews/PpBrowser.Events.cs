@@ -68,7 +68,7 @@ namespace ProcessPac.PathViews
                 }
                 finally
                 {
-                    UndoStepEnd(undoTitle);
+                    UndoStepEnd(undoTitle, false);
                 }
             }
         }
@@ -103,7 +103,7 @@ namespace ProcessPac.PathViews
                 }
                 finally
                 {
-                    UndoStepEnd(undoTitle);
+                    UndoStepEnd(undoTitle, false);
                 }
             }
         }
@@ -237,7 +237,7 @@ namespace ProcessPac.PathViews
             }
             finally
             {
-                UndoStepEnd(undoTitle);
+                UndoStepEnd(undoTitle, false);
             }
         }
 
@@ -310,14 +310,14 @@ namespace ProcessPac.PathViews
                             // Once the section start is found, instructions of non-normal move
                             // types belong to the section; the first normal move ends it, and its
                             // target becomes the end point.
-                            if (moveInst.InstructionType != LgMoveInstruction.EInstructionType.Normal_Move)
+                            if (moveInst.InstructionType != (int)LgTarget.e_InstructionType.ProcEnd)
                                 continue;
                             lastEndPoint = moveInst.ToPoint;
                             break;
                         }
                         else
                         {
-                            if (moveInst.InstructionType == LgMoveInstruction.EInstructionType.FreeForm_Cutting)
+                            if (moveInst.InstructionType == (int)LgTarget.e_InstructionType.ProcStart)
                             {
                                 string tempCutName = moveInst.CutName;
                                 // hasCutName is true when the instruction has no cut name, so such
@@ -358,7 +358,7 @@ namespace ProcessPac.PathViews
                         LgMoveInstruction lgLastMoveInst = new LgMoveInstruction(lastMoveInst);
                         // A preceding OnlyFollowing_FreeForm move widens the selection so it
                         // begins at that move's target.
-                        if (lgLastMoveInst.InstructionType == LgMoveInstruction.EInstructionType.OnlyFollowing_FreeForm)
+                        if (lgLastMoveInst.InstructionType == (int)LgTarget.e_InstructionType.Approach)
                             firstStartPoint = lgLastMoveInst.ToPoint;
                     }
                 }
@@ -371,7 +371,7 @@ namespace ProcessPac.PathViews
                         LgMoveInstruction lgnextMoveInst = new LgMoveInstruction(nextMoveInst);
                         // A following FreeForm_Follow_Fit move widens the selection so it ends at
                         // that move's target.
-                        if (lgnextMoveInst.InstructionType == LgMoveInstruction.EInstructionType.FreeForm_Follow_Fit)
+                        if (lgnextMoveInst.InstructionType == (int)LgTarget.e_InstructionType.Depart)
                             lastEndPoint = lgnextMoveInst.ToPoint;
                     }
                 }
@@ -413,7 +413,7 @@ namespace ProcessPac.PathViews
             }
             finally
             {
-                UndoStepEnd(undoTitle);
+                UndoStepEnd(undoTitle, false);
             }
             // This runs even when the edit failed; the path view controls stay disabled while the
             // section edit control is in use.
@@ -438,7 +438,7 @@ namespace ProcessPac.PathViews
                 if (inst is RsMoveInstruction)
                 {
                     LgMoveInstruction moveInst = new LgMoveInstruction((RsMoveInstruction)inst);
-                    if (moveInst.InstructionType == LgMoveInstruction.EInstructionType.FreeForm_Cutting && string.Compare(moveInst.CutName, node.Text) == 0)
+                    if (moveInst.InstructionType == (int)LgTarget.e_InstructionType.ProcStart && string.Compare(moveInst.CutName, node.Text) == 0)
                     {
                         if (string.IsNullOrWhiteSpace(moveInst.FreeFormPathInfo))
                             break; //not support edit, as this path was imported from text file not generated from main window.
@@ -723,7 +723,7 @@ namespace ProcessPac.PathViews
             }
             finally
             {
-                UndoStepEnd(undoTitle);
+                UndoStepEnd(undoTitle, false);
             }
         }
 
@@ -755,14 +755,14 @@ namespace ProcessPac.PathViews
                     LgMoveInstruction moveInst = new LgMoveInstruction((RsMoveInstruction)inst);
                     if (isFound)
                     {
-                        if (moveInst.InstructionType != LgMoveInstruction.EInstructionType.Normal_Move)
+                        if (moveInst.InstructionType != (int)LgTarget.e_InstructionType.ProcEnd)
                             continue;
                         foundSectionEnd = true;
                         break;
                     }
                     else
                     {
-                        if (moveInst.InstructionType == LgMoveInstruction.EInstructionType.FreeForm_Cutting && nBase.NodeText.CompareTo(moveInst.CutName) == 0)
+                        if (moveInst.InstructionType == (int)LgTarget.e_InstructionType.ProcStart && nBase.NodeText.CompareTo(moveInst.CutName) == 0)
                         {
                             isFound = true;
                             lastInstIndex = firstInstIndex;
@@ -780,13 +780,13 @@ namespace ProcessPac.PathViews
             if (firstInstIndex > 0)
             {
                 RsMoveInstruction lastMoveInst = nPath.LgPath.Path.Instructions[firstInstIndex - 1] as RsMoveInstruction;
-                if (lastMoveInst != null && new LgMoveInstruction(lastMoveInst).InstructionType == LgMoveInstruction.EInstructionType.OnlyFollowing_FreeForm)
+                if (lastMoveInst != null && new LgMoveInstruction(lastMoveInst).InstructionType == (int)LgTarget.e_InstructionType.Approach)
                     firstIndex = firstInstIndex - 1;
             }
             if (lastInstIndex > 0 && lastInstIndex < (nPath.LgPath.Path.Instructions.Count - 1))
             {
                 RsMoveInstruction nextMoveInst = nPath.LgPath.Path.Instructions[lastInstIndex + 1] as RsMoveInstruction;
-                if (nextMoveInst != null && new LgMoveInstruction(nextMoveInst).InstructionType == LgMoveInstruction.EInstructionType.FreeForm_Follow_Fit)
+                if (nextMoveInst != null && new LgMoveInstruction(nextMoveInst).InstructionType == (int)LgTarget.e_InstructionType.Depart)
                     lastIndex = lastInstIndex + 1;
             }
         }

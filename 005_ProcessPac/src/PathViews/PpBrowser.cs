@@ -122,8 +122,22 @@ namespace ProcessPac.PathViews
             AddControllerTabs();
             // Reads the selected node of the active tree, so AddControllerTabs must have set an
             // active tree with a selected node or this throws.
-            AppSettings.TreeNodeDefaultBackColor = m_ActiveProcTree.SelectedNode.BackColor;
+            ppSupport.AppSettings.TreeNodeDefaultBackColor = m_ActiveProcTree.SelectedNode.BackColor;
             m_Menu.Popup += m_Menu_Popup;
+            // The calibration check view is WPF. Where WPF can't be loaded the browser is built
+            // without its target data.
+            try
+            {
+                pvSubscribeVerifyCalibInstruction();
+            }
+            catch (Exception ex) when (ex is System.IO.FileNotFoundException || ex is TypeLoadException)
+            {
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void pvSubscribeVerifyCalibInstruction()
+        {
             Calibration.UI.UCVerifyCalibInstruction.Pointsdata += ReceiveTargetData;
         }
 

@@ -17,13 +17,11 @@ using ABB.Robotics.RobotStudio.Stations.Forms;
 
 using ProcessPac.TreeViewNodeData;
 using ProcessPac.OtherForms;
-using ProcessPac.PathViews.CommonFormInterface;
+using static ProcessPac.PathViews.CommonFormInterface;
 using ProcessPac.TreeViewForms;
 using ProcessPac.Resources;
 
-using ProcessPac.Controls.SettingCtrls;
 using ProcessPac.ObjectLogic;
-using ProcessPac.Calibration.Algorithm;
 using ProcessPac.Calibration.Data;
 using ProcessPac.ppSupport;
 

@@ -2,7 +2,6 @@ using ABB.Robotics.RobotStudio.Environment;
 using ABB.Robotics.RobotStudio.Stations;
 
 using System.Windows.Forms;
-using ProcessPac.ListViewDynamics;
 using ProcessPac.ppUserControls;
 
 
@@ -52,7 +51,7 @@ namespace ProcessPac.RobotConfigurationTools
         {
             // Only cut items enable the buttons, and they show the setting stored on the item's
             // target.
-            if (View.ActivePathItem.ItemType == PathItem.ePathItemType.Cut)
+            if (View.ActivePathItem.ItemType == (int)PathItem.eType.Target)
             {
                 m_Arm.DefaultEnabled = true;
                 m_Wrist.DefaultEnabled = true;

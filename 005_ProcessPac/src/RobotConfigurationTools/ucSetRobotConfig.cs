@@ -97,7 +97,7 @@ namespace ProcessPac.RobotConfigurationTools
 		{
 			base.ActivateControl( View );
 			ppUserControls.PathItem	PathItem = View.ActivePathItem;
-			if( View.RangeSelected || PathItem == null || PathItem.IsValid == false || PathItem.ItemType == Common.eItemType.TaskEnd )
+			if( View.RangeSelected || PathItem == null || PathItem.IsValid == false || PathItem.ItemType == (int)Common.eItemType.TaskEnd )
 			{
 				DeactivateControl();
 				MainClass.OutputLog( LogMessageSeverity.Information, ResManager.GetString("TOPMENU_ARCWELD_APPNAME")+":", ResManager.GetString("PathView_Edit_Config_Set") + " is not allowed for multiple targets / instructions");
@@ -129,7 +129,7 @@ namespace ProcessPac.RobotConfigurationTools
 			_ActivePathItem = View.ActivePathItem;
 			// The task end marker and invalid items have no configuration to show, so the panel is
 			// emptied instead.
-			if( _ActivePathItem == null || _ActivePathItem.IsValid == false || _ActivePathItem.ItemType == Common.eItemType.TaskEnd )
+			if( _ActivePathItem == null || _ActivePathItem.IsValid == false || _ActivePathItem.ItemType == (int)Common.eItemType.TaskEnd )
 			{
 				DeactivateControl();
 				_blockEventFlag = false;
@@ -221,7 +221,7 @@ namespace ProcessPac.RobotConfigurationTools
 								LgTarget.SetConfiguration( ConfigurationStatus.Ok );
 								ConfigSetting = LgTarget.ConfigSetting;
 							}
-							UndoEventData.Action = PathViews.PathViewEventData.eAction.EndGroup;
+							UndoEventData.Action = (int)PathViews.PathViewEventData.eAction.End;
 							SendUndoHandler();
 						}
 						// The solution search runs further down only when the panel was opened in
@@ -297,7 +297,7 @@ namespace ProcessPac.RobotConfigurationTools
 						m_ChangeFromPrevious.Text = String.Empty;
 						new OtherForms.UserMessage( ItemLists.ActiveView, MoveToTarget.ItemIndex, OtherForms.UserMessage.eType.JumpToFailed, MoveToTarget.ErrorMessage );
 					}
-					UndoEventData.Action = PathViews.PathViewEventData.eAction.EndGroup;
+					UndoEventData.Action = (int)PathViews.PathViewEventData.eAction.End;
 					SendUndoHandler();
 				}
 				else if( _ActivePathItem.HasJointTarget)
@@ -324,7 +324,7 @@ namespace ProcessPac.RobotConfigurationTools
 						m_PreviousConfig.Text = String.Empty;
 					}
 					m_Solutions.BackColor = Color.White;
-					UndoEventData.Action = PathViews.PathViewEventData.eAction.EndGroup;
+					UndoEventData.Action = (int)PathViews.PathViewEventData.eAction.End;
 					SendUndoHandler();
 				}
 				else
@@ -775,8 +775,8 @@ namespace ProcessPac.RobotConfigurationTools
 			m_lbCurrentConfig.Text			= ResManager.GetString("Label_RobotConfig_Current");
 			m_lbChangeFromPrevious.Text		= ResManager.GetString("Label_RobotConfig_Change");
 
-			InterfaceHelper.DefineButton( this, m_Cancel, PathViews.CommonUCInterface.ButtonType.Cancel, -1 );
-			InterfaceHelper.DefineButton( this, m_Apply,  PathViews.CommonUCInterface.ButtonType.Apply, -1 );
+			InterfaceHelper.DefineButton( this, m_Cancel, (int)eInterfaceButtonType.Cancel, -1 );
+			InterfaceHelper.DefineButton( this, m_Apply,  (int)eInterfaceButtonType.Apply, -1 );
 			// Saved before any picture is highlighted. White background means "robot is in this
 			// configuration", and the saved colour means "not".
 			_DefaultBackColor	= pbArm1.BackColor;
@@ -1002,7 +1002,7 @@ namespace ProcessPac.RobotConfigurationTools
 				m_Solutions.BackColor = Color.Red;
 				m_ChangeFromPrevious.Text = String.Empty;
 			}
-			UndoEventData.Action = PathViews.PathViewEventData.eAction.EndGroup;
+			UndoEventData.Action = (int)PathViews.PathViewEventData.eAction.End;
 			SendUndoHandler();
 		}
 		bool	GetAllSolutionsForActivePathItem( PathViews.PathItemLists ItemLists)
@@ -1035,7 +1035,7 @@ namespace ProcessPac.RobotConfigurationTools
 			{
 				Result = false;
 			}
-			UndoEventData.Action = PathViews.PathViewEventData.eAction.EndGroup;
+			UndoEventData.Action = (int)PathViews.PathViewEventData.eAction.End;
 			SendUndoHandler();
 			return Result;
 		}
@@ -1195,7 +1195,7 @@ namespace ProcessPac.RobotConfigurationTools
 				SetToolConfig( _ToolConfig );
 			}
 			m_ChangeFromPrevious.Text = CalcChangeFromPrevious(_SelectConfig.ConfigData.GetJointValues());
-			UndoEventData.Action = PathViews.PathViewEventData.eAction.EndGroup;
+			UndoEventData.Action = (int)PathViews.PathViewEventData.eAction.End;
 			SendUndoHandler();
 		}
 		/// <summary>

@@ -408,7 +408,7 @@ namespace ProcessPac.Simulation
             details.CheckState1 = checkState;
             details.CheckState2 = checkState;
             details.KeepAsSelected = keepAsSelected;
-            if (nodeType != NodeBase.ENodeType.Undefined)
+            if (nodeType != NodeBase.ENodeType.Invalid)
             {
                 // Undefined types get no icon; all other types index the supplied image list, so
                 // it must hold at least 32 images (highest index 0x1f = 31).

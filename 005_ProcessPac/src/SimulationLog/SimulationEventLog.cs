@@ -612,7 +612,7 @@ namespace ProcessPac.SimulationLog
                         if (item != null)
                         {
                             ABB.Robotics.RobotStudio.Stations.ForwardKinematicsResult result = ABB.Robotics.RobotStudio.Stations.ForwardKinematicsResult.Success;
-                            ABB.Robotics.Math.Matrix4 RobTargetMatrix = simTask.Task.Mechanism.CalculateForwardKinematics(item.GetJointValues(), ref result);
+                            ABB.Robotics.Math.Matrix4 RobTargetMatrix = simTask.Task.Mechanism.CalculateForwardKinematics(item.GetJointValues(), out result);
                             if (result == ABB.Robotics.RobotStudio.Stations.ForwardKinematicsResult.Success)
                             {
                                 ABB.Robotics.Math.Matrix4 matAbsTcp = RobTargetMatrix.Multiply(simTask.Task.ActiveTool.Frame.Matrix);

@@ -1,5 +1,6 @@
 using ABB.Robotics.Controllers.EventLogDomain;
 using ABB.Robotics.Controllers.RapidDomain;
+using String = System.String;
 using ABB.Robotics.Math;
 using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Environment;
@@ -1093,7 +1094,7 @@ namespace ProcessPac.SimulationLog
 			// Written on every construction; AddIoSubscriptions ignores this file by name.
 			SaveExampleSimulationIoSubscribtionsList("Example.xml", NewList);
 
-			InterfaceHelper.DefineButton(this, m_Cancel, DockStyle.Right, AnchorStyles.Bottom | AnchorStyles.Right);
+			InterfaceHelper.DefineButton(this, m_Cancel, (int)eInterfaceButtonType.Cancel, (int)(AnchorStyles.Bottom | AnchorStyles.Right));
 		}
 		/// <summary>
 		/// The graph handler is detached before the tool window is removed and disposed, so no
@@ -1267,7 +1268,7 @@ namespace ProcessPac.SimulationLog
 		private void JumpToJointPosition(string TaskName, double TimeStamp)
 		{
 			string jumpTo = TaskName + " + JumpTo simulation time  " + TimeStamp.ToString();
-			UndoEventData = new PathViewEventData((int)EUndoType.BeginUndoStep, jumpTo);
+			UndoEventData = new PathViewEventData((int)PathViews.PathViewEventData.eAction.Start, jumpTo);
 			SendUndoHandler();
 			try
 			{
@@ -1280,7 +1281,7 @@ namespace ProcessPac.SimulationLog
 			{
 				MainClass.OutputLog(LogMessageSeverity.Error, InterfaceHelper.TextApplicationName, "SetServiceDataName: " + ex.Message);
 			}
-			UndoEventData = new PathViewEventData((int)EUndoType.EndUndoStep, jumpTo);
+			UndoEventData = new PathViewEventData((int)PathViews.PathViewEventData.eAction.End, jumpTo);
 			SendUndoHandler();
 		}
 
@@ -1940,7 +1941,7 @@ namespace ProcessPac.SimulationLog
 			_IsPlaying = true;
 			//Set the item to the next event
 			string jumpTo = "JumpTo simulation item";
-			UndoEventData = new PathViewEventData((int)EUndoType.BeginUndoStep, jumpTo);
+			UndoEventData = new PathViewEventData((int)PathViews.PathViewEventData.eAction.Start, jumpTo);
 			SendUndoHandler();
 			bool moreSimItems = false;
 			try
@@ -1976,7 +1977,7 @@ namespace ProcessPac.SimulationLog
 			{
 				MainClass.OutputLog(LogMessageSeverity.Error, "Cutting", "Log: " + ex.ToString());
 			}
-			UndoEventData = new PathViewEventData((int)EUndoType.EndUndoStep, jumpTo);
+			UndoEventData = new PathViewEventData((int)PathViews.PathViewEventData.eAction.End, jumpTo);
 			SendUndoHandler();
 
 			// A true result from the jump stops playback, and the button state set above stays.

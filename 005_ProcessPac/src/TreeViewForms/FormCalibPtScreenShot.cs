@@ -218,7 +218,7 @@ namespace ProcessPac.TreeViewForms
 
             Text = FormHeader;
             // OK is also bound to Yes; the extra argument 10 is passed through to DefineButton.
-            InterfaceHelper.DefineButton(this, m_OK, (int)MenuItems.OK | (int)MenuItems.Yes, 10);
+            InterfaceHelper.DefineButton(this, m_OK, (int)eInterfaceButtonType.OK, 10);
         }
 
 

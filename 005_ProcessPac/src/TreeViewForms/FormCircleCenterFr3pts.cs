@@ -138,8 +138,8 @@ namespace ProcessPac.TreeViewForms
             posInput1.LabelText = ResManager.GetString("CirclePt") + " 1";
             posInput2.LabelText = ResManager.GetString("CirclePt") + " 2";
             posInput3.LabelText = ResManager.GetString("CirclePt") + " 3";
-            InterfaceHelper.DefineButton(this, m_Cancel, InterfaceHelper.Event.Cancel, -1);
-            InterfaceHelper.DefineButton(this, m_OK, InterfaceHelper.Event.OK, -1);
+            InterfaceHelper.DefineButton(this, m_Cancel, (int)eInterfaceButtonType.Cancel, -1);
+            InterfaceHelper.DefineButton(this, m_OK, (int)eInterfaceButtonType.OK, -1);
             done.Clear();
             this.ResumeLayout(true);
         }

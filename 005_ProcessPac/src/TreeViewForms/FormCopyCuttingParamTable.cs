@@ -67,8 +67,8 @@ namespace ProcessPac.TreeViewForms
             // Offsets the start point by a quarter of the form size, e.g. a form 320 wide moves 80
             // left.
             Location = PpHelper.AdjustedFormStartLocation(StartLocation.X - Width / 4, StartLocation.Y - Height / 4, Width, Height);
-            InterfaceHelper.DefineButton(this, this.m_Cancel, InterfaceHelper.Event.Cancel, 10);
-            InterfaceHelper.DefineButton(this, this.m_OK, InterfaceHelper.Event.OK, 10);
+            InterfaceHelper.DefineButton(this, this.m_Cancel, (int)eInterfaceButtonType.Cancel, 10);
+            InterfaceHelper.DefineButton(this, this.m_OK, (int)eInterfaceButtonType.OK, 10);
             this.ResumeLayout(true);
         }
         #endregion

@@ -49,8 +49,8 @@ namespace ProcessPac.TreeViewForms
             Controls.Add(Ctrl);
             Ctrl.Location = new Point(Left, Height);
 
-            InterfaceHelper.DefineButton(this, m_OK, InterfaceHelper.ButtonType.OK, -1);
-            InterfaceHelper.DefineButton(this, m_Cancel, InterfaceHelper.ButtonType.Cancel, -1);
+            InterfaceHelper.DefineButton(this, m_OK, (int)eInterfaceButtonType.OK, -1);
+            InterfaceHelper.DefineButton(this, m_Cancel, (int)eInterfaceButtonType.Cancel, -1);
 
             // The buttons sit 4 px below the editor. Cancel is 12 px in from the right edge, e.g.
             // client width 277 and Cancel width 61 give x = 204.

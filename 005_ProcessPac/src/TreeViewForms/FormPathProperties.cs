@@ -45,8 +45,8 @@ namespace ProcessPac.TreeViewForms
             Controls.Add(Ctrl);
             Ctrl.Location = new Point(Left, Height);
 
-            InterfaceHelper.DefineButton(this, m_OK, InterfaceHelper.ButtonType.OK, -1);
-            InterfaceHelper.DefineButton(this, m_Close, InterfaceHelper.ButtonType.Close, -1);
+            InterfaceHelper.DefineButton(this, m_OK, (int)eInterfaceButtonType.OK, -1);
+            InterfaceHelper.DefineButton(this, m_Close, (int)eInterfaceButtonType.Close, -1);
 
             Height = Ctrl.Top + Ctrl.Height + 4;
             // The outer width is the editor width plus 16 px. Button positions below use the

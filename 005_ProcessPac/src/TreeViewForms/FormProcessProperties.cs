@@ -91,9 +91,9 @@ namespace ProcessPac.TreeViewForms
             // The editor is stretched to the client width, minus its left offset on both sides.
             Ctrl.Width = ClientSize.Width - Ctrl.Left*2;
 
-            InterfaceHelper.DefineButton(this, m_Cancel, InterfaceHelper.ButtonType.Cancel, 10);
-            InterfaceHelper.DefineButton(this, m_Apply, InterfaceHelper.ButtonType.Apply, 10);
-            InterfaceHelper.DefineButton(this, m_OK, InterfaceHelper.ButtonType.OK, 10);
+            InterfaceHelper.DefineButton(this, m_Cancel, (int)eInterfaceButtonType.Cancel, 10);
+            InterfaceHelper.DefineButton(this, m_Apply, (int)eInterfaceButtonType.Apply, 10);
+            InterfaceHelper.DefineButton(this, m_OK, (int)eInterfaceButtonType.OK, 10);
 
             ResumeLayout(true);
         }

@@ -108,8 +108,8 @@ namespace ProcessPac.TreeViewForms
             // and Height.
             Location = PpHelper.AdjustedFormStartLocation(StartLocation.X - this.Width/4, StartLocation.Y - this.Height/4, Width, Height);
 
-            InterfaceHelper.DefineButton(this, m_Cancel, InterfaceHelper.ButtonType.Cancel, 10);
-            InterfaceHelper.DefineButton(this, m_OK, InterfaceHelper.ButtonType.OK, 10);
+            InterfaceHelper.DefineButton(this, m_Cancel, (int)eInterfaceButtonType.Cancel, 10);
+            InterfaceHelper.DefineButton(this, m_OK, (int)eInterfaceButtonType.OK, 10);
 
             ResumeLayout(true);        
         }

@@ -103,8 +103,8 @@ namespace ProcessPac.TreeViewForms
 			// Cancel's right edge lines up with the right edge of the task control.
 			m_Cancel.Location = new Point(Ctrl.Left + Ctrl.Width - m_Cancel.Width, y);
 			m_OK.Location = new Point(m_Cancel.Left - m_OK.Width - 4, y);	
-            InterfaceHelper.DefineButton(this, m_OK, eInterfaceButtonType.OK, 5);
-            InterfaceHelper.DefineButton(this, m_Cancel, eInterfaceButtonType.Cancel, 5);
+            InterfaceHelper.DefineButton(this, m_OK, (int)eInterfaceButtonType.OK, 5);
+            InterfaceHelper.DefineButton(this, m_Cancel, (int)eInterfaceButtonType.Cancel, 5);
 		}
 
 		public void ActivateControl(RsTask Task, string Name)

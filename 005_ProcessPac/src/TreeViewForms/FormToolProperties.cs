@@ -74,8 +74,8 @@ namespace ProcessPac.TreeViewForms
             // Opens up and left of the requested point by a quarter of the form size, e.g. 75 px
             // left for a 300 px wide form.
             Location = PpHelper.AdjustedFormStartLocation(StartLocation.X - Width / 4, StartLocation.Y - Height / 4, Width, Height);
-            InterfaceHelper.DefineButton(this, m_Cancel, eInterfaceButtonType.Cancel, 5);
-            InterfaceHelper.DefineButton(this, m_OK, eInterfaceButtonType.OK, 5);
+            InterfaceHelper.DefineButton(this, m_Cancel, (int)eInterfaceButtonType.Cancel, 5);
+            InterfaceHelper.DefineButton(this, m_OK, (int)eInterfaceButtonType.OK, 5);
 
             ResumeLayout(true);
 		}

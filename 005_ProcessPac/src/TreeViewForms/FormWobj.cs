@@ -95,7 +95,7 @@ namespace ProcessPac.TreeViewForms
         private String GoodName()
         {
             // Requires the active project to be a Station.
-            return (Project.ActiveProject as Station).ActiveTask.GetValidRapidName("myWobj", "_", 1);
+            return new ProcessPac.ObjectLogic.LgTask((Project.ActiveProject as Station).ActiveTask).GetValidRapidName("myWobj", "_", 1);
         }
         private bool IsValidName(string testName)
         {

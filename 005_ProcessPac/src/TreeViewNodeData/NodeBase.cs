@@ -232,7 +232,7 @@ namespace ProcessPac.TreeViewNodeData
         {
             // Indexes straight into the active station's controller and task lists, so stale
             // indices throw rather than return null.
-            ABB.Robotics.RobotStudio.Stations.Task tsk = ((ABB.Robotics.RobotStudio.Stations.Station)ABB.Robotics.RobotStudio.Project.ActiveProject).Irc5Controllers[nc.ControllerIndex].Tasks[nc.TaskIndex];
+            ABB.Robotics.RobotStudio.Stations.RsTask tsk = ((ABB.Robotics.RobotStudio.Stations.Station)ABB.Robotics.RobotStudio.Project.ActiveProject).Irc5Controllers[nc.ControllerIndex].Tasks[nc.TaskIndex];
             return new LgTask(tsk);
         }
 

@@ -505,12 +505,12 @@ namespace ProcessPac.TreeViewUserControls
         /// </summary>
         void UndoStepStart(string name)
         {
-            EditGenDataEventData = new PathViewEventData((int)PathViewEventData.eMessages.StartEvent, name);
+            EditGenDataEventData = new PathViewEventData((int)PathViews.PathViewEventData.eAction.Start, name);
             SendEditGenDataEvent();
         }
         void UndoStepEnd(string Name)
         {
-            EditGenDataEventData = new PathViewEventData((int)PathViewEventData.eMessages.EndEventOk, Name);
+            EditGenDataEventData = new PathViewEventData((int)PathViews.PathViewEventData.eAction.End, Name);
             SendEditGenDataEvent();
         }
         #endregion

@@ -21,7 +21,6 @@ using ProcessPac.TreeViewNodeData;
 using ProcessPac.Resources;
 using ProcessPac.GenericData;
 using ProcessPac.WELSAVO;
-using ProcessPac.PpAppFrameViewCtrl;
 using ProcessPac.PpSettingCtrl;
 
 
@@ -162,7 +161,7 @@ namespace ProcessPac.TreeViewUserControls
 			this.m_ToolTip.SetToolTip(this.m_PathBefore, ResManager.GetString("Tooltip_PathBefore"));
 
 			this.m_lbPathList.Text = ResManager.GetString("Label_PathList");
-			InterfaceHelper.DefineButton(this, this.m_AddPath, (int)AppImages.ePlusIcon, -1);
+			InterfaceHelper.DefineButton(this, this.m_AddPath, (int)eInterfaceButtonType.Add, -1);
 
 			this.m_lbPathAfter.Text = ResManager.GetString("Label_PathAfter");
 			this.m_ToolTip.SetToolTip(this.m_PathAfter, ResManager.GetString("Tooltip_PathAfter"));

@@ -234,29 +234,29 @@ namespace ProcessPac.TreeViewUserControls
 
             // Each type reads its argument data first, then fills the instruction list, then
             // builds the panel. The panel reads the array that was just set.
-            _AirInstructionArgumentDatas = _Process.GetPpInstructionArgumentDatas(_Task, (int)RsProcessInstructionType.Air);
-            FillInstList((int)RsProcessInstructionType.Air);
-            FillInstArgumentPanel((int)RsProcessInstructionType.Air);
+            _AirInstructionArgumentDatas = _Process.GetPpInstructionArgumentDatas(_Task, (int)PpInstructionType.PpAir);
+            FillInstList((int)PpInstructionType.PpAir);
+            FillInstArgumentPanel((int)PpInstructionType.PpAir);
 
-            _ApproachInstructionArgumentDatas = _Process.GetPpInstructionArgumentDatas(_Task, (int)RsProcessInstructionType.Approach);
-            FillInstList((int)RsProcessInstructionType.Approach);
-            FillInstArgumentPanel((int)RsProcessInstructionType.Approach);
+            _ApproachInstructionArgumentDatas = _Process.GetPpInstructionArgumentDatas(_Task, (int)PpInstructionType.PpApproach);
+            FillInstList((int)PpInstructionType.PpApproach);
+            FillInstArgumentPanel((int)PpInstructionType.PpApproach);
 
-            _ProcStartInstructionArgumentDatas = _Process.GetPpInstructionArgumentDatas(_Task, (int)RsProcessInstructionType.ProcessStart);
-            FillInstList((int)RsProcessInstructionType.ProcessStart);
-            FillInstArgumentPanel((int)RsProcessInstructionType.ProcessStart);
+            _ProcStartInstructionArgumentDatas = _Process.GetPpInstructionArgumentDatas(_Task, (int)PpInstructionType.PpProcStart);
+            FillInstList((int)PpInstructionType.PpProcStart);
+            FillInstArgumentPanel((int)PpInstructionType.PpProcStart);
 
-            _ProcViaInstructionArgumentDatas = _Process.GetPpInstructionArgumentDatas(_Task, (int)RsProcessInstructionType.ProcessVia);
-            FillInstList((int)RsProcessInstructionType.ProcessVia);
-            FillInstArgumentPanel((int)RsProcessInstructionType.ProcessVia);
+            _ProcViaInstructionArgumentDatas = _Process.GetPpInstructionArgumentDatas(_Task, (int)PpInstructionType.PpProcVia);
+            FillInstList((int)PpInstructionType.PpProcVia);
+            FillInstArgumentPanel((int)PpInstructionType.PpProcVia);
 
-            _ProcEndInstructionArgumentDatas = _Process.GetPpInstructionArgumentDatas(_Task, (int)RsProcessInstructionType.ProcessEnd);
-            FillInstList((int)RsProcessInstructionType.ProcessEnd);
-            FillInstArgumentPanel((int)RsProcessInstructionType.ProcessEnd);
+            _ProcEndInstructionArgumentDatas = _Process.GetPpInstructionArgumentDatas(_Task, (int)PpInstructionType.PpProcEnd);
+            FillInstList((int)PpInstructionType.PpProcEnd);
+            FillInstArgumentPanel((int)PpInstructionType.PpProcEnd);
 
-            _DepartInstructionArgumentDatas = _Process.GetPpInstructionArgumentDatas(_Task, (int)RsProcessInstructionType.Depart);
-            FillInstList((int)RsProcessInstructionType.Depart);
-            FillInstArgumentPanel((int)RsProcessInstructionType.Depart);
+            _DepartInstructionArgumentDatas = _Process.GetPpInstructionArgumentDatas(_Task, (int)PpInstructionType.PpDepart);
+            FillInstList((int)PpInstructionType.PpDepart);
+            FillInstArgumentPanel((int)PpInstructionType.PpDepart);
 
             PpActionInstructions InstructionList = _ProcessProperties.ActionInstructionsAfter;
             m_InstructionsAfter.Lines = InstructionList.Lines();
@@ -494,18 +494,18 @@ namespace ProcessPac.TreeViewUserControls
 
             // Runs for all six types. Each one clears and rebuilds its argument list from the
             // panel controls.
-            UpdateInstructionArgumentDatas(_Task, (int)RsProcessInstructionType.Air);
-            UpdateInstructionArgumentDatas(_Task, (int)RsProcessInstructionType.Approach);
-            UpdateInstructionArgumentDatas(_Task, (int)RsProcessInstructionType.ProcessStart);
-            UpdateInstructionArgumentDatas(_Task, (int)RsProcessInstructionType.ProcessVia);
-            UpdateInstructionArgumentDatas(_Task, (int)RsProcessInstructionType.ProcessEnd);
-            UpdateInstructionArgumentDatas(_Task, (int)RsProcessInstructionType.Depart);
+            UpdateInstructionArgumentDatas(_Task, (int)PpInstructionType.PpAir);
+            UpdateInstructionArgumentDatas(_Task, (int)PpInstructionType.PpApproach);
+            UpdateInstructionArgumentDatas(_Task, (int)PpInstructionType.PpProcStart);
+            UpdateInstructionArgumentDatas(_Task, (int)PpInstructionType.PpProcVia);
+            UpdateInstructionArgumentDatas(_Task, (int)PpInstructionType.PpProcEnd);
+            UpdateInstructionArgumentDatas(_Task, (int)PpInstructionType.PpDepart);
 
             // Also update the generic data for speed, voltage, wire feed and current
             if (_ProcessProperties.ProcessParameters.Enabled)
             {
                 // Update the main weldata data
-                RsGenericDataDeclaration WeldData = GetGenDataUsedInInstruction(_Task, (int)RsProcessInstructionType.ProcessStart, "welddata");
+                RsGenericDataDeclaration WeldData = GetGenDataUsedInInstruction(_Task, (int)PpInstructionType.PpProcStart, "welddata");
                 if (WeldData != null)
                 {
                     PpRapidExpressionEditor GenEditor = new PpRapidExpressionEditor(WeldData);
@@ -561,12 +561,12 @@ namespace ProcessPac.TreeViewUserControls
             // Rebuilt from scratch on each apply, so data that is no longer referenced drops out.
             // Contains inside the helpers prevents duplicates.
             GenDatas.List.Clear();
-            AddUsedGenericRapidDatasFromMoveInst(_Task, GenDatas, (int)RsProcessInstructionType.Air);
-            AddUsedGenericRapidDatasFromMoveInst(_Task, GenDatas, (int)RsProcessInstructionType.Approach);
-            AddUsedGenericRapidDatasFromMoveInst(_Task, GenDatas, (int)RsProcessInstructionType.ProcessStart);
-            AddUsedGenericRapidDatasFromMoveInst(_Task, GenDatas, (int)RsProcessInstructionType.ProcessVia);
-            AddUsedGenericRapidDatasFromMoveInst(_Task, GenDatas, (int)RsProcessInstructionType.ProcessEnd);
-            AddUsedGenericRapidDatasFromMoveInst(_Task, GenDatas, (int)RsProcessInstructionType.Depart);
+            AddUsedGenericRapidDatasFromMoveInst(_Task, GenDatas, (int)PpInstructionType.PpAir);
+            AddUsedGenericRapidDatasFromMoveInst(_Task, GenDatas, (int)PpInstructionType.PpApproach);
+            AddUsedGenericRapidDatasFromMoveInst(_Task, GenDatas, (int)PpInstructionType.PpProcStart);
+            AddUsedGenericRapidDatasFromMoveInst(_Task, GenDatas, (int)PpInstructionType.PpProcVia);
+            AddUsedGenericRapidDatasFromMoveInst(_Task, GenDatas, (int)PpInstructionType.PpProcEnd);
+            AddUsedGenericRapidDatasFromMoveInst(_Task, GenDatas, (int)PpInstructionType.PpDepart);
 
             PpActionInstructions ActionInstructions = _ProcessProperties.ActionInstructionsAfter;
             ActionInstructions.Clear();
@@ -1935,11 +1935,11 @@ namespace ProcessPac.TreeViewUserControls
                     if (Form.ShowDialog() == DialogResult.OK)
                     {
                         _widthGenDataPropertiesForm = Form.Width;
-                        CreateGenDataEventData = new PathViewEventData(eCreateGenDataAction.Start, UserControlHeader + " Modify: " + DataName);
+                        CreateGenDataEventData = new PathViewEventData((int)PathViews.PathViewEventData.eAction.Start, UserControlHeader + " Modify: " + DataName);
                         SendCreateGenDataEvent();
                         LgGenericDataDeclaration LgGenDataDecl = new LgGenericDataDeclaration(GenDataDecl);
                         LgGenDataDecl.Update(Form.GenericDataDescription);
-                        CreateGenDataEventData.Action = eCreateGenDataAction.Started;
+                        CreateGenDataEventData.Action = (int)PathViews.PathViewEventData.eAction.End;
                         SendCreateGenDataEvent();
                     }
 
@@ -2108,7 +2108,7 @@ namespace ProcessPac.TreeViewUserControls
                         FormCreateGenData inputForm = new FormCreateGenData(_Task, ResManager.GetString("CREATE_NEW_GEN_DATA"), InstArgInfo, DataName, new Point(Control.MousePosition.X, Control.MousePosition.Y));
                         if (inputForm.ShowDialog(UIEnvironment.MainWindow) == DialogResult.OK)
                         {
-                            CreateGenDataEventData = new PathViewEventData(eCreateGenDataAction.Start, UserControlHeader + " Create: " + inputForm.DataName);
+                            CreateGenDataEventData = new PathViewEventData((int)PathViews.PathViewEventData.eAction.Start, UserControlHeader + " Create: " + inputForm.DataName);
                             SendCreateGenDataEvent();
                             if (inputForm.CreateData())
                             {
@@ -2122,7 +2122,7 @@ namespace ProcessPac.TreeViewUserControls
                                 // stays selected.
                                 cb.SelectedIndex = TagInfo.LastSelectedIndex;
                             }
-                            CreateGenDataEventData.Action = eCreateGenDataAction.Started;
+                            CreateGenDataEventData.Action = (int)PathViews.PathViewEventData.eAction.End;
                             SendCreateGenDataEvent();
                         }
                         else
@@ -2144,7 +2144,7 @@ namespace ProcessPac.TreeViewUserControls
                         FormCreateGenData inputForm = new FormCreateGenData(_Task, ResManager.GetString("CREATE_NEW_GEN_DATA"), InstArgInfo, DataName, new Point(Control.MousePosition.X, Control.MousePosition.Y));
                         if (inputForm.ShowDialog(UIEnvironment.MainWindow) == DialogResult.OK)
                         {
-                            CreateGenDataEventData = new PathViewEventData(eCreateGenDataAction.Start, UserControlHeader + " Create: " + inputForm.DataName);
+                            CreateGenDataEventData = new PathViewEventData((int)PathViews.PathViewEventData.eAction.Start, UserControlHeader + " Create: " + inputForm.DataName);
                             SendCreateGenDataEvent();
                             if (inputForm.CreateData())
                             {
@@ -2156,7 +2156,7 @@ namespace ProcessPac.TreeViewUserControls
                                 cb.SelectedIndex = TagInfo.LastSelectedIndex;
                             }
 
-                            CreateGenDataEventData.Action = eCreateGenDataAction.Started;
+                            CreateGenDataEventData.Action = (int)PathViews.PathViewEventData.eAction.End;
                             SendCreateGenDataEvent();
                         }
                         else
@@ -2328,8 +2328,8 @@ namespace ProcessPac.TreeViewUserControls
 
                 // A new motion type has its own argument set, so the array and the panel are
                 // replaced and earlier edits to them are dropped.
-                _AirInstructionArgumentDatas = _Process.GetPpInstructionArgumentDatas(_Task, (int)RsProcessInstructionType.Air, ActiveMotionType.MotionType);
-				FillInstArgumentPanel((int)RsProcessInstructionType.Air);
+                _AirInstructionArgumentDatas = _Process.GetPpInstructionArgumentDatas(_Task, (int)PpInstructionType.PpAir, ActiveMotionType.MotionType);
+				FillInstArgumentPanel((int)PpInstructionType.PpAir);
 
 			}
 		}
@@ -2343,8 +2343,8 @@ namespace ProcessPac.TreeViewUserControls
 			{
 				PpActiveMotionType ActiveMotionType = (PpActiveMotionType)m_ApproachInstruction.SelectedItem;
 
-				_ApproachInstructionArgumentDatas = _Process.GetPpInstructionArgumentDatas(_Task, (int)RsProcessInstructionType.Approach, ActiveMotionType.MotionType);
-				FillInstArgumentPanel((int)RsProcessInstructionType.Approach);
+				_ApproachInstructionArgumentDatas = _Process.GetPpInstructionArgumentDatas(_Task, (int)PpInstructionType.PpApproach, ActiveMotionType.MotionType);
+				FillInstArgumentPanel((int)PpInstructionType.PpApproach);
 
 			}
 		}
@@ -2357,8 +2357,8 @@ namespace ProcessPac.TreeViewUserControls
 			{
 				PpActiveMotionType ActiveMotionType = (PpActiveMotionType)m_ProcStartInstruction.SelectedItem;
 
-				_ProcStartInstructionArgumentDatas = _Process.GetPpInstructionArgumentDatas(_Task, (int)RsProcessInstructionType.ProcessStart, ActiveMotionType.MotionType);
-				FillInstArgumentPanel((int)RsProcessInstructionType.ProcessStart);
+				_ProcStartInstructionArgumentDatas = _Process.GetPpInstructionArgumentDatas(_Task, (int)PpInstructionType.PpProcStart, ActiveMotionType.MotionType);
+				FillInstArgumentPanel((int)PpInstructionType.PpProcStart);
 
 			}
 		}
@@ -2369,8 +2369,8 @@ namespace ProcessPac.TreeViewUserControls
 			{
 				PpActiveMotionType ActiveMotionType = (PpActiveMotionType)m_ProcViaInstruction.SelectedItem;
 
-				_ProcViaInstructionArgumentDatas = _Process.GetPpInstructionArgumentDatas(_Task, (int)RsProcessInstructionType.ProcessVia, ActiveMotionType.MotionType);
-				FillInstArgumentPanel((int)RsProcessInstructionType.ProcessVia);
+				_ProcViaInstructionArgumentDatas = _Process.GetPpInstructionArgumentDatas(_Task, (int)PpInstructionType.PpProcVia, ActiveMotionType.MotionType);
+				FillInstArgumentPanel((int)PpInstructionType.PpProcVia);
 
 			}
 		}
@@ -2381,8 +2381,8 @@ namespace ProcessPac.TreeViewUserControls
 			{
 				PpActiveMotionType ActiveMotionType = (PpActiveMotionType)m_ProcEndInstruction.SelectedItem;
 				ActiveMotionType = (PpActiveMotionType)m_ProcEndInstruction.SelectedItem;
-				_ProcEndInstructionArgumentDatas = _Process.GetPpInstructionArgumentDatas(_Task, (int)RsProcessInstructionType.ProcessEnd, ActiveMotionType.MotionType);
-				FillInstArgumentPanel((int)RsProcessInstructionType.ProcessEnd);
+				_ProcEndInstructionArgumentDatas = _Process.GetPpInstructionArgumentDatas(_Task, (int)PpInstructionType.PpProcEnd, ActiveMotionType.MotionType);
+				FillInstArgumentPanel((int)PpInstructionType.PpProcEnd);
 
 			}
 		}
@@ -2394,8 +2394,8 @@ namespace ProcessPac.TreeViewUserControls
 			{
 				PpActiveMotionType ActiveMotionType = (PpActiveMotionType)m_DepartInstruction.SelectedItem;
 
-				_DepartInstructionArgumentDatas = _Process.GetPpInstructionArgumentDatas(_Task, (int)RsProcessInstructionType.Depart, ActiveMotionType.MotionType);
-				FillInstArgumentPanel((int)RsProcessInstructionType.Depart);
+				_DepartInstructionArgumentDatas = _Process.GetPpInstructionArgumentDatas(_Task, (int)PpInstructionType.PpDepart, ActiveMotionType.MotionType);
+				FillInstArgumentPanel((int)PpInstructionType.PpDepart);
 
 			}
 		}

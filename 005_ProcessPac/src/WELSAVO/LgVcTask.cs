@@ -158,7 +158,7 @@ namespace ProcessPac.WELSAVO
       // The old temp program file is deleted before the new one is written, so a stale file with
       // the same name cannot be loaded. Program and module files both go to the user temp path, so
       // the relative <Module> entries resolve next to the .pgf.
-      ppSupport.InterfaceHelper.DeleteFile(PathToProgramFile);
+      InterfaceHelper.DeleteFile(PathToProgramFile);
 
 
       TextWriter writer = new StreamWriter(PathToProgramFile);
@@ -170,10 +170,11 @@ namespace ProcessPac.WELSAVO
         {
           string tempPath = System.IO.Path.GetTempPath();
           // Each module file is written before its entry, so every module named in the .pgf exists
-          // on disk when the program loads. An empty list gives a program with no modules.
+          // on disk when the program loads. An empty list gives a program with no modules. A
+          // resource module (the calibration data) gets its text from the add-in's resources.
           for (int i = 0; i < ModuleList.Count; i++)
           {
-            CreateFileFromModuleInfo(tempPath, ModuleList[i]);
+            CreateModule(tempPath, ModuleList[i]);
             writer.WriteLine(("  <Module>" + ModuleList[i].Name) + ModuleList[i].FileExtension + "</Module>");
           }
         }
@@ -326,7 +327,7 @@ namespace ProcessPac.WELSAVO
       string TempPath = System.IO.Path.GetTempPath();
       string TempProgramFile = (TempPath + ProgramName) + ".pgf";
 
-      ppSupport.InterfaceHelper.DeleteFile(TempProgramFile);
+      InterfaceHelper.DeleteFile(TempProgramFile);
 
       TextWriter writer = new StreamWriter(TempProgramFile);
       try
@@ -374,7 +375,7 @@ namespace ProcessPac.WELSAVO
         string TempPath = System.IO.Path.GetTempPath();
         string TempProgramFile = (TempPath + ProgramName) + ".pgf";
 
-        ppSupport.InterfaceHelper.DeleteFile(TempProgramFile);
+        InterfaceHelper.DeleteFile(TempProgramFile);
 
         TextWriter writer = new StreamWriter(TempProgramFile);
         try
@@ -415,7 +416,7 @@ namespace ProcessPac.WELSAVO
       string TempPath = System.IO.Path.GetTempPath();
       string TempProgramFile = (TempPath + ProgramName) + ".pgf";
 
-      ppSupport.InterfaceHelper.DeleteFile(TempProgramFile);
+      InterfaceHelper.DeleteFile(TempProgramFile);
 
       TextWriter writer = new StreamWriter(TempProgramFile);
       try
@@ -521,7 +522,7 @@ namespace ProcessPac.WELSAVO
       // must not carry their own.
       string FileName = (Path + @"\" + ModuleInfo.Name) + ModuleInfo.FileExtension;
 
-      ppSupport.InterfaceHelper.DeleteFile(FileName);
+      InterfaceHelper.DeleteFile(FileName);
 
       TextWriter writer = new StreamWriter(FileName);
       try

@@ -1633,9 +1633,8 @@ namespace ProcessPac.WELSAVO
                                 {
                                     ABB.Robotics.Controllers.RapidDomain.RapidData Data = module.GetRapidData(new string[] { symbol.Name });
                                     PpGenericDataDescription newGenData = AppSettings.DefaultRapidData.GenericRapidDatas.CopyFirstGenericDataByDataType(DataType);
-                                    // The storage type chosen in this branch is overwritten by the
-                                    // assignment from StorageType just below, so the stored value
-                                    // always comes from the caller's StorageType.
+                                    // Constant variable symbols get their storage type from the
+                                    // data itself; the other searches take the caller's.
                                     if (SSearchProp.Types == SymbolTypes.ConstantVariable)
                                     {
                                         if (Data.IsTaskPers)
@@ -1647,10 +1646,11 @@ namespace ProcessPac.WELSAVO
                                             newGenData.RapidStorageType = 1; // Variable
                                         }
                                     }
+                                    else
+                                    {
+                                        newGenData.RapidStorageType = (int)StorageType;
+                                    }
                                     newGenData.DataName = DataName;
-                                    // The caller's StorageType is cast to int and wins over the
-                                    // IsTaskPers check above.
-                                    newGenData.RapidStorageType = (int)StorageType;
                                     newGenData.Expression = Data.StringValue;
                                     newGenData.ModuleName = module.Name;
                                     if (cgd.UpdateGenericData(newGenData, module.IsSystem))

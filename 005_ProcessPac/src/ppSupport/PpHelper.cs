@@ -271,7 +271,7 @@ namespace ProcessPac.ppSupport
             return Out;
         }
 
-        public static string TrimStringLengthKeepEnd(string InString, int MaxLength, bool RemoveFirstUnderscore)
+        public static string TrimStringLengthKeepEnd(string InString, int MaxLength, bool RemoveFirstUnderscore = false)
         {
             string Out = InString;
 

@@ -61,6 +61,15 @@ namespace ProcessPac.ppUserControls
 
         #region CursorImage
 
+        /// <summary>
+        /// How a path view is closed, as passed to PathView.CloseView.
+        /// </summary>
+        public enum CloseDataViewSetting
+        {
+            KeepInTree = 0,
+            RemoveFromTree = 1
+        }
+
         [FlagsAttribute]
         public enum eCursorImage
         {
@@ -549,12 +558,12 @@ namespace ProcessPac.ppUserControls
 
                 PathItemHelper.SelectTargetItemImage(m_Item, lbConnector, LgTarget.Target, LgTarget.InstructionType, MotionType, _IsCircTarget, _IsViaTarget);
 
-                if (InstructionType == (int)LgMoveInstruction.eInstructType.Approach)
+                if (InstructionType == (int)LgTarget.e_InstructionType.Approach)
                 {
                     lbConnector.Image = AppSettings.GetPathItemImage("ConnectApp");
                     lbConnector.Visible = true;
                 }
-                else if (InstructionType == (int)LgMoveInstruction.eInstructType.Depart)
+                else if (InstructionType == (int)LgTarget.e_InstructionType.Depart)
                 {
                     lbConnector.Image = AppSettings.GetPathItemImage("ConnectDep");
                     lbConnector.Visible = true;
@@ -1111,7 +1120,7 @@ namespace ProcessPac.ppUserControls
                     {
                         PathItemHelper.SelectCursorImage(this.lbCursorPP, (int)lbCursorPP.Tag & (int)eCursorImage.Cursor | (int)eCursorImage.PP);
 
-                        PathItemEventData e = new PathItemEventData(Index, ItemType, (int)PathItemEventData.eEventType.ChangedProgPointer);
+                        PathItemEventData e = new PathItemEventData(Index, ItemType, (int)PathItemEventData.eAction.ShowPointer);
                         if (CursorImageChanged != null)
                         {
                             CursorImageChanged(this, e);
@@ -1148,7 +1157,7 @@ namespace ProcessPac.ppUserControls
                     {
                         PathItemHelper.SelectCursorImage(this.lbCursorPP, (int)lbCursorPP.Tag & (int)eCursorImage.PP | (int)eCursorImage.Cursor);
 
-                        PathItemEventData e = new PathItemEventData(Index, ItemType, (int)PathItemEventData.eEventType.ChangedCursor);
+                        PathItemEventData e = new PathItemEventData(Index, ItemType, (int)PathItemEventData.eAction.ShowCursor);
                         if (CursorImageChanged != null)
                         {
                             CursorImageChanged(this, e);
@@ -1379,7 +1388,7 @@ namespace ProcessPac.ppUserControls
         {
             if (!_ViewIsActive && !PathView.MouseButtenRightPressed)
             { // user is not activated and not right button pressed
-                PathItemEventData EventData = new PathItemEventData(Index, ItemType, (int)PathItemEventData.eEventType.Select);
+                PathItemEventData EventData = new PathItemEventData(Index, ItemType, (int)PathItemEventData.eAction.ActivateItemList);
                 if (ItemClick != null) { ItemClick(this, EventData); }
             }
         }
@@ -1406,7 +1415,7 @@ namespace ProcessPac.ppUserControls
             if (!_ViewIsActive)
             { // user is not activated
                 Point MouseMenuPoint = new Point(e.X + this.Left, e.Y + this.Top);
-                PathItemEventData EventData = new PathItemEventData(Index, ItemType, (int)PathItemEventData.eEventType.MouseMenuNotActive, MouseMenuPoint);
+                PathItemEventData EventData = new PathItemEventData(Index, ItemType, (int)PathItemEventData.eAction.ActivateItemList, MouseMenuPoint);
                 if (ItemClick != null) { ItemClick(this, EventData); }
             }
         }
@@ -1418,7 +1427,7 @@ namespace ProcessPac.ppUserControls
             if (_ViewIsActive)
             {
                 PathItemEventData EventData =
-                    new PathItemEventData(Index, ItemType, (int)PathItemEventData.eEventType.EditTask);
+                    new PathItemEventData(Index, ItemType, (int)ItemListView.e_ItemClickAction.DoubleClick);
                 if (ItemClick != null) { ItemClick(this, EventData); }
             }
         }
@@ -1433,20 +1442,20 @@ namespace ProcessPac.ppUserControls
                 if (!PathView.MouseButtenRightPressed)
                 { // not selected and not right mouse pressed: set selected
                     PathItemEventData EventData =
-                        new PathItemEventData(Index, ItemType, (int)PathItemEventData.eEventType.Select);
+                        new PathItemEventData(Index, ItemType, (int)PathItemEventData.eAction.ActivateItemList);
                     if (ItemClick != null) { ItemClick(this, EventData); }
                 }
             }
             else if ((Control.ModifierKeys & Keys.Shift) != 0)
             {
                 PathItemEventData EventData =
-                    new PathItemEventData(Index, ItemType, (int)PathItemEventData.eEventType.MarkMultipleTo);
+                    new PathItemEventData(Index, ItemType, (int)PathItemEventData.eAction.MarkRange);
                 if (ItemClick != null) { ItemClick(this, EventData); }
             }
             else if ((Control.ModifierKeys & Keys.Control) != 0)
             {
                 PathItemEventData EventData =
-                    new PathItemEventData(Index, ItemType, (int)PathItemEventData.eEventType.MarkSingle);
+                    new PathItemEventData(Index, ItemType, (int)PathItemEventData.eAction.MarkOne);
                 if (ItemClick != null) { ItemClick(this, EventData); }
             }
             else
@@ -1458,7 +1467,7 @@ namespace ProcessPac.ppUserControls
                 { // not active and right mousebutton not pressed
                     pvCheckIfValid();
                     PathItemEventData EventData =
-                        new PathItemEventData(Index, ItemType, (int)PathItemEventData.eEventType.Edit);
+                        new PathItemEventData(Index, ItemType, (int)PathItemEventData.eAction.Click);
                     if (ItemClick != null) { ItemClick(this, EventData); }
                 }
             }
@@ -1474,13 +1483,13 @@ namespace ProcessPac.ppUserControls
                 if (_ViewIsActive)
                 {  // view is active
                     PathItemEventData EventData =
-                        new PathItemEventData(Index, ItemType, (int)PathItemEventData.eEventType.MouseMenu, MouseMenuPoint);
+                        new PathItemEventData(Index, ItemType, (int)PathItemEventData.eAction.ShowMenu, MouseMenuPoint);
                     if (ItemClick != null) { ItemClick(this, EventData); }
                 }
                 else
                 {
                     PathItemEventData EventData =
-                        new PathItemEventData(Index, ItemType, (int)PathItemEventData.eEventType.MouseMenuNotActive, MouseMenuPoint);
+                        new PathItemEventData(Index, ItemType, (int)PathItemEventData.eAction.ActivateItemList, MouseMenuPoint);
                     if (ItemClick != null) { ItemClick(this, EventData); }
                 }
             }
@@ -1500,14 +1509,14 @@ namespace ProcessPac.ppUserControls
                     { // motion target is selected active
                         Point MouseMenuPoint = new Point(e.X + lbConnector.Left + this.Left, e.Y + lbConnector.Top + this.Top);
                         PathItemEventData EventData =
-                            new PathItemEventData(Index, ItemType, (int)PathItemEventData.eEventType.MouseMenuTarget, MouseMenuPoint);
+                            new PathItemEventData(Index, ItemType, (int)PathItemEventData.eAction.ConnectorMenu, MouseMenuPoint);
                         if (ItemClick != null) { ItemClick(this, EventData); }
                     }
                     else if (ItemType == (int)eType.PathDivider)
                     {
                         Point MouseMenuPoint = new Point(e.X + lbConnector.Left + this.Left, e.Y + lbConnector.Top + this.Top);
                         PathItemEventData EventData =
-                            new PathItemEventData(Index, ItemType, (int)PathItemEventData.eEventType.MouseMenu, MouseMenuPoint);
+                            new PathItemEventData(Index, ItemType, (int)PathItemEventData.eAction.ShowMenu, MouseMenuPoint);
                         if (ItemClick != null) { ItemClick(this, EventData); }
                     }
                 }
@@ -1515,7 +1524,7 @@ namespace ProcessPac.ppUserControls
                 {
                     Point MouseMenuPoint = new Point(e.X + lbConnector.Left + this.Left, e.Y + lbConnector.Top + this.Top);
                     PathItemEventData EventData =
-                        new PathItemEventData(Index, ItemType, (int)PathItemEventData.eEventType.MouseMenuNotActive, MouseMenuPoint);
+                        new PathItemEventData(Index, ItemType, (int)PathItemEventData.eAction.ActivateItemList, MouseMenuPoint);
                     if (ItemClick != null) { ItemClick(this, EventData); }
                 }
             }
@@ -1529,13 +1538,13 @@ namespace ProcessPac.ppUserControls
                 if (_ViewIsActive && ((ItemType & ((int)(eType.Target | eType.PathDivider))) != 0)) // Target, PathDivider
                 { // active: jump
                     PathItemEventData EventData =
-                        new PathItemEventData(Index, ItemType, (int)PathItemEventData.eEventType.Dobble);
+                        new PathItemEventData(Index, ItemType, (int)ItemListView.e_ItemClickAction.DoubleClick);
                     if (ItemClick != null) { ItemClick(this, EventData); }
                 }
                 else
                 { // not active: select
                     PathItemEventData EventData =
-                        new PathItemEventData(Index, ItemType, (int)PathItemEventData.eEventType.Select);
+                        new PathItemEventData(Index, ItemType, (int)PathItemEventData.eAction.ActivateItemList);
                     if (ItemClick != null) { ItemClick(this, EventData); }
                 }
             }

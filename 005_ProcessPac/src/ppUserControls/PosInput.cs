@@ -71,6 +71,20 @@ namespace ProcessPac.ppUserControls
 
 		public int ShowVector;
 
+		/// <summary>
+		/// ShowVector values: the axis of the reference frame the input shows and edits.
+		/// </summary>
+		public const int XVECTOR = 0;
+		public const int YVECTOR = 1;
+		public const int ZVECTOR = 2;
+
+		public enum Axis
+		{
+			X = XVECTOR,
+			Y = YVECTOR,
+			Z = ZVECTOR
+		}
+
 		private Vector3 _Vector;
 
 		private Cursor m_pickCursor;

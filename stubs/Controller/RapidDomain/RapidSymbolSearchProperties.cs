@@ -24,6 +24,13 @@ namespace ABB.Robotics.Controllers.RapidDomain
             return p;
         }
 
+        public static RapidSymbolSearchProperties CreateDefaultForRoutine(bool inUse)
+        {
+            RapidSymbolSearchProperties p = CreateDefaultForRoutine();
+            p.InUse = inUse;
+            return p;
+        }
+
         public SymbolTypes SymbolType
         {
             get { return _types; }

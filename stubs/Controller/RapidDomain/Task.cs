@@ -115,6 +115,13 @@ namespace ABB.Robotics.Controllers.RapidDomain
             return found.ToArray();
         }
 
+        /// <summary>Symbols of the task's modules of the kinds asked for whose names match the regular expression.</summary>
+        public RapidSymbol[] SearchRapidSymbol(RapidSymbolSearchProperties properties, string namePattern)
+        {
+            System.Text.RegularExpressions.Regex pattern = new System.Text.RegularExpressions.Regex("^(?:" + namePattern + ")$", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            return Array.FindAll(SearchRapidSymbol(properties, string.Empty, string.Empty), s => pattern.IsMatch(s.Name));
+        }
+
         internal RapidData FindData(string name)
         {
             foreach (Module m in GetModules())

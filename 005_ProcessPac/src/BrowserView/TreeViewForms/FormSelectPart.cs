@@ -34,8 +34,8 @@ namespace ProcessPac.BrowserView.TreeViewForms
 
             // Cancel also answers No and OK also answers Yes, so either pair of results closes the
             // dialog the same way.
-            InterfaceHelper.DefineButton(this, m_btnCancel, (int)(MenuItems.No | MenuItems.Cancel));
-            InterfaceHelper.DefineButton(this, m_btnOK, (int)(MenuItems.Yes | MenuItems.OK));
+            InterfaceHelper.DefineButton(this, m_btnCancel, (int)eInterfaceButtonType.Cancel, -1);
+            InterfaceHelper.DefineButton(this, m_btnOK, (int)eInterfaceButtonType.OK, -1);
             
 
             m_u3dView.ActivateControl();

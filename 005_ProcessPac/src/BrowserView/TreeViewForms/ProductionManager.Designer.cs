@@ -81,8 +81,8 @@ namespace ProcessPac.BrowserView.TreeViewForms
             m_Image.Image = (Image)_images.GetObject("GapEmptyPart200");
             m_Image.SizeMode = PictureBoxSizeMode.Zoom;
 
-            InterfaceHelper.DefineButton(this, m_btnCancel, InterfaceHelper.DialogId.DIALOG_CANCEL, -1);
-            InterfaceHelper.DefineButton(this, m_btnOk, InterfaceHelper.DialogId.DIALOG_OK, -1);
+            InterfaceHelper.DefineButton(this, m_btnCancel, (int)eInterfaceButtonType.Cancel, -1);
+            InterfaceHelper.DefineButton(this, m_btnOk, (int)eInterfaceButtonType.OK, -1);
         }
 
         private void m_ChangeImage_Click(object sender, System.EventArgs e)

@@ -6,14 +6,11 @@ using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Environment;
 using ABB.Robotics.RobotStudio.Stations;
 using HostWpfUserControl;
-using ProcessPac.Branches;
 using ProcessPac.WELSAVO;
 using ProcessPac.InstTemplates;
 using ProcessPac.ObjectLogic;
-using ProcessPac.PathForms;
 using ProcessPac.PathViews;
 using ProcessPac.ppSupport;
-using ProcessPac.Rapid.Variables;
 namespace ProcessPac.Calibration.Data
 {
     /// <summary>

@@ -10,14 +10,11 @@ using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Environment;
 using ABB.Robotics.RobotStudio.Stations;
 using HostWpfUserControl;
-using ProcessPac.Branches;
 using ProcessPac.WELSAVO;
 using ProcessPac.InstTemplates;
 using ProcessPac.ObjectLogic;
-using ProcessPac.PathForms;
 using ProcessPac.PathViews;
 using ProcessPac.ppSupport;
-using ProcessPac.Rapid.Variables;
 namespace ProcessPac.Calibration.Data
 {
     /// <summary>
@@ -399,7 +396,7 @@ namespace ProcessPac.Calibration.Data
             {
                 // Skips private definitions and any whose name contains one of the listed Cut
                 // names.
-                if (!processDefinition.RsProcessDefinitionIsPrivate() && !processDefinition.Name.Contains("CutCad") && !processDefinition.Name.Contains("CutCircle") && !processDefinition.Name.Contains("CutHex") && !processDefinition.Name.Contains("CutRect") && !processDefinition.Name.Contains("CutSlot"))
+                if (!ObjAttributes.RsProcessDefinitionIsPrivate(processDefinition) && !processDefinition.Name.Contains("CutCad") && !processDefinition.Name.Contains("CutCircle") && !processDefinition.Name.Contains("CutHex") && !processDefinition.Name.Contains("CutRect") && !processDefinition.Name.Contains("CutSlot"))
                 {
                     foreach (RsProcessTemplate processTemplate in processDefinition.ProcessTemplates)
                     {

@@ -118,7 +118,7 @@ namespace ABB.Robotics.Optimization
         {
             get
             {
-                if (this.mError == MotionErrorType.NoError || this.mError == MotionErrorType.Collision) {
+                if (this.mError == MotionErrorType.None || this.mError == MotionErrorType.Collision) {
                     return this.configData;
                 }
                 return new ConfigurationData();

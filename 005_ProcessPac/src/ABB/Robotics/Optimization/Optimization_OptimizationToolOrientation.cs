@@ -146,14 +146,14 @@ namespace ABB.Robotics.Optimization
                     newMat.Rotate(mat.Translation, mat.GetAxisVector(Axis.Z), -step * (j2 - _half_y));
 
                     error = myKin.GetIKSolutionInConfig(newMat, manager.config, out j, out str);
-                    if (error == MotionErrorType.NoError)
+                    if (error == MotionErrorType.None)
                     {
                         this.baseSolutions[i, j2] = j;
                         this.staticErrArray[i, j2] = 0.0;
                         // Dynamic check is only made when the static one passed; otherwise the
                         // dynamic cell stays zero.
-                        error = myKin.GetJointsClose2Prev(j, manager.prevJoints, ref adjustedJoints, ref str);
-                        if (error == MotionErrorType.NoError)
+                        error = myKin.GetJointsClose2Prev(j, manager.prevJoints, out adjustedJoints, out str);
+                        if (error == MotionErrorType.None)
                         {
                             this.jointAngleArray[i, j2] = adjustedJoints;
                             this.dynamicErrArray[i, j2] = 0;
@@ -211,8 +211,8 @@ namespace ABB.Robotics.Optimization
                 {
                     if (0.0 == this.staticErrArray[i, j])
                     {
-                        error = myKin.GetJointsClose2Prev(this.baseSolutions[i, j], manager.prevJoints, ref adjustedJoints, ref str);
-                        if (error == MotionErrorType.NoError)
+                        error = myKin.GetJointsClose2Prev(this.baseSolutions[i, j], manager.prevJoints, out adjustedJoints, out str);
+                        if (error == MotionErrorType.None)
                         {
                             this.jointAngleArray[i, j] = adjustedJoints;
                             this.dynamicErrArray[i, j] = 0;
@@ -243,10 +243,10 @@ namespace ABB.Robotics.Optimization
             string str;
 
             error = myKin.GetIKSolutionInConfig(inMatrix, manager.config, out j, out str);
-            if (error == MotionErrorType.NoError)
+            if (error == MotionErrorType.None)
             {
-                error = myKin.GetJointsClose2Prev(j, manager.prevJoints, ref finalj, ref str);
-                if (error == MotionErrorType.NoError && bCollision)
+                error = myKin.GetJointsClose2Prev(j, manager.prevJoints, out finalj, out str);
+                if (error == MotionErrorType.None && bCollision)
                 {
                     error = MotionErrorType.Collision;
                 }
@@ -415,13 +415,13 @@ namespace ABB.Robotics.Optimization
         private MotionErrorType ConvertToErrorType(double val)
         {
             if (((int)val).Equals(0)) {
-                return MotionErrorType.NoError;
+                return MotionErrorType.None;
             }
             if (((int)val).Equals(1)) {
-                return MotionErrorType.Unreachable;
+                return MotionErrorType.OutsideReach;
             }
             if (((int)val).Equals(2)) {
-                return MotionErrorType.JointLimit;
+                return MotionErrorType.OutOfRange;
             }
             if (((int)val).Equals(3)) {
                 return MotionErrorType.Singularity;
@@ -485,13 +485,13 @@ namespace ABB.Robotics.Optimization
             if ((int)type == -1) {
                 this.List_Other.Add(errorPoint);
             }
-            else if (type == MotionErrorType.NoError) {
+            else if (type == MotionErrorType.None) {
                 this.List_None.Add(errorPoint);
             }
-            else if (type == MotionErrorType.Unreachable) { 
+            else if (type == MotionErrorType.OutsideReach) { 
                 this.List_OutsideReach.Add(errorPoint);
             }
-            else if (type == MotionErrorType.JointLimit) { 
+            else if (type == MotionErrorType.OutOfRange) { 
                 this.List_OutOfRange.Add(errorPoint);
             }
             else if (type == MotionErrorType.Singularity) { 

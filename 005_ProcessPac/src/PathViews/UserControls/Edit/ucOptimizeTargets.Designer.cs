@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using ProcessPac.ppUserControls;
 
 namespace ProcessPac.PathViews.UserControls.Edit
 {
@@ -52,7 +53,7 @@ namespace ProcessPac.PathViews.UserControls.Edit
 				m_rbMinimizeAxesMove.Enabled = true;
 				m_rbPivotToolX.Enabled = true;
 			}
-			else if (item.ItemType == PathItemType.Instruction)
+			else if (item.ItemType == (int)PathItem.eType.JointTarget)
 			{
 				m_rbSpinXToRobotBase.Enabled = true;
 				m_rbPivotToolX.Enabled = true;
@@ -200,8 +201,8 @@ namespace ProcessPac.PathViews.UserControls.Edit
 			this.ClientSize = new System.Drawing.Size(this.ClientSize.Width, m_Cancel.Bottom + InterfaceHelper.BottomBorder);
 
 			// Delegate 
-			InterfaceHelper.DefineButton(this, m_Cancel, (int)Buttons.Cancel);
-			InterfaceHelper.DefineButton(this, m_Apply, (int)Buttons.OK);
+			InterfaceHelper.DefineButton(this, m_Cancel, (int)eInterfaceButtonType.Cancel, -1);
+			InterfaceHelper.DefineButton(this, m_Apply, (int)eInterfaceButtonType.OK, -1);
 
 			SetControlVisibility();
 
@@ -539,7 +540,7 @@ namespace ProcessPac.PathViews.UserControls.Edit
 			{
 				if (_itemLists.SpinXToBase(out newTargetsStartIndex))
 				{
-					_itemLists.ActiveView.RefreshItemList(newTargetsStartIndex);
+					_itemLists.ActiveView.RefreshItemList(newTargetsStartIndex, false);
 				}
 			}
 
@@ -547,7 +548,7 @@ namespace ProcessPac.PathViews.UserControls.Edit
 			{
 				if (_itemLists.AlignToolXtoSelectedToolX(out newTargetsStartIndex))
 				{
-					_itemLists.ActiveView.RefreshItemList(newTargetsStartIndex);
+					_itemLists.ActiveView.RefreshItemList(newTargetsStartIndex, false);
 				}
 			}
 			
@@ -555,7 +556,7 @@ namespace ProcessPac.PathViews.UserControls.Edit
 			{
 				if (_itemLists.ApplyOrientationFromSelected(out newTargetsStartIndex))
 				{
-					_itemLists.ActiveView.RefreshItemList(newTargetsStartIndex);
+					_itemLists.ActiveView.RefreshItemList(newTargetsStartIndex, false);
 				}
 			}
 
@@ -564,7 +565,7 @@ namespace ProcessPac.PathViews.UserControls.Edit
 				if (_itemLists.InterpolateTargetAngles(out newTargetsStartIndex, this.InterpolateInWorld_ZFixed,
 														this.InterpolateInRCS, this.InterpolateInRCS_AllAngles, this.InterpolateInWorld_SpinRcsY))
 				{
-					_itemLists.ActiveView.RefreshItemList(newTargetsStartIndex);
+					_itemLists.ActiveView.RefreshItemList(newTargetsStartIndex, false);
 				}
 			}
 
@@ -572,7 +573,7 @@ namespace ProcessPac.PathViews.UserControls.Edit
 			{
 				if (_itemLists.InterpolateTargetOffset(out newTargetsStartIndex, false))
 				{
-					_itemLists.ActiveView.RefreshItemList(newTargetsStartIndex);
+					_itemLists.ActiveView.RefreshItemList(newTargetsStartIndex, false);
 				}
 			}
 
@@ -585,7 +586,7 @@ namespace ProcessPac.PathViews.UserControls.Edit
 			{
 				if (_itemLists.InterpolateRobotWristAxes(out newTargetsStartIndex))
 				{
-					_itemLists.ActiveView.RefreshItemList(newTargetsStartIndex);
+					_itemLists.ActiveView.RefreshItemList(newTargetsStartIndex, false);
 				}
 			}
 
@@ -593,7 +594,7 @@ namespace ProcessPac.PathViews.UserControls.Edit
 			{
 				if (_itemLists.OptimizeSpinAngle(out newTargetsStartIndex, this.NumberOfTests, this.TestAngleStep, this.AxesWeight, this.CheckJointAngle_Axis5_Sign, this.CheckJointAngle_Axis5_Min, this.JointAngle_Axis5_Min, this.SetAxis2_InitZero))
 				{
-					_itemLists.ActiveView.RefreshItemList(newTargetsStartIndex);
+					_itemLists.ActiveView.RefreshItemList(newTargetsStartIndex, false);
 				}
 			}
 
@@ -601,7 +602,7 @@ namespace ProcessPac.PathViews.UserControls.Edit
 			{
 				if (_itemLists.PivotToolFromTCPTowardsRCS(out newTargetsStartIndex, this.PivotAngleMin, this.PivotAngleMax, this.PivotAlignToolX))
 				{
-					_itemLists.ActiveView.RefreshItemList(newTargetsStartIndex);
+					_itemLists.ActiveView.RefreshItemList(newTargetsStartIndex, false);
 				}
 			}
 

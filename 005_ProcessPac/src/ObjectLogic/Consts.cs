@@ -1,0 +1,20 @@
+namespace ProcessPac.ObjectLogic
+{
+    /// <summary>
+    /// Values the path helpers use: the instruction types of the process targets (as in
+    /// PpInstructionType), the linear motion type, the seam name argument and the RAPID quote.
+    /// </summary>
+    public static class Consts
+    {
+        public const int nFirst = 0;
+        public const int nTypeWeldTarg_App = (int)PpInstructionType.PpApproach;
+        public const int nTypeWeldTarg_Start = (int)PpInstructionType.PpProcStart;
+        public const int nTypeWeldTarg_Via = (int)PpInstructionType.PpProcVia;
+        public const int nTypeWeldTarg_End = (int)PpInstructionType.PpProcEnd;
+        public const int nTypeWeldTarg_Dep = (int)PpInstructionType.PpDepart;
+        public const int nInstDescrTypMo_Weld = (int)PpInstructionType.PpProcStart;
+        public const int LINEAR = (int)ppSupport.ppMotionType.Linear;
+        public const string QUOTE = "\"";
+        public const string strAN_SeamName = "SeamName";
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for the simulation host's station model: the kind of a mechanical unit.
+namespace ABB.Robotics.RobotStudio.Stations
+{
+    public enum MechanicalUnitType
+    {
+        Robot, Arm, Positioner, TrackMotion, TrackOrPositioner, Gantry, Floor, Conveyor, Mechanical, Tooling, TcpRobot, PositionerTaskTool, PositionerExternal
+    }
+}

@@ -1,0 +1,31 @@
+// Stand-in for the simulation host's station model: a process template: one instruction template for each motion type.
+using System.Collections.Generic;
+
+namespace ABB.Robotics.RobotStudio.Stations
+{
+    public class RsProcessTemplate : ProjectObject
+    {
+        readonly Dictionary<MotionType, RsInstructionTemplate> templates = new Dictionary<MotionType, RsInstructionTemplate>();
+
+        public RsProcessTemplate() { }
+
+        /// <summary>Holds the given joint, linear and multi-move templates; null ones are left out.</summary>
+        public RsProcessTemplate(RsInstructionTemplate joint, RsInstructionTemplate linear, RsInstructionTemplate multiMove)
+        {
+            SetTemplate(MotionType.Joint, joint);
+            SetTemplate(MotionType.Linear, linear);
+            SetTemplate(MotionType.MultiMove, multiMove);
+        }
+
+        public MotionType ActiveMotionType { get; set; } = MotionType.Linear;
+
+        public RsInstructionTemplate GetTemplate(MotionType motionType) => templates.TryGetValue(motionType, out RsInstructionTemplate t) ? t : null;
+
+        internal void SetTemplate(MotionType motionType, RsInstructionTemplate template)
+        {
+            if (template == null) return;
+            templates[motionType] = template;
+            if (templates.Count == 1) ActiveMotionType = motionType;
+        }
+    }
+}

@@ -1,0 +1,73 @@
+using System.Linq;
+using System.Windows.Forms;
+using ABB.Robotics.RobotStudio.Stations;
+using ProcessPac;
+using ProcessPac.PathViews;
+using ProcessPac.TreeViewForms;
+using ProcessPac.TreeViewNodeData;
+using Tests.AddIn;
+using Xunit;
+using Type = ProcessPac.TreeViewNodeData.NodeBase.ENodeType;
+
+namespace Tests.Browser
+{
+    // Part and path items of the browser's context menu on the sample station.
+    public class PartAndPathTests
+    {
+        static RsTask Task(AddInSession s) => s.Station.Irc5Controllers[0].Tasks[0];
+        static string[] Paths(AddInSession s) => Task(s).PathProcedures.Cast<RsPathProcedure>().Select(p => p.Name).ToArray();
+
+        internal static TreeNode CreatePart(AddInSession s)
+        {
+            AddInSession.AnswerNextDialog(DialogResult.OK, f => ((FormPartProperties)f).m_OK_Click(null, null));
+            s.Browser.Menu(s.Browser.Node(Type.PartCycles), "BROWSER_POPUPMENU_CREATE_PART", "...");
+            return s.Browser.Node(Type.PartCycle);
+        }
+
+        [Fact]
+        public void PartAndPathAreCreatedOpenedHiddenRenamedAndDeleted()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                s.Activate();
+                PpBrowser b = s.Browser;
+                TreeNode part = CreatePart(s);
+                Assert.Equal("Part_1", part.Text);
+                Assert.Equal(new[] { "Part_1_Pth_1" }, part.Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.Contains("Part_1", Paths(s));
+
+                b.Menu(part, "BROWSER_POPUPMENU_CREATE_PROCESS_PATH");
+                TreeNode path = b.m_ActiveProcTree.SelectedNode;
+                Assert.Equal(Type.ProcessPath, ((NodeBase)path.Tag).NodeType);
+                Assert.Contains(path.Text, Paths(s));
+
+                b.Menu(path, "BROWSER_POPUPMENU_OPEN_PATH");
+                Assert.True(((NodePath)path.Tag).PathIsOpen);
+                Assert.Equal(new[] { ResManager.GetString("BROWSER_POPUPMENU_CLOSE_PATH") }, b.Items(path));
+                b.Menu(path, "BROWSER_POPUPMENU_CLOSE_PATH");
+                Assert.False(((NodePath)path.Tag).PathIsOpen);
+
+                bool visible = ((NodePath)path.Tag).LgPath.IsPathVisible;
+                b.Menu(path, "BROWSER_POPUPMENU_PATH_VISIBLE");
+                Assert.NotEqual(visible, ((NodePath)path.Tag).LgPath.IsPathVisible);
+
+                b.Menu(path, "BROWSER_POPUPMENU_RENAME");
+                Assert.True(b.m_ActiveProcTree.LabelEdit);
+                typeof(PpBrowser).GetMethod("ActiveProcTree_AfterLabelEdit", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(b, new object[] { b.m_ActiveProcTree, new NodeLabelEditEventArgs(path, "Renamed") });
+                Assert.Equal("Renamed", path.Text);
+                Assert.Contains("Renamed", Paths(s));
+
+                AddInSession.AnswerNextDialog(DialogResult.Yes);
+                b.Menu(path, "BROWSER_POPUPMENU_DELETE");
+                Assert.DoesNotContain("Renamed", Paths(s));
+                Assert.Single(part.Nodes);
+
+                AddInSession.AnswerNextDialog(DialogResult.Yes);
+                b.Menu(part, "BROWSER_POPUPMENU_DELETE");
+                Assert.Empty(b.Node(Type.PartCycles).Nodes);
+                Assert.Empty(Paths(s));
+            }
+        }
+    }
+}
