@@ -2,6 +2,9 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using ABB.Robotics.Controllers.RapidDomain;
+using ABB.Robotics.RobotStudio.Stations;
+using ProcessPac.ObjectLogic;
+using ProcessPac.TreeViewNodeData;
 using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Environment;
 using ProcessPac;
@@ -21,7 +24,7 @@ namespace Tests.AddIn
         static bool Logged(int from, LogMessageSeverity severity, string key) =>
             Logger.Messages.Skip(from).Any(m => m.Severity == severity && m.Text.Contains(ResManager.GetString(key)));
 
-        static Task VcTask(string name = "T_ROB1") =>
+        static ABB.Robotics.Controllers.RapidDomain.Task VcTask(string name = "T_ROB1") =>
             MainClass.myVc.RsVirtControllers.List[0].VirtController.Rapid.GetTasks().Single(t => t.Name == name);
 
         [Fact]
@@ -38,7 +41,7 @@ namespace Tests.AddIn
 
                 s.Activate();
                 Assert.Same(MainClass.RibbonTab, UIEnvironment.RibbonTabs[MainClass.cRibbonTabNameOfPP]);
-                Assert.Equal(6, MainClass.RibbonTab.Groups.Count);
+                Assert.Equal(6, MainClass.RibbonTab.Groups.Count());
                 Assert.IsType<PpBrowser>(MainClass.BrowserToolWindow.Control);
                 PpRsControllerInfo info = MainClass.myVc.RsVirtControllers.List.Cast<PpRsControllerInfo>().Single();
                 Assert.True(info.HasCut);
@@ -62,6 +65,10 @@ namespace Tests.AddIn
                 s.Button("Ribbon_Create_Part").Execute();
                 Assert.Equal("FormPartProperties", seen);
 
+                s.Button("Ribbon_Create_PathSection").Execute();
+                Assert.IsType<PathFromEdge>(ToolControlServices.ActiveToolControl);
+                ToolControlServices.CloseActiveToolControl();
+
                 MainClass.UpdateRibbonCmdByDirectStatus(MainClass.RibbonCmdId.ShapeData, true);
                 s.Button("Ribbon_Create_2DShapeData").Execute();
                 Assert.IsType<ShapeDataFromEdge>(ToolControlServices.ActiveToolControl);
@@ -80,6 +87,25 @@ namespace Tests.AddIn
                 s.Button("Ribbon_General_Help_About").Execute();
                 Assert.Contains(ResManager.GetString("Help_Software_Name"), texts);
                 Assert.Contains(ResManager.GetString("Help_NoLicensefound"), texts);
+            }
+        }
+
+        [Fact]
+        public void SyncToVcWritesThePartAndPathModulesIntoTheTask()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                s.Activate();
+                RsTask task = s.Station.Irc5Controllers[0].Tasks[0];
+                AddInSession.AnswerNextDialog(DialogResult.OK);
+                s.Button("Ribbon_Create_Part").Execute();
+                RsPathProcedure path = task.PathProcedures.Cast<RsPathProcedure>().First(p => new LgPath(p).PathType == NodeBase.ENodeType.ProcessPath);
+                AddInSession.AnswerNextDialog(DialogResult.OK, f => f.Controls.Find("m_OK", true).OfType<Button>().Single().PerformClick());
+                s.Button("Ribbon_Simulation_SynchToVC").Execute();
+
+                Module module = VcTask().GetModule(path.ModuleName);
+                Assert.NotNull(module);
+                Assert.Contains("PROC " + path.Name + "()", module.GetText());
             }
         }
 

@@ -30,6 +30,21 @@ namespace Tests.AddIn
         }
 
         [Fact]
+        public void TheCalibrationModuleIsWrittenInTheFormTheCalibrationViewReads()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                s.Activate();
+                RsTask task = s.Station.Irc5Controllers[0].Tasks[0];
+                Assert.True(MainClass.myVc.LoadModule(task, new ProcessPac.ObjectLogic.LgTask(task).VcCalibDataModuleInfo));
+                string text = VcTask().GetModule("CalibData").GetText();
+                foreach (string routine in new[] { "GoTo_pos", "CalcPtErr", "CircleCenterFr3Pts", "CalibWOBJ" })
+                    Assert.Contains("PROC " + routine + "(", text);
+                Assert.NotNull(VcTask().GetRapidData("CalibData", "Calib_circle_center"));
+            }
+        }
+
+        [Fact]
         public void ControllersAndTasksAreMatchedByFolderAndName()
         {
             using (AddInSession s = new AddInSession())

@@ -43,6 +43,23 @@ namespace Tests.Browser
             menu.MenuItems.Cast<MenuItem>().Single(m => m.Text == text).PerformClick();
         }
 
+        // Answers the next file dialog as a user does: types the file name and presses Open or Save;
+        // then runs next on the dialog that follows, if any.
+        public static void AnswerFileDialog(string fileName, Action<Form> next = null)
+        {
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
+                if (form == null) return;
+                timer.Stop();
+                if (next != null) Tests.AddIn.AddInSession.AnswerNextDialog(DialogResult.OK, next);
+                form.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = fileName;
+                form.Controls.OfType<Button>().Single(c => c.Text == "Open" || c.Text == "Save").PerformClick();
+            };
+            timer.Start();
+        }
+
         public static T Field<T>(this PpBrowser b, string name) => (T)typeof(PpBrowser).GetField(name, Private).GetValue(b);
     }
 }

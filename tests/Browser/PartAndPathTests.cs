@@ -36,6 +36,16 @@ namespace Tests.Browser
                 Assert.Equal(new[] { "Part_1_Pth_1" }, part.Nodes.Cast<TreeNode>().Select(n => n.Text));
                 Assert.Contains("Part_1", Paths(s));
 
+                AddInSession.AnswerNextDialog(DialogResult.OK, f =>
+                {
+                    FormPartProperties form = (FormPartProperties)f;
+                    ((TextBox)form.Ctrl.Controls.Find("m_PartName", true).Single()).Text = "PartA";
+                    form.m_OK_Click(null, null);
+                });
+                b.Menu(part, "BROWSER_POPUPMENU_PROPERTIES", "...");
+                Assert.Equal("PartA", part.Text);
+                Assert.Contains("PartA", Paths(s));
+
                 b.Menu(part, "BROWSER_POPUPMENU_CREATE_PROCESS_PATH");
                 TreeNode path = b.m_ActiveProcTree.SelectedNode;
                 Assert.Equal(Type.ProcessPath, ((NodeBase)path.Tag).NodeType);
@@ -67,6 +77,62 @@ namespace Tests.Browser
                 b.Menu(part, "BROWSER_POPUPMENU_DELETE");
                 Assert.Empty(b.Node(Type.PartCycles).Nodes);
                 Assert.Empty(Paths(s));
+            }
+        }
+    
+        [Fact]
+        public void DroppingAPathOnAnotherPutsItBehindThatPath()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                s.Activate();
+                PpBrowser b = s.Browser;
+                TreeNode part = CreatePart(s);
+                b.Menu(part.Nodes[0], "BROWSER_POPUPMENU_CREATE_PROCESS_PATH");
+                string[] before = part.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
+                TreeNode dragged = part.Nodes[0], target = part.Nodes[1];
+                part.Expand();
+                b.m_ActiveProcTree.SelectedNode = dragged;
+                System.Drawing.Point drop = b.m_ActiveProcTree.PointToScreen(new System.Drawing.Point(target.Bounds.X + 2, target.Bounds.Y + 2));
+                typeof(PpBrowser).GetMethod("m_ActiveProcTree_DragDrop", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(b,
+                    new object[] { b.m_ActiveProcTree, new DragEventArgs(new DataObject(dragged), 0, drop.X, drop.Y, DragDropEffects.Move, DragDropEffects.Move) });
+                Assert.Equal(before.Reverse(), part.Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.Equal(before.Reverse(), new ProcessPac.ObjectLogic.LgTask(Task(s)).SavedPartCycles.Cycles[0].ProcNames.Cast<string>());
+            }
+        }
+
+        // The host's Delete command, run while a path or part is selected in the browser, removes
+        // it from the tree and the task as well; with nothing selected it does nothing.
+        [Fact]
+        public void HostDeleteCommandRemovesTheSelectedPathAndPart()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                s.Activate();
+                PpBrowser b = s.Browser;
+                System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
+                typeof(MainClass).GetMethod("AddUIEnvironmentUpdateEvent", flags).Invoke(null, null);
+                try
+                {
+                    ABB.Robotics.RobotStudio.Environment.CommandBarButton delete = new ABB.Robotics.RobotStudio.Environment.CommandBarButton("EDITDELETE", "Delete");
+                    b.m_ActiveProcTree.SelectedNode = null;
+                    delete.Execute();
+
+                    TreeNode part = CreatePart(s);
+                    b.m_ActiveProcTree.SelectedNode = part.Nodes[0];
+                    delete.Execute();
+                    Assert.Empty(part.Nodes);
+                    Assert.Equal(new[] { "Part_1" }, Paths(s));
+
+                    b.m_ActiveProcTree.SelectedNode = part;
+                    delete.Execute();
+                    Assert.Empty(b.Node(Type.PartCycles).Nodes);
+                    Assert.Empty(Paths(s));
+                }
+                finally
+                {
+                    typeof(MainClass).GetMethod("RemoveUIEnvironmentUpdateEvent", flags).Invoke(null, null);
+                }
             }
         }
     }

@@ -31,15 +31,15 @@ namespace Tests.OptData
         }
 
         [Fact]
-        public void CheckPathSetsTheConfigurationOfReachedTargetsAndMarksTheOthers()
+        public void CheckReachSetsTheConfigurationOfReachedTargetsAndMarksTheOthers()
         {
             using (AddInSession s = new AddInSession())
             {
                 s.Activate();
-                List<LgMoveInstruction> moves = OptDataStation.Section(s, "Path_10",
+                List<LgMoveInstruction> moves = OptDataStation.PartSection(s,
                     new Vector3(0.1, 0.1, 0.005), new Vector3(0.2, 0.1, 0.005), new Vector3(3.0, 0.1, 0.005), new Vector3(0.3, 0.1, 0.005));
 
-                Assert.True(View(s, moves).CheckPath());
+                s.Button("Ribbon_Optimize_CheckReach").Execute();
 
                 // The first target turns J6 by more than 90 degrees from the zero joints the robot
                 // starts from; the third lies out of reach.
@@ -69,11 +69,12 @@ namespace Tests.OptData
                     Application.DoEvents();
                     Thread.Sleep(25);
                 }
-                Assert.True(run.Caption == ResManager.GetString("OptView_Update"), string.Join("\n", ABB.Robotics.RobotStudio.Logger.Messages.Select(m => m.Text)));
+                Assert.Equal(ResManager.GetString("OptView_Update"), run.Caption);
 
-                using (Bitmap bmp = new Bitmap(host.ClientSize.Width, host.ClientSize.Height))
+                Control chart = view.Controls.Find("pbOptimizationGraph", true).Single();
+                using (Bitmap bmp = new Bitmap(chart.Width, chart.Height))
                 {
-                    view.DrawToBitmap(bmp, new Rectangle(Point.Empty, bmp.Size)); bmp.Save("/tmp/optdata_chart.png");
+                    chart.DrawToBitmap(bmp, new Rectangle(Point.Empty, bmp.Size));
                     int red = 0;
                     for (int x = 0; x < bmp.Width; x++)
                         for (int y = 0; y < bmp.Height; y++)
@@ -84,6 +85,59 @@ namespace Tests.OptData
                 CommandBarButton.FromID("OptView_Accept").Execute();
                 Assert.Equal(ConfigurationStatus.NotUpdated, moves[1].ToPoint.RobTarget.ConfigurationStatus);
                 Assert.Equal(ConfigurationStatus.UserDefined, moves[2].ToPoint.RobTarget.ConfigurationStatus);
+            }
+        }
+    
+        static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();
+
+        [Fact]
+        public void SettingsAreKeptOnTheSectionStartForTheNextView()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                s.Activate();
+                OptDataStation.PartSection(s, new Vector3(0.1, 0.1, 0.005), new Vector3(0.2, 0.1, 0.005));
+
+                AddInSession.AnswerNextDialog(DialogResult.OK, f =>
+                {
+                    Find<ComboBox>(f, "m_cmbStepAng").SelectedIndex = 2;
+                    Find<RadioButton>(f, "m_radElbowDown").Checked = true;
+                    Find<Button>(f, "m_OK").PerformClick();
+                });
+                OptDataStation.ClickMenuItem(s, ResManager.GetString("OptView_Setting"));
+
+                int step = 0;
+                bool elbowDown = false;
+                AddInSession.AnswerNextDialog(DialogResult.Cancel, f =>
+                {
+                    step = Find<ComboBox>(f, "m_cmbStepAng").SelectedIndex;
+                    elbowDown = Find<RadioButton>(f, "m_radElbowDown").Checked;
+                });
+                OptDataStation.ClickMenuItem(s, ResManager.GetString("OptView_Setting"));
+                Assert.Equal(2, step);
+                Assert.True(elbowDown);
+            }
+        }
+
+        // The sections the optimization view works on: a section left open at the end of a path
+        // is closed on its last move; an approach not followed by a section start becomes air.
+        [Fact]
+        public void VerifyPathClosesAnOpenSectionAndDropsALoneApproach()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                s.Activate();
+                List<LgMoveInstruction> open = OptDataStation.Section(s, "Path_10", new Vector3(0.1, 0.1, 0.005), new Vector3(0.2, 0.1, 0.005), new Vector3(0.3, 0.1, 0.005));
+                new LgTarget(open[2].ToPoint).InstructionType = (int)LgTarget.e_InstructionType.ProcVia;
+                List<LgMoveInstruction> lone = OptDataStation.Section(s, "Path_20", new Vector3(0.1, 0.2, 0.005), new Vector3(0.2, 0.2, 0.005));
+                new LgTarget(lone[0].ToPoint).InstructionType = (int)LgTarget.e_InstructionType.Approach;
+                new LgTarget(lone[1].ToPoint).InstructionType = (int)LgTarget.e_InstructionType.Air;
+
+                new LgPath((RsPathProcedure)open[0].MoveInstruction.Parent).VerifyPath();
+                new LgPath((RsPathProcedure)lone[0].MoveInstruction.Parent).VerifyPath();
+
+                Assert.Equal((int)LgTarget.e_InstructionType.ProcEnd, new LgTarget(open[2].ToPoint).InstructionType);
+                Assert.Equal((int)LgTarget.e_InstructionType.Air, new LgTarget(lone[0].ToPoint).InstructionType);
             }
         }
     }

@@ -1707,7 +1707,7 @@ namespace ProcessPac.ObjectLogic
 												MotionType,
 												HasToPoint,
 												HasJointPos,
-												IsExternalAxis);
+												!IsExternalAxis);
 					if(MoveInstDefinition.Valid)
 					{
 						return MoveInstDefinition;

@@ -5,7 +5,7 @@ namespace ProcessPac.ObjectLogic
     /// </summary>
     public enum ppProductInstructionSearchType
     {
-        NotDefined = 0,
+        NotDefined = -1,
         PlaneProduct = 1,
         VolumeProduct = 2
     }

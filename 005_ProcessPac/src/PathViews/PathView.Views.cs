@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using ABB.Robotics.Math;
 using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Environment;
 using ABB.Robotics.RobotStudio.Stations;
@@ -418,7 +419,8 @@ namespace ProcessPac.PathViews
         }
 
         /// <summary>
-        /// Shows the preview of the active cut instruction, or removes it.
+        /// Shows the shape of the active cut instruction at its target (hole: Diameter, rectangle:
+        /// X, Y and Radius, slot: X and Y, hexagon: Radius and Y, in millimetres), or removes it.
         /// </summary>
         private void CutTemplatelIndicatorShow()
         {
@@ -427,6 +429,55 @@ namespace ProcessPac.PathViews
                 _cutTemplateIndicator.Remove();
                 _cutTemplateIndicator = null;
             }
+            PathItem item = ItemLists.ActiveView?.ActivePathItem;
+            if (item == null || !item.HasTarget || item.PathProcedure == null
+                || item.InstructionIndex < 0 || item.InstructionIndex >= item.PathProcedure.Instructions.Count)
+            {
+                return;
+            }
+            RsMoveInstruction inst = item.PathProcedure.Instructions[item.InstructionIndex] as RsMoveInstruction;
+            if (inst == null)
+            {
+                return;
+            }
+            Func<string, double> metres = name =>
+            {
+                double value;
+                return inst.InstructionArguments.Contains(name) && double.TryParse(inst.InstructionArguments[name].Value,
+                    System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value) ? value / 1000 : double.NaN;
+            };
+            double diameter = metres("Diameter"), x = metres("X"), y = metres("Y"), radius = metres("Radius");
+            if (double.IsNaN(diameter) && double.IsNaN(y))
+            {
+                return;
+            }
+            LeadInOutData lead = new LeadInOutData();
+            lead.UpdateLeadData(LgTask.GetRsTask(item.PathProcedure),
+                inst.InstructionArguments.Contains("LeadParam") ? inst.InstructionArguments["LeadParam"] : null,
+                inst.InstructionArguments.Contains("CutDirection") ? inst.InstructionArguments["CutDirection"] : null);
+            Matrix4 position = item.LgTarget.Target.Transform.GlobalMatrix;
+            IndicatorObject indicator = new IndicatorObject();
+            if (!double.IsNaN(diameter))
+            {
+                indicator.CreateCutHoleTemplate(position, null, null, diameter / 2, lead);
+            }
+            else if (!double.IsNaN(x) && !double.IsNaN(radius))
+            {
+                indicator.CreateCutRectangleTemplate(position, null, null, x, y, radius, lead);
+            }
+            else if (!double.IsNaN(x))
+            {
+                indicator.CreateCutSlotTemplate(position, null, null, x, y, lead);
+            }
+            else if (!double.IsNaN(radius))
+            {
+                indicator.CreateCutHexagonTemplate(position, null, null, radius, y, lead);
+            }
+            else
+            {
+                return;
+            }
+            _cutTemplateIndicator = indicator;
         }
 
         private void mnuJumpTo_Click(object sender, EventArgs e)

@@ -257,11 +257,14 @@ namespace ProcessPac.PathViews
                         progTask2.SavePartCycles(pcNode);
 
                         // The new node takes over the open or closed state of the dragged path in
-                        // the path view.
-                        if (psp.PathIsOpen)
-                            m_PathView.OpenPath(tn);
-                        else
-                            m_PathView.ClosePath(tn);
+                        // the path view, once a path view has been opened.
+                        if (!(m_PathView is null))
+                        {
+                            if (psp.PathIsOpen)
+                                m_PathView.OpenPath(tn);
+                            else
+                                m_PathView.ClosePath(tn);
+                        }
 
                         // The undo step opened at the start of the move is closed here, so the
                         // whole move undoes in one step.

@@ -1306,8 +1306,8 @@ namespace ProcessPac.WELSAVO
             if (cont != null)
             {
                 // The Block*Int arrays are looked up globally because the task and module names
-                // are empty. The raw index from GetAwTaskIndex is passed to ReadItem with no base
-                // adjustment, unlike pvWritedArrayBool.
+                // are empty. The task's slot from GetAwTaskIndex counts from the array's base
+                // index.
                 copmbSetting.BlockAll = this.pvReadIndexFromBoolArray(cont, string.Empty, string.Empty, "BlockAllInt", ArrayIndex);
                 copmbSetting.BlockWelding = this.pvReadIndexFromBoolArray(cont, string.Empty, string.Empty, "BlockWeldingInt", ArrayIndex);
                 copmbSetting.BlockWeaving = this.pvReadIndexFromBoolArray(cont, string.Empty, string.Empty, "BlockWeavingInt", ArrayIndex);
@@ -1336,7 +1336,7 @@ namespace ProcessPac.WELSAVO
                 }
                 ABB.Robotics.Controllers.RapidDomain.Bool _bool = new ABB.Robotics.Controllers.RapidDomain.Bool();
                 // If the item is not a Bool, the cast throws, and the catch below returns false.
-                _bool = (ABB.Robotics.Controllers.RapidDomain.Bool)Data.ReadItem(ArrayIndex);
+                _bool = (ABB.Robotics.Controllers.RapidDomain.Bool)Data.ReadItem(ArrayIndex + Data.BaseIndex);
                 res = _bool.ToBoolean();
             }
             catch (Exception exception)
@@ -1394,13 +1394,13 @@ namespace ProcessPac.WELSAVO
                 }
                 if (VirtcController.Rapid.IsMaster)
                 {
-                    Data.WriteItem(Bool, ArrayIndex);
+                    Data.WriteItem(Bool, ArrayIndex + Data.BaseIndex);
                 }
                 else
                 {
                     using (Mastership.Request(VirtcController))
                     {
-                        Data.WriteItem(Bool, ArrayIndex);
+                        Data.WriteItem(Bool, ArrayIndex + Data.BaseIndex);
                     }
                 }
             }

@@ -5,6 +5,8 @@ namespace ProcessPac.ppSupport
     /// <summary>
     /// Generic kinds of move instructions, as stored in a target's instruction type. The kinds of
     /// the cutting process have the values of LgTarget.e_InstructionType; the others follow them.
+    /// A process section runs Operation (its approach), Seam (its start), SeamWeaving (the vias),
+    /// SeamEnd and Departure, as the path tools write ProcStart, ProcVia and ProcEnd.
     /// </summary>
     public class PpMoveInstructionGeneric
     {
@@ -14,14 +16,14 @@ namespace ProcessPac.ppSupport
             Default = Air,
             Move = Air,
             Search = (int)LgTarget.e_InstructionType.Search,
-            Operation = (int)LgTarget.e_InstructionType.SingleProc,
             Approach = (int)LgTarget.e_InstructionType.Approach,
+            Operation = Approach,
             Departure = (int)LgTarget.e_InstructionType.Depart,
             ProcStart = (int)LgTarget.e_InstructionType.ProcStart,
-            Seam = (int)LgTarget.e_InstructionType.ProcVia,
+            Seam = ProcStart,
+            SeamWeaving = (int)LgTarget.e_InstructionType.ProcVia,
             ProcEnd = (int)LgTarget.e_InstructionType.ProcEnd,
             SeamEnd = ProcEnd,
-            SeamWeaving = 512,
             CirclePoint = 1024,
             Stop = 2048,
             Spot = 4096,

@@ -210,7 +210,7 @@ namespace ABB.Robotics.Controllers.RapidDomain
 
         /// <summary>
         /// Loads the modules that a program file (&lt;Program&gt;&lt;Module&gt;file&lt;/Module&gt;...)
-        /// lists, from the program file's folder. Replace first removes the program modules.
+        /// lists, from the program file's folder; Replace replaces the modules of the same name.
         /// </summary>
         public void LoadProgramFromFile(string file, RapidLoadMode mode)
         {
@@ -220,10 +220,6 @@ namespace ABB.Robotics.Controllers.RapidDomain
             }
             System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
             doc.Load(file);
-            if (mode == RapidLoadMode.Replace)
-            {
-                DeleteProgram();
-            }
             string dir = Path.GetDirectoryName(Path.GetFullPath(file));
             foreach (System.Xml.XmlNode node in doc.SelectNodes("/Program/Module"))
             {

@@ -76,9 +76,6 @@ namespace ABB.Robotics.RobotStudio.Environment
             foreach (ToolStripItem item in ribbon.Items) (item.Tag as CommandBarControl)?.UpdateItem(item);
         }
 
-        /// <summary>The shown ribbon items (for the host program and tests).</summary>
-        public ToolStripItemCollection RibbonItems => ribbon.Items;
-
         protected override void Dispose(bool disposing)
         {
             if (disposing) idle.Dispose();

@@ -12,7 +12,7 @@ namespace ABB.Robotics.RobotStudio.Environment
         public event EventHandler Changed;
 
         public int Count => items.Count;
-        public RibbonGroup this[int index] => items[index];
+
 
         /// <summary>The group with this id, or null.</summary>
         public RibbonGroup this[string id] => items.Find(g => g.Id == id);
@@ -21,11 +21,6 @@ namespace ABB.Robotics.RobotStudio.Environment
         {
             items.Add(group);
             Changed?.Invoke(this, EventArgs.Empty);
-        }
-
-        public void Remove(RibbonGroup group)
-        {
-            if (items.Remove(group)) Changed?.Invoke(this, EventArgs.Empty);
         }
 
         public IEnumerator<RibbonGroup> GetEnumerator() => items.GetEnumerator();

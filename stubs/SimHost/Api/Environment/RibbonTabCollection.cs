@@ -12,13 +12,11 @@ namespace ABB.Robotics.RobotStudio.Environment
         public event EventHandler Changed;
 
         public int Count => items.Count;
-        public RibbonTab this[int index] => items[index];
 
         /// <summary>The tab with this id, or null.</summary>
         public RibbonTab this[string id] => items.Find(t => t.Id == id);
 
         public bool Contains(RibbonTab tab) => items.Contains(tab);
-        public bool Contains(string id) => this[id] != null;
 
         public void Add(RibbonTab tab)
         {

@@ -15,14 +15,12 @@ namespace ABB.Robotics.RobotStudio
             Category = category ?? string.Empty;
             DetailedText = detailedText;
             Severity = severity;
-            TimeStamp = DateTime.Now;
         }
 
         public string Text { get; }
         public string Category { get; }
         public string DetailedText { get; }
         public LogMessageSeverity Severity { get; }
-        public DateTime TimeStamp { get; }
 
         public override string ToString()
         {

@@ -59,12 +59,5 @@ namespace ABB.Robotics.RobotStudio
         public string[] GetUndoNames() => steps.ToArray();
 
         public void Clear() => steps.Clear();
-
-        public void Undo()
-        {
-            if (steps.Count == 0) return;
-            steps.RemoveAt(0);
-            Undone?.Invoke(this, EventArgs.Empty);
-        }
     }
 }

@@ -12,8 +12,6 @@ namespace ABB.Robotics.RobotStudio.Stations
         public DataRecorderSignal this[int index] => items[index];
 
         public void Add(DataRecorderSignal signal) => items.Add(signal);
-        public bool Remove(DataRecorderSignal signal) => items.Remove(signal);
-        public void Clear() => items.Clear();
 
         public IEnumerator<DataRecorderSignal> GetEnumerator() => items.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => items.GetEnumerator();

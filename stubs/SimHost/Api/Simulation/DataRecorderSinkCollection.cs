@@ -8,15 +8,12 @@ namespace ABB.Robotics.RobotStudio.Stations
     {
         readonly List<DataRecorderSinkBase> items = new List<DataRecorderSinkBase>();
 
-        public int Count => items.Count;
-
         /// <summary>The sink with this id, or null.</summary>
         public DataRecorderSinkBase this[string id] => items.Find(s => s.Id == id);
 
         public bool Contains(string id) => this[id] != null;
 
         public void Add(DataRecorderSinkBase sink) => items.Add(sink);
-        public bool Remove(DataRecorderSinkBase sink) => items.Remove(sink);
 
         public IEnumerator<DataRecorderSinkBase> GetEnumerator() => items.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => items.GetEnumerator();

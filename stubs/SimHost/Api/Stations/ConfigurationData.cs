@@ -22,8 +22,8 @@ namespace ABB.Robotics.RobotStudio.Stations
         public int Cf6 { get; set; }
         public int Cfx { get; set; }
 
-        /// <summary>The joint values (radians) of the solution this configuration describes; null when set by hand.</summary>
-        public double[] GetJointValues() => jointValues == null ? null : (double[])jointValues.Clone();
+        /// <summary>The joint values (radians) of the solution this configuration describes; none when set by hand.</summary>
+        public double[] GetJointValues() => jointValues == null ? new double[0] : (double[])jointValues.Clone();
 
         /// <summary>Sets cf1, cf4, cf6 and cfx from the list (in that order).</summary>
         public static void SetConfigurationData(ref ConfigurationData data, int[] values)

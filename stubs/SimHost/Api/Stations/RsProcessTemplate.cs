@@ -19,7 +19,9 @@ namespace ABB.Robotics.RobotStudio.Stations
 
         public MotionType ActiveMotionType { get; set; } = MotionType.Linear;
 
-        public RsInstructionTemplate GetTemplate(MotionType motionType) => templates.TryGetValue(motionType, out RsInstructionTemplate t) ? t : null;
+        /// <summary>The template for the motion type; None asks for the active one.</summary>
+        public RsInstructionTemplate GetTemplate(MotionType motionType) =>
+            templates.TryGetValue(motionType == MotionType.None ? ActiveMotionType : motionType, out RsInstructionTemplate t) ? t : null;
 
         internal void SetTemplate(MotionType motionType, RsInstructionTemplate template)
         {

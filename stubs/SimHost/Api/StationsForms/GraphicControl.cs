@@ -57,9 +57,6 @@ namespace ABB.Robotics.RobotStudio.Stations.Forms
 
         public void SetObjectVisible(object item, bool visible) => visibility[item] = visible;
 
-        /// <summary>Whether SetObjectVisible hid the object.</summary>
-        public bool IsObjectVisible(object item) => !visibility.TryGetValue(item, out bool v) || v;
-
         public Bitmap ScreenShot() => ScreenShot(ScreenshotOptions.Default);
 
         public Bitmap ScreenShot(ScreenshotOptions options) => ScreenShot(Width, Height);

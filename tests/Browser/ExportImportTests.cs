@@ -1,0 +1,42 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using ABB.Robotics.RobotStudio.Stations;
+using ProcessPac.PathViews;
+using Tests.AddIn;
+using Xunit;
+using Type = ProcessPac.TreeViewNodeData.NodeBase.ENodeType;
+
+namespace Tests.Browser
+{
+    // Export of a path to a path file and its import back under the part.
+    public class ExportImportTests
+    {
+        [Fact]
+        public void ExportedPathIsImportedBackIntoThePart()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                s.Activate();
+                PpBrowser b = s.Browser;
+                RsTask task = s.Station.Irc5Controllers[0].Tasks[0];
+                TreeNode part = PartAndPathTests.CreatePart(s);
+                string file = Path.Combine(s.Dir, "Part_1_Pth_1.xml");
+
+                BrowserMenu.AnswerFileDialog(file, f => ((CommonFormInterface)f).m_OK_Click(null, null));
+                b.Menu(part.Nodes[0], "PTH_MENU_EXPORT_PATH", "...");
+                Assert.Contains("Part_1_Pth_1", File.ReadAllText(file));
+
+                AddInSession.AnswerNextDialog(DialogResult.Yes);
+                b.Menu(part.Nodes[0], "BROWSER_POPUPMENU_DELETE");
+                Assert.Null(task.PathProcedures["Part_1_Pth_1"]);
+
+                // The import proposes a new path name, here the task's next free one.
+                BrowserMenu.AnswerFileDialog(file, f => ((CommonFormInterface)f).m_OK_Click(null, null));
+                b.Menu(part, "PTH_MENU_IMPORT_PATH", "...");
+                Assert.Equal(new[] { "Path_1" }, part.Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.Equal("mPart_1", task.PathProcedures["Path_1"].ModuleName);
+            }
+        }
+    }
+}

@@ -1,0 +1,183 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using ABB.Robotics.RobotStudio.Environment;
+using ABB.Robotics.RobotStudio.Stations;
+using ProcessPac;
+using ProcessPac.PathViews;
+using Tests.AddIn;
+using Xunit;
+using View = ProcessPac.PathViews.PathView;
+
+namespace Tests.PathView
+{
+    // The path view (S4) on a process path of the sample station, behind the licence check: the
+    // browser makes a part program with one path and opens it as its Open Path menu does; the
+    // toolbar buttons and the item menu entries are then given as the user gives them.
+    public class PathViewTests
+    {
+        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
+
+        static object Get(object target, string field) => target.GetType().GetField(field, Any).GetValue(target);
+
+        static object Call(object target, string method, params object[] args) => target.GetType().GetMethod(method, Any).Invoke(target, args);
+
+        static View OpenNewPath(AddInSession s)
+        {
+            s.Activate();
+            PpBrowser browser = s.Browser;
+            TreeNode part = (TreeNode)Call(browser, "pvCreatePart", browser.GetPartCyclesNode(0, 0), "", "Part_1", "",
+                new[] { "Part_1_Pth_1" }, "", "Part_1_Mod", null, false, null);
+            browser.m_ActiveProcTree.SelectedNode = part.Nodes[0];
+            Call(browser, "mnuPathOpen_Click", null, EventArgs.Empty);
+            return (View)MainClass.PathViewToolWindow.Control;
+        }
+
+        static void Tool(View view, string id) =>
+            ((ToolBarControl)Get(view, "m_ToolStrip")).CommandBar.Controls.Cast<CommandBarControl>()
+                .SelectMany(c => c is CommandBarPopup p ? p.Controls.Cast<CommandBarControl>() : new[] { c })
+                .OfType<CommandBarButton>().Single(b => b.Id == id).Execute();
+
+        // An entry of the item menu, named by its id, clicked.
+        static void Menu(View view, string handler, string id) =>
+            Call(view, handler, new System.Windows.Forms.MenuItem { Name = id }, EventArgs.Empty);
+
+        static CommonUCInterface Panel(View view, string field) => (CommonUCInterface)Get(view, field);
+
+        // The air move panel with the named move instruction, at the active tool, confirmed.
+        static void AddAirMove(View view, string instruction)
+        {
+            Tool(view, "PathView_Create_Air_Instruction");
+            CommonUCInterface panel = Panel(view, "m_ucCreateAirInst");
+            ComboBox process = (ComboBox)Get(panel, "m_ActiveProcess");
+            process.SelectedIndex = process.Items.Cast<object>().ToList().FindIndex(i => i.ToString() == instruction);
+            panel.m_OK_Click(null, EventArgs.Empty);
+        }
+
+        static RsPathProcedure Path(AddInSession s) => s.Station.Irc5Controllers[0].Tasks[0].PathProcedures["Part_1_Pth_1"];
+
+        static string[] Instructions(AddInSession s) => Path(s).Instructions.Cast<RsInstruction>().Select(i => i.Name).ToArray();
+
+        [Fact]
+        public void OpenPathShowsThePathAndEnablesTheToolbar()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                View view = OpenNewPath(s);
+                Assert.True(MainClass.PathViewToolWindow.Visible);
+                Assert.Equal("Part_1_Pth_1", view.ItemLists.ActiveView.SelectedBrowserNode.Text);
+                Assert.True(((Control)Get(view, "m_ToolStrip")).Enabled);
+            }
+        }
+
+        [Fact]
+        public void CreateAirAndAbsJointMovesAddThemToThePath()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                View view = OpenNewPath(s);
+                AddAirMove(view, "MoveL");
+                AddAirMove(view, "MoveJ");
+                Tool(view, "PathView_Create_AbsJoint_Instruction");
+                Panel(view, "m_ucCreateAbsInst").m_OK_Click(null, EventArgs.Empty);
+
+                Assert.Equal(new[] { "MoveL", "MoveJ", "MoveAbsJ" }, Instructions(s));
+                RsMoveInstruction first = (RsMoveInstruction)Path(s).Instructions[0];
+                Assert.NotNull(s.Station.Irc5Controllers[0].Tasks[0].Targets[first.GetToPointArgument().Value]);
+            }
+        }
+        [Fact]
+        public void JointAndLinearConversionsChangeTheMotionOfTheSelectedMove()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                View view = OpenNewPath(s);
+                AddAirMove(view, "MoveL");
+                AddAirMove(view, "MoveJ");
+                Tool(view, "PathView_Convert_Joint_To_Linear");
+                Assert.Equal(new[] { "MoveL", "MoveL" }, Instructions(s));
+
+                Menu(view, "mnuModifyMenu_Click", MenuNames.PathView_Convert_Linear_To_Joint);
+                Assert.Equal(new[] { "MoveL", "MoveJ" }, Instructions(s));
+            }
+        }
+
+        [Fact]
+        public void EditMenuEntriesOpenTheirPanelsOnTheActiveMove()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                View view = OpenNewPath(s);
+                AddAirMove(view, "MoveL");
+                foreach (var entry in new[]
+                {
+                    (MenuNames.PathView_Edit_Instruction, "m_ucEditInst"),
+                    (MenuNames.PathView_Edit_Target, "m_ucEditTarget"),
+                    (MenuNames.PathView_Edit_JointTarget, "m_ucEditAxesValues"),
+                    (MenuNames.PathView_Edit_RefVect, "m_ucEditRefVector"),
+                    (MenuNames.PathView_Edit_RCS_Pos, "m_ucModifyRcsPos"),
+                    (MenuNames.PathView_Edit_Offset, "m_ucModifyOffset"),
+                    (MenuNames.PathView_Edit_StickOut, "m_ucModifyStickOut"),
+                    (MenuNames.PathView_Edit_ExternalAxes, "m_ucModifyExtAxes"),
+                    (MenuNames.PathView_Optimize_SelectedTargets, "m_ucOptimizeTargets"),
+                })
+                {
+                    Menu(view, "mnuModifyMenu_Click", entry.Item1);
+                    Assert.True(Panel(view, entry.Item2)?.UserControlVisibleFlag == true, entry.Item1);
+                }
+                Menu(view, "mnuConfigMenu_Click", MenuNames.PathView_Edit_Config_Set);
+                Assert.True(Panel(view, "m_ucSetRobConfForm").UserControlVisibleFlag);
+                foreach (var entry in new[]
+                {
+                    (MenuNames.PathView_Create_Procedure_Call, "m_ucCreateProcCall"),
+                    (MenuNames.PathView_Create_Search_Instruction, "m_ucCreateSearch"),
+                    (MenuNames.PathView_Create_Action_Instruction, "m_ucCreateActionInst"),
+                })
+                {
+                    Menu(view, "mnuCreateMenu_Click", entry.Item1);
+                    Assert.True(Panel(view, entry.Item2).UserControlVisibleFlag, entry.Item1);
+                }
+            }
+        }
+
+        [Fact]
+        public void DeleteRemovesTheActiveInstructionAndCloseEmptiesTheView()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                View view = OpenNewPath(s);
+                AddAirMove(view, "MoveL");
+                AddAirMove(view, "MoveJ");
+                Call(view, "mnuDeleteItem_Click", null, EventArgs.Empty);
+                Assert.Equal(new[] { "MoveL" }, Instructions(s));
+
+                Call(view, "mnuClosePath", null, EventArgs.Empty);
+                Assert.Equal(0, view.ItemLists.OpenViewCount);
+            }
+        }
+        [Fact]
+        public void JumpToPutsTheRobotOnTheActiveTarget()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                View view = OpenNewPath(s);
+                Mechanism robot = s.Station.Irc5Controllers[0].Tasks[0].Mechanism;
+                double[] pose = { 0.3, 0.2, 0.1, 0, 0.5, 0 };
+                Assert.True(robot.SetJointValues(pose, false));
+                AddAirMove(view, "MoveL");
+                Assert.True(robot.SetJointValues(new double[6], false));
+
+                Assert.NotNull(view.ItemLists.ActiveView.ActivePathItem);
+                Tool(view, "PathView_Button_Execute_JumpTo");
+                Assert.True(((Timer)Get(view, "_StartOperationTimer")).Enabled);
+                for (int i = 0; i < 100 && robot.GetJointValues()[0] == 0; i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(25);
+                }
+                Assert.True(pose.SequenceEqual(robot.GetJointValues().Select(v => Math.Round(v, 6))), string.Join("\n", ABB.Robotics.RobotStudio.Logger.Messages.Select(m => m.Text)));
+            }
+        }
+    }
+}
