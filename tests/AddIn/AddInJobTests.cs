@@ -10,6 +10,7 @@ using ABB.Robotics.RobotStudio.Environment;
 using ProcessPac;
 using ProcessPac.OtherForms;
 using ProcessPac.PathViews;
+using ProcessPac.TreeViewForms;
 using ProcessPac.WELSAVO;
 using Xunit;
 
@@ -23,6 +24,11 @@ namespace Tests.AddIn
 
         static bool Logged(int from, LogMessageSeverity severity, string key) =>
             Logger.Messages.Skip(from).Any(m => m.Severity == severity && m.Text.Contains(ResManager.GetString(key)));
+
+        static T Field<T>(object o, string name) =>
+            (T)o.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(o);
+
+        static TreeNode Selected(AddInSession s) => s.Browser.m_ActiveProcTree.SelectedNode;
 
         static ABB.Robotics.Controllers.RapidDomain.Task VcTask(string name = "T_ROB1") =>
             MainClass.myVc.RsVirtControllers.List[0].VirtController.Rapid.GetTasks().Single(t => t.Name == name);
@@ -136,6 +142,107 @@ namespace Tests.AddIn
                 // The calibration data module is kept in its resource form for the calibration view.
                 Assert.NotNull(VcTask().GetRapidData("CalibData", "Calib_circle_center"));
                 Assert.Equal("main", s.Station.Irc5Controllers[0].Tasks[0].EntryPoint);
+            }
+        }
+
+        [Fact]
+        public void CreatePathCommandsPutEachPathUnderItsBranch()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                s.Activate();
+                RsTask task = s.Station.Irc5Controllers[0].Tasks[0];
+                AddInSession.AnswerNextDialog(DialogResult.OK);
+                s.Button("Ribbon_Create_Part").Execute();
+                TreeNode part = Selected(s);
+                s.Button("Ribbon_Create_ProcessPath").Execute();
+                TreeNode path = Selected(s);
+                Assert.Same(part, path.Parent);
+                Assert.Equal(NodeBase.ENodeType.ProcessPath, ((NodeBase)path.Tag).NodeType);
+                Assert.NotNull(task.PathProcedures[path.Text]);
+
+                // With a process path selected, setup and service paths go to their own branches.
+                foreach (var (id, type) in new[] { ("Ribbon_Create_SetupPath", NodeBase.ENodeType.SetupCycle), ("Ribbon_Create_ServicePath", NodeBase.ENodeType.ServiceCycle) })
+                {
+                    s.Browser.m_ActiveProcTree.SelectedNode = path;
+                    AddInSession.AnswerNextDialog(DialogResult.OK, f => ((FormPathProperties)f).m_OK_Click(null, null));
+                    s.Button(id).Execute();
+                    Assert.Equal(type, ((NodeBase)Selected(s).Tag).NodeType);
+                    Assert.NotNull(task.PathProcedures[Selected(s).Text]);
+                }
+
+                // Check reach asks for a process section when another node is selected.
+                bool asked = false;
+                AddInSession.AnswerNextDialog(DialogResult.OK, f => asked = true);
+                s.Button("Ribbon_Optimize_CheckReach").Execute();
+                Assert.True(asked);
+
+                s.Button("RIBBON_CREATE_CALIBRATION").Execute();
+                Assert.IsType<ProcessPac.PpSettingCtrl.CreateCalibEditor>(ToolControlServices.ActiveToolControl);
+                ToolControlServices.CloseActiveToolControl();
+            }
+        }
+
+        [Fact]
+        public void OptionsDataManagerAndLaserTableStatusWorkOnTheController()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                s.Activate();
+                int before = ProcessPac.ppSupport.AppSettings.OutputDecimalNumber, decimals = (before + 1) % 10;
+                AddInSession.AnswerNextDialog(DialogResult.OK, f =>
+                {
+                    Field<ComboBox>(f, "m_cbOutputDecimalNum").SelectedIndex = decimals;
+                    Field<CheckBox>(f, "m_ProcessOn").Checked ^= true;
+                });
+                string state = VcTask().GetRapidData("CwInterfaceData", "CW_State").Value.ToString();
+                s.Button("Ribbon_VC_Options").Execute();
+                Assert.Equal(decimals, ProcessPac.ppSupport.AppSettings.OutputDecimalNumber);
+                ProcessPac.ppSupport.AppSettings.OutputDecimalNumber = before;
+                Assert.NotEqual(state, VcTask().GetRapidData("CwInterfaceData", "CW_State").Value.ToString());
+
+                int log = LogCount;
+                AddInSession.AnswerNextDialog(DialogResult.Cancel, f => Field<Button>(f, "m_SyncToStation").PerformClick());
+                s.Button("Ribbon_Task_DM").Execute();
+                Assert.True(Logged(log, LogMessageSeverity.Information, "OUTPUT_SyncronizeOtherDataToStationComplete"));
+
+                s.Button("Ribbon_Task_LaserTable").Execute();
+                FormTableChecking status = Application.OpenForms.OfType<FormTableChecking>().Single();
+                Assert.True(status.Visible);
+                Assert.Equal(s.Station.Irc5Controllers[0].Name, Field<TabControl>(status, "tabControl1").TabPages[0].Text);
+                status.Close();
+            }
+        }
+
+        [Fact]
+        public void MoveToTakesTheRobotToTheActiveTarget()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                s.Activate();
+                AddInSession.AnswerNextDialog(DialogResult.OK);
+                s.Button("Ribbon_Create_Part").Execute();
+                s.Browser.m_ActiveProcTree.SelectedNode = Selected(s).Nodes[0];
+                typeof(PpBrowser).GetMethod("mnuPathOpen_Click", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(s.Browser, new object[] { null, System.EventArgs.Empty });
+                ProcessPac.PathViews.PathView view = (ProcessPac.PathViews.PathView)MainClass.PathViewToolWindow.Control;
+                // An air move at the tool, where the robot stands with all joints at zero.
+                Field<ToolBarControl>(view, "m_ToolStrip").CommandBar.Controls.Cast<CommandBarControl>()
+                    .SelectMany(c => c is CommandBarPopup p ? p.Controls.Cast<CommandBarControl>() : new[] { c })
+                    .OfType<CommandBarButton>().Single(b => b.Id == "PathView_Create_Air_Instruction").Execute();
+                CommonUCInterface panel = Field<CommonUCInterface>(view, "m_ucCreateAirInst");
+                ComboBox process = Field<ComboBox>(panel, "m_ActiveProcess");
+                process.SelectedIndex = process.Items.Cast<object>().ToList().FindIndex(i => i.ToString() == "MoveL");
+                panel.m_OK_Click(null, System.EventArgs.Empty);
+
+                Mechanism robot = s.Station.Irc5Controllers[0].Tasks[0].Mechanism;
+                Assert.True(robot.SetJointValues(new[] { 0.3, 0.2, 0.1, 0, 0.5, 0 }, false));
+                s.Button("Ribbon_Optimize_MoveTo").Execute();
+                for (int i = 0; i < 100 && System.Math.Abs(robot.GetJointValues()[0]) > 1e-6; i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(25);
+                }
+                Assert.All(robot.GetJointValues(), v => Assert.Equal(0, v, 6));
             }
         }
     }

@@ -48,6 +48,8 @@ namespace Tests.OptData
             }
         }
 
+        // Nothing in the add-in shows the view's chart (only its check and settings are reached
+        // from the browser), so a form hosts it here.
         [Fact]
         public void SweepDrawsTheErrorChartAndAcceptWritesTheTargets()
         {

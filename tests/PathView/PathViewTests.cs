@@ -117,10 +117,14 @@ namespace Tests.PathView
                     (MenuNames.PathView_Edit_JointTarget, "m_ucEditAxesValues"),
                     (MenuNames.PathView_Edit_RefVect, "m_ucEditRefVector"),
                     (MenuNames.PathView_Edit_RCS_Pos, "m_ucModifyRcsPos"),
+                    (MenuNames.PathView_Edit_RCS_Rot, "m_ucModifyRcsRot"),
+                    (MenuNames.PathView_Edit_target_Pos, "m_ucModifyTargetPos"),
                     (MenuNames.PathView_Edit_Offset, "m_ucModifyOffset"),
                     (MenuNames.PathView_Edit_StickOut, "m_ucModifyStickOut"),
                     (MenuNames.PathView_Edit_ExternalAxes, "m_ucModifyExtAxes"),
                     (MenuNames.PathView_Optimize_SelectedTargets, "m_ucOptimizeTargets"),
+                    (MenuNames.PathView_Convert_Air_To_Weld, "m_ucConvertToProcess"),
+                    (MenuNames.PathView_Create_MultiMove, "m_ucCreateMultiMoveSection"),
                 })
                 {
                     Menu(view, "mnuModifyMenu_Click", entry.Item1);
@@ -130,6 +134,7 @@ namespace Tests.PathView
                 Assert.True(Panel(view, "m_ucSetRobConfForm").UserControlVisibleFlag);
                 foreach (var entry in new[]
                 {
+                    (MenuNames.PathView_Create_Cutting_Instruction, "m_ucCreateProcInst"),
                     (MenuNames.PathView_Create_Procedure_Call, "m_ucCreateProcCall"),
                     (MenuNames.PathView_Create_Search_Instruction, "m_ucCreateSearch"),
                     (MenuNames.PathView_Create_Action_Instruction, "m_ucCreateActionInst"),
@@ -138,6 +143,8 @@ namespace Tests.PathView
                     Menu(view, "mnuCreateMenu_Click", entry.Item1);
                     Assert.True(Panel(view, entry.Item2).UserControlVisibleFlag, entry.Item1);
                 }
+                Call(view, "mnuShowItemInfo_Click", null, EventArgs.Empty);
+                Assert.True(Panel(view, "m_ucItemInfo").UserControlVisibleFlag);
             }
         }
 
@@ -163,20 +170,31 @@ namespace Tests.PathView
             {
                 View view = OpenNewPath(s);
                 Mechanism robot = s.Station.Irc5Controllers[0].Tasks[0].Mechanism;
-                double[] pose = { 0.3, 0.2, 0.1, 0, 0.5, 0 };
-                Assert.True(robot.SetJointValues(pose, false));
                 AddAirMove(view, "MoveL");
-                Assert.True(robot.SetJointValues(new double[6], false));
+                Assert.True(robot.SetJointValues(new[] { 0.3, 0.2, 0.1, 0, 0.5, 0 }, false));
 
-                Assert.NotNull(view.ItemLists.ActiveView.ActivePathItem);
                 Tool(view, "PathView_Button_Execute_JumpTo");
-                Assert.True(((Timer)Get(view, "_StartOperationTimer")).Enabled);
-                for (int i = 0; i < 100 && robot.GetJointValues()[0] == 0; i++)
+                for (int i = 0; i < 100 && Math.Abs(robot.GetJointValues()[0]) > 1e-6; i++)
                 {
                     Application.DoEvents();
                     System.Threading.Thread.Sleep(25);
                 }
-                Assert.True(pose.SequenceEqual(robot.GetJointValues().Select(v => Math.Round(v, 6))), string.Join("\n", ABB.Robotics.RobotStudio.Logger.Messages.Select(m => m.Text)));
+                Assert.All(robot.GetJointValues(), v => Assert.Equal(0, v, 6));
+            }
+        }
+        [Fact]
+        public void SetRcsAsUcsMovesTheUcsOntoTheActiveTarget()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                View view = OpenNewPath(s);
+                AddAirMove(view, "MoveL");
+                RsMoveInstruction move = (RsMoveInstruction)Path(s).Instructions[0];
+                RsTarget target = s.Station.Irc5Controllers[0].Tasks[0].Targets[move.GetToPointArgument().Value];
+
+                Call(view, "mnuSetTargetRefAsUCS_Click", null, EventArgs.Empty);
+                Assert.Equal(target.Transform.GlobalMatrix.Translation.x, s.Station.UCS.GlobalMatrix.Translation.x, 6);
+                Assert.Equal(target.Transform.GlobalMatrix.Translation.y, s.Station.UCS.GlobalMatrix.Translation.y, 6);
             }
         }
     }

@@ -29,6 +29,26 @@ namespace ABB.Robotics.Controllers.RapidDomain
             {
                 _modules.Add(new Module(this, File.ReadAllText(file), file));
             }
+            _predefined = new Module(this, PredefinedDataText(), null);
+        }
+
+        /// <summary>The speed and zone data the RAPID language predefines: every task sees them, no module of its own holds them.</summary>
+        private readonly Module _predefined;
+
+        private static string PredefinedDataText()
+        {
+            System.Text.StringBuilder text = new System.Text.StringBuilder("MODULE Predefined(SYSMODULE)\n");
+            foreach (int v in new int[] { 5, 10, 20, 30, 40, 50, 60, 80, 100, 150, 200, 300, 400, 500, 600, 800, 1000, 1500, 2000, 2500, 3000, 4000, 5000, 6000, 7000 })
+            {
+                text.Append("CONST speeddata v" + v + " := [" + v + ",500,5000,1000];\n");
+            }
+            text.Append("CONST speeddata vmax := [5000,500,5000,1000];\nCONST zonedata fine := [TRUE,0,0,0,0,0,0];\n");
+            foreach (int z in new int[] { 0, 1, 5, 10, 15, 20, 30, 40, 50, 60, 80, 100, 150, 200 })
+            {
+                double p = z == 0 ? 0.3 : z;
+                text.Append(FormattableString.Invariant($"CONST zonedata z{z} := [FALSE,{p},{1.5 * p},{1.5 * p},{0.15 * p},{1.5 * p},{0.15 * p}];\n"));
+            }
+            return text.Append("ENDMODULE\n").ToString();
         }
 
         public event ProgramChangedEventHandler ProgramChanged;
@@ -112,6 +132,10 @@ namespace ABB.Robotics.Controllers.RapidDomain
             {
                 found.AddRange(m.SearchRapidSymbol(properties, dataType, name));
             }
+            if (properties.Recursive)
+            {
+                found.AddRange(_predefined.SearchRapidSymbol(properties, dataType, name));
+            }
             return found.ToArray();
         }
 
@@ -132,7 +156,7 @@ namespace ABB.Robotics.Controllers.RapidDomain
                     return d;
                 }
             }
-            return null;
+            return _predefined.FindData(name);
         }
 
         internal RapidSymbol FindRoutine(string name)

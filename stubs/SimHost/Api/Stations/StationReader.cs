@@ -26,6 +26,7 @@ namespace ABB.Robotics.RobotStudio.Stations
             doc.Load(path);
             XmlElement root = doc.DocumentElement;
             Station station = new Station(Attr(root, "Name", Path.GetFileNameWithoutExtension(path)));
+            station.FileInfo = new FileInfo(Path.GetFullPath(path));
             foreach (XmlElement e in root.SelectNodes("Robot")) station.GraphicComponents.Add(ReadRobot(e));
             foreach (XmlElement e in root.SelectNodes("Controller")) station.Irc5Controllers.Add(ReadController(station, e, Path.GetDirectoryName(Path.GetFullPath(path))));
             foreach (XmlElement e in root.SelectNodes("Part")) station.GraphicComponents.Add(ReadPart(e));
