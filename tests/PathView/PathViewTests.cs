@@ -123,7 +123,6 @@ namespace Tests.PathView
                     (MenuNames.PathView_Edit_StickOut, "m_ucModifyStickOut"),
                     (MenuNames.PathView_Edit_ExternalAxes, "m_ucModifyExtAxes"),
                     (MenuNames.PathView_Optimize_SelectedTargets, "m_ucOptimizeTargets"),
-                    (MenuNames.PathView_Convert_Air_To_Weld, "m_ucConvertToProcess"),
                     (MenuNames.PathView_Create_MultiMove, "m_ucCreateMultiMoveSection"),
                 })
                 {
