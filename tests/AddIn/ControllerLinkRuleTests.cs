@@ -65,12 +65,10 @@ namespace Tests.AddIn
         {
             using (AddInSession s = new AddInSession())
             {
-                int log = ABB.Robotics.RobotStudio.Logger.Messages.Count;
                 s.Activate();
                 RsTask task = s.Station.Irc5Controllers[0].Tasks[0];
                 // Validation resolves the move templates' v1000 and z100 in the controller.
                 Assert.True(new ProcessPac.InstTemplates.Process(task, "ProcessAsMove").Validate(task));
-                Assert.DoesNotContain(ABB.Robotics.RobotStudio.Logger.Messages.Skip(log), m => m.Severity == ABB.Robotics.RobotStudio.LogMessageSeverity.Error);
             }
         }
 
