@@ -6,35 +6,13 @@ namespace ProcessPac.Common
     /// <summary>
     /// File open dialog with a filter, a start folder and extra places to choose from.
     /// </summary>
-    public class ShellOpenFileDialog
+    public class ShellOpenFileDialog : ShellFileDialog
     {
-        private readonly OpenFileDialog _Dialog = new OpenFileDialog();
+        public ShellOpenFileDialog() : base(new OpenFileDialog())
+        {
+        }
 
-        public string Title { get { return _Dialog.Title; } set { _Dialog.Title = value; } }
-        public string DefaultExt { get { return _Dialog.DefaultExt; } set { _Dialog.DefaultExt = value; } }
-        public string InitialDirectory { get { return _Dialog.InitialDirectory; } set { _Dialog.InitialDirectory = value; } }
-        public bool MultiSelect { get { return _Dialog.Multiselect; } set { _Dialog.Multiselect = value; } }
-        public string FileName { get { return _Dialog.FileName; } set { _Dialog.FileName = value; } }
+        public bool MultiSelect { get { return ((OpenFileDialog)_Dialog).Multiselect; } set { ((OpenFileDialog)_Dialog).Multiselect = value; } }
         public IEnumerable<string> FileNames { get { return _Dialog.FileNames; } }
-
-        public void SetFilter(string Filter)
-        {
-            _Dialog.Filter = Filter;
-        }
-
-        public void SetPlaces(string[] Places)
-        {
-            FileDialogHelper.SetPlaces(_Dialog, Places);
-        }
-
-        public DialogResult ShowDialog()
-        {
-            return _Dialog.ShowDialog();
-        }
-
-        public DialogResult ShowDialog(IWin32Window Owner)
-        {
-            return _Dialog.ShowDialog(Owner);
-        }
     }
 }

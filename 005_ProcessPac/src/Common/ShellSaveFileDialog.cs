@@ -5,33 +5,10 @@ namespace ProcessPac.Common
     /// <summary>
     /// File save dialog with a filter, a start folder and extra places to choose from.
     /// </summary>
-    public class ShellSaveFileDialog
+    public class ShellSaveFileDialog : ShellFileDialog
     {
-        private readonly SaveFileDialog _Dialog = new SaveFileDialog();
-
-        public string Title { get { return _Dialog.Title; } set { _Dialog.Title = value; } }
-        public string DefaultExt { get { return _Dialog.DefaultExt; } set { _Dialog.DefaultExt = value; } }
-        public string InitialDirectory { get { return _Dialog.InitialDirectory; } set { _Dialog.InitialDirectory = value; } }
-        public string FileName { get { return _Dialog.FileName; } set { _Dialog.FileName = value; } }
-
-        public void SetFilter(string Filter)
+        public ShellSaveFileDialog() : base(new SaveFileDialog())
         {
-            _Dialog.Filter = Filter;
-        }
-
-        public void SetPlaces(string[] Places)
-        {
-            FileDialogHelper.SetPlaces(_Dialog, Places);
-        }
-
-        public DialogResult ShowDialog()
-        {
-            return _Dialog.ShowDialog();
-        }
-
-        public DialogResult ShowDialog(IWin32Window Owner)
-        {
-            return _Dialog.ShowDialog(Owner);
         }
     }
 }

@@ -23,18 +23,26 @@ namespace ProcessPac.TreeViewForms
             FormHeader = Header;
             Text = Header;
             Ctrl = new ucCuttingParamTables();
-            Ctrl.Location = new Point(4, 4);
-            Controls.Add(Ctrl);
-            Controls.Add(m_OK);
-            Controls.Add(m_Apply);
-            Controls.Add(m_Cancel);
-            InterfaceHelper.DefineButton(this, m_Cancel, (int)eInterfaceButtonType.Cancel, -1);
-            InterfaceHelper.DefineButton(this, m_Apply, (int)eInterfaceButtonType.Apply, -1);
-            InterfaceHelper.DefineButton(this, m_OK, (int)eInterfaceButtonType.OK, -1);
-            ClientSize = new Size(Ctrl.Width + 8, Ctrl.Bottom + m_OK.Height + 12);
-            m_Cancel.Location = new Point(ClientSize.Width - m_Cancel.Width - 8, Ctrl.Bottom + 4);
-            m_Apply.Location = new Point(m_Cancel.Left - m_Apply.Width - 4, m_Cancel.Top);
-            m_OK.Location = new Point(m_Apply.Left - m_OK.Width - 4, m_Cancel.Top);
+            LayOut(this, Ctrl, (m_Cancel, eInterfaceButtonType.Cancel), (m_Apply, eInterfaceButtonType.Apply), (m_OK, eInterfaceButtonType.OK));
+        }
+
+        /// <summary>
+        /// Lays a cutting dialog out: the control at the top, and under it the buttons, right-aligned
+        /// in the order given from the right.
+        /// </summary>
+        internal static void LayOut(CommonFormInterface form, Control ctrl, params (Button Button, eInterfaceButtonType Type)[] buttons)
+        {
+            ctrl.Location = new Point(4, 4);
+            form.Controls.Add(ctrl);
+            for (int i = buttons.Length - 1; i >= 0; i--) form.Controls.Add(buttons[i].Button);
+            foreach (var b in buttons) InterfaceHelper.DefineButton(form, b.Button, (int)b.Type, -1);
+            form.ClientSize = new Size(ctrl.Width + 8, ctrl.Bottom + buttons[buttons.Length - 1].Button.Height + 12);
+            int right = form.ClientSize.Width - 8 + 4;
+            foreach (var b in buttons)
+            {
+                b.Button.Location = new Point(right - 4 - b.Button.Width, ctrl.Bottom + 4);
+                right = b.Button.Left;
+            }
         }
 
         public void UpdateControl(CuttingParamTable Table, LsArrayList<string> ExistingNames)

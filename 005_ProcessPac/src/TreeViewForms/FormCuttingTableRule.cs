@@ -23,18 +23,7 @@ namespace ProcessPac.TreeViewForms
             FormHeader = Header;
             Text = Header;
             Ctrl = new ucCuttingTableRules();
-            Ctrl.Location = new Point(4, 4);
-            Controls.Add(Ctrl);
-            Controls.Add(m_OK);
-            Controls.Add(m_Apply);
-            Controls.Add(m_Cancel);
-            InterfaceHelper.DefineButton(this, m_Cancel, (int)eInterfaceButtonType.Cancel, -1);
-            InterfaceHelper.DefineButton(this, m_Apply, (int)eInterfaceButtonType.Apply, -1);
-            InterfaceHelper.DefineButton(this, m_OK, (int)eInterfaceButtonType.OK, -1);
-            ClientSize = new Size(Ctrl.Width + 8, Ctrl.Bottom + m_OK.Height + 12);
-            m_Cancel.Location = new Point(ClientSize.Width - m_Cancel.Width - 8, Ctrl.Bottom + 4);
-            m_Apply.Location = new Point(m_Cancel.Left - m_Apply.Width - 4, m_Cancel.Top);
-            m_OK.Location = new Point(m_Apply.Left - m_OK.Width - 4, m_Cancel.Top);
+            FormCuttingParamTable.LayOut(this, Ctrl, (m_Cancel, eInterfaceButtonType.Cancel), (m_Apply, eInterfaceButtonType.Apply), (m_OK, eInterfaceButtonType.OK));
         }
 
         public void UpdateControl(LsTableRules Rules)
