@@ -1,7 +1,14 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using ABB.Robotics.Math;
 using ABB.Robotics.RobotStudio;
-using ABB.Robotics.RobotStudio.Environment;
+using ABB.Robotics.RobotStudio.Stations;
 using ABB.Robotics.RobotStudio.Stations.Forms;
 using ProcessPac;
+using ProcessPac.ObjectLogic;
 using ProcessPac.PathViews;
 using ProcessPac.PpSettingCtrl;
 using Tests.AddIn;
@@ -10,29 +17,111 @@ using Type = ProcessPac.TreeViewNodeData.NodeBase.ENodeType;
 
 namespace Tests.Browser
 {
+    // Calibrations as the create-calibration panel makes them, and the context menus of their nodes.
     public class CalibrationTests
     {
-        // Create calibration opens the calibration editor over the station's graphics view.
-        [Fact]
-        public void CreateCalibrationOpensTheEditor()
+        static RsTask Task(AddInSession s) => s.Station.Irc5Controllers[0].Tasks[0];
+        static string Picture(AddInSession s) => Path.Combine(s.SystemDir, "HOME", "Pic1.png");
+        static T Find<T>(Control c, string name) => (T)(object)c.Controls.Find(name, true).Single();
+
+        // A click on a button of a tool panel (the host's main window, which holds the panels, is
+        // not shown in tests, so PerformClick would do nothing).
+        static void Click(Button button) =>
+            typeof(Button).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(button, new object[] { EventArgs.Empty });
+
+        static void Run(Action<AddInSession> test)
         {
             using (AddInSession s = new AddInSession())
             {
                 s.Activate();
-                DocumentWindow view = new DocumentWindow("GraphicView", new GraphicControl { RootObject = s.Station }, s.Station.Name);
-                UIEnvironment.Windows.Add(view);
-                try
-                {
-                    PpBrowser b = s.Browser;
-                    b.Menu(b.Node(Type.CalibrationList), "TXT_CALIB_TITLE", "...");
-                    Assert.IsType<CreateCalibEditor>(ToolControlServices.ActiveToolControl);
-                    ToolControlServices.CloseActiveToolControl();
-                }
-                finally
-                {
-                    UIEnvironment.Windows.Remove(view);
-                }
+                test(s);
             }
+        }
+
+        // Answers the screenshot preview with OK, which saves the picture into the controller's HOME.
+        static void AnswerScreenShot() =>
+            AddInSession.AnswerNextDialog(DialogResult.OK, f => Find<Button>(f, "m_OK").PerformClick());
+
+        // As the user creates one: picture name, work object (the first is selected), Preview, Create.
+        static TreeNode CreateCalibration(AddInSession s)
+        {
+            PpBrowser b = s.Browser;
+            b.Menu(b.Node(Type.CalibrationList), "TXT_CALIB_TITLE", "...");
+            CreateCalibEditor editor = Assert.IsType<CreateCalibEditor>(ToolControlServices.ActiveToolControl);
+            Find<TextBox>(editor, "textBox_picName").Text = "Pic1.png";
+            Assert.Equal("wobjTable", editor.comboBox_wobj.SelectedItem.ToString());
+            AnswerScreenShot();
+            Click(editor.button_capture);
+            Click(editor._btnCreate);
+            Assert.Null(ToolControlServices.ActiveToolControl);
+            return b.Node(Type.Calibration);
+        }
+
+        [Fact]
+        public void CreateCalibrationAddsPointsPathAndPictureAndTheBrowserLoadsIt()
+        {
+            Run(s =>
+            {
+                TreeNode calib = CreateCalibration(s);
+                string[] points = { "Calib_1__CAD_P1", "Calib_1__CAD_P2", "Calib_1__CAD_P3" };
+                Assert.Equal("Calib_1", calib.Text);
+                Assert.Equal(points.Concat(new[] { "Calib_1__wobjTable" }), calib.Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.Equal(points, Task(s).Targets.Cast<RsTarget>().Select(t => t.Name).Where(points.Contains));
+                Assert.NotNull(Task(s).PathProcedures["Calib_1__wobjTable"]);
+                Assert.True(File.Exists(Picture(s)));
+
+                // A browser built again (the add-in activated anew) loads the calibration from the task.
+                using (PpBrowser again = new PpBrowser())
+                    Assert.Equal(points, again.Node(Type.Calibration, "Calib_1").Nodes.Cast<TreeNode>().Select(n => n.Text));
+            });
+        }
+
+        [Fact]
+        public void PointPropertiesMoveThePointRenameAndScreenshotAreStored()
+        {
+            Run(s =>
+            {
+                PpBrowser b = s.Browser;
+                TreeNode calib = CreateCalibration(s);
+
+                b.Menu(calib.Nodes[0], "BROWSER_POPUPMENU_PROPERTIES");
+                Control editor = Assert.IsType<CalibrationPointEditor>(ToolControlServices.ActiveToolControl);
+                Find<PositionControl>(editor, "_pickPosition").Value = new Vector3(0.1, 0.2, 0.3);
+                Click(Find<Button>(editor, "_btnApply"));
+                Transform frame = Task(s).Targets["Calib_1__CAD_P1"].RobTarget.Frame;
+                Assert.Equal(new[] { 0.1, 0.2, 0.3 }, new[] { frame.X, frame.Y, frame.Z });
+                ToolControlServices.CloseActiveToolControl();
+
+                b.Menu(calib, "BROWSER_POPUPMENU_RENAME");
+                Assert.True(b.m_ActiveProcTree.LabelEdit);
+                typeof(PpBrowser).GetMethod("ActiveProcTree_AfterLabelEdit", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(b, new object[] { b.m_ActiveProcTree, new NodeLabelEditEventArgs(calib, "CalibA") });
+                Assert.Equal("CalibA", calib.Text);
+
+                // The screenshot saves the picture under the calibration's picture name, and the
+                // calibrations (with the new name) in the task.
+                File.Delete(Picture(s));
+                AnswerScreenShot();
+                b.Menu(calib, "BROWSER_POPUPMENU_SREENSHOT");
+                Assert.True(File.Exists(Picture(s)));
+                PpCalibData data = new LgTask(Task(s)).MachiningDataStructure.CalibDatas.Cast<PpCalibData>().Single();
+                Assert.Equal(new[] { "CalibA", "Pic1.png" }, new[] { data.CalibDataName, data.pictureName });
+            });
+        }
+
+        [Fact]
+        public void DeleteCalibrationRemovesItsTargetsPathAndStoredData()
+        {
+            Run(s =>
+            {
+                TreeNode calib = CreateCalibration(s);
+                AddInSession.AnswerNextDialog(DialogResult.Yes);
+                s.Browser.Menu(calib, "BROWSER_POPUPMENU_DELETE");
+                Assert.Empty(s.Browser.Node(Type.CalibrationList).Nodes);
+                Assert.DoesNotContain(Task(s).Targets.Cast<RsTarget>(), t => t.Name.StartsWith("Calib_1"));
+                Assert.Null(Task(s).PathProcedures["Calib_1__wobjTable"]);
+                Assert.Empty(new LgTask(Task(s)).MachiningDataStructure.CalibDatas);
+            });
         }
     }
 }

@@ -1,7 +1,10 @@
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using ProcessPac;
+using ProcessPac.ObjectLogic;
 using ProcessPac.PathViews;
+using ProcessPac.TreeViewForms;
 using Tests.AddIn;
 using Xunit;
 using Type = ProcessPac.TreeViewNodeData.NodeBase.ENodeType;
@@ -35,6 +38,76 @@ namespace Tests.Browser
                 AddInSession.AnswerNextDialog(DialogResult.OK);
                 b.Menu(tables.Nodes[0], "BROWSER_POPUPMENU_DELETE");
                 Assert.Single(tables.Nodes);
+            }
+        }
+
+        static string[] Tables(TreeNode tables) => tables.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
+
+        [Fact]
+        public void TablesListSetsTheActiveTable()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                s.Activate();
+                PpBrowser b = s.Browser;
+                TreeNode tables = b.Node(Type.CuttingParamTables);
+                AddInSession.AnswerNextDialog(DialogResult.OK, f =>
+                {
+                    Control list = ((FormCuttingParamTablesList)f).Ctrl;
+                    DataGridView grid = list.Controls.OfType<DataGridView>().Single();
+                    Assert.Equal("AlMg3", grid.Rows[1].Cells["ColumnMaterial"].Value);
+                    grid.Rows[1].Selected = true;
+                    ((Button)list.Controls.Find("m_Active", true).Single()).PerformClick();
+                });
+                b.Menu(tables, "BROWSER_POPUPMENU_PROPERTIES", "...");
+                Assert.Equal(new[] { "Steel2mm", "Alu1mm(" + ResManager.GetString("LS_TABLE_ACTIVE") + ")" }, Tables(tables));
+                Assert.Equal("Alu1mm", MainClass.myVc.GetActiveTable(0));
+            }
+        }
+
+        [Fact]
+        public void TableIsCopiedSavedAndImported()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                s.Activate();
+                PpBrowser b = s.Browser;
+                TreeNode tables = b.Node(Type.CuttingParamTables);
+                AddInSession.AnswerNextDialog(DialogResult.OK);
+                b.Menu(b.Node(Type.CuttingParamTable, "Alu1mm"), "BROWSER_POPUPMENU_COPY_PROC_TMPL");
+                Assert.Equal("Alu1mm_1", tables.Nodes[2].Text);
+
+                string file = Path.Combine(s.Dir, "Alu1mm_1.mod");
+                BrowserMenu.AnswerFileDialog(file);
+                b.Menu(tables.Nodes[2], "BROWSER_POPUPMENU_SAVE_CUTTING_PARAM_TABLE", "...");
+                Assert.Contains("MODULE Alu1mm_1", File.ReadAllText(file));
+
+                AddInSession.AnswerNextDialog(DialogResult.Yes);
+                b.Menu(tables.Nodes[2], "BROWSER_POPUPMENU_DELETE");
+                Assert.Equal(2, tables.Nodes.Count);
+
+                BrowserMenu.AnswerFileDialog(file);
+                b.Menu(tables, "BROWSER_POPUPMENU_IMPORT_PROC_TMPL", "...");
+                Assert.Equal("Alu1mm_1", tables.Nodes[2].Text);
+                Assert.Contains(new LgTask(0, 0).SavedCuttingParamTables.tableList.Cast<ProcessPac.InstTemplates.CuttingParamTable>(), t => t.Name == "Alu1mm_1");
+            }
+        }
+
+        [Fact]
+        public void TableRulePropertiesWriteTheRules()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                s.Activate();
+                PpBrowser b = s.Browser;
+                b.Menu(b.Node(Type.CuttingTableRule), "BROWSER_POPUPMENU_PROPERTIES", "...");
+                FormCuttingTableRule form = b.Field<FormCuttingTableRule>("m_CuttingTableRuleProperties");
+                DataGridView grid = form.Ctrl.Controls.OfType<DataGridView>().Single();
+                Assert.Equal(new object[] { "Special2D", "Gen2D", "Gen3D" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Type"].Value));
+                grid.Rows[0].Cells["Max"].Value = "40";
+                form.m_OK_Click(null, null);
+                Assert.Equal(40, new LgTask(0, 0).SavedCuttingTableRule.rules[0].max);
+                Assert.Contains("<max>40</max>", File.ReadAllText(Path.Combine(s.SystemDir, "HOME", "RS", "LsCuttingParamTables", "TableRule.xml")));
             }
         }
     }

@@ -17,13 +17,13 @@ namespace Tests.PathView
     // toolbar buttons and the item menu entries are then given as the user gives them.
     public class PathViewTests
     {
-        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
+        internal const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
 
-        static object Get(object target, string field) => target.GetType().GetField(field, Any).GetValue(target);
+        internal static object Get(object target, string field) => target.GetType().GetField(field, Any).GetValue(target);
 
-        static object Call(object target, string method, params object[] args) => target.GetType().GetMethod(method, Any).Invoke(target, args);
+        internal static object Call(object target, string method, params object[] args) => target.GetType().GetMethod(method, Any).Invoke(target, args);
 
-        static View OpenNewPath(AddInSession s)
+        internal static View OpenNewPath(AddInSession s)
         {
             s.Activate();
             PpBrowser browser = s.Browser;
@@ -34,19 +34,19 @@ namespace Tests.PathView
             return (View)MainClass.PathViewToolWindow.Control;
         }
 
-        static void Tool(View view, string id) =>
+        internal static void Tool(View view, string id) =>
             ((ToolBarControl)Get(view, "m_ToolStrip")).CommandBar.Controls.Cast<CommandBarControl>()
                 .SelectMany(c => c is CommandBarPopup p ? p.Controls.Cast<CommandBarControl>() : new[] { c })
                 .OfType<CommandBarButton>().Single(b => b.Id == id).Execute();
 
         // An entry of the item menu, named by its id, clicked.
-        static void Menu(View view, string handler, string id) =>
+        internal static void Menu(View view, string handler, string id) =>
             Call(view, handler, new System.Windows.Forms.MenuItem { Name = id }, EventArgs.Empty);
 
-        static CommonUCInterface Panel(View view, string field) => (CommonUCInterface)Get(view, field);
+        internal static CommonUCInterface Panel(View view, string field) => (CommonUCInterface)Get(view, field);
 
         // The air move panel with the named move instruction, at the active tool, confirmed.
-        static void AddAirMove(View view, string instruction)
+        internal static void AddAirMove(View view, string instruction)
         {
             Tool(view, "PathView_Create_Air_Instruction");
             CommonUCInterface panel = Panel(view, "m_ucCreateAirInst");
@@ -55,9 +55,9 @@ namespace Tests.PathView
             panel.m_OK_Click(null, EventArgs.Empty);
         }
 
-        static RsPathProcedure Path(AddInSession s) => s.Station.Irc5Controllers[0].Tasks[0].PathProcedures["Part_1_Pth_1"];
+        internal static RsPathProcedure Path(AddInSession s) => s.Station.Irc5Controllers[0].Tasks[0].PathProcedures["Part_1_Pth_1"];
 
-        static string[] Instructions(AddInSession s) => Path(s).Instructions.Cast<RsInstruction>().Select(i => i.Name).ToArray();
+        internal static string[] Instructions(AddInSession s) => Path(s).Instructions.Cast<RsInstruction>().Select(i => i.Name).ToArray();
 
         [Fact]
         public void OpenPathShowsThePathAndEnablesTheToolbar()

@@ -454,8 +454,8 @@ namespace ProcessPac.GenericData
             this._GenericData.DataName;
 
         /// <summary>
-        /// The chosen storage kind and the typed name are copied into the data before the base
-        /// handler runs.
+        /// The chosen storage kind, the typed name and the typed value are copied into the data
+        /// before the base handler runs.
         /// </summary>
         public override void m_OK_Click(object sender, EventArgs e)
         {
@@ -464,6 +464,7 @@ namespace ProcessPac.GenericData
                 // SelectedItem holds a RapidStorageType, which is stored as its integer value.
                 this._GenericData.RapidStorageType = (int)this.m_StorageType.SelectedItem;
                 this._GenericData.DataName = this.m_DataName.Text;
+                this._GenericData.Expression = this.m_Expression.Text;
                 base.m_OK_Click(sender, e);
             }
             catch (Exception)

@@ -11,6 +11,9 @@ namespace ProcessPac.InstTemplates
 	{
 		public LsArrayList<LsTableRule> rules = new LsArrayList<LsTableRule>();
 
+		/// <summary>Empty rule list, as the XML reader and writer of the rules create it.</summary>
+		public LsTableRules() {}
+
 		/// <summary>
 		/// Each rule is copied, so changing a copy does not change refRule. A null refRule throws.
 		/// </summary>

@@ -406,8 +406,8 @@ namespace ProcessPac.ObjectLogic
                                                           AngleXYS,
                                                           ConfigSetting,
                                                           Consts.nTypeWeldTarg_End);
-                // For a linear, non-circular end that follows another instruction, the new move is
-                // built from both the previous target and the end target. It then replaces
+                // For the end of a circle segment (not the circle point itself) that follows another
+                // instruction, the new move is built from both the previous target and the end target. It then replaces
                 // InstBefore, which is removed. The path length stays the same, but LastIndex is
                 // still advanced.
                 if(MotionType == Consts.LINEAR && IsCircTarget == false

@@ -154,10 +154,14 @@ namespace ProcessPac.PathViews
         #endregion
 
         #region Views
+        /// <summary>
+        /// The list reads the section through its process path node (the tree's selection under
+        /// it), as opening the path rebuilds that node's section children.
+        /// </summary>
         public void SetEditPathProcessSectionMode(bool enable, TreeNode pathProcessNode)
         {
             _isEditProcessSection = enable;
-            _pathProcessNode = pathProcessNode;
+            _pathProcessNode = pathProcessNode?.Tag is TreeViewNodeData.NodeProcSection ? pathProcessNode.Parent : pathProcessNode;
         }
 
         /// <summary>
@@ -515,6 +519,7 @@ namespace ProcessPac.PathViews
                 AddToCreateMenu(rootItem, MenuNames.PathView_Create_Action_Instruction, true);
                 AddToCreateMenu(rootItem, MenuNames.PathView_Create_Procedure_Call, true);
                 AddToCreateMenu(rootItem, MenuNames.PathView_Create_Search_Instruction, true);
+                AddToCreateMenu(rootItem, MenuNames.PathView_Import_PathSection, true);
             }
             if (rootItem.MenuItems.Count > 0) { m_Menu.MenuItems.Add(rootItem); }
         }

@@ -75,7 +75,7 @@ namespace ProcessPac.PathViews
 
         /// <summary>
         /// Removes the selected calibration node and its data after confirmation, then saves the
-        /// machining data structure from the grandparent node.
+        /// machining data structure from the calibration list node.
         /// </summary>
         void mnuCalibRemove_Click(Object sender, EventArgs e)
         {
@@ -90,9 +90,9 @@ namespace ProcessPac.PathViews
                 UndoStepStart(undoTitle, false);
                 try
                 {
-                    // The grandparent is read before the node is removed from the tree, because
-                    // the removal detaches selectedNode from its parents.
-                    TreeNode calibNode = selectedNode.Parent.Parent;
+                    // The calibration list node is read before the node is removed from the tree,
+                    // because the removal detaches selectedNode from its parent.
+                    TreeNode calibNode = selectedNode.Parent;
                     lgTask.RemoveCalibration(selectedNode.Text);
                     selectedNode.Parent.Nodes.Remove(selectedNode);
                     lgTask.SaveMachiningDataStructure(calibNode);

@@ -593,6 +593,9 @@ namespace ProcessPac.TreeViewUserControls
                 {
                     components.Dispose();
                 }
+                // The grid clears its rows and selection as it is disposed; the list no longer
+                // follows them then.
+                dataGridViewTablesList.SelectionChanged -= new System.EventHandler(this.listBox_paramTables_SelectedIndexChanged);
             }
             base.Dispose(disposing);
         }

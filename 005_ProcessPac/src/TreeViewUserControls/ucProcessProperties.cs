@@ -1591,7 +1591,7 @@ namespace ProcessPac.TreeViewUserControls
 
 
 		/// <summary>
-		/// Lists the NotSpecified template first and the Coordinated template second. Only the ones
+		/// Lists the Joint template first and the Linear template second. Only the ones
 		/// that exist are added. The active one is selected; if neither is active, item 0 is
 		/// selected.
 		/// </summary>
@@ -1604,21 +1604,21 @@ namespace ProcessPac.TreeViewUserControls
             LgTask LgTask = new LgTask(_Task);
             RsProcessTemplate ProcessTemplate =  LgTask.GetRsProcessTemplate(Definition.DefinitionName, Definition.TemplateName);
 
-            RsInstructionTemplate NotSpecifiedTemplate = ProcessTemplate.GetTemplate(MotionType.NotSpecified);
-			if(NotSpecifiedTemplate != null)
+            RsInstructionTemplate JointTemplate = ProcessTemplate.GetTemplate(MotionType.Joint);
+			if(JointTemplate != null)
 			{
-                cbInstructionList.Items.Add(new PpActiveMotionType(NotSpecifiedTemplate.Name, MotionType.NotSpecified));
-                if (ProcessTemplate.ActiveMotionType == MotionType.NotSpecified)
+                cbInstructionList.Items.Add(new PpActiveMotionType(JointTemplate.Name, MotionType.Joint));
+                if (ProcessTemplate.ActiveMotionType == MotionType.Joint)
                 {
                     ListIndex = cbInstructionList.Items.Count - 1;
                 }
 			}
 
-            RsInstructionTemplate CoordinatedTemplate = ProcessTemplate.GetTemplate(MotionType.Coordinated);
-            if (CoordinatedTemplate != null)
+            RsInstructionTemplate LinearTemplate = ProcessTemplate.GetTemplate(MotionType.Linear);
+            if (LinearTemplate != null)
 			{
-                cbInstructionList.Items.Add(new PpActiveMotionType(CoordinatedTemplate.Name, MotionType.Coordinated));
-                if (ProcessTemplate.ActiveMotionType == MotionType.Coordinated)
+                cbInstructionList.Items.Add(new PpActiveMotionType(LinearTemplate.Name, MotionType.Linear));
+                if (ProcessTemplate.ActiveMotionType == MotionType.Linear)
                 {
                     ListIndex = cbInstructionList.Items.Count - 1;
                 }

@@ -20,13 +20,14 @@ namespace ABB.Robotics.RobotStudio.Stations
         /// <summary>Time step in milliseconds.</summary>
         public static double Resolution { get; set; } = 24;
 
-        /// <summary>Runs the simulation: Running, then, as nothing is executed here, Stopped.</summary>
+        /// <summary>Runs the simulation: Running; as nothing is executed here, the run reaches its end at once (StoppedAtTime), then Stopped.</summary>
         public static void Start()
         {
             CurrentTime = 0;
             DataRecorder.Start();
             SetState(SimulationState.Running);
             DataRecorder.Stop(CurrentTime / 1000.0);
+            SetState(SimulationState.StoppedAtTime);
             SetState(SimulationState.Stopped);
         }
 

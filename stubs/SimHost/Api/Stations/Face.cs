@@ -42,6 +42,9 @@ namespace ABB.Robotics.RobotStudio.Stations
         /// <summary>True when the point (in the plane) lies inside the outer loop and outside the others.</summary>
         internal bool Contains(Vector3 p)
         {
+            // A point on a bounding edge (within a micrometre) belongs to the face.
+            foreach (Edge e in GetEdges())
+                if ((e.GetPointAtParameter(e.GetParameterAtPoint(p)) - p).Length() < 1e-6) return true;
             for (int i = 0; i < Loops.Count; i++)
             {
                 bool inside = Inside(Loops[i], p);

@@ -3,6 +3,8 @@ namespace ABB.Robotics.RobotStudio.Stations
 {
     public enum MechanicalUnitType
     {
-        Robot, Arm, Positioner, TrackMotion, TrackOrPositioner, Gantry, Floor, Conveyor, Mechanical, Tooling, TcpRobot, PositionerTaskTool, PositionerExternal
+        Robot, Arm, Positioner, TrackMotion, TrackOrPositioner, Gantry, Floor, Conveyor, Mechanical, Tooling, PositionerTaskTool, PositionerExternal,
+        /// <summary>The add-in names the task's robot unit by either name.</summary>
+        TcpRobot = Robot
     }
 }

@@ -50,8 +50,8 @@ namespace ABB.Robotics.RobotStudio.Stations
             if (template == null && pt != null && motionType == MotionType.Circular) template = pt.GetTemplate(MotionType.Linear);
             if (template == null)
                 throw new System.ArgumentException("No " + motionType + " template in process " + processDefinitionName + "/" + processTemplateName);
-            RsInstructionDescription description = (RsInstructionDescription)template.Parent;
-            Name = description.Name;
+            // A process template hands out its instruction templates named after their instruction.
+            Name = template.Name;
             foreach (RsInstructionArgument a in template.InstructionArguments)
                 InstructionArguments.Add(new RsInstructionArgument(a.Name, a.Value) { Enabled = a.Enabled });
         }

@@ -23,9 +23,21 @@ namespace ABB.Robotics.RobotStudio.Stations
         public RsInstructionTemplate GetTemplate(MotionType motionType) =>
             templates.TryGetValue(motionType == MotionType.None ? ActiveMotionType : motionType, out RsInstructionTemplate t) ? t : null;
 
+        /// <summary>
+        /// The process template keeps its own instruction template (a copy of one that belongs elsewhere, named after
+        /// its instruction), so its argument values are its own.
+        /// </summary>
         internal void SetTemplate(MotionType motionType, RsInstructionTemplate template)
         {
             if (template == null) return;
+            if (template.Parent != null)
+            {
+                RsInstructionTemplate copy = new RsInstructionTemplate { Name = (template.Parent as RsInstructionDescription)?.Name ?? template.Name };
+                foreach (RsInstructionArgument a in template.InstructionArguments)
+                    copy.InstructionArguments.Add(new RsInstructionArgument(a.Name, a.Value) { Enabled = a.Enabled });
+                template = copy;
+            }
+            template.Parent = this;
             templates[motionType] = template;
             if (templates.Count == 1) ActiveMotionType = motionType;
         }

@@ -11,6 +11,7 @@ namespace ABB.Robotics.RobotStudio.Stations
             RobTarget = robTarget;
             Transform = new Transform(() => WorkObject == null ? Matrix4.Identity : WorkObject.ObjectFrame.GlobalMatrix,
                 () => RobTarget.Frame.Matrix, m => RobTarget.Frame.Matrix = m);
+            ReferenceFrame = new Transform(() => WorkObject == null ? Matrix4.Identity : WorkObject.ObjectFrame.GlobalMatrix);
         }
 
         public RsWorkObject WorkObject { get; set; }
@@ -19,8 +20,8 @@ namespace ABB.Robotics.RobotStudio.Stations
         /// <summary>The target's pose: local in the work object's object frame, global in the world.</summary>
         public Transform Transform { get; }
 
-        /// <summary>The frame the target is placed in (the work object's object frame).</summary>
-        public Transform ReferenceFrame => WorkObject.ObjectFrame;
+        /// <summary>The target's own reference frame, placed in the work object's object frame (on it until moved).</summary>
+        public Transform ReferenceFrame { get; }
 
         public override string Name { get => RobTarget?.Name ?? base.Name; set { if (RobTarget != null) RobTarget.Name = value; else base.Name = value; } }
         public bool Visible { get; set; } = true;

@@ -1,0 +1,121 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using ABB.Robotics.RobotStudio.Environment;
+using ABB.Robotics.RobotStudio.Stations;
+using ProcessPac;
+using ProcessPac.PathViews;
+using Tests.AddIn;
+using Tests.Browser;
+using Xunit;
+using NodeType = ProcessPac.TreeViewNodeData.NodeBase.ENodeType;
+using View = ProcessPac.PathViews.PathView;
+
+namespace Tests.CreateInst
+{
+    // The Create panels of the path view (S4) that insert an action instruction, a procedure call
+    // and a search after the active move of a process path, behind the licence check; each panel
+    // is filled and confirmed as the user does.
+    public class CreateInstTests
+    {
+        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
+
+        static object Get(object target, string field) => target.GetType().GetField(field, Any).GetValue(target);
+
+        static object Call(object target, string method, params object[] args) => target.GetType().GetMethod(method, Any).Invoke(target, args);
+
+        // A new part path opened in the path view, with one linear air move on it.
+        static View OpenNewPath(AddInSession s)
+        {
+            s.Activate();
+            PpBrowser browser = s.Browser;
+            TreeNode part = (TreeNode)Call(browser, "pvCreatePart", browser.GetPartCyclesNode(0, 0), "", "Part_1", "",
+                new[] { "Part_1_Pth_1" }, "", "Part_1_Mod", null, false, null);
+            browser.m_ActiveProcTree.SelectedNode = part.Nodes[0];
+            Call(browser, "mnuPathOpen_Click", null, EventArgs.Empty);
+            View view = (View)MainClass.PathViewToolWindow.Control;
+            ((ToolBarControl)Get(view, "m_ToolStrip")).CommandBar.Controls.Cast<CommandBarControl>()
+                .SelectMany(c => c is CommandBarPopup p ? p.Controls.Cast<CommandBarControl>() : new[] { c })
+                .OfType<CommandBarButton>().Single(b => b.Id == "PathView_Create_Air_Instruction").Execute();
+            CommonUCInterface air = (CommonUCInterface)Get(view, "m_ucCreateAirInst");
+            ComboBox process = (ComboBox)Get(air, "m_ActiveProcess");
+            process.SelectedItem = process.Items.Cast<object>().Single(i => i.ToString() == "MoveL");
+            air.m_OK_Click(null, EventArgs.Empty);
+            return view;
+        }
+
+        // The panel of a Create menu entry, opened on the active item.
+        static CommonUCInterface Open(View view, string id, string field)
+        {
+            Call(view, "mnuCreateMenu_Click", new MenuItem { Name = id }, EventArgs.Empty);
+            return (CommonUCInterface)Get(view, field);
+        }
+
+        static RsTask Task(AddInSession s) => s.Station.Irc5Controllers[0].Tasks[0];
+
+        static RsInstruction Second(AddInSession s) => Task(s).PathProcedures["Part_1_Pth_1"].Instructions[1];
+
+        [Fact]
+        public void ActionInstructionWithNewDataIsInsertedAfterTheActiveMove()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                CommonUCInterface panel = Open(OpenNewPath(s), MenuNames.PathView_Create_Action_Instruction, "m_ucCreateActionInst");
+                ComboBox instruction = (ComboBox)Get(panel, "m_Instruction");
+                instruction.SelectedItem = instruction.Items.Cast<object>().Single(i => i.ToString() == "WaitTime");
+                ComboBox time = (ComboBox)((Panel)Get(panel, "m_InstArgs")).Controls[1];
+                AddInSession.AnswerNextDialog(DialogResult.OK, f =>
+                {
+                    f.Controls.Find("m_DataName", true)[0].Text = "nWait";
+                    f.Controls.Find("m_Expression", true)[0].Text = "2.5";
+                    ((Button)f.Controls.Find("m_OK", true)[0]).PerformClick();
+                });
+                time.SelectedItem = ResManager.GetString("CREATE_NEW_GEN_DATA");
+                panel.m_OK_Click(null, EventArgs.Empty);
+
+                RsActionInstruction wait = Assert.IsType<RsActionInstruction>(Second(s));
+                Assert.Equal("WaitTime", wait.Name);
+                Assert.Equal("nWait", wait.InstructionArguments["Time"].Value);
+                Assert.Equal("2.5", Task(s).DataDeclarations.OfType<RsGenericDataDeclaration>().Single(d => d.Name == "nWait").InitialExpression);
+            }
+        }
+
+        [Fact]
+        public void ProcedureCallToASetupPathIsInsertedAfterTheActiveMove()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                View view = OpenNewPath(s);
+                string setup = SetupAndServicePathTests.CreatePath(s, NodeType.SetupCycles, "BROWSER_POPUPMENU_CREATE_SETUP_PATH").Text;
+                CommonUCInterface panel = Open(view, MenuNames.PathView_Create_Procedure_Call, "m_ucCreateProcCall");
+                Assert.Equal(setup, ((ComboBox)Get(panel, "m_Instruction")).SelectedItem);
+                panel.m_OK_Click(null, EventArgs.Empty);
+
+                Assert.Equal(setup, Assert.IsType<RsActionInstruction>(Second(s)).Name);
+            }
+        }
+
+        [Fact]
+        public void SearchFromAnImportedSearchTemplateIsInsertedAfterTheActiveMove()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                View view = OpenNewPath(s);
+                string data = Path.Combine(Path.GetDirectoryName(new Uri(typeof(MainClass).Assembly.CodeBase).LocalPath), "ProcessPacData");
+                BrowserMenu.AnswerFileDialog(Path.Combine(data, "SearchTemplates", "PlaneSearch.xml"));
+                s.Browser.Menu(s.Browser.Node(NodeType.SearchTemplates), "BROWSER_POPUPMENU_IMPORT_PROC_TMPL", "...");
+                CommonUCInterface panel = Open(view, MenuNames.PathView_Create_Search_Instruction, "m_ucCreateSearch");
+                Assert.Equal("PlaneSearch", ((ComboBox)Get(panel, "m_Sequence")).SelectedItem.ToString());
+                panel.m_OK_Click(null, EventArgs.Empty);
+
+                RsMoveInstruction search = Assert.IsType<RsMoveInstruction>(Second(s));
+                Assert.Equal("PlaneSearchL", search.Name);
+                Assert.NotNull(Task(s).Targets[search.GetToPointArgument().Value]);
+                // The search template's default search speed.
+                Assert.Equal("5", search.InstructionArguments["SchSpeed"].Value);
+            }
+        }
+    }
+}

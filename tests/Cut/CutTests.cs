@@ -1,0 +1,76 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using ABB.Robotics.Math;
+using ABB.Robotics.RobotStudio.Stations;
+using ABB.Robotics.RobotStudio.Stations.Forms;
+using ProcessPac.PathViews;
+using Tests.AddIn;
+using Xunit;
+using static Tests.PathView.PathViewTests;
+
+namespace Tests.Cut
+{
+    // The cut panels of the path view (S4) on a path with one air move, behind the licence check:
+    // the user opens a panel from the create menu, picks points on the sample station's plate
+    // (its top face lies at z = 205 mm), fills the fields and presses OK.
+    public class CutTests
+    {
+        const double Top = 0.205;
+
+        static void PickOnPlate(AddInSession s, double[] xy)
+        {
+            for (int i = 0; i < xy.Length; i += 2)
+                GraphicPicker.Pick(s.Station.GraphicComponents["Plate"], new Vector3(xy[i], xy[i + 1], Top));
+        }
+
+        static string Argument(RsInstruction instruction, string name) => instruction.InstructionArguments[name].Value;
+
+        [Theory]
+        [InlineData(MenuNames.PathView_Create_CutHole_Instruction, "m_ucCreateCutHole", new[] { 1.29, -0.1, 1.25, -0.06, 1.21, -0.1 }, "LsCutCircleL", "Diameter=80")]
+        [InlineData(MenuNames.PathView_Create_CutWristHole_Instruction, "m_ucCreateCutHole", new[] { 1.29, -0.1, 1.25, -0.06, 1.21, -0.1 }, "LsWristCutCircleL", "Diameter=80")]
+        [InlineData(MenuNames.PathView_Create_CutRectangle_Instruction, "m_ucCreateCutRectangle", new[] { 1.2, -0.2, 1.3, -0.2, 1.31, -0.2, 1.25, -0.15 }, "LsCutRectL", "X=120 Y=50 Radius=10")]
+        [InlineData(MenuNames.PathView_Create_CutSlot_Instruction, "m_ucCreateCutSlot", new[] { 1.2, -0.2, 1.3, -0.2, 1.25, -0.15 }, "LsCutSlotL", "X=150 Y=50")]
+        [InlineData(MenuNames.PathView_Create_CutHexagon_Instruction, "m_ucCreateCutHexagon", new[] { 1.2, -0.2, 1.25, -0.2, 1.22, -0.1 }, "LsCutHexL", "Radius=6.699 Y=100")]
+        [InlineData(MenuNames.PathView_Create_Cut2DShape_Instruction, "m_ucCreateCut2DShape", new[] { 1.25, -0.1 }, "LsCutCadL", "CadShapeName=\"Square\"")]
+        public void EachCutShapeAddsItsCutInstructionWithTheShapesSizes(string menu, string panelField, double[] points, string instruction, string sizes)
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                ProcessPac.PathViews.PathView view = OpenNewPath(s);
+                AddAirMove(view, "MoveL");
+                Menu(view, "mnuCreateMenu_Click", menu);
+                CommonUCInterface panel = Panel(view, panelField);
+                if (panel is ProcessPac.CreateForms.ucCreateCut2DShape) ((TextBox)Get(panel, "tbShapeDataName")).Text = "Square";
+                PickOnPlate(s, points);
+                panel.m_OK_Click(null, EventArgs.Empty);
+
+                Assert.Equal(new[] { "MoveL", instruction }, Instructions(s));
+                RsInstruction cut = Path(s).Instructions[1];
+                foreach (string size in sizes.Split(' '))
+                    Assert.Equal(size, size.Split('=')[0] + "=" + Argument(cut, size.Split('=')[0]));
+                Assert.NotNull(s.Station.Irc5Controllers[0].Tasks[0].Targets[Argument(cut, "ToPoint")]);
+                Assert.NotEqual("0", Argument(cut, "FeatureId"));
+            }
+        }
+
+        [Fact]
+        public void CuttingInstructionAddsAMoveToThePickedPointAfterTheActiveOne()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                ProcessPac.PathViews.PathView view = OpenNewPath(s);
+                AddAirMove(view, "MoveL");
+                Menu(view, "mnuCreateMenu_Click", MenuNames.PathView_Create_Cutting_Instruction);
+                CommonUCInterface panel = Panel(view, "m_ucCreateProcInst");
+                PickOnPlate(s, new[] { 1.3, -0.2 });
+                panel.m_OK_Click(null, EventArgs.Empty);
+
+                Assert.Equal(new[] { "MoveL", "MoveL" }, Instructions(s));
+                RsTarget target = s.Station.Irc5Controllers[0].Tasks[0].Targets[Argument(Path(s).Instructions[1], "ToPoint")];
+                Vector3 at = target.Transform.GlobalMatrix.Translation;
+                Assert.Equal(new[] { 1.3, -0.2, Top }, new[] { Math.Round(at.x, 6), Math.Round(at.y, 6), Math.Round(at.z, 6) });
+            }
+        }
+    }
+}

@@ -1,0 +1,230 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using ABB.Robotics.Math;
+using ABB.Robotics.RobotStudio.Stations;
+using ProcessPac.PathViews;
+using Tests.AddIn;
+using Tests.Browser;
+using Xunit;
+using static Tests.PathView.PathViewTests;
+using View = ProcessPac.PathViews.PathView;
+
+namespace Tests.PathView
+{
+    // The path view's range commands, conversions, simulation, section export/import and close, on
+    // a process path of the sample station behind the licence check.
+    public class PathViewCommandTests
+    {
+        static readonly double[][] Poses = { new[] { 0, 0, 0, 0, 0.5, 0.0 }, new[] { 0.3, 0.1, 0.1, 0, 0.6, 0.4 }, new[] { 0.5, 0.2, 0, 0.2, 0.7, -0.3 } };
+
+        // Air moves with the robot at each pose in turn: targets at different places and angles.
+        static View OpenPathWithMoves(AddInSession s, string instruction, int count)
+        {
+            View view = OpenNewPath(s);
+            Mechanism robot = s.Station.Irc5Controllers[0].Tasks[0].Mechanism;
+            for (int i = 0; i < count; i++)
+            {
+                Assert.True(robot.SetJointValues(Poses[i], false));
+                AddAirMove(view, instruction);
+            }
+            // The browser refreshes the changed path half a second later, before the user's next click.
+            Timer refresh = (Timer)Get(s.Browser, "tiDoRefreshOperations");
+            for (int i = 0; i < 100 && refresh.Enabled; i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(25);
+            }
+            return view;
+        }
+
+        // The item menu's Edit entry, as offered for the selection, clicked.
+        static void EditMenu(View view, string id)
+        {
+            ContextMenu menu = (ContextMenu)Get(view, "m_Menu");
+            menu.MenuItems.Clear();
+            Call(view, "ShowModifyMenu");
+            menu.MenuItems[0].MenuItems.Cast<MenuItem>().Single(m => m.Name == id).PerformClick();
+        }
+
+        // A click on the item with Ctrl held: the item joins the selection.
+        static void CtrlClick(View view, int index) =>
+            Call(view.ItemLists.ActiveView, "pathItem_ItemClick", null, new ProcessPac.PathLists.PathItemEventData(index, 1, 3));
+
+        // A click on the first item, then one with Shift held on the last: the range is selected.
+        static void SelectRange(View view, int first, int last)
+        {
+            view.ItemLists.ActiveView.ActiveIndex = first;
+            Call(view.ItemLists.ActiveView, "pathItem_ItemClick", null, new ProcessPac.PathLists.PathItemEventData(last, 1, 4));
+        }
+
+        static RsTarget Target(AddInSession s, int index) =>
+            s.Station.Irc5Controllers[0].Tasks[0].Targets[((RsMoveInstruction)Path(s).Instructions[index]).GetToPointArgument().Value];
+
+        [Fact]
+        public void EditSelectedTargetsCopiesTheOrientationOfTheActiveTarget()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                View view = OpenPathWithMoves(s, "MoveL", 3);
+                Assert.NotEqual(Target(s, 0).Transform.GlobalMatrix.z.x, Target(s, 2).Transform.GlobalMatrix.z.x, 3);
+                SelectRange(view, 1, 3);
+                Tool(view, MenuNames.PathView_Edit_SelectedTargets);
+                CommonUCInterface panel = Panel(view, "m_ucModifySelectedTargets");
+                Assert.True(panel.UserControlVisibleFlag);
+                ((RadioButton)Get(panel, "radCopyOrient")).Checked = true;
+                ((ProcessPac.UI.SliderEx)Get(panel, "sliderExFirstZ")).Value += 30;
+                panel.m_Apply_Click(null, EventArgs.Empty);
+
+                Matrix4 first = Target(s, 0).Transform.GlobalMatrix;
+                foreach (int i in new[] { 1, 2 })
+                {
+                    Matrix4 m = Target(s, i).Transform.GlobalMatrix;
+                    Assert.Equal(first.z.x, m.z.x, 6);
+                    Assert.Equal(first.x.y, m.x.y, 6);
+                }
+            }
+        }
+
+        [Fact]
+        public void LinearToCircularJoinsTwoMovesIntoOneCircularMove()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                View view = OpenPathWithMoves(s, "MoveL", 2);
+                view.ItemLists.ActiveView.ActiveIndex = 1;
+                CtrlClick(view, 2);
+                EditMenu(view, MenuNames.PathView_Convert_Linear_To_Circular);
+
+                RsMoveInstruction circular = (RsMoveInstruction)Path(s).Instructions.Cast<RsInstruction>().Single();
+                Assert.Equal("MoveC", circular.Name);
+                Assert.Equal("p1", circular.GetCirPointArgument().Value);
+                Assert.Equal("p2", circular.GetToPointArgument().Value);
+            }
+        }
+
+        [Fact]
+        public void AirToProcessMakesAProcessSectionAndProcessToAirUndoesIt()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                View view = OpenPathWithMoves(s, "MoveL", 3);
+                SelectRange(view, 1, 3);
+                EditMenu(view, MenuNames.PathView_Convert_Air_To_Weld);
+                Panel(view, "m_ucConvertToProcess").m_OK_Click(null, EventArgs.Empty);
+                Assert.Equal(new[] { "ProcessAsMove_2", "ProcessAsMove_3", "ProcessAsMove_4" },
+                    Path(s).Instructions.Cast<RsMoveInstruction>().Select(i => i.ProcessDefinitionName));
+                Assert.True(view.ItemLists.ActiveView.GetPathItemByIndex(2).IsProcessSection);
+
+                // The item info of a process target gives its path angle (a plain target has none).
+                view.ItemLists.ActiveView.ActiveIndex = 2;
+                Call(view, "mnuShowItemInfo_Click", null, EventArgs.Empty);
+                double angle;
+                Assert.True(double.TryParse(((Control)Get(Panel(view, "m_ucItemInfo"), "m_PathAngle")).Text, out angle));
+
+                view.ItemLists.ActiveView.ActiveIndex = 1;
+                EditMenu(view, MenuNames.PathView_Convert_Weld_To_Air);
+                Assert.All(Path(s).Instructions.Cast<RsMoveInstruction>(), i => Assert.Equal("ProcessAsMove_0", i.ProcessDefinitionName));
+                Assert.False(view.ItemLists.ActiveView.GetPathItemByIndex(2).IsProcessSection);
+            }
+        }
+
+        [Fact]
+        public void InterpolateExternalAxesSpreadsTheEndValuesOverThePathLength()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                View view = OpenPathWithMoves(s, "MoveL", 3);
+                Target(s, 0).RobTarget.SetExternalAxes(new ExternalAxisValues { Eax_a = 0 }, true);
+                Target(s, 2).RobTarget.SetExternalAxes(new ExternalAxisValues { Eax_a = 1 }, true);
+                SelectRange(view, 1, 3);
+                EditMenu(view, MenuNames.PathView_Optimize_SelectedTargets);
+                CommonUCInterface panel = Panel(view, "m_ucOptimizeTargets");
+                ((RadioButton)Get(panel, "m_rbInterpolateExtAxes")).Checked = true;
+                panel.m_Apply_Click(null, EventArgs.Empty);
+
+                Func<int, Vector3> at = i => Target(s, i).Transform.GlobalMatrix.Translation;
+                double first = at(1).Subtract(at(0)).Length(), second = at(2).Subtract(at(1)).Length();
+                Assert.Equal(first / (first + second), Target(s, 1).RobTarget.GetExternalAxes(true).Eax_a, 6);
+                Assert.Equal(ExternalAxisValues.NotUsed, Target(s, 1).RobTarget.GetExternalAxes(true).Eax_b);
+            }
+        }
+
+        [Fact]
+        public void ExportedPathSectionIsImportedAfterTheActiveItem()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                View view = OpenPathWithMoves(s, "MoveL", 2);
+                SelectRange(view, 1, 2);
+                string file = System.IO.Path.Combine(s.Dir, "section.xml");
+                BrowserMenu.AnswerFileDialog(file, f => ((CommonFormInterface)f).m_OK_Click(null, null));
+                Call(view, "mnuExportPathSection_Click", null, EventArgs.Empty);
+                Assert.True(System.IO.File.Exists(file));
+
+                view.ItemLists.ActiveView.ActiveIndex = 2;
+                BrowserMenu.AnswerFileDialog(file);
+                ContextMenu menu = (ContextMenu)Get(view, "m_Menu");
+                menu.MenuItems.Clear();
+                Call(view, "ShowCreateMenu");
+                menu.MenuItems[0].MenuItems.Cast<MenuItem>().Single(m => m.Name == MenuNames.PathView_Import_PathSection).PerformClick();
+                Panel(view, "m_ucImportPathSection").m_OK_Click(null, EventArgs.Empty);
+
+                Assert.Equal(4, Path(s).Instructions.Count);
+                for (int i = 0; i < 2; i++)
+                {
+                    Vector3 original = Target(s, i).Transform.GlobalMatrix.Translation, imported = Target(s, i + 2).Transform.GlobalMatrix.Translation;
+                    Assert.Equal(0, imported.Subtract(original).Length(), 6);
+                }
+            }
+        }
+
+        // Pumps the message loop until the started operation has ended and the toolbar is back.
+        static void WaitForOperation(View view)
+        {
+            for (int i = 0; i < 200 && ((bool)Get(view, "_StopButtonActive") || ((Timer)Get(view, "_StartOperationTimer")).Enabled); i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(25);
+            }
+            Assert.False((bool)Get(view, "_StopButtonActive"));
+        }
+
+        [Fact]
+        public void SimulateWithTheLogOnShowsTheLogAndCloseAllClosesIt()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                View view = OpenPathWithMoves(s, "MoveL", 1);
+                Tool(view, "PathView_Simulation_Setting_Use_Log");
+                Tool(view, MenuNames.PathView_Button_Execute_Simulate);
+                Assert.True((bool)Get(view, "_StopButtonActive"));
+                WaitForOperation(view);
+                CommonUCInterface log = (CommonUCInterface)Get(view, "_SimulationResultLog");
+                Assert.True(log.UserControlVisibleFlag);
+
+                Call(view, "mnuCloseAll", null, EventArgs.Empty);
+                Assert.Equal(0, view.ItemLists.OpenViewCount);
+                Assert.False(log.UserControlVisibleFlag);
+            }
+        }
+
+        [Fact]
+        public void StopEndsAMoveToBeforeTheRobotMoves()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                View view = OpenPathWithMoves(s, "MoveL", 3);
+                Mechanism robot = s.Station.Irc5Controllers[0].Tasks[0].Mechanism;
+                double[] away = { -0.4, 0.1, 0.2, 0, 0.4, 0 };
+                Assert.True(robot.SetJointValues(away, false));
+                SelectRange(view, 1, 3);
+
+                Tool(view, MenuNames.PathView_Button_Execute_MoveTo);
+                Tool(view, "PathView_Button_Execute_Stop");
+                WaitForOperation(view);
+                Assert.Equal(away, robot.GetJointValues());
+            }
+        }
+    }
+}

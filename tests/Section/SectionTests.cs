@@ -1,0 +1,204 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using ABB.Robotics.Math;
+using ABB.Robotics.RobotStudio;
+using ABB.Robotics.RobotStudio.Environment;
+using ABB.Robotics.RobotStudio.Stations;
+using ABB.Robotics.RobotStudio.Stations.Forms;
+using ProcessPac;
+using ProcessPac.ObjectLogic;
+using ProcessPac.PathViews;
+using ProcessPac.TreeViewNodeData;
+using Tests.AddIn;
+using Tests.Browser;
+using Xunit;
+using StationModel = ABB.Robotics.RobotStudio.Stations.Station;
+using View = ProcessPac.PathViews.PathView;
+
+namespace Tests.Section
+{
+    // Process sections (browser, S3) and multi-move sections (path view, S4) on a process path
+    // of the sample station, behind the licence check, as PathViewTests opens one.
+    public class SectionTests
+    {
+        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
+
+        static object Get(object target, string field) => target.GetType().GetField(field, Any).GetValue(target);
+
+        static object Call(object target, string method, params object[] args) => target.GetType().GetMethod(method, Any).Invoke(target, args);
+
+        static View OpenNewPath(AddInSession s)
+        {
+            s.Activate();
+            PpBrowser browser = s.Browser;
+            TreeNode part = (TreeNode)Call(browser, "pvCreatePart", browser.GetPartCyclesNode(0, 0), "", "Part_1", "",
+                new[] { "Part_1_Pth_1" }, "", "Part_1_Mod", null, false, null);
+            browser.m_ActiveProcTree.SelectedNode = part.Nodes[0];
+            Call(browser, "mnuPathOpen_Click", null, EventArgs.Empty);
+            return (View)MainClass.PathViewToolWindow.Control;
+        }
+
+        static void Tool(View view, string id) =>
+            ((ToolBarControl)Get(view, "m_ToolStrip")).CommandBar.Controls.Cast<CommandBarControl>()
+                .SelectMany(c => c is CommandBarPopup p ? p.Controls.Cast<CommandBarControl>() : new[] { c })
+                .OfType<CommandBarButton>().Single(b => b.Id == id).Execute();
+
+        static void AddAirMove(View view, string instruction)
+        {
+            Tool(view, "PathView_Create_Air_Instruction");
+            CommonUCInterface panel = (CommonUCInterface)Get(view, "m_ucCreateAirInst");
+            ComboBox process = (ComboBox)Get(panel, "m_ActiveProcess");
+            process.SelectedIndex = process.Items.Cast<object>().ToList().FindIndex(i => i.ToString() == instruction);
+            panel.m_OK_Click(null, EventArgs.Empty);
+        }
+
+        static void Menu(View view, string id) =>
+            Call(view, "mnuModifyMenu_Click", new System.Windows.Forms.MenuItem { Name = id }, EventArgs.Empty);
+
+        static RsPathProcedure Path(AddInSession s) => s.Station.Irc5Controllers[0].Tasks[0].PathProcedures["Part_1_Pth_1"];
+
+        static string[] Instructions(AddInSession s) => Path(s).Instructions.Cast<RsInstruction>().Select(i => i.Name).ToArray();
+
+        static RsTask Task(AddInSession s) => s.Station.Irc5Controllers[0].Tasks[0];
+
+        static TreeNode SectionNode(AddInSession s) => s.Browser.Node(NodeBase.ENodeType.ProcessSection);
+
+        static LgMoveInstruction[] Moves(RsInstructionCollection insts) =>
+            insts.OfType<RsMoveInstruction>().Select(m => new LgMoveInstruction(m)).ToArray();
+
+        static LgMoveInstruction[] Moves(AddInSession s) => Moves(Path(s).Instructions);
+
+        // A process section as the ribbon's Create Path Section makes it: an edge of the plate's
+        // hole picked in the graphics, the section named and created after the active move.
+        static void CreateSection(AddInSession s, string name)
+        {
+            s.Button("Ribbon_Create_PathSection").Execute();
+            PathFromEdge panel = (PathFromEdge)ToolControlServices.ActiveToolControl;
+            Part plate = (Part)s.Station.GraphicComponents.Cast<GraphicComponent>().Single(g => g.Name == "Plate");
+            GraphicPicker.Pick(plate.Bodies[0].Shells[0].Faces[0], new Vector3(1.29, -0.1, 0.205));
+            ((TextBox)Get(panel, "m_txtCutName")).Text = name;
+            Call(panel, "m_btnCreateInst_Click", null, EventArgs.Empty);
+        }
+
+        // The process section node's menu (S3): optimize setting, edit, open and delete.
+        [Fact]
+        public void ProcessSectionMenuSetsEditsOpensAndDeletesTheSection()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                View view = OpenNewPath(s);
+                AddAirMove(view, "MoveL");
+                CreateSection(s, "Cut_1");
+                Assert.Equal("Cut_1", SectionNode(s).Text);
+                int count = Path(s).Instructions.Count;
+                Assert.True(count > 4);
+
+                AddInSession.AnswerNextDialog(DialogResult.OK);
+                s.Browser.Menu(SectionNode(s), "OptView_Setting");
+                Assert.Contains("<StepAngle>", Moves(s).Single(m => m.InstructionType == (int)LgTarget.e_InstructionType.ProcStart).OptimizeSettingInfo);
+
+                s.Browser.Menu(SectionNode(s), "BROWSER_POPUPMENU_EDIT");
+                PathFromEdge panel = (PathFromEdge)ToolControlServices.ActiveToolControl;
+                ((TextBox)Get(panel, "m_txtCutName")).Text = "Cut_2";
+                AddInSession.AnswerNextDialog(DialogResult.Yes);
+                Call(panel, "m_btnCreateInst_Click", null, EventArgs.Empty);
+                Assert.Equal(new[] { "Cut_2" }, s.Browser.Node(NodeBase.ENodeType.ProcessPath).Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.Equal(count, Path(s).Instructions.Count);
+
+                Call(view, "mnuClosePath", null, EventArgs.Empty);
+                s.Browser.Menu(SectionNode(s), "BROWSER_POPUPMENU_OPEN_PATH");
+                Assert.Equal(1, view.ItemLists.OpenViewCount);
+
+                string[] sectionTargets = Moves(s).Skip(1).Select(m => m.ToPointName).ToArray();
+                s.Browser.Menu(SectionNode(s), "BROWSER_POPUPMENU_DELETE");
+                Assert.Equal(new[] { "MoveL" }, Instructions(s));
+                Assert.Null(SectionNode(s));
+                Assert.All(sectionTargets, t => Assert.Null(Task(s).Targets[t]));
+            }
+        }
+
+        static void Click(View view, int index, ProcessPac.PathLists.PathItemEventData.eAction action) =>
+            Call(view.ItemLists.ActiveView, "pathItem_ItemClick", null, new ProcessPac.PathLists.PathItemEventData(index, 0, (int)action, System.Drawing.Point.Empty));
+
+        // The list index of the item that shows the instruction.
+        static int ItemOf(View view, RsInstruction inst) => Enumerable.Range(0, 20).First(i =>
+        {
+            var item = view.ItemLists.ActiveView.GetPathItemByIndex(i);
+            return item?.PathProcedure != null && item.InstructionIndex >= 0 && item.InstructionIndex < item.PathProcedure.Instructions.Count
+                && item.PathProcedure.Instructions[item.InstructionIndex] == inst;
+        });
+
+        // A second robot with its own task (T_ROB2) beside the sample's, in the station and in the
+        // controller's system, before the add-in starts: multi-move coordinates two tasks.
+        static StationModel AddSecondRobotTask(AddInSession s)
+        {
+            string rapid = System.IO.Path.Combine(s.SystemDir, "RAPID");
+            System.IO.Directory.CreateDirectory(System.IO.Path.Combine(rapid, "T_ROB2"));
+            foreach (string f in System.IO.Directory.GetFiles(System.IO.Path.Combine(rapid, "T_ROB1")))
+                System.IO.File.Copy(f, System.IO.Path.Combine(rapid, "T_ROB2", System.IO.Path.GetFileName(f)));
+            System.IO.File.AppendAllText(System.IO.Path.Combine(s.SystemDir, "controller.cfg"), "\nUnit.ROB_2 = T_ROB2\n");
+            string file = System.IO.Path.Combine(s.Dir, "SampleStation.xml");
+            XDocument xml = XDocument.Load(file);
+            XElement robot = new XElement(xml.Root.Element("Robot"));
+            robot.SetAttributeValue("Name", "IRB_Sample2");
+            robot.SetAttributeValue("Pos", "2500 0 0");
+            xml.Root.Element("Robot").AddAfterSelf(robot);
+            xml.Root.Element("Controller").Add(new XElement("Task", new XAttribute("Name", "T_ROB2"),
+                new XAttribute("Robot", "IRB_Sample2"), new XAttribute("MechanicalUnit", "ROB_2")));
+            xml.Save(file);
+            StationModel station = StationModel.Load(file);
+            station.Name = s.Station.Name;
+            Project.ActiveProject = station;
+            return station;
+        }
+
+        // The path view's multi-move entries (S4) on a path of each robot: a synchronized section
+        // made around the selected moves, checked against the other task's section (a fine point
+        // there makes its partner fine), and its identifiers numbered anew by resequence.
+        [Fact]
+        public void MultiMoveSectionsAreCreatedCheckedAndResequenced()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                ProjectObjectCollection<RsTask> tasks = AddSecondRobotTask(s).Irc5Controllers[0].Tasks;
+                s.Activate();
+                View view = null;
+                for (int t = 0; t < 2; t++)
+                {
+                    TreeNode part = (TreeNode)Call(s.Browser, "pvCreatePart", s.Browser.GetPartCyclesNode(0, t), "", "Part_" + t, "",
+                        new[] { "Path_" + t }, "", "Part_" + t + "_Mod", null, false, null);
+                    s.Browser.m_ActiveProcTree.SelectedNode = part.Nodes[0];
+                    Call(s.Browser, "mnuPathOpen_Click", null, EventArgs.Empty);
+                    view = (View)MainClass.PathViewToolWindow.Control;
+                    AddAirMove(view, "MoveL");
+                    AddAirMove(view, "MoveJ");
+                    RsInstructionCollection insts = tasks[t].PathProcedures["Path_" + t].Instructions;
+                    view.ItemLists.ActiveView.SetRangeSelection(ItemOf(view, insts[0]), ItemOf(view, insts[1]));
+                    Menu(view, MenuNames.PathView_Create_MultiMove);
+                    ((CommonUCInterface)Get(view, "m_ucCreateMultiMoveSection")).m_OK_Click(null, EventArgs.Empty);
+                    Assert.Equal(new[] { "SyncMoveOn", "MoveL", "MoveJ", "SyncMoveOff" }, insts.Cast<RsInstruction>().Select(i => i.Name));
+                    Assert.Equal(new[] { 10f, 20f }, Moves(insts).Select(m => m.IdentNo));
+                }
+
+                RsInstructionCollection path = tasks[0].PathProcedures["Path_0"].Instructions;
+                Assert.Equal("z100", Moves(path)[0].GetArgumentValueByArgName("Zone"));
+                Moves(tasks[1].PathProcedures["Path_1"].Instructions)[0].SetArgumentValueByArgName("Zone", "fine");
+                view.ItemLists.ActivateList(0);
+                // The user clicks SyncMoveOn and shift-clicks SyncMoveOff.
+                Click(view, ItemOf(view, path[0]), ProcessPac.PathLists.PathItemEventData.eAction.Click);
+                Click(view, ItemOf(view, path[3]), ProcessPac.PathLists.PathItemEventData.eAction.MarkRange);
+                Menu(view, MenuNames.PathView_Check_MultiMove);
+                Assert.Equal("fine", Moves(path)[0].GetArgumentValueByArgName("Zone"));
+
+                Moves(path)[0].IdentNo = 55;
+                Click(view, ItemOf(view, path[0]), ProcessPac.PathLists.PathItemEventData.eAction.Click);
+                Click(view, ItemOf(view, path[3]), ProcessPac.PathLists.PathItemEventData.eAction.MarkRange);
+                Menu(view, MenuNames.PathView_Resequence_MultiMove);
+                Assert.Equal(new[] { 10f, 20f }, Moves(path).Select(m => m.IdentNo));
+            }
+        }
+    }
+}
