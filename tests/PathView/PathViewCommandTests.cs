@@ -19,7 +19,7 @@ namespace Tests.PathView
         static readonly double[][] Poses = { new[] { 0, 0, 0, 0, 0.5, 0.0 }, new[] { 0.3, 0.1, 0.1, 0, 0.6, 0.4 }, new[] { 0.5, 0.2, 0, 0.2, 0.7, -0.3 } };
 
         // Air moves with the robot at each pose in turn: targets at different places and angles.
-        static View OpenPathWithMoves(AddInSession s, string instruction, int count)
+        internal static View OpenPathWithMoves(AddInSession s, string instruction, int count)
         {
             View view = OpenNewPath(s);
             Mechanism robot = s.Station.Irc5Controllers[0].Tasks[0].Mechanism;
@@ -39,7 +39,7 @@ namespace Tests.PathView
         }
 
         // The item menu's Edit entry, as offered for the selection, clicked.
-        static void EditMenu(View view, string id)
+        internal static void EditMenu(View view, string id)
         {
             ContextMenu menu = (ContextMenu)Get(view, "m_Menu");
             menu.MenuItems.Clear();
@@ -52,7 +52,7 @@ namespace Tests.PathView
             Call(view.ItemLists.ActiveView, "pathItem_ItemClick", null, new ProcessPac.PathLists.PathItemEventData(index, 1, 3));
 
         // A click on the first item, then one with Shift held on the last: the range is selected.
-        static void SelectRange(View view, int first, int last)
+        internal static void SelectRange(View view, int first, int last)
         {
             view.ItemLists.ActiveView.ActiveIndex = first;
             Call(view.ItemLists.ActiveView, "pathItem_ItemClick", null, new ProcessPac.PathLists.PathItemEventData(last, 1, 4));

@@ -816,7 +816,9 @@ namespace ProcessPac.ObjectLogic
 				}
 				else
 				{
-					return (int)PpInstructionType.PpProcVia;
+					// A move to a joint target is air: no section runs through it, and its joint
+					// target is editable only for type 1 (PpInstructionArgumentData).
+					return (int)PpInstructionType.PpAir;
 				}
 			}
 			// Without a to-point nothing is written. Otherwise the circle point, or failing that

@@ -261,13 +261,11 @@ namespace ProcessPac.ObjectLogic
             {
                 Process process = lgMoveInstr.PpProcess();
 
-                // The depart move is built from the process's Approach definition, template and
-                // motion type.
                 RsMoveInstruction rsMoveInst = new RsMoveInstruction
                             (rsTask,
-                             process.Approach.DefinitionName,
-                             process.Approach.TemplateName,
-                             process.Approach.MotionType,
+                             process.Depart.DefinitionName,
+                             process.Depart.TemplateName,
+                             process.Depart.MotionType,
                              rsDepartTarget.WorkObject.Name,
                              rsDepartTarget.Name,
                              rsTask.ActiveTool.Name);

@@ -521,6 +521,11 @@ namespace ProcessPac.PathViews
                 AddToCreateMenu(rootItem, MenuNames.PathView_Create_Search_Instruction, true);
                 AddToCreateMenu(rootItem, MenuNames.PathView_Import_PathSection, true);
             }
+            // A section's start without an approach, or its end without a depart, gets one added.
+            if (!ItemLists.ActiveView.RangeSelected && ItemLists.ActiveView.ShowAddApproachInstructionMenu)
+                AddToCreateMenu(rootItem, MenuNames.PathView_Create_Approach_Instruction, false);
+            if (!ItemLists.ActiveView.RangeSelected && ItemLists.ActiveView.ShowAddDepartInstructionMenu)
+                AddToCreateMenu(rootItem, MenuNames.PathView_Create_Depart_Instruction, false);
             if (rootItem.MenuItems.Count > 0) { m_Menu.MenuItems.Add(rootItem); }
         }
 

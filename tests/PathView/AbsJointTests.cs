@@ -1,0 +1,60 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using ABB.Robotics.RobotStudio.Stations;
+using ProcessPac.PathViews;
+using Tests.AddIn;
+using Xunit;
+using static Tests.PathView.PathViewCommandTests;
+using static Tests.PathView.PathViewTests;
+using View = ProcessPac.PathViews.PathView;
+
+namespace Tests.PathView
+{
+    // Moves added around others in the path view: after a move to a joint target, and the approach
+    // and depart of a process section, behind the licence check.
+    public class AbsJointTests
+    {
+        [Fact]
+        public void AMoveAfterAnAbsJointMoveIsListedAndActive()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                View view = OpenNewPath(s);
+                Tool(view, "PathView_Create_AbsJoint_Instruction");
+                Panel(view, "m_ucCreateAbsInst").m_OK_Click(null, EventArgs.Empty);
+                AddAirMove(view, "MoveL");
+
+                Assert.Equal(new[] { "MoveAbsJ", "MoveL" }, Instructions(s));
+                Assert.True(view.ItemLists.ActiveView.ActivePathItem?.HasTarget);
+            }
+        }
+
+        // The item menu's Create entry, as offered for the active item, clicked.
+        static void CreateMenu(View view, int index, string id)
+        {
+            view.ItemLists.ActiveView.ActiveIndex = index;
+            ContextMenu menu = (ContextMenu)Get(view, "m_Menu");
+            menu.MenuItems.Clear();
+            Call(view, "ShowCreateMenu");
+            menu.MenuItems[0].MenuItems.Cast<MenuItem>().Single(m => m.Name == id).PerformClick();
+        }
+
+        [Fact]
+        public void CreateApproachAndDepartAddThemAroundAProcessSection()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                View view = OpenPathWithMoves(s, "MoveL", 3);
+                SelectRange(view, 1, 3);
+                EditMenu(view, MenuNames.PathView_Convert_Air_To_Weld);
+                Panel(view, "m_ucConvertToProcess").m_OK_Click(null, EventArgs.Empty);
+
+                CreateMenu(view, 1, MenuNames.PathView_Create_Approach_Instruction);
+                CreateMenu(view, 4, MenuNames.PathView_Create_Depart_Instruction);
+                Assert.Equal(new[] { "ProcessAsMove_1", "ProcessAsMove_2", "ProcessAsMove_3", "ProcessAsMove_4", "ProcessAsMove_5" },
+                    Path(s).Instructions.Cast<RsMoveInstruction>().Select(i => i.ProcessDefinitionName));
+            }
+        }
+    }
+}
