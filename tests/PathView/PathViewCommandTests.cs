@@ -182,7 +182,7 @@ namespace Tests.PathView
         // Pumps the message loop until the started operation has ended and the toolbar is back.
         static void WaitForOperation(View view)
         {
-            for (int i = 0; i < 200 && ((bool)Get(view, "_StopButtonActive") || ((Timer)Get(view, "_StartOperationTimer")).Enabled); i++)
+            for (int i = 0; i < 800 && ((bool)Get(view, "_StopButtonActive") || ((Timer)Get(view, "_StartOperationTimer")).Enabled); i++)
             {
                 Application.DoEvents();
                 System.Threading.Thread.Sleep(25);

@@ -83,7 +83,7 @@ namespace Tests.SelbeVia
         private static string Boxes()
         {
             string texts = string.Empty;
-            foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => !(f is PendantWindow)).ToList())
+            foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => !(f is PendantWindow) && f.Visible).ToList())
             {
                 texts += string.Join(" ", box.Controls.Cast<Control>().Select(c => c.Text)) + "|";
                 box.Close();
