@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using ABB.Robotics.RobotStudio.Environment;
 using ABB.Robotics.RobotStudio.Stations;
@@ -10,6 +9,7 @@ using ProcessPac.PathViews;
 using Tests.AddIn;
 using Tests.Browser;
 using Xunit;
+using static Tests.PathView.PathViewTests;
 using NodeType = ProcessPac.TreeViewNodeData.NodeBase.ENodeType;
 using View = ProcessPac.PathViews.PathView;
 
@@ -20,29 +20,11 @@ namespace Tests.CreateInst
     // is filled and confirmed as the user does.
     public class CreateInstTests
     {
-        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
-
-        static object Get(object target, string field) => target.GetType().GetField(field, Any).GetValue(target);
-
-        static object Call(object target, string method, params object[] args) => target.GetType().GetMethod(method, Any).Invoke(target, args);
-
         // A new part path opened in the path view, with one linear air move on it.
         static View OpenNewPath(AddInSession s)
         {
-            s.Activate();
-            PpBrowser browser = s.Browser;
-            TreeNode part = (TreeNode)Call(browser, "pvCreatePart", browser.GetPartCyclesNode(0, 0), "", "Part_1", "",
-                new[] { "Part_1_Pth_1" }, "", "Part_1_Mod", null, false, null);
-            browser.m_ActiveProcTree.SelectedNode = part.Nodes[0];
-            Call(browser, "mnuPathOpen_Click", null, EventArgs.Empty);
-            View view = (View)MainClass.PathViewToolWindow.Control;
-            ((ToolBarControl)Get(view, "m_ToolStrip")).CommandBar.Controls.Cast<CommandBarControl>()
-                .SelectMany(c => c is CommandBarPopup p ? p.Controls.Cast<CommandBarControl>() : new[] { c })
-                .OfType<CommandBarButton>().Single(b => b.Id == "PathView_Create_Air_Instruction").Execute();
-            CommonUCInterface air = (CommonUCInterface)Get(view, "m_ucCreateAirInst");
-            ComboBox process = (ComboBox)Get(air, "m_ActiveProcess");
-            process.SelectedItem = process.Items.Cast<object>().Single(i => i.ToString() == "MoveL");
-            air.m_OK_Click(null, EventArgs.Empty);
+            View view = global::Tests.PathView.PathViewTests.OpenNewPath(s);
+            AddAirMove(view, "MoveL");
             return view;
         }
 
@@ -103,8 +85,8 @@ namespace Tests.CreateInst
             using (AddInSession s = new AddInSession())
             {
                 View view = OpenNewPath(s);
-                string data = Path.Combine(Path.GetDirectoryName(new Uri(typeof(MainClass).Assembly.CodeBase).LocalPath), "ProcessPacData");
-                BrowserMenu.AnswerFileDialog(Path.Combine(data, "SearchTemplates", "PlaneSearch.xml"));
+                string data = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(new Uri(typeof(MainClass).Assembly.CodeBase).LocalPath), "ProcessPacData");
+                BrowserMenu.AnswerFileDialog(System.IO.Path.Combine(data, "SearchTemplates", "PlaneSearch.xml"));
                 s.Browser.Menu(s.Browser.Node(NodeType.SearchTemplates), "BROWSER_POPUPMENU_IMPORT_PROC_TMPL", "...");
                 CommonUCInterface panel = Open(view, MenuNames.PathView_Create_Search_Instruction, "m_ucCreateSearch");
                 Assert.Equal("PlaneSearch", ((ComboBox)Get(panel, "m_Sequence")).SelectedItem.ToString());

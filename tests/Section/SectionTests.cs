@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using ABB.Robotics.Math;
@@ -15,6 +14,7 @@ using ProcessPac.TreeViewNodeData;
 using Tests.AddIn;
 using Tests.Browser;
 using Xunit;
+using static Tests.PathView.PathViewTests;
 using StationModel = ABB.Robotics.RobotStudio.Stations.Station;
 using View = ProcessPac.PathViews.PathView;
 
@@ -24,43 +24,7 @@ namespace Tests.Section
     // of the sample station, behind the licence check, as PathViewTests opens one.
     public class SectionTests
     {
-        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
-
-        static object Get(object target, string field) => target.GetType().GetField(field, Any).GetValue(target);
-
-        static object Call(object target, string method, params object[] args) => target.GetType().GetMethod(method, Any).Invoke(target, args);
-
-        static View OpenNewPath(AddInSession s)
-        {
-            s.Activate();
-            PpBrowser browser = s.Browser;
-            TreeNode part = (TreeNode)Call(browser, "pvCreatePart", browser.GetPartCyclesNode(0, 0), "", "Part_1", "",
-                new[] { "Part_1_Pth_1" }, "", "Part_1_Mod", null, false, null);
-            browser.m_ActiveProcTree.SelectedNode = part.Nodes[0];
-            Call(browser, "mnuPathOpen_Click", null, EventArgs.Empty);
-            return (View)MainClass.PathViewToolWindow.Control;
-        }
-
-        static void Tool(View view, string id) =>
-            ((ToolBarControl)Get(view, "m_ToolStrip")).CommandBar.Controls.Cast<CommandBarControl>()
-                .SelectMany(c => c is CommandBarPopup p ? p.Controls.Cast<CommandBarControl>() : new[] { c })
-                .OfType<CommandBarButton>().Single(b => b.Id == id).Execute();
-
-        static void AddAirMove(View view, string instruction)
-        {
-            Tool(view, "PathView_Create_Air_Instruction");
-            CommonUCInterface panel = (CommonUCInterface)Get(view, "m_ucCreateAirInst");
-            ComboBox process = (ComboBox)Get(panel, "m_ActiveProcess");
-            process.SelectedIndex = process.Items.Cast<object>().ToList().FindIndex(i => i.ToString() == instruction);
-            panel.m_OK_Click(null, EventArgs.Empty);
-        }
-
-        static void Menu(View view, string id) =>
-            Call(view, "mnuModifyMenu_Click", new System.Windows.Forms.MenuItem { Name = id }, EventArgs.Empty);
-
-        static RsPathProcedure Path(AddInSession s) => s.Station.Irc5Controllers[0].Tasks[0].PathProcedures["Part_1_Pth_1"];
-
-        static string[] Instructions(AddInSession s) => Path(s).Instructions.Cast<RsInstruction>().Select(i => i.Name).ToArray();
+        static void Menu(View view, string id) => global::Tests.PathView.PathViewTests.Menu(view, "mnuModifyMenu_Click", id);
 
         static RsTask Task(AddInSession s) => s.Station.Irc5Controllers[0].Tasks[0];
 
