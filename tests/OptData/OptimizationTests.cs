@@ -73,7 +73,7 @@ namespace Tests.OptData
                 }
                 Assert.Equal(ResManager.GetString("OptView_Update"), run.Caption);
 
-                Control chart = view.Controls.Find("pbOptimizationGraph", true).Single();
+                Control chart = (Control)typeof(OptimizationView).GetField("pbOptimizationGraph", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
                 using (Bitmap bmp = new Bitmap(chart.Width, chart.Height))
                 {
                     chart.DrawToBitmap(bmp, new Rectangle(Point.Empty, bmp.Size));
