@@ -20,8 +20,8 @@ namespace Tests.SelbeVia
         private readonly PendantWindow _window = new PendantWindow();
         private View _view;
 
-        /// <summary>Copies the sample system (with the given operating mode), drops the views' cached handles and opens the view.</summary>
-        private View Open(string mode = "ManualReduced")
+        /// <summary>Copies the sample system (with the given operating mode) and drops the views' cached handles.</summary>
+        private void Fresh(string mode = "ManualReduced")
         {
             string sample = Path.Combine(Path.GetDirectoryName(new Uri(typeof(Controller).Assembly.CodeBase).LocalPath), "SampleSystem");
             foreach (string file in Directory.GetFiles(sample, "*", SearchOption.AllDirectories))
@@ -35,6 +35,12 @@ namespace Tests.SelbeVia
             Environment.SetEnvironmentVariable("RC_SYSTEM_DIR", _dir);
             typeof(View).Assembly.GetType("TpsView_SelbeVia.SDKWrapper").GetMethod("Destroy").Invoke(null, null);
             TpsView_Calibration.FileSysHandle.Dispose();
+        }
+
+        /// <summary>A fresh system (see Fresh) with the view opened on it.</summary>
+        private View Open(string mode = "ManualReduced")
+        {
+            Fresh(mode);
             object cookie;
             Assert.True(_window.LaunchView("TpsView_SelbeVia.gtpu.dll", "ABB.Robotics.SDK.Views.TpsView_SelbeVia", null, false, out cookie));
             _window.Show();
@@ -252,19 +258,44 @@ namespace Tests.SelbeVia
             Assert.Equal(new[] { "(*)Alu1mm", "Steel2mm", "Alu1mmFast" }, list.Items.Cast<ListViewItem>().Select(i => i.Text));
         }
 
+        // P5 from the host's start: the view opened with a RAPID message-box context shows the box
+        // and writes the pressed answer into nUIAnswer. Setup's equipment view deactivates SelbeVia
+        // (it drops its motion-task subscription) until it is closed; closing the window deactivates
+        // and uninstalls the views.
         [Fact]
-        public void P5_RapidMessageBoxAnswersIntoNUIAnswer()
+        public void P5_HostStartedWithAMessageBoxContextAnswersIntoNUIAnswer()
         {
+            Fresh();
             Set("UnicodeMsgBox", "nUIAnswer", "9");
-            Open().NewContext("[0,LC_ACT1,OK,Continue,Stop,,]");
-            var box = Field<TpsView_SelbeVia.UiMsgBox>(_view, "view_UiMsgBox");
-            Assert.True(box.Visible);
-            Assert.Equal("0", Data("UnicodeMsgBox", "nUIAnswer").Value.ToString());
-            Assert.Equal("Process start", Field<TpsLabel>(box, "tpsLabel_Head").Text);
-            Assert.Equal("The laser cutting process is about to start.", Field<TpsLabel>(box, "tpsLabel1").Text);
-            Assert.Equal("Continue", Field<Control>(box, "menuItem2").Text);
-            Click(box, "menuItem2_Click");
-            Assert.Equal("2", Data("UnicodeMsgBox", "nUIAnswer").Value.ToString());
+            new Controller().Configuration.Write("TpsViewLaserEqu.dll", "PROC", "CUTTING_UI", "Cutting_UI_1", "EQUIPMENT_DLL");
+            object task = null;
+            Func<int> subscribed = () => Field<Delegate>(task, "ProgramChanged")?.GetInvocationList().Length ?? 0;
+            EventHandler steps = null;
+            steps = delegate
+            {
+                Application.Idle -= steps;
+                task = typeof(View).Assembly.GetType("TpsView_SelbeVia.SDKWrapper").GetProperty("MotionTask").GetValue(null);
+                PendantWindow window = Application.OpenForms.OfType<PendantWindow>().Last();
+                _view = (View)window.Controls.OfType<ABB.Robotics.Tps.SDK.Base.SDKViewWrapper>().Single().Controls[0];
+                var box = Field<TpsView_SelbeVia.UiMsgBox>(_view, "view_UiMsgBox");
+                Assert.True(box.Visible);
+                Assert.Equal("0", Data("UnicodeMsgBox", "nUIAnswer").Value.ToString());
+                Assert.Equal("Process start", Field<TpsLabel>(box, "tpsLabel_Head").Text);
+                Assert.Equal("The laser cutting process is about to start.", Field<TpsLabel>(box, "tpsLabel1").Text);
+                Assert.Equal("Continue", Field<Control>(box, "menuItem2").Text);
+                Click(box, "menuItem2_Click");
+                Assert.Equal("2", Data("UnicodeMsgBox", "nUIAnswer").Value.ToString());
+                Assert.Equal(2, subscribed());
+                Click(_view, "button_Setup_Click");
+                Assert.Equal(1, subscribed());
+                window.CloseView(Field<object>(_view, "_cookieD"));
+                Assert.Equal(2, subscribed());
+                window.Close();
+            };
+            Application.Idle += steps;
+            string[] args = { "TpsView_SelbeVia.gtpu.dll", "ABB.Robotics.SDK.Views.TpsView_SelbeVia", "[0,LC_ACT1,OK,Continue,Stop,,]" };
+            Assert.Equal(0, typeof(PendantWindow).Assembly.EntryPoint.Invoke(null, new object[] { args }));
+            Assert.Equal(0, subscribed());
         }
 
         // Rules the jobs rest on.

@@ -2,6 +2,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using ABB.Robotics.Controllers;
@@ -14,8 +15,8 @@ using Module = ABB.Robotics.Controllers.RapidDomain.Module;
 namespace PendantHost
 {
     /// <summary>
-    /// Each launched view fills the window; the last one opened lies on top. The cookie handed out
-    /// for a view is the view itself.
+    /// Each launched view fills the window; the last one opened lies on top and is the active one.
+    /// The cookie handed out for a view is the view itself.
     /// </summary>
     public class PendantWindow : Form, ITpsViewLaunchServices
     {
@@ -95,10 +96,31 @@ namespace PendantHost
             (view as ITpsViewSetup)?.Uninstall();
             Controls.Remove(view);
             view.Dispose();
+            TopView?.Activate();
+        }
+
+        /// <summary>Closing the window deactivates the view on top and uninstalls every view.</summary>
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            TopView?.Deactivate();
+            foreach (Control view in Controls.OfType<ITpsViewSetup>().Cast<Control>().ToList())
+            {
+                ((ITpsViewSetup)view).Uninstall();
+                Controls.Remove(view);
+                view.Dispose();
+            }
+            base.OnFormClosed(e);
+        }
+
+        /// <summary>The topmost view that takes activation; the views beneath it are deactivated.</summary>
+        private ITpsViewActivation TopView
+        {
+            get { return Controls.OfType<ITpsViewActivation>().FirstOrDefault(); }
         }
 
         private void Open(Control view, object initData)
         {
+            TopView?.Deactivate();
             (view as ITpsViewSetup)?.Install(this, initData);
             (view as ITpsViewActivation)?.Activate();
             view.Dock = DockStyle.Fill;
