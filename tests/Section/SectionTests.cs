@@ -37,12 +37,12 @@ namespace Tests.Section
 
         // A process section as the ribbon's Create Path Section makes it: an edge of the plate's
         // hole picked in the graphics, the section named and created after the active move.
-        static void CreateSection(AddInSession s, string name)
+        static void CreateSection(AddInSession s, string name, double x = 1.29)
         {
             s.Button("Ribbon_Create_PathSection").Execute();
             PathFromEdge panel = (PathFromEdge)ToolControlServices.ActiveToolControl;
             Part plate = (Part)s.Station.GraphicComponents.Cast<GraphicComponent>().Single(g => g.Name == "Plate");
-            GraphicPicker.Pick(plate.Bodies[0].Shells[0].Faces[0], new Vector3(1.29, -0.1, 0.205));
+            GraphicPicker.Pick(plate.Bodies[0].Shells[0].Faces[0], new Vector3(x, -0.1, 0.205));
             ((TextBox)Get(panel, "m_txtCutName")).Text = name;
             Call(panel, "m_btnCreateInst_Click", null, EventArgs.Empty);
         }
@@ -81,6 +81,28 @@ namespace Tests.Section
                 Assert.Equal(new[] { "MoveL" }, Instructions(s));
                 Assert.Null(SectionNode(s));
                 Assert.All(sectionTargets, t => Assert.Null(Task(s).Targets[t]));
+            }
+        }
+
+        // A cut along the edge of the plate's 120 mm hole (centre 1.5, -0.1 on its top at 0.205)
+        // writes circular moves whose circle and end points lie on the hole's 60 mm radius.
+        [Fact]
+        public void SectionAlongTheHoleEdgeCutsWithCircularMoves()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                View view = OpenNewPath(s);
+                AddAirMove(view, "MoveL");
+                CreateSection(s, "Cut_1", 1.56);
+                RsMoveInstruction[] arcs = Path(s).Instructions.OfType<RsMoveInstruction>().Where(m => m.Name == "MoveC").ToArray();
+                Assert.NotEmpty(arcs);
+                foreach (RsMoveInstruction arc in arcs)
+                    foreach (RsInstructionArgument point in new[] { arc.GetCirPointArgument(), arc.GetToPointArgument() })
+                    {
+                        Vector3 p = Task(s).Targets[point.Value].Transform.GlobalMatrix.Translation;
+                        Assert.Equal(0.06, new Vector3(p.x - 1.5, p.y + 0.1, 0).Length(), 6);
+                        Assert.Equal(0.205, p.z, 6);
+                    }
             }
         }
 

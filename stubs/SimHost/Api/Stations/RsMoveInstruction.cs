@@ -47,7 +47,6 @@ namespace ABB.Robotics.RobotStudio.Stations
             MotionType = motionType;
             RsProcessTemplate pt = task.ProcessDefinitions[processDefinitionName]?.ProcessTemplates[processTemplateName];
             RsInstructionTemplate template = pt?.GetTemplate(motionType);
-            if (template == null && pt != null && motionType == MotionType.Circular) template = pt.GetTemplate(MotionType.Linear);
             if (template == null)
                 throw new System.ArgumentException("No " + motionType + " template in process " + processDefinitionName + "/" + processTemplateName);
             // A process template hands out its instruction templates named after their instruction.
