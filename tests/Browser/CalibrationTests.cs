@@ -70,9 +70,10 @@ namespace Tests.Browser
                 Assert.NotNull(Task(s).PathProcedures["Calib_1__wobjTable"]);
                 Assert.True(File.Exists(Picture(s)));
 
-                // A browser built again (the add-in activated anew) loads the calibration from the task.
+                // A browser built again (the add-in activated anew) loads the calibration from the
+                // task, with the work object of its path.
                 using (PpBrowser again = new PpBrowser())
-                    Assert.Equal(points, again.Node(Type.Calibration, "Calib_1").Nodes.Cast<TreeNode>().Select(n => n.Text));
+                    Assert.Equal(points.Concat(new[] { "wobjTable" }), again.Node(Type.Calibration, "Calib_1").Nodes.Cast<TreeNode>().Select(n => n.Text));
             });
         }
 
@@ -106,6 +107,24 @@ namespace Tests.Browser
                 Assert.True(File.Exists(Picture(s)));
                 PpCalibData data = new LgTask(Task(s)).MachiningDataStructure.CalibDatas.Cast<PpCalibData>().Single();
                 Assert.Equal(new[] { "CalibA", "Pic1.png" }, new[] { data.CalibDataName, data.pictureName });
+            });
+        }
+
+        [Fact]
+        public void DeleteCalibrationWorkObjectRemovesItForGood()
+        {
+            Run(s =>
+            {
+                CreateCalibration(s);
+                using (PpBrowser again = new PpBrowser())
+                {
+                    AddInSession.AnswerNextDialog(DialogResult.Yes);
+                    again.Menu(again.Node(Type.CalibWobj), "BROWSER_POPUPMENU_DELETE");
+                    Assert.Null(again.Node(Type.CalibWobj));
+                }
+                using (PpBrowser again = new PpBrowser())
+                    Assert.Equal(3, again.Node(Type.Calibration).Nodes.Count);
+                Assert.Empty(new LgTask(Task(s)).MachiningDataStructure.CalibDatas.Cast<PpCalibData>().Single().WObjNames);
             });
         }
 

@@ -18,7 +18,7 @@ namespace Tests.Browser
     {
         static RsTask Task(AddInSession s) => s.Station.Irc5Controllers[0].Tasks[0];
 
-        static ABB.Robotics.Controllers.RapidDomain.Module VcModule(string name) =>
+        internal static ABB.Robotics.Controllers.RapidDomain.Module VcModule(string name) =>
             MainClass.myVc.RsVirtControllers.List[0].VirtController.Rapid.GetTasks().Single(t => t.Name == "T_ROB1").GetModule(name);
 
         [Fact]

@@ -1,5 +1,7 @@
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Stations;
 using ProcessPac.PathViews;
 using ProcessPac.TreeViewForms;
@@ -10,7 +12,8 @@ using Type = ProcessPac.TreeViewNodeData.NodeBase.ENodeType;
 
 namespace Tests.Browser
 {
-    // Setup and service paths: created from their branch, renamed through their properties.
+    // Setup and service paths: created from their branch, renamed through their properties,
+    // imported into their branch and synchronized to their module.
     public class SetupAndServicePathTests
     {
         internal static TreeNode CreatePath(AddInSession s, Type branch, string key)
@@ -18,6 +21,51 @@ namespace Tests.Browser
             AddInSession.AnswerNextDialog(DialogResult.OK, f => ((FormPathProperties)f).m_OK_Click(null, null));
             s.Browser.Menu(s.Browser.Node(branch), key, "...");
             return s.Browser.Node(branch).Nodes[0];
+        }
+
+        // Exports the path to a file and imports that file on the given node.
+        static void ExportAndImport(AddInSession s, TreeNode path, TreeNode on)
+        {
+            string file = Path.Combine(s.Dir, "path.xml");
+            BrowserMenu.AnswerFileDialog(file, f => ((CommonFormInterface)f).m_OK_Click(null, null));
+            s.Browser.Menu(path, "PTH_MENU_EXPORT_PATH", "...");
+            BrowserMenu.AnswerFileDialog(file, f => ((CommonFormInterface)f).m_OK_Click(null, null));
+            s.Browser.Menu(on, "PTH_MENU_IMPORT_PATH", "...");
+        }
+
+        [Fact]
+        public void ImportPathOnTheSetupBranchImportsIntoIt()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                s.Activate();
+                TreeNode setup = CreatePath(s, Type.SetupCycles, "BROWSER_POPUPMENU_CREATE_SETUP_PATH");
+                ExportAndImport(s, setup, s.Browser.Node(Type.SetupCycles));
+                TreeNode[] paths = s.Browser.Node(Type.SetupCycles).Nodes.Cast<TreeNode>().ToArray();
+                Assert.Equal(2, paths.Length);
+                Assert.Equal(Type.SetupCycle, ((NodeBase)paths[1].Tag).NodeType);
+                Assert.NotNull(s.Station.Irc5Controllers[0].Tasks[0].PathProcedures[paths[1].Text]);
+            }
+        }
+
+        // After an import on a setup path (which saves the part cycles), Synchronize to RAPID from
+        // the path writes both paths into SetupModule; the path dialogs find the option registry.
+        [Fact]
+        public void SetupPathIsSynchronizedToSetupModule()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                s.Activate();
+                int log = Logger.Messages.Count;
+                TreeNode setup = CreatePath(s, Type.SetupCycles, "BROWSER_POPUPMENU_CREATE_SETUP_PATH");
+                ExportAndImport(s, setup, setup);
+                AddInSession.AnswerNextDialog(DialogResult.OK, f => f.Controls.Find("m_OK", true).OfType<Button>().Single().PerformClick());
+                s.Browser.Menu(setup, "Menu_Synchronize_To_VC", "...");
+                string module = PartMenuTests.VcModule("SetupModule").GetText();
+                foreach (TreeNode path in s.Browser.Node(Type.SetupCycles).Nodes)
+                    Assert.Contains("PROC " + path.Text + "()", module);
+                Assert.DoesNotContain(Logger.Messages.Skip(log), m => m.Text.Contains("option_registry"));
+            }
         }
 
         [Fact]

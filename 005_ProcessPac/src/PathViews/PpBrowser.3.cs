@@ -189,10 +189,11 @@ namespace ProcessPac.PathViews
             // the last one loaded.
             lgTask.CalibTargetsNum = list.Targets.Count;
             // Work objects that are not found are left out without a warning, unlike missing
-            // targets.
+            // targets. A stored calibration path name (calibration name, "__", work object name,
+            // as the create panel names it) stands for its work object.
             foreach (string name in list.WObjNames)
             {
-              RsWorkObject rsWorkObject = lgTask.FindWorkObject(name);
+              RsWorkObject rsWorkObject = lgTask.FindWorkObject(name.Split(new[] { "__" }, StringSplitOptions.None).Last());
               if (rsWorkObject != null)
               {
                 NodeBase nodeBase2 = (NodeBase) new NodeCalibWOBJ(ControllerIndex, TaskIndex, PathViewListIndex, rsWorkObject);

@@ -443,9 +443,9 @@ namespace ProcessPac.PathViews
                     p.Color = lgTask3.PathColor;
 
                 }
-                // Saved only after all path nodes are added, so the saved structure holds the
-                // complete list.
-                lgTask3.SaveMachiningDataStructure(tg);
+                // Saved from the calibration list only after all path nodes are added, so the
+                // saved structure holds the complete list.
+                lgTask3.SaveMachiningDataStructure(tg.Parent);
             }
          
 

@@ -62,8 +62,8 @@ namespace ProcessPac.PathViews
 				}
 				else
 				{
-					//Selected Item is not a Part Cycle, so the get Parent is two steps away
-					ParentCycleNode = SelectedNode.Parent.Parent;
+					//Selected Item is not a Part Cycle: a path of a part, or a setup or service path or branch
+					ParentCycleNode = MainTreeViewNode(SelectedBaseNode.ControllerIndex, SelectedBaseNode.TaskIndex, TreeViewNodeData.NodeBase.ENodeType.PartCycles);
 				}
 
 				ShellOpenFileDialog ImportPathFileDialog = new ShellOpenFileDialog();
@@ -162,11 +162,16 @@ namespace ProcessPac.PathViews
 					}
 					else
 					{
-						ParentCycleNode = SelectedNode.Parent.Parent;
-						// On the last path of a part the suggested name starts from the selected
-						// name itself. On any other path a "_" is appended, so that name comes
-						// after the selected one.
-						if(SelectedNode.Index == SelectedNode.Parent.Nodes.Count - 1)
+						ParentCycleNode = MainTreeViewNode(SelectedBaseNode.ControllerIndex, SelectedBaseNode.TaskIndex, TreeViewNodeData.NodeBase.ENodeType.PartCycles);
+						// On a setup or service branch the name is proposed as on a part. On the
+						// last path the suggested name starts from the selected name itself. On
+						// any other path a "_" is appended, so that name comes after the selected one.
+						if(SelectedBaseNode.NodeType == TreeViewNodeData.NodeBase.ENodeType.SetupCycles ||
+							SelectedBaseNode.NodeType == TreeViewNodeData.NodeBase.ENodeType.ServiceCycles)
+						{
+							PathName = LgTask.GetValidPathName(ModuleName);
+						}
+						else if(SelectedNode.Index == SelectedNode.Parent.Nodes.Count - 1)
 						{
 							PathName = LgTask.GetValidPathName(SelectedBaseNode.NodeText, ModuleName);
 						}

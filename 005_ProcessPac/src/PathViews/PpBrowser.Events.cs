@@ -39,10 +39,10 @@ namespace ProcessPac.PathViews
                 UndoStepStart(undoTitle, false);
                 try
                 {
-                    // The calibration node sits three levels above the selected work object; it is
-                    // captured before the work object is removed from the tree, because afterwards
-                    // selectedNode.Parent no longer leads there.
-                    TreeNode calibNode = selectedNode.Parent.Parent.Parent;
+                    // The calibration list node sits two levels above the selected work object; it
+                    // is captured before the work object is removed from the tree, because
+                    // afterwards selectedNode.Parent no longer leads there.
+                    TreeNode calibNode = selectedNode.Parent.Parent;
                     lgTask.RemoveCalibWOBJ(selectedNode.Parent.Text, selectedNode.Text, moduleName);
                     // The parent is kept in a local because removing selectedNode clears its
                     // Parent, and the parent is still needed for the count check below.
@@ -56,7 +56,7 @@ namespace ProcessPac.PathViews
                         lgTask.RemoveCalibration(calibPathsNode.Text);
                         calibPathsNode.Parent.Nodes.Remove(calibPathsNode);
                     }
-                    // The machining data structure is saved from the calibration node after both
+                    // The machining data structure is saved from the calibration list node after both
                     // tree removals, so the saved structure matches what the tree now shows.
                     lgTask.SaveMachiningDataStructure(calibNode);
                 }
