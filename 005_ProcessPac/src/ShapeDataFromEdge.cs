@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
 using ABB.Robotics.Math;
@@ -12,7 +13,7 @@ using ProcessPac.ppSupport;
 namespace ProcessPac
 {
     /// <summary>
-    /// Tool control of "Create 2D shape data": picks the edge loop of a face, the reference frame
+    /// Tool control of "Create 2D shape data": picks edge loops of faces, the reference frame
     /// (centre of the shape or a picked location) and the entry point, and writes the shape as a
     /// RAPID data module (PathGenerator.Create2DShapeData).
     /// </summary>
@@ -131,14 +132,23 @@ namespace ProcessPac
             get { return new Vector3((double)m_numOffsetX.Value / 1000, (double)m_numOffsetY.Value / 1000, 0); }
         }
 
-        /// <summary>Adds the edge loop of the face around the picked point.</summary>
+        /// <summary>Adds the edge loop of the face around the picked point after the loops picked before.</summary>
         public bool AddLoop(Face face, Vector3 point)
         {
             List<string> ids;
             Vector3 endPoint;
+            PathSegment[] picked = _segments.GetSegementsArray();
             if (!_segments.AddLoop(face, point, out ids, out endPoint))
             {
                 return false;
+            }
+            // The generator's AddLoop replaces its path by the loop, so the loops picked before go
+            // in again ahead of it: the shape holds every listed edge.
+            PathSegment[] loop = _segments.GetSegementsArray();
+            _segments.Clear();
+            foreach (PathSegment segment in picked.Concat(loop))
+            {
+                _segments.AddSegment(segment);
             }
             foreach (string id in ids)
             {

@@ -76,6 +76,29 @@ namespace Tests.Browser
             });
         }
 
+        // The editor's title and the warning for a name that is no RAPID name show their texts,
+        // not their resource keys.
+        [Fact]
+        public void CreateWithAnInvalidNameWarnsInPlainText()
+        {
+            Run(s =>
+            {
+                PpBrowser b = s.Browser;
+                b.Menu(b.Node(Type.CalibrationList), "TXT_CALIB_TITLE", "...");
+                CreateCalibEditor editor = Assert.IsType<CreateCalibEditor>(ToolControlServices.ActiveToolControl);
+                Assert.Equal("Create calibration", editor.Title);
+                Find<TextBox>(editor, "textBox_picName").Text = "Pic1.png";
+                Find<TextBox>(editor, "_tbName").Text = "1 Calib";
+                AnswerScreenShot();
+                Click(editor.button_capture);
+                string[] warning = null;
+                AddInSession.AnswerNextDialog(DialogResult.OK, f => warning = new[] { f.Text, (string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f) });
+                Click(editor._btnCreate);
+                Assert.Equal(new[] { "ProcessPac", "The name is not a valid RAPID name or is already in use" }, warning);
+                Assert.Empty(b.Node(Type.CalibrationList).Nodes);
+            });
+        }
+
         [Fact]
         public void PointPropertiesMoveThePointRenameAndScreenshotAreStored()
         {

@@ -104,8 +104,15 @@ namespace Tests.Browser
                 FormCuttingTableRule form = b.Field<FormCuttingTableRule>("m_CuttingTableRuleProperties");
                 DataGridView grid = form.Ctrl.Controls.OfType<DataGridView>().Single();
                 Assert.Equal(new object[] { "Special2D", "Gen2D", "Gen3D" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Type"].Value));
+                // A maximum that is no number is refused: the form stays open and the rule keeps its value.
+                double max = new LgTask(0, 0).SavedCuttingTableRule.rules[0].max;
+                grid.Rows[0].Cells["Max"].Value = "abc";
+                form.m_OK_Click(null, null);
+                Assert.True(form.Visible && form.FormVisible);
+                Assert.Equal(max, new LgTask(0, 0).SavedCuttingTableRule.rules[0].max);
                 grid.Rows[0].Cells["Max"].Value = "40";
                 form.m_OK_Click(null, null);
+                Assert.False(form.FormVisible);
                 Assert.Equal(40, new LgTask(0, 0).SavedCuttingTableRule.rules[0].max);
                 Assert.Contains("<max>40</max>", File.ReadAllText(Path.Combine(s.SystemDir, "HOME", "RS", "LsCuttingParamTables", "TableRule.xml")));
             }

@@ -28,13 +28,16 @@ namespace Tests.Browser
                 TreeNode service = SetupAndServicePathTests.CreatePath(s, Type.ServiceCycles, "BROWSER_POPUPMENU_CREATE_SERVICE_PATH");
                 TreeNode robot = b.Node(Type.Robot);
 
-                // OK applies the go-home path chosen in the form.
+                // The form shows the task's process by name; OK applies the go-home path chosen in it.
+                string process = null;
                 AddInSession.AnswerNextDialog(DialogResult.OK, f =>
                 {
+                    process = ((FormTaskProperties)f).Ctrl.Controls.Find("m_ApplicationProcess", true).Single().Text;
                     ComboBox home = (ComboBox)((FormTaskProperties)f).Ctrl.Controls.Find("m_MoveHomeProc", true).Single();
                     home.SelectedItem = service.Text;
                 });
                 b.Menu(robot, "BROWSER_POPUPMENU_PROPERTIES", "...");
+                Assert.Equal("Cutting", process);
                 Assert.Equal(service.Text, ObjAttributes.ReadString(task, "ppKeyGoHomePathName"));
 
                 // A path renamed in the station is renamed in the tree by Refresh.

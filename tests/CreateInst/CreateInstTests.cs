@@ -39,6 +39,9 @@ namespace Tests.CreateInst
 
         static RsInstruction Second(AddInSession s) => Task(s).PathProcedures["Part_1_Pth_1"].Instructions[1];
 
+        // WaitTime with new data: the create form proposes the num's name and initial value from
+        // the default data; the task data manager lists the new num, and its editor changes the
+        // value and syncs it to the controller.
         [Fact]
         public void ActionInstructionWithNewDataIsInsertedAfterTheActiveMove()
         {
@@ -48,19 +51,42 @@ namespace Tests.CreateInst
                 ComboBox instruction = (ComboBox)Get(panel, "m_Instruction");
                 instruction.SelectedItem = instruction.Items.Cast<object>().Single(i => i.ToString() == "WaitTime");
                 ComboBox time = (ComboBox)((Panel)Get(panel, "m_InstArgs")).Controls[1];
+                string[] proposed = null;
                 AddInSession.AnswerNextDialog(DialogResult.OK, f =>
                 {
-                    f.Controls.Find("m_DataName", true)[0].Text = "nWait";
-                    f.Controls.Find("m_Expression", true)[0].Text = "2.5";
+                    proposed = new[] { "m_DataName", "m_Expression" }.Select(n => f.Controls.Find(n, true)[0].Text).ToArray();
                     ((Button)f.Controls.Find("m_OK", true)[0]).PerformClick();
                 });
                 time.SelectedItem = ResManager.GetString("CREATE_NEW_GEN_DATA");
                 panel.m_OK_Click(null, EventArgs.Empty);
 
+                Assert.Matches("^num_[0-9]+$", proposed[0]);
+                Assert.Equal("0", proposed[1]);
                 RsActionInstruction wait = Assert.IsType<RsActionInstruction>(Second(s));
                 Assert.Equal("WaitTime", wait.Name);
-                Assert.Equal("nWait", wait.InstructionArguments["Time"].Value);
-                Assert.Equal("2.5", Task(s).DataDeclarations.OfType<RsGenericDataDeclaration>().Single(d => d.Name == "nWait").InitialExpression);
+                Assert.Equal(proposed[0], wait.InstructionArguments["Time"].Value);
+                RsGenericDataDeclaration data = Task(s).DataDeclarations.OfType<RsGenericDataDeclaration>().Single(d => d.Name == proposed[0]);
+                Assert.Equal("0", data.InitialExpression);
+
+                AddInSession.AnswerNextDialog(DialogResult.Cancel, f =>
+                {
+                    Control list = ((ProcessPac.TreeViewForms.FormEditGenDataList)f).Ctrl;
+                    TreeView tree = list.Controls.OfType<TreeView>().Single();
+                    ((ProcessPac.TreeViewUserControls.TreeViewMS)tree).SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "num")
+                        .Nodes.Cast<TreeNode>().Single(n => n.Text.Contains(proposed[0]));
+                    AddInSession.AnswerNextDialog(DialogResult.OK, e =>
+                    {
+                        e.Controls.Find("m_DataComponentList", true).Single().Controls.OfType<TextBox>().First().Text = "2.5";
+                        ((Button)e.Controls.Find("m_SyncToVC", true).Single()).PerformClick();
+                        ((Button)e.Controls.Find("m_OK", true).Single()).PerformClick();
+                    });
+                    ContextMenu menu = (ContextMenu)Get(list, "m_Menu");
+                    Call(list, "m_Menu_Popup", menu, EventArgs.Empty);
+                    menu.MenuItems.Cast<MenuItem>().Single(m => m.Text == ResManager.GetString("BROWSER_EDIT_PROPERTIES_GEN_DATA")).PerformClick();
+                });
+                s.Button("Ribbon_Task_DM").Execute();
+                Assert.Equal("2.5", data.InitialExpression);
+                Assert.Equal("2.5", MainClass.myVc.GetGenericDatasInTask(Task(s), "num", proposed[0]).Expression);
             }
         }
 

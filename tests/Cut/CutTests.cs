@@ -1,9 +1,15 @@
 using System;
+using System.Globalization;
+using System.IO;
+using System.Text.RegularExpressions;
 using System.Linq;
 using System.Windows.Forms;
 using ABB.Robotics.Math;
 using ABB.Robotics.RobotStudio.Stations;
+using ABB.Robotics.RobotStudio;
+using ABB.Robotics.RobotStudio.Environment;
 using ABB.Robotics.RobotStudio.Stations.Forms;
+using ProcessPac;
 using ProcessPac.PathViews;
 using Tests.AddIn;
 using Xunit;
@@ -51,6 +57,32 @@ namespace Tests.Cut
                     Assert.Equal(size, size.Split('=')[0] + "=" + Argument(cut, size.Split('=')[0]));
                 Assert.NotNull(s.Station.Irc5Controllers[0].Tasks[0].Targets[Argument(cut, "ToPoint")]);
                 Assert.NotEqual("0", Argument(cut, "FeatureId"));
+            }
+        }
+
+        // Create 2D shape data (S2) from both hole loops of the plate: the saved shape holds both
+        // holes, so its points lie up to 350 mm apart (one hole alone spans 120 mm).
+        [Fact]
+        public void ShapeDataFromTwoPickedLoopsHoldsBothHoles()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                AddAirMove(OpenNewPath(s), "MoveL");
+                CommandBarButton create = s.Button("Ribbon_Create_2DShapeData");
+                Assert.True(create.IsEnabled());
+                create.Execute();
+                ShapeDataFromEdge panel = (ShapeDataFromEdge)ToolControlServices.ActiveToolControl;
+                Face top = ((Part)s.Station.GraphicComponents["Plate"]).Bodies[0].Shells[0].Faces[0];
+                GraphicPicker.Pick(top, new Vector3(1.29, -0.1, Top));
+                GraphicPicker.Pick(top, new Vector3(1.56, -0.1, Top));
+                Assert.Equal(2, panel.EdgeCount);
+                string file = System.IO.Path.Combine(s.Dir, "Holes.mod");
+                Tests.Browser.BrowserMenu.AnswerFileDialog(file);
+                Call(panel, "m_btnCreate_Click", null, EventArgs.Empty);
+
+                Vector3[] points = Regex.Matches(File.ReadAllText(file), @"\[\[(-?[0-9.]+),(-?[0-9.]+),0\],")
+                    .Cast<Match>().Select(m => new Vector3(double.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture), double.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture), 0)).ToArray();
+                Assert.Equal(350, points.Max(p => points.Max(q => p.Distance(q))), 0);
             }
         }
 

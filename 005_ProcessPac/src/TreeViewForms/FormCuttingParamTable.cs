@@ -11,7 +11,7 @@ namespace ProcessPac.TreeViewForms
     /// Dialog that edits one cutting parameter table (its name and values) in ucCuttingParamTables.
     /// Apply and OK write the edits into the table; OK and Cancel close the dialog.
     /// </summary>
-    public class FormCuttingParamTable : CommonFormInterface
+    public class FormCuttingParamTable : CuttingEditDialog
     {
         public ucCuttingParamTables Ctrl;
         private readonly Button m_OK = new Button();
@@ -51,20 +51,9 @@ namespace ProcessPac.TreeViewForms
             Ctrl.UpdateControl(Table, FormHeader, ExistingNames);
         }
 
-        public override void m_Apply_Click(object sender, EventArgs e)
+        public override bool ApplyChanges()
         {
-            if (Ctrl.ApplyChanges())
-            {
-                base.m_Apply_Click(sender, e);
-            }
-        }
-
-        public override void m_OK_Click(object sender, EventArgs e)
-        {
-            if (Ctrl.ApplyChanges())
-            {
-                base.m_OK_Click(sender, e);
-            }
+            return Ctrl.ApplyChanges();
         }
 
         public override void DeactivateControl()

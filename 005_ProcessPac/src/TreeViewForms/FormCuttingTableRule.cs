@@ -8,10 +8,10 @@ using ProcessPac.TreeViewUserControls;
 namespace ProcessPac.TreeViewForms
 {
     /// <summary>
-    /// Dialog that edits the cutting table rules of a task in ucCuttingTableRules; the caller
-    /// calls ApplyChanges on Apply and OK.
+    /// Dialog that edits the cutting table rules of a task in ucCuttingTableRules; Apply and OK
+    /// go on only when the rules take the edits.
     /// </summary>
-    public class FormCuttingTableRule : CommonFormInterface
+    public class FormCuttingTableRule : CuttingEditDialog
     {
         public ucCuttingTableRules Ctrl;
         private readonly Button m_OK = new Button();
@@ -31,7 +31,7 @@ namespace ProcessPac.TreeViewForms
             Ctrl.UpdateControl(Rules);
         }
 
-        public bool ApplyChanges()
+        public override bool ApplyChanges()
         {
             return Ctrl.ApplyChanges();
         }

@@ -21,5 +21,11 @@ namespace ProcessPac.WELSAVO
         {
             get { return (Type == ProcessType.ArcWelding) ? "Arc" : "Common"; }
         }
+
+        /// <summary>The process's name, as the task properties show it.</summary>
+        public override string ToString()
+        {
+            return (Type == ProcessType.ArcWelding) ? "Arc Welding" : (Type == ProcessType.Cutting) ? "Cutting" : "None";
+        }
     }
 }
