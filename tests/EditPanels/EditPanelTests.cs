@@ -52,7 +52,7 @@ namespace Tests.EditPanels
             Call(view.ItemLists.ActiveView, "pathItem_ItemClick", null, new PathItemEventData(index, 0, (int)action, System.Drawing.Point.Empty));
 
         // The host shows its window with the panel's window in front while the user works in it.
-        static void OnScreen(Control panel, Action user)
+        internal static void OnScreen(Control panel, Action user)
         {
             UIEnvironment.MainWindow.Show();
             UIEnvironment.MainWindow.Activate();

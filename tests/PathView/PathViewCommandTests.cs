@@ -16,7 +16,8 @@ namespace Tests.PathView
     // a process path of the sample station behind the licence check.
     public class PathViewCommandTests
     {
-        static readonly double[][] Poses = { new[] { 0, 0, 0, 0, 0.5, 0.0 }, new[] { 0.3, 0.1, 0.1, 0, 0.6, 0.4 }, new[] { 0.5, 0.2, 0, 0.2, 0.7, -0.3 } };
+        static readonly double[][] Poses = { new[] { 0, 0, 0, 0, 0.5, 0.0 }, new[] { 0.3, 0.1, 0.1, 0, 0.6, 0.4 }, new[] { 0.5, 0.2, 0, 0.2, 0.7, -0.3 },
+            new[] { 0.2, 0, 0.1, 0, 0.5, 0.0 }, new[] { -0.3, 0.1, 0.1, 0, 0.6, 0.4 }, new[] { -0.5, 0.2, 0, 0.2, 0.7, -0.3 } };
 
         // Air moves with the robot at each pose in turn: targets at different places and angles.
         internal static View OpenPathWithMoves(AddInSession s, string instruction, int count)
@@ -86,20 +87,23 @@ namespace Tests.PathView
             }
         }
 
+        // Moves 3 and 4 of six become one circular move through their points; the view's undo step
+        // is closed, so its item menu opens again.
         [Fact]
         public void LinearToCircularJoinsTwoMovesIntoOneCircularMove()
         {
             using (AddInSession s = new AddInSession())
             {
-                View view = OpenPathWithMoves(s, "MoveL", 2);
-                view.ItemLists.ActiveView.ActiveIndex = 1;
-                CtrlClick(view, 2);
+                View view = OpenPathWithMoves(s, "MoveL", 6);
+                view.ItemLists.ActiveView.ActiveIndex = 3;
+                CtrlClick(view, 4);
                 EditMenu(view, MenuNames.PathView_Convert_Linear_To_Circular);
 
-                RsMoveInstruction circular = (RsMoveInstruction)Path(s).Instructions.Cast<RsInstruction>().Single();
-                Assert.Equal("MoveC", circular.Name);
-                Assert.Equal("p1", circular.GetCirPointArgument().Value);
-                Assert.Equal("p2", circular.GetToPointArgument().Value);
+                Assert.Equal(new[] { "MoveL", "MoveL", "MoveC", "MoveL", "MoveL" }, Instructions(s));
+                RsMoveInstruction circular = (RsMoveInstruction)Path(s).Instructions[2];
+                Assert.Equal("p3", circular.GetCirPointArgument().Value);
+                Assert.Equal("p4", circular.GetToPointArgument().Value);
+                Assert.False(view.UndoActive);
             }
         }
 

@@ -6,6 +6,8 @@ using ABB.Robotics.RobotStudio.Environment;
 using ABB.Robotics.RobotStudio.Stations;
 using ProcessPac;
 using ProcessPac.PathViews;
+using ProcessPac.TreeViewNodeData;
+using Tests.Browser;
 using Tests.AddIn;
 using Xunit;
 using View = ProcessPac.PathViews.PathView;
@@ -162,6 +164,36 @@ namespace Tests.PathView
                 Assert.Equal(0, view.ItemLists.OpenViewCount);
             }
         }
+
+        // Selecting the part node in the browser selects its path's targets in the shown view,
+        // passing over the joint-target move, the procedure call and the action instruction; the
+        // view's undo step is closed, so the path's menu opens again and its Close path closes it.
+        [Fact]
+        public void SelectingThePartNodePassesOverItemsWithoutTargetsAndClosePathClosesTheView()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                View view = OpenNewPath(s);
+                AddAirMove(view, "MoveL");
+                Tool(view, "PathView_Create_AbsJoint_Instruction");
+                Panel(view, "m_ucCreateAbsInst").m_OK_Click(null, EventArgs.Empty);
+                SetupAndServicePathTests.CreatePath(s, NodeBase.ENodeType.SetupCycles, "BROWSER_POPUPMENU_CREATE_SETUP_PATH");
+                Menu(view, "mnuCreateMenu_Click", MenuNames.PathView_Create_Procedure_Call);
+                Panel(view, "m_ucCreateProcCall").m_OK_Click(null, EventArgs.Empty);
+                Menu(view, "mnuCreateMenu_Click", MenuNames.PathView_Create_Action_Instruction);
+                ComboBox action = (ComboBox)Get(Panel(view, "m_ucCreateActionInst"), "m_Instruction");
+                action.SelectedItem = action.Items.Cast<object>().Single(i => i.ToString() == "WaitTime");
+                Panel(view, "m_ucCreateActionInst").m_OK_Click(null, EventArgs.Empty);
+                AddAirMove(view, "MoveL");
+                Assert.Equal(new[] { "MoveL", "MoveAbsJ", "Path_1", "WaitTime", "MoveL" }, Instructions(s));
+
+                EditPanels.EditPanelTests.OnScreen(view, () => s.Browser.Items(s.Browser.Node(NodeBase.ENodeType.PartCycle)));
+                Assert.False(view.UndoActive);
+                Call(view, "mnuClosePath", null, EventArgs.Empty);
+                Assert.Equal(0, view.ItemLists.OpenViewCount);
+            }
+        }
+
         [Fact]
         public void JumpToPutsTheRobotOnTheActiveTarget()
         {

@@ -84,6 +84,42 @@ namespace Tests.Section
             }
         }
 
+        // Check reach reopens the path view on the section; while the section's node is rebuilt,
+        // the browser's selection passes over the part's other path (shown in the view), whose
+        // joint-target move has no target. The section node then comes back with its menu.
+        [Fact]
+        public void CheckReachLeavesTheSectionNodeSelectableWithItsMenu()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                s.Activate();
+                TreeNode part = (TreeNode)Call(s.Browser, "pvCreatePart", s.Browser.GetPartCyclesNode(0, 0), "", "Part_1", "",
+                    new[] { "Part_1_Pth_1", "Part_1_Pth_2" }, "", "Part_1_Mod", null, false, null);
+                s.Browser.Menu(part.Nodes[1], "BROWSER_POPUPMENU_OPEN_PATH");
+                View view = (View)MainClass.PathViewToolWindow.Control;
+                AddAirMove(view, "MoveL");
+                Tool(view, "PathView_Create_AbsJoint_Instruction");
+                Panel(view, "m_ucCreateAbsInst").m_OK_Click(null, EventArgs.Empty);
+                AddAirMove(view, "MoveL");
+                s.Browser.Menu(part.Nodes[1], "BROWSER_POPUPMENU_CLOSE_PATH");
+                s.Browser.Menu(part.Nodes[0], "BROWSER_POPUPMENU_OPEN_PATH");
+                AddAirMove(view, "MoveL");
+                CreateSection(s, "Cut_1");
+                s.Browser.Menu(part.Nodes[0], "BROWSER_POPUPMENU_CLOSE_PATH");
+                s.Browser.Menu(part, "BROWSER_POPUPMENU_OPEN_PATH");
+
+                EditPanels.EditPanelTests.OnScreen(view, () =>
+                {
+                    s.Browser.Items(SectionNode(s));
+                    CommandBarButton checkReach = s.Button("Ribbon_Optimize_CheckReach");
+                    Assert.True(checkReach.IsEnabled());
+                    checkReach.Execute();
+                    Assert.Contains(ResManager.GetString("BROWSER_POPUPMENU_EDIT"), s.Browser.Items(SectionNode(s)));
+                });
+                Assert.False(view.UndoActive);
+            }
+        }
+
         static void Click(View view, int index, ProcessPac.PathLists.PathItemEventData.eAction action) =>
             Call(view.ItemLists.ActiveView, "pathItem_ItemClick", null, new ProcessPac.PathLists.PathItemEventData(index, 0, (int)action, System.Drawing.Point.Empty));
 

@@ -743,7 +743,8 @@ namespace ProcessPac.PathViews
 
                         for (int i = index; i <= lastIndex; i++)
                         {
-                            Selection.SelectedObjects.Add(((PathItem)m_PathView.ItemLists.ActiveView.pnItemList.Controls[i]).LgTarget.Target);
+                            if (((PathItem)m_PathView.ItemLists.ActiveView.pnItemList.Controls[i]).HasTarget)
+                                Selection.SelectedObjects.Add(((PathItem)m_PathView.ItemLists.ActiveView.pnItemList.Controls[i]).LgTarget.Target);
                         }
                     }
                 }
