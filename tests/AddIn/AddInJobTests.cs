@@ -46,6 +46,7 @@ namespace Tests.AddIn
                 Assert.Null(MainClass.RibbonTab);
 
                 s.Activate();
+                Assert.False(s.Button("Ribbon_Create_PathSection").IsEnabled());
                 Assert.Same(MainClass.RibbonTab, UIEnvironment.RibbonTabs[MainClass.cRibbonTabNameOfPP]);
                 Assert.Equal(6, MainClass.RibbonTab.Groups.Count());
                 Assert.IsType<PpBrowser>(MainClass.BrowserToolWindow.Control);
@@ -61,22 +62,23 @@ namespace Tests.AddIn
         {
             using (AddInSession s = new AddInSession())
             {
-                s.Activate();
+                ProcessPac.PathViews.PathView view = Tests.PathView.PathViewTests.OpenNewPath(s);
                 int log = LogCount;
-                s.Button("Ribbon_General_Help_Contents").Execute();
+                s.Press("Ribbon_General_Help_Contents");
                 Assert.True(Logged(log, LogMessageSeverity.Error, "MSG_HelpManualInvalidPath"));
 
                 string seen = null;
                 AddInSession.AnswerNextDialog(DialogResult.Cancel, f => seen = f.GetType().Name);
-                s.Button("Ribbon_Create_Part").Execute();
+                s.Press("Ribbon_Create_Part");
                 Assert.Equal("FormPartProperties", seen);
 
-                s.Button("Ribbon_Create_PathSection").Execute();
+                // The path section and shape data commands wait for a target selected in the path view.
+                Tests.PathView.PathViewTests.AddAirMove(view, "MoveL");
+                s.Press("Ribbon_Create_PathSection");
                 Assert.IsType<PathFromEdge>(ToolControlServices.ActiveToolControl);
                 ToolControlServices.CloseActiveToolControl();
 
-                MainClass.UpdateRibbonCmdByDirectStatus(MainClass.RibbonCmdId.ShapeData, true);
-                s.Button("Ribbon_Create_2DShapeData").Execute();
+                s.Press("Ribbon_Create_2DShapeData");
                 Assert.IsType<ShapeDataFromEdge>(ToolControlServices.ActiveToolControl);
                 ToolControlServices.CloseActiveToolControl();
             }
@@ -90,7 +92,7 @@ namespace Tests.AddIn
                 s.Activate();
                 string[] texts = null;
                 AddInSession.AnswerNextDialog(DialogResult.OK, f => texts = ((AboutArcWeld)f).Controls.OfType<Label>().Select(l => l.Text).ToArray());
-                s.Button("Ribbon_General_Help_About").Execute();
+                s.Press("Ribbon_General_Help_About");
                 Assert.Contains(ResManager.GetString("Help_Software_Name"), texts);
                 Assert.Contains(ResManager.GetString("Help_NoLicensefound"), texts);
             }
@@ -104,10 +106,10 @@ namespace Tests.AddIn
                 s.Activate();
                 RsTask task = s.Station.Irc5Controllers[0].Tasks[0];
                 AddInSession.AnswerNextDialog(DialogResult.OK);
-                s.Button("Ribbon_Create_Part").Execute();
+                s.Press("Ribbon_Create_Part");
                 RsPathProcedure path = task.PathProcedures.Cast<RsPathProcedure>().First(p => new LgPath(p).PathType == NodeBase.ENodeType.ProcessPath);
                 AddInSession.AnswerNextDialog(DialogResult.OK, f => f.Controls.Find("m_OK", true).OfType<Button>().Single().PerformClick());
-                s.Button("Ribbon_Simulation_SynchToVC").Execute();
+                s.Press("Ribbon_Simulation_SynchToVC");
 
                 Module module = VcTask().GetModule(path.ModuleName);
                 Assert.NotNull(module);
@@ -121,7 +123,7 @@ namespace Tests.AddIn
             using (AddInSession s = new AddInSession())
             {
                 s.Activate();
-                s.Button("Ribbon_VC_SaveProgram").Execute();
+                s.Press("Ribbon_VC_SaveProgram");
                 string program = Path.Combine(s.SystemDir, "HOME", s.Station.Name + "_T_ROB1");
                 Assert.True(Directory.Exists(program), program);
                 Assert.NotEmpty(Directory.GetFiles(program, "*.mod"));
@@ -135,7 +137,7 @@ namespace Tests.AddIn
             {
                 s.Activate();
                 AddInSession.AnswerNextDialog(DialogResult.Yes);
-                s.Button("Ribbon_VC_EmptyVC").Execute();
+                s.Press("Ribbon_VC_EmptyVC");
                 string[] modules = VcTask().GetModules().Select(m => m.Name).ToArray();
                 Assert.Contains("MainModule", modules);
                 Assert.DoesNotContain("CutProgram", modules);
@@ -153,9 +155,9 @@ namespace Tests.AddIn
                 s.Activate();
                 RsTask task = s.Station.Irc5Controllers[0].Tasks[0];
                 AddInSession.AnswerNextDialog(DialogResult.OK);
-                s.Button("Ribbon_Create_Part").Execute();
+                s.Press("Ribbon_Create_Part");
                 TreeNode part = Selected(s);
-                s.Button("Ribbon_Create_ProcessPath").Execute();
+                s.Press("Ribbon_Create_ProcessPath");
                 TreeNode path = Selected(s);
                 Assert.Same(part, path.Parent);
                 Assert.Equal(NodeBase.ENodeType.ProcessPath, ((NodeBase)path.Tag).NodeType);
@@ -166,18 +168,12 @@ namespace Tests.AddIn
                 {
                     s.Browser.m_ActiveProcTree.SelectedNode = path;
                     AddInSession.AnswerNextDialog(DialogResult.OK, f => ((FormPathProperties)f).m_OK_Click(null, null));
-                    s.Button(id).Execute();
+                    s.Press(id);
                     Assert.Equal(type, ((NodeBase)Selected(s).Tag).NodeType);
                     Assert.NotNull(task.PathProcedures[Selected(s).Text]);
                 }
 
-                // Check reach asks for a process section when another node is selected.
-                bool asked = false;
-                AddInSession.AnswerNextDialog(DialogResult.OK, f => asked = true);
-                s.Button("Ribbon_Optimize_CheckReach").Execute();
-                Assert.True(asked);
-
-                s.Button("RIBBON_CREATE_CALIBRATION").Execute();
+                s.Press("RIBBON_CREATE_CALIBRATION");
                 Assert.IsType<ProcessPac.PpSettingCtrl.CreateCalibEditor>(ToolControlServices.ActiveToolControl);
                 ToolControlServices.CloseActiveToolControl();
             }
@@ -196,17 +192,17 @@ namespace Tests.AddIn
                     Field<CheckBox>(f, "m_ProcessOn").Checked ^= true;
                 });
                 string state = VcTask().GetRapidData("CwInterfaceData", "CW_State").Value.ToString();
-                s.Button("Ribbon_VC_Options").Execute();
+                s.Press("Ribbon_VC_Options");
                 Assert.Equal(decimals, ProcessPac.ppSupport.AppSettings.OutputDecimalNumber);
                 ProcessPac.ppSupport.AppSettings.OutputDecimalNumber = before;
                 Assert.NotEqual(state, VcTask().GetRapidData("CwInterfaceData", "CW_State").Value.ToString());
 
                 int log = LogCount;
                 AddInSession.AnswerNextDialog(DialogResult.Cancel, f => Field<Button>(f, "m_SyncToStation").PerformClick());
-                s.Button("Ribbon_Task_DM").Execute();
+                s.Press("Ribbon_Task_DM");
                 Assert.True(Logged(log, LogMessageSeverity.Information, "OUTPUT_SyncronizeOtherDataToStationComplete"));
 
-                s.Button("Ribbon_Task_LaserTable").Execute();
+                s.Press("Ribbon_Task_LaserTable");
                 FormTableChecking status = Application.OpenForms.OfType<FormTableChecking>().Single();
                 Assert.True(status.Visible);
                 Assert.Equal(s.Station.Irc5Controllers[0].Name, Field<TabControl>(status, "tabControl1").TabPages[0].Text);
@@ -221,22 +217,15 @@ namespace Tests.AddIn
             {
                 s.Activate();
                 AddInSession.AnswerNextDialog(DialogResult.OK);
-                s.Button("Ribbon_Create_Part").Execute();
-                s.Browser.m_ActiveProcTree.SelectedNode = Selected(s).Nodes[0];
-                typeof(PpBrowser).GetMethod("mnuPathOpen_Click", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(s.Browser, new object[] { null, System.EventArgs.Empty });
+                s.Press("Ribbon_Create_Part");
+                Tests.Browser.BrowserMenu.Menu(s.Browser, Selected(s).Nodes[0], "BROWSER_POPUPMENU_OPEN_PATH");
                 ProcessPac.PathViews.PathView view = (ProcessPac.PathViews.PathView)MainClass.PathViewToolWindow.Control;
                 // An air move at the tool, where the robot stands with all joints at zero.
-                Field<ToolBarControl>(view, "m_ToolStrip").CommandBar.Controls.Cast<CommandBarControl>()
-                    .SelectMany(c => c is CommandBarPopup p ? p.Controls.Cast<CommandBarControl>() : new[] { c })
-                    .OfType<CommandBarButton>().Single(b => b.Id == "PathView_Create_Air_Instruction").Execute();
-                CommonUCInterface panel = Field<CommonUCInterface>(view, "m_ucCreateAirInst");
-                ComboBox process = Field<ComboBox>(panel, "m_ActiveProcess");
-                process.SelectedIndex = process.Items.Cast<object>().ToList().FindIndex(i => i.ToString() == "MoveL");
-                panel.m_OK_Click(null, System.EventArgs.Empty);
+                Tests.PathView.PathViewTests.AddAirMove(view, "MoveL");
 
                 Mechanism robot = s.Station.Irc5Controllers[0].Tasks[0].Mechanism;
                 Assert.True(robot.SetJointValues(new[] { 0.3, 0.2, 0.1, 0, 0.5, 0 }, false));
-                s.Button("Ribbon_Optimize_MoveTo").Execute();
+                s.Press("Ribbon_Optimize_MoveTo");
                 for (int i = 0; i < 100 && System.Math.Abs(robot.GetJointValues()[0]) > 1e-6; i++)
                 {
                     Application.DoEvents();

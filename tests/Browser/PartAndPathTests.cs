@@ -110,29 +110,21 @@ namespace Tests.Browser
             {
                 s.Activate();
                 PpBrowser b = s.Browser;
-                System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
-                typeof(MainClass).GetMethod("AddUIEnvironmentUpdateEvent", flags).Invoke(null, null);
-                try
-                {
-                    ABB.Robotics.RobotStudio.Environment.CommandBarButton delete = new ABB.Robotics.RobotStudio.Environment.CommandBarButton("EDITDELETE", "Delete");
-                    b.m_ActiveProcTree.SelectedNode = null;
-                    delete.Execute();
+                // The host's own Delete command; the add-in's activation listens for it.
+                ABB.Robotics.RobotStudio.Environment.CommandBarButton delete = ABB.Robotics.RobotStudio.Environment.CommandBarButton.FromID("EDITDELETE");
+                b.m_ActiveProcTree.SelectedNode = null;
+                AddInSession.Press(delete);
 
-                    TreeNode part = CreatePart(s);
-                    b.m_ActiveProcTree.SelectedNode = part.Nodes[0];
-                    delete.Execute();
-                    Assert.Empty(part.Nodes);
-                    Assert.Equal(new[] { "Part_1" }, Paths(s));
+                TreeNode part = CreatePart(s);
+                b.m_ActiveProcTree.SelectedNode = part.Nodes[0];
+                AddInSession.Press(delete);
+                Assert.Empty(part.Nodes);
+                Assert.Equal(new[] { "Part_1" }, Paths(s));
 
-                    b.m_ActiveProcTree.SelectedNode = part;
-                    delete.Execute();
-                    Assert.Empty(b.Node(Type.PartCycles).Nodes);
-                    Assert.Empty(Paths(s));
-                }
-                finally
-                {
-                    typeof(MainClass).GetMethod("RemoveUIEnvironmentUpdateEvent", flags).Invoke(null, null);
-                }
+                b.m_ActiveProcTree.SelectedNode = part;
+                AddInSession.Press(delete);
+                Assert.Empty(b.Node(Type.PartCycles).Nodes);
+                Assert.Empty(Paths(s));
             }
         }
     }

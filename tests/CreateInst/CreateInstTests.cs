@@ -2,8 +2,10 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using ABB.Robotics.Math;
 using ABB.Robotics.RobotStudio.Environment;
 using ABB.Robotics.RobotStudio.Stations;
+using ABB.Robotics.RobotStudio.Stations.Forms;
 using ProcessPac;
 using ProcessPac.PathViews;
 using Tests.AddIn;
@@ -31,8 +33,16 @@ namespace Tests.CreateInst
         // The panel of a Create menu entry, opened on the active item.
         static CommonUCInterface Open(View view, string id, string field)
         {
-            Call(view, "mnuCreateMenu_Click", new MenuItem { Name = id }, EventArgs.Empty);
+            Menu(view, id);
             return (CommonUCInterface)Get(view, field);
+        }
+
+        // The plane search template of the product data, imported from the browser's menu.
+        internal static void ImportSearchTemplate(AddInSession s)
+        {
+            string data = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(new Uri(typeof(MainClass).Assembly.CodeBase).LocalPath), "ProcessPacData");
+            BrowserMenu.AnswerFileDialog(System.IO.Path.Combine(data, "SearchTemplates", "PlaneSearch.xml"));
+            s.Browser.Menu(s.Browser.Node(NodeType.SearchTemplates), "BROWSER_POPUPMENU_IMPORT_PROC_TMPL", "...");
         }
 
         static RsTask Task(AddInSession s) => s.Station.Irc5Controllers[0].Tasks[0];
@@ -79,24 +89,35 @@ namespace Tests.CreateInst
             }
         }
 
+        // Two searches from the toolbar, each after a point picked on the plate (its top at
+        // z = 205 mm): each lands at its point.
         [Fact]
-        public void SearchFromAnImportedSearchTemplateIsInsertedAfterTheActiveMove()
+        public void SearchFromAnImportedSearchTemplateIsInsertedAtThePickedPoint()
         {
             using (AddInSession s = new AddInSession())
             {
-                View view = OpenNewPath(s);
-                string data = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(new Uri(typeof(MainClass).Assembly.CodeBase).LocalPath), "ProcessPacData");
-                BrowserMenu.AnswerFileDialog(System.IO.Path.Combine(data, "SearchTemplates", "PlaneSearch.xml"));
-                s.Browser.Menu(s.Browser.Node(NodeType.SearchTemplates), "BROWSER_POPUPMENU_IMPORT_PROC_TMPL", "...");
-                CommonUCInterface panel = Open(view, MenuNames.PathView_Create_Search_Instruction, "m_ucCreateSearch");
-                Assert.Equal("PlaneSearch", ((ComboBox)Get(panel, "m_Sequence")).SelectedItem.ToString());
-                panel.m_OK_Click(null, EventArgs.Empty);
+                View view = global::Tests.PathView.PathViewTests.OpenNewPath(s);
+                ImportSearchTemplate(s);
+                AddAirMove(view, "MoveL");
+                double[][] points = { new[] { 1.25, -0.1, 0.205 }, new[] { 1.3, -0.2, 0.205 } };
+                foreach (double[] point in points)
+                {
+                    Tool(view, MenuNames.PathView_Create_Search_Instruction);
+                    CommonUCInterface panel = Panel(view, "m_ucCreateSearch");
+                    Assert.Equal("PlaneSearch", ((ComboBox)Get(panel, "m_Sequence")).SelectedItem.ToString());
+                    GraphicPicker.Pick(s.Station.GraphicComponents["Plate"], new Vector3(point[0], point[1], point[2]));
+                    Press(panel, "m_OK");
+                }
 
-                RsMoveInstruction search = Assert.IsType<RsMoveInstruction>(Second(s));
-                Assert.Equal("PlaneSearchL", search.Name);
-                Assert.NotNull(Task(s).Targets[search.GetToPointArgument().Value]);
+                RsMoveInstruction[] searches = Task(s).PathProcedures["Part_1_Pth_1"].Instructions.Cast<RsInstruction>().Skip(1).Cast<RsMoveInstruction>().ToArray();
+                Assert.Equal(new[] { "PlaneSearchL", "PlaneSearchL" }, searches.Select(i => i.Name));
+                for (int i = 0; i < 2; i++)
+                {
+                    Vector3 at = Task(s).Targets[searches[i].GetToPointArgument().Value].Transform.GlobalMatrix.Translation;
+                    Assert.Equal(points[i], new[] { Math.Round(at.x, 6), Math.Round(at.y, 6), Math.Round(at.z, 6) });
+                }
                 // The search template's default search speed.
-                Assert.Equal("5", search.InstructionArguments["SchSpeed"].Value);
+                Assert.Equal("5", searches[0].InstructionArguments["SchSpeed"].Value);
             }
         }
     }

@@ -39,7 +39,7 @@ namespace Tests.Cut
             {
                 ProcessPac.PathViews.PathView view = OpenNewPath(s);
                 AddAirMove(view, "MoveL");
-                Menu(view, "mnuCreateMenu_Click", menu);
+                Menu(view, menu);
                 CommonUCInterface panel = Panel(view, panelField);
                 if (panel is ProcessPac.CreateForms.ucCreateCut2DShape) ((TextBox)Get(panel, "tbShapeDataName")).Text = "Square";
                 PickOnPlate(s, points);
@@ -61,7 +61,7 @@ namespace Tests.Cut
             {
                 ProcessPac.PathViews.PathView view = OpenNewPath(s);
                 AddAirMove(view, "MoveL");
-                Menu(view, "mnuCreateMenu_Click", MenuNames.PathView_Create_Cutting_Instruction);
+                Menu(view, MenuNames.PathView_Create_Cutting_Instruction);
                 CommonUCInterface panel = Panel(view, "m_ucCreateProcInst");
                 PickOnPlate(s, new[] { 1.3, -0.2 });
                 panel.m_OK_Click(null, EventArgs.Empty);

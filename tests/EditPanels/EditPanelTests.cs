@@ -24,9 +24,9 @@ namespace Tests.EditPanels
     public class EditPanelTests
     {
         // The panel of an item menu entry, opened on the active move.
-        static CommonUCInterface Open(View view, string id, string field, string handler = "mnuModifyMenu_Click")
+        static CommonUCInterface Open(View view, string id, string field)
         {
-            Menu(view, handler, id);
+            Menu(view, id);
             return Panel(view, field);
         }
 
@@ -50,20 +50,6 @@ namespace Tests.EditPanels
         // A click (or shift-click) on the item of the list.
         static void Click(View view, int index, PathItemEventData.eAction action) =>
             Call(view.ItemLists.ActiveView, "pathItem_ItemClick", null, new PathItemEventData(index, 0, (int)action, System.Drawing.Point.Empty));
-
-        // The host shows its window with the panel's window in front while the user works in it.
-        static void OnScreen(Control panel, Action user)
-        {
-            UIEnvironment.MainWindow.Show();
-            UIEnvironment.MainWindow.Activate();
-            UIEnvironment.Windows.Single(w => w.Page.Contains(panel)).ActiveTab = true;
-            try
-            {
-                Application.DoEvents();
-                user();
-            }
-            finally { UIEnvironment.MainWindow.Hide(); }
-        }
 
         static string[] Errors(int from) => Logger.Messages.Skip(from).Where(m => m.Severity == LogMessageSeverity.Error).Select(m => m.Text).ToArray();
 
@@ -142,8 +128,8 @@ namespace Tests.EditPanels
 
         static double Turn(Matrix4 from, Matrix4 to) => Globals.RadToDeg(Math.Acos(Math.Min(1, new Vector3(from.x).Dot(new Vector3(to.x)))));
 
-        // The reference frame (RCS) of the target is moved, then turned about its own z, the
-        // target linked to it.
+        // The reference frame (RCS) of the selected targets is moved, then turned about its own z,
+        // the targets linked to it; the move before them stays.
         [Fact]
         public void RcsPositionAndRotationMoveTheReferenceWithTheTarget()
         {
@@ -152,6 +138,8 @@ namespace Tests.EditPanels
                 View view = OpenNewPath(s);
                 AddAirMove(view, "MoveL");
                 AddAirMove(view, "MoveL");
+                AddAirMove(view, "MoveL");
+                PathView.PathViewCommandTests.SelectRange(view, 2, 3);
                 int log = Logger.Messages.Count;
                 Vector3 other = Position(s, 0);
                 CommonUCInterface pos = Open(view, MenuNames.PathView_Edit_RCS_Pos, "m_ucModifyRcsPos");
@@ -182,6 +170,8 @@ namespace Tests.EditPanels
             {
                 View view = OpenNewPath(s);
                 AddAirMove(view, "MoveL");
+                AddAirMove(view, "MoveL");
+                PathView.PathViewCommandTests.SelectRange(view, 1, 2);
                 int log = Logger.Messages.Count;
                 CommonUCInterface pos = Open(view, MenuNames.PathView_Edit_target_Pos, "m_ucModifyTargetPos");
                 Type(Boxes(pos, "m_RcsPosition")[1], 200);
@@ -209,7 +199,7 @@ namespace Tests.EditPanels
                 AddAirMove(view, "MoveL");
                 AddAirMove(view, "MoveL");
                 int log = Logger.Messages.Count;
-                CommonUCInterface panel = Open(view, MenuNames.PathView_Edit_Config_Set, "m_ucSetRobConfForm", "mnuConfigMenu_Click");
+                CommonUCInterface panel = Open(view, MenuNames.PathView_Edit_Config_Set, "m_ucSetRobConfForm");
                 ComboBox solutions = (ComboBox)Get(panel, "m_Solutions");
                 string before = Target(s, 1).RobTarget.ConfigurationData.ToString();
                 Assert.True(solutions.Items.Count > 1, "solutions: " + solutions.Items.Count);
@@ -220,7 +210,7 @@ namespace Tests.EditPanels
 
                 Click(view, 1, PathItemEventData.eAction.Click);
                 Click(view, 2, PathItemEventData.eAction.MarkRange);
-                Open(view, MenuNames.PathView_Edit_Config_Check, "m_ucSetRobConfForm", "mnuConfigMenu_Click");
+                Open(view, MenuNames.PathView_Edit_Config_Check, "m_ucSetRobConfForm");
                 Func<LogMessage, bool> warning = m => m.Severity == LogMessageSeverity.Warning && m.Text.Contains("configuration problem");
                 for (int i = 0; i < 100 && !Logger.Messages.Skip(log).Any(warning); i++)
                 {
@@ -240,7 +230,7 @@ namespace Tests.EditPanels
             {
                 View view = OpenNewPath(s);
                 AddAirMove(view, "MoveL");
-                s.Button("Ribbon_Create_PathSection").Execute();
+                s.Press("Ribbon_Create_PathSection");
                 PathFromEdge edge = (PathFromEdge)ToolControlServices.ActiveToolControl;
                 Part plate = (Part)s.Station.GraphicComponents.Cast<GraphicComponent>().Single(g => g.Name == "Plate");
                 GraphicPicker.Pick(plate.Bodies[0].Shells[0].Faces[0], new Vector3(1.29, -0.1, 0.205));
@@ -279,6 +269,8 @@ namespace Tests.EditPanels
                 });
                 View view = OpenNewPath(s);
                 AddAirMove(view, "MoveL");
+                AddAirMove(view, "MoveL");
+                PathView.PathViewCommandTests.SelectRange(view, 1, 2);
                 int log = Logger.Messages.Count;
                 CommonUCInterface panel = Open(view, MenuNames.PathView_Edit_ExternalAxes, "m_ucModifyExtAxes");
                 Type(((NumericTextBox[])Get(panel, "m_ExtAxesValues"))[0], 1500);
@@ -298,7 +290,7 @@ namespace Tests.EditPanels
             {
                 View view = OpenNewPath(s);
                 AddAirMove(view, "MoveL");
-                Menu(view, "mnuCreateMenu_Click", MenuNames.PathView_Create_CutHole_Instruction);
+                Menu(view, MenuNames.PathView_Create_CutHole_Instruction);
                 CommonUCInterface hole = Panel(view, "m_ucCreateCutHole");
                 foreach (double[] xy in new[] { new[] { 1.29, -0.1 }, new[] { 1.25, -0.06 }, new[] { 1.21, -0.1 } })
                     GraphicPicker.Pick(s.Station.GraphicComponents["Plate"], new Vector3(xy[0], xy[1], 0.205));

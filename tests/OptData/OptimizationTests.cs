@@ -39,7 +39,7 @@ namespace Tests.OptData
                 List<LgMoveInstruction> moves = OptDataStation.PartSection(s,
                     new Vector3(0.1, 0.1, 0.005), new Vector3(0.2, 0.1, 0.005), new Vector3(3.0, 0.1, 0.005), new Vector3(0.3, 0.1, 0.005));
 
-                s.Button("Ribbon_Optimize_CheckReach").Execute();
+                s.Press("Ribbon_Optimize_CheckReach");
 
                 // The first target turns J6 by more than 90 degrees from the zero joints the robot
                 // starts from; the third lies out of reach.
@@ -84,7 +84,7 @@ namespace Tests.OptData
                     Assert.True(red > 0);
                 }
 
-                CommandBarButton.FromID("OptView_Accept").Execute();
+                AddInSession.Press(CommandBarButton.FromID("OptView_Accept"));
                 Assert.Equal(ConfigurationStatus.NotUpdated, moves[1].ToPoint.RobTarget.ConfigurationStatus);
                 Assert.Equal(ConfigurationStatus.UserDefined, moves[2].ToPoint.RobTarget.ConfigurationStatus);
             }

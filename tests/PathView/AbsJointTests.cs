@@ -30,16 +30,6 @@ namespace Tests.PathView
             }
         }
 
-        // The item menu's Create entry, as offered for the active item, clicked.
-        static void CreateMenu(View view, int index, string id)
-        {
-            view.ItemLists.ActiveView.ActiveIndex = index;
-            ContextMenu menu = (ContextMenu)Get(view, "m_Menu");
-            menu.MenuItems.Clear();
-            Call(view, "ShowCreateMenu");
-            menu.MenuItems[0].MenuItems.Cast<MenuItem>().Single(m => m.Name == id).PerformClick();
-        }
-
         [Fact]
         public void CreateApproachAndDepartAddThemAroundAProcessSection()
         {
@@ -47,11 +37,13 @@ namespace Tests.PathView
             {
                 View view = OpenPathWithMoves(s, "MoveL", 3);
                 SelectRange(view, 1, 3);
-                EditMenu(view, MenuNames.PathView_Convert_Air_To_Weld);
+                Menu(view, MenuNames.PathView_Convert_Air_To_Weld);
                 Panel(view, "m_ucConvertToProcess").m_OK_Click(null, EventArgs.Empty);
 
-                CreateMenu(view, 1, MenuNames.PathView_Create_Approach_Instruction);
-                CreateMenu(view, 4, MenuNames.PathView_Create_Depart_Instruction);
+                view.ItemLists.ActiveView.ActiveIndex = 1;
+                Menu(view, MenuNames.PathView_Create_Approach_Instruction);
+                view.ItemLists.ActiveView.ActiveIndex = 4;
+                Menu(view, MenuNames.PathView_Create_Depart_Instruction);
                 Assert.Equal(new[] { "ProcessAsMove_1", "ProcessAsMove_2", "ProcessAsMove_3", "ProcessAsMove_4", "ProcessAsMove_5" },
                     Path(s).Instructions.Cast<RsMoveInstruction>().Select(i => i.ProcessDefinitionName));
             }

@@ -38,15 +38,6 @@ namespace Tests.PathView
             return view;
         }
 
-        // The item menu's Edit entry, as offered for the selection, clicked.
-        internal static void EditMenu(View view, string id)
-        {
-            ContextMenu menu = (ContextMenu)Get(view, "m_Menu");
-            menu.MenuItems.Clear();
-            Call(view, "ShowModifyMenu");
-            menu.MenuItems[0].MenuItems.Cast<MenuItem>().Single(m => m.Name == id).PerformClick();
-        }
-
         // A click on the item with Ctrl held: the item joins the selection.
         static void CtrlClick(View view, int index) =>
             Call(view.ItemLists.ActiveView, "pathItem_ItemClick", null, new ProcessPac.PathLists.PathItemEventData(index, 1, 3));
@@ -94,7 +85,7 @@ namespace Tests.PathView
                 View view = OpenPathWithMoves(s, "MoveL", 2);
                 view.ItemLists.ActiveView.ActiveIndex = 1;
                 CtrlClick(view, 2);
-                EditMenu(view, MenuNames.PathView_Convert_Linear_To_Circular);
+                Menu(view, MenuNames.PathView_Convert_Linear_To_Circular);
 
                 RsMoveInstruction circular = (RsMoveInstruction)Path(s).Instructions.Cast<RsInstruction>().Single();
                 Assert.Equal("MoveC", circular.Name);
@@ -110,7 +101,7 @@ namespace Tests.PathView
             {
                 View view = OpenPathWithMoves(s, "MoveL", 3);
                 SelectRange(view, 1, 3);
-                EditMenu(view, MenuNames.PathView_Convert_Air_To_Weld);
+                Menu(view, MenuNames.PathView_Convert_Air_To_Weld);
                 Panel(view, "m_ucConvertToProcess").m_OK_Click(null, EventArgs.Empty);
                 Assert.Equal(new[] { "ProcessAsMove_2", "ProcessAsMove_3", "ProcessAsMove_4" },
                     Path(s).Instructions.Cast<RsMoveInstruction>().Select(i => i.ProcessDefinitionName));
@@ -118,14 +109,36 @@ namespace Tests.PathView
 
                 // The item info of a process target gives its path angle (a plain target has none).
                 view.ItemLists.ActiveView.ActiveIndex = 2;
-                Call(view, "mnuShowItemInfo_Click", null, EventArgs.Empty);
+                Menu(view, "PathView_Show_ItemInfo");
                 double angle;
                 Assert.True(double.TryParse(((Control)Get(Panel(view, "m_ucItemInfo"), "m_PathAngle")).Text, out angle));
+                // Inside the section the toolbar adds cut instructions.
+                Tool(view, MenuNames.PathView_Create_Cutting_Instruction);
+                Assert.True(Panel(view, "m_ucCreateProcInst").UserControlVisibleFlag);
 
                 view.ItemLists.ActiveView.ActiveIndex = 1;
-                EditMenu(view, MenuNames.PathView_Convert_Weld_To_Air);
+                Menu(view, MenuNames.PathView_Convert_Weld_To_Air);
                 Assert.All(Path(s).Instructions.Cast<RsMoveInstruction>(), i => Assert.Equal("ProcessAsMove_0", i.ProcessDefinitionName));
                 Assert.False(view.ItemLists.ActiveView.GetPathItemByIndex(2).IsProcessSection);
+            }
+        }
+
+        // The optimize panel's button, with its first operation (tool X towards the robot base),
+        // turns the target about its tool Z and leaves it in place.
+        [Fact]
+        public void OptimizeTargetsTurnsTheToolXTowardsTheRobotBase()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                View view = OpenPathWithMoves(s, "MoveL", 2);
+                Matrix4 before = Target(s, 1).Transform.GlobalMatrix;
+                Menu(view, MenuNames.PathView_Optimize_SelectedTargets);
+                Press(Panel(view, "m_ucOptimizeTargets"), "m_Apply");
+
+                Matrix4 after = Target(s, 1).Transform.GlobalMatrix;
+                Assert.Equal(0, after.Translation.Distance(before.Translation), 6);
+                Assert.Equal(1, new Vector3(after.z).Dot(new Vector3(before.z)), 6);
+                Assert.NotEqual(before.x.x, after.x.x, 3);
             }
         }
 
@@ -138,10 +151,10 @@ namespace Tests.PathView
                 Target(s, 0).RobTarget.SetExternalAxes(new ExternalAxisValues { Eax_a = 0 }, true);
                 Target(s, 2).RobTarget.SetExternalAxes(new ExternalAxisValues { Eax_a = 1 }, true);
                 SelectRange(view, 1, 3);
-                EditMenu(view, MenuNames.PathView_Optimize_SelectedTargets);
+                Menu(view, MenuNames.PathView_Optimize_SelectedTargets);
                 CommonUCInterface panel = Panel(view, "m_ucOptimizeTargets");
                 ((RadioButton)Get(panel, "m_rbInterpolateExtAxes")).Checked = true;
-                panel.m_Apply_Click(null, EventArgs.Empty);
+                Press(panel, "m_Apply");
 
                 Func<int, Vector3> at = i => Target(s, i).Transform.GlobalMatrix.Translation;
                 double first = at(1).Subtract(at(0)).Length(), second = at(2).Subtract(at(1)).Length();
@@ -159,15 +172,12 @@ namespace Tests.PathView
                 SelectRange(view, 1, 2);
                 string file = System.IO.Path.Combine(s.Dir, "section.xml");
                 BrowserMenu.AnswerFileDialog(file, f => ((CommonFormInterface)f).m_OK_Click(null, null));
-                Call(view, "mnuExportPathSection_Click", null, EventArgs.Empty);
+                Menu(view, "PathView_Export_PathSection");
                 Assert.True(System.IO.File.Exists(file));
 
                 view.ItemLists.ActiveView.ActiveIndex = 2;
                 BrowserMenu.AnswerFileDialog(file);
-                ContextMenu menu = (ContextMenu)Get(view, "m_Menu");
-                menu.MenuItems.Clear();
-                Call(view, "ShowCreateMenu");
-                menu.MenuItems[0].MenuItems.Cast<MenuItem>().Single(m => m.Name == MenuNames.PathView_Import_PathSection).PerformClick();
+                Menu(view, MenuNames.PathView_Import_PathSection);
                 Panel(view, "m_ucImportPathSection").m_OK_Click(null, EventArgs.Empty);
 
                 Assert.Equal(4, Path(s).Instructions.Count);
@@ -191,7 +201,7 @@ namespace Tests.PathView
         }
 
         [Fact]
-        public void SimulateWithTheLogOnShowsTheLogAndCloseAllClosesIt()
+        public void SimulateWithTheLogOnShowsTheLogAndClosingThePathClosesIt()
         {
             using (AddInSession s = new AddInSession())
             {
@@ -203,7 +213,7 @@ namespace Tests.PathView
                 CommonUCInterface log = (CommonUCInterface)Get(view, "_SimulationResultLog");
                 Assert.True(log.UserControlVisibleFlag);
 
-                Call(view, "mnuCloseAll", null, EventArgs.Empty);
+                Menu(view, "PathView_Close_Path", (Control)Get(view.ItemLists.ActiveView, "vlTaskName"));
                 Assert.Equal(0, view.ItemLists.OpenViewCount);
                 Assert.False(log.UserControlVisibleFlag);
             }

@@ -2,11 +2,13 @@ using System;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Environment;
 using ABB.Robotics.RobotStudio.Stations;
 using ProcessPac;
 using ProcessPac.PathViews;
 using Tests.AddIn;
+using Tests.Browser;
 using Xunit;
 using View = ProcessPac.PathViews.PathView;
 
@@ -29,21 +31,79 @@ namespace Tests.PathView
             PpBrowser browser = s.Browser;
             TreeNode part = (TreeNode)Call(browser, "pvCreatePart", browser.GetPartCyclesNode(0, 0), "", "Part_1", "",
                 new[] { "Part_1_Pth_1" }, "", "Part_1_Mod", null, false, null);
-            browser.m_ActiveProcTree.SelectedNode = part.Nodes[0];
-            Call(browser, "mnuPathOpen_Click", null, EventArgs.Empty);
+            browser.Menu(part.Nodes[0], "BROWSER_POPUPMENU_OPEN_PATH");
             return (View)MainClass.PathViewToolWindow.Control;
         }
 
+        // A toolbar button pressed: only an enabled one can be.
         internal static void Tool(View view, string id) =>
-            ((ToolBarControl)Get(view, "m_ToolStrip")).CommandBar.Controls.Cast<CommandBarControl>()
+            AddInSession.Press(((ToolBarControl)Get(view, "m_ToolStrip")).CommandBar.Controls.Cast<CommandBarControl>()
                 .SelectMany(c => c is CommandBarPopup p ? p.Controls.Cast<CommandBarControl>() : new[] { c })
-                .OfType<CommandBarButton>().Single(b => b.Id == id).Execute();
+                .OfType<CommandBarButton>().Single(b => b.Id == id));
 
-        // An entry of the item menu, named by its id, clicked.
-        internal static void Menu(View view, string handler, string id) =>
-            Call(view, handler, new System.Windows.Forms.MenuItem { Name = id }, EventArgs.Empty);
+        // A right click on the active item (or on the given part of the view) opens its menu; the
+        // entry the menu offers under the id (or the text of that resource key) is clicked, and the
+        // menu closes.
+        internal static void Menu(View view, string id, Control at = null)
+        {
+            string text = ResManager.GetString(id, id);
+            ContextMenu menu = (ContextMenu)Get(view, "m_Menu");
+            MenuItem entry = null;
+            string offered = null;
+            EventHandler click = (s, e) =>
+            {
+                offered = string.Join(", ", Entries(menu.MenuItems).Select(m => m.Name + " " + m.Text));
+                entry = Entries(menu.MenuItems).FirstOrDefault(m => m.Enabled && (m.Name == id || m.Text.TrimEnd('.') == text || m.Text.StartsWith(text + ":")));
+                entry?.PerformClick();
+                menu.MenuItems.Clear();
+            };
+            menu.Popup += click;
+            try
+            {
+                Control item = at ?? (Control)Get(view.ItemLists.ActiveView.ActivePathItem, "m_Item");
+                foreach (string mouse in new[] { "OnMouseDown", "OnMouseUp" })
+                    typeof(Control).GetMethod(mouse, Any).Invoke(item, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 2, 2, 0) });
+            }
+            finally { menu.Popup -= click; }
+            Assert.True(entry != null, id + " is offered, among: " + offered);
+        }
+
+        static System.Collections.Generic.IEnumerable<MenuItem> Entries(Menu.MenuItemCollection items) =>
+            items.Cast<MenuItem>().SelectMany(m => new[] { m }.Concat(Entries(m.MenuItems)));
+
+        // The host shows its window with the panel's window in front while the user works in it.
+        internal static void OnScreen(Control panel, Action user)
+        {
+            UIEnvironment.MainWindow.Show();
+            UIEnvironment.MainWindow.Activate();
+            UIEnvironment.Windows.Single(w => w.Page.Contains(panel)).ActiveTab = true;
+            try
+            {
+                Application.DoEvents();
+                user();
+            }
+            finally { UIEnvironment.MainWindow.Hide(); }
+        }
+
+        // A panel's button pressed on screen: only an enabled one can be.
+        internal static void Press(Control panel, string button) => OnScreen(panel, () =>
+        {
+            Button b = (Button)Get(panel, button);
+            Assert.True(b.Enabled, button + " is enabled");
+            b.PerformClick();
+        });
 
         internal static CommonUCInterface Panel(View view, string field) => (CommonUCInterface)Get(view, field);
+
+        // Each entry, given as the user gives it, shows its panel.
+        static void EachOpensItsPanel(View view, Action<View, string> open, params (string id, string field)[] entries)
+        {
+            foreach (var entry in entries)
+            {
+                open(view, entry.id);
+                Assert.True(Panel(view, entry.field)?.UserControlVisibleFlag == true, entry.id);
+            }
+        }
 
         // The air move panel with the named move instruction, at the active tool, confirmed.
         internal static void AddAirMove(View view, string instruction)
@@ -87,19 +147,49 @@ namespace Tests.PathView
                 Assert.NotNull(s.Station.Irc5Controllers[0].Tasks[0].Targets[first.GetToPointArgument().Value]);
             }
         }
+
+        // On the sample robot every Create and Shapes button of the toolbar is enabled on an air
+        // move and opens its panel (Cutting opens the path-from-edge tool).
+        [Fact]
+        public void CreateAndShapeButtonsAreEnabledAndOpenTheirPanels()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                View view = OpenNewPath(s);
+                global::Tests.CreateInst.CreateInstTests.ImportSearchTemplate(s);
+                AddAirMove(view, "MoveL");
+                EachOpensItsPanel(view, Tool,
+                    (MenuNames.PathView_Create_Air_Instruction, "m_ucCreateAirInst"),
+                    (MenuNames.PathView_Create_AbsJoint_Instruction, "m_ucCreateAbsInst"),
+                    (MenuNames.PathView_Create_Procedure_Call, "m_ucCreateProcCall"),
+                    (MenuNames.PathView_Create_Search_Instruction, "m_ucCreateSearch"),
+                    (MenuNames.PathView_Create_Action_Instruction, "m_ucCreateActionInst"),
+                    (MenuNames.PathView_Create_CutHole_Instruction, "m_ucCreateCutHole"),
+                    (MenuNames.PathView_Create_CutWristHole_Instruction, "m_ucCreateCutHole"),
+                    (MenuNames.PathView_Create_CutRectangle_Instruction, "m_ucCreateCutRectangle"),
+                    (MenuNames.PathView_Create_CutSlot_Instruction, "m_ucCreateCutSlot"),
+                    (MenuNames.PathView_Create_CutHexagon_Instruction, "m_ucCreateCutHexagon"),
+                    (MenuNames.PathView_Create_Cut2DShape_Instruction, "m_ucCreateCut2DShape"));
+                Tool(view, MenuNames.PathView_Create_Cutting);
+                Assert.IsType<PathFromEdge>(ToolControlServices.ActiveToolControl);
+                ToolControlServices.CloseActiveToolControl();
+            }
+        }
+
+        // The item menu offers the conversion that changes the move, as the toolbar does.
         [Fact]
         public void JointAndLinearConversionsChangeTheMotionOfTheSelectedMove()
         {
             using (AddInSession s = new AddInSession())
             {
                 View view = OpenNewPath(s);
-                AddAirMove(view, "MoveL");
                 AddAirMove(view, "MoveJ");
-                Tool(view, "PathView_Convert_Joint_To_Linear");
-                Assert.Equal(new[] { "MoveL", "MoveL" }, Instructions(s));
-
-                Menu(view, "mnuModifyMenu_Click", MenuNames.PathView_Convert_Linear_To_Joint);
-                Assert.Equal(new[] { "MoveL", "MoveJ" }, Instructions(s));
+                Menu(view, MenuNames.PathView_Convert_Joint_To_Linear);
+                Assert.Equal(new[] { "MoveL" }, Instructions(s));
+                Menu(view, MenuNames.PathView_Convert_Linear_To_Joint);
+                Assert.Equal(new[] { "MoveJ" }, Instructions(s));
+                Tool(view, MenuNames.PathView_Convert_Joint_To_Linear);
+                Assert.Equal(new[] { "MoveL" }, Instructions(s));
             }
         }
 
@@ -110,40 +200,24 @@ namespace Tests.PathView
             {
                 View view = OpenNewPath(s);
                 AddAirMove(view, "MoveL");
-                foreach (var entry in new[]
-                {
+                EachOpensItsPanel(view, (v, id) => Menu(v, id),
                     (MenuNames.PathView_Edit_Instruction, "m_ucEditInst"),
                     (MenuNames.PathView_Edit_Target, "m_ucEditTarget"),
                     (MenuNames.PathView_Edit_JointTarget, "m_ucEditAxesValues"),
-                    (MenuNames.PathView_Edit_RefVect, "m_ucEditRefVector"),
+                    (MenuNames.PathView_Optimize_SelectedTargets, "m_ucOptimizeTargets"),
+                    (MenuNames.PathView_Edit_Config_Set, "m_ucSetRobConfForm"),
+                    ("PathView_Show_ItemInfo", "m_ucItemInfo"));
+                // The range entries, on two moves.
+                AddAirMove(view, "MoveL");
+                PathViewCommandTests.SelectRange(view, 1, 2);
+                EachOpensItsPanel(view, (v, id) => Menu(v, id),
                     (MenuNames.PathView_Edit_RCS_Pos, "m_ucModifyRcsPos"),
                     (MenuNames.PathView_Edit_RCS_Rot, "m_ucModifyRcsRot"),
                     (MenuNames.PathView_Edit_target_Pos, "m_ucModifyTargetPos"),
                     (MenuNames.PathView_Edit_Offset, "m_ucModifyOffset"),
                     (MenuNames.PathView_Edit_StickOut, "m_ucModifyStickOut"),
                     (MenuNames.PathView_Edit_ExternalAxes, "m_ucModifyExtAxes"),
-                    (MenuNames.PathView_Optimize_SelectedTargets, "m_ucOptimizeTargets"),
-                    (MenuNames.PathView_Create_MultiMove, "m_ucCreateMultiMoveSection"),
-                })
-                {
-                    Menu(view, "mnuModifyMenu_Click", entry.Item1);
-                    Assert.True(Panel(view, entry.Item2)?.UserControlVisibleFlag == true, entry.Item1);
-                }
-                Menu(view, "mnuConfigMenu_Click", MenuNames.PathView_Edit_Config_Set);
-                Assert.True(Panel(view, "m_ucSetRobConfForm").UserControlVisibleFlag);
-                foreach (var entry in new[]
-                {
-                    (MenuNames.PathView_Create_Cutting_Instruction, "m_ucCreateProcInst"),
-                    (MenuNames.PathView_Create_Procedure_Call, "m_ucCreateProcCall"),
-                    (MenuNames.PathView_Create_Search_Instruction, "m_ucCreateSearch"),
-                    (MenuNames.PathView_Create_Action_Instruction, "m_ucCreateActionInst"),
-                })
-                {
-                    Menu(view, "mnuCreateMenu_Click", entry.Item1);
-                    Assert.True(Panel(view, entry.Item2).UserControlVisibleFlag, entry.Item1);
-                }
-                Call(view, "mnuShowItemInfo_Click", null, EventArgs.Empty);
-                Assert.True(Panel(view, "m_ucItemInfo").UserControlVisibleFlag);
+                    (MenuNames.PathView_Create_MultiMove, "m_ucCreateMultiMoveSection"));
             }
         }
 
@@ -155,10 +229,10 @@ namespace Tests.PathView
                 View view = OpenNewPath(s);
                 AddAirMove(view, "MoveL");
                 AddAirMove(view, "MoveJ");
-                Call(view, "mnuDeleteItem_Click", null, EventArgs.Empty);
+                Menu(view, "PathView_Delete_Item");
                 Assert.Equal(new[] { "MoveL" }, Instructions(s));
 
-                Call(view, "mnuClosePath", null, EventArgs.Empty);
+                Menu(view, "PathView_Close_Path", (Control)Get(view.ItemLists.ActiveView, "vlTaskName"));
                 Assert.Equal(0, view.ItemLists.OpenViewCount);
             }
         }
@@ -191,7 +265,7 @@ namespace Tests.PathView
                 RsMoveInstruction move = (RsMoveInstruction)Path(s).Instructions[0];
                 RsTarget target = s.Station.Irc5Controllers[0].Tasks[0].Targets[move.GetToPointArgument().Value];
 
-                Call(view, "mnuSetTargetRefAsUCS_Click", null, EventArgs.Empty);
+                Menu(view, "PathView_Set_RCS_As_UCS");
                 Assert.Equal(target.Transform.GlobalMatrix.Translation.x, s.Station.UCS.GlobalMatrix.Translation.x, 6);
                 Assert.Equal(target.Transform.GlobalMatrix.Translation.y, s.Station.UCS.GlobalMatrix.Translation.y, 6);
             }

@@ -24,8 +24,6 @@ namespace Tests.Section
     // of the sample station, behind the licence check, as PathViewTests opens one.
     public class SectionTests
     {
-        static void Menu(View view, string id) => global::Tests.PathView.PathViewTests.Menu(view, "mnuModifyMenu_Click", id);
-
         static RsTask Task(AddInSession s) => s.Station.Irc5Controllers[0].Tasks[0];
 
         static TreeNode SectionNode(AddInSession s) => s.Browser.Node(NodeBase.ENodeType.ProcessSection);
@@ -39,7 +37,7 @@ namespace Tests.Section
         // hole picked in the graphics, the section named and created after the active move.
         static void CreateSection(AddInSession s, string name)
         {
-            s.Button("Ribbon_Create_PathSection").Execute();
+            s.Press("Ribbon_Create_PathSection");
             PathFromEdge panel = (PathFromEdge)ToolControlServices.ActiveToolControl;
             Part plate = (Part)s.Station.GraphicComponents.Cast<GraphicComponent>().Single(g => g.Name == "Plate");
             GraphicPicker.Pick(plate.Bodies[0].Shells[0].Faces[0], new Vector3(1.29, -0.1, 0.205));
@@ -72,7 +70,7 @@ namespace Tests.Section
                 Assert.Equal(new[] { "Cut_2" }, s.Browser.Node(NodeBase.ENodeType.ProcessPath).Nodes.Cast<TreeNode>().Select(n => n.Text));
                 Assert.Equal(count, Path(s).Instructions.Count);
 
-                Call(view, "mnuClosePath", null, EventArgs.Empty);
+                Menu(view, "PathView_Close_Path", (Control)Get(view.ItemLists.ActiveView, "vlTaskName"));
                 s.Browser.Menu(SectionNode(s), "BROWSER_POPUPMENU_OPEN_PATH");
                 Assert.Equal(1, view.ItemLists.OpenViewCount);
 
@@ -91,7 +89,7 @@ namespace Tests.Section
         static int ItemOf(View view, RsInstruction inst) => Enumerable.Range(0, 20).First(i =>
         {
             var item = view.ItemLists.ActiveView.GetPathItemByIndex(i);
-            return item?.PathProcedure != null && item.InstructionIndex >= 0 && item.InstructionIndex < item.PathProcedure.Instructions.Count
+            return item?.PathProcedure != null && item.ItemType != (int)ProcessPac.ppUserControls.PathItem.eType.PathDivider && item.InstructionIndex >= 0 && item.InstructionIndex < item.PathProcedure.Instructions.Count
                 && item.PathProcedure.Instructions[item.InstructionIndex] == inst;
         });
 
@@ -134,8 +132,7 @@ namespace Tests.Section
                 {
                     TreeNode part = (TreeNode)Call(s.Browser, "pvCreatePart", s.Browser.GetPartCyclesNode(0, t), "", "Part_" + t, "",
                         new[] { "Path_" + t }, "", "Part_" + t + "_Mod", null, false, null);
-                    s.Browser.m_ActiveProcTree.SelectedNode = part.Nodes[0];
-                    Call(s.Browser, "mnuPathOpen_Click", null, EventArgs.Empty);
+                    s.Browser.Menu(part.Nodes[0], "BROWSER_POPUPMENU_OPEN_PATH");
                     view = (View)MainClass.PathViewToolWindow.Control;
                     AddAirMove(view, "MoveL");
                     AddAirMove(view, "MoveJ");

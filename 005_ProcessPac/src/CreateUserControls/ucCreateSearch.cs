@@ -3,8 +3,10 @@ using System.Drawing;
 using System.Windows.Forms;
 using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Stations;
+using ABB.Robotics.RobotStudio.Stations.Forms;
 using ProcessPac.ObjectLogic;
 using ProcessPac.PathViews;
+using ProcessPac.ppSupport;
 using ProcessPac.ppUserControls;
 using ProcessPac.RobotConfigurationTools;
 
@@ -13,7 +15,8 @@ namespace ProcessPac.CreateUserControls
     /// <summary>
     /// Panel that inserts a search instruction after the active item: the search sequences of the
     /// task (process definitions with a search instruction type) and their templates; the search
-    /// point is the active target, or the active tool when the item has none.
+    /// point starts at the active target, or the active tool when the item has none, and is moved
+    /// by the position input or a pick in the 3D view, as in the cut instruction panel.
     /// </summary>
     public class ucCreateSearch : CommonUCInterface
     {
@@ -21,6 +24,8 @@ namespace ProcessPac.CreateUserControls
         private readonly ComboBox m_Sequence = new ComboBox();
         private readonly Label m_lbTemplate = new Label();
         private readonly ComboBox m_Template = new ComboBox();
+        private readonly PosInput m_PosInput = new PosInput(0);
+        private LgTargetMath _Point;
         private readonly Button m_OK = new Button();
         private readonly Button m_Cancel = new Button();
 
@@ -51,8 +56,11 @@ namespace ProcessPac.CreateUserControls
             m_Template.DropDownStyle = ComboBoxStyle.DropDownList;
             m_Template.Location = new Point(8, y);
             m_Template.Width = 240;
-            y += m_Template.Height + 8;
-            Controls.AddRange(new Control[] { m_lbSequence, m_Sequence, m_lbTemplate, m_Template, m_OK, m_Cancel });
+            y += m_Template.Height + 6;
+            m_PosInput.Location = new Point(8, y);
+            m_PosInput.Width = 240;
+            y += m_PosInput.Height + 8;
+            Controls.AddRange(new Control[] { m_lbSequence, m_Sequence, m_lbTemplate, m_Template, m_PosInput, m_OK, m_Cancel });
             InterfaceHelper.DefineButton(this, m_Cancel, (int)eInterfaceButtonType.Cancel, -1);
             InterfaceHelper.DefineButton(this, m_OK, (int)eInterfaceButtonType.OK, -1);
             m_Cancel.Location = new Point(248 - m_Cancel.Width, y);
@@ -94,6 +102,31 @@ namespace ProcessPac.CreateUserControls
                 m_Sequence.SelectedIndex = 0;
             }
             m_OK.Enabled = m_Template.SelectedItem != null && View.ActivePathItem != null;
+            if (View.ActivePathItem == null)
+            {
+                return;
+            }
+            _Point = View.ActivePathItem.HasTarget
+                ? new LgTargetMath(View.ActivePathItem.LgTarget.Target)
+                : new LgTargetMath(new ABB.Robotics.Math.Matrix4(new ABB.Robotics.Math.Vector3(0, 0, 0)), lgTask.Task.ActiveTool.Frame.GlobalMatrix);
+            m_PosInput.InitControl(0, 2);
+            m_PosInput.ActivateControl(new PosInputData(ResManager.GetString("Label_Text_POSITION"), string.Empty, 16, 5, false, true),
+                AppSettings.Global.TemporaryObjectSizes.SphereRadius, _Point.TargetMatrix, true);
+            EnableGraphicPick();
+        }
+
+        public override void DeactivateControl()
+        {
+            base.DeactivateControl();
+            m_PosInput.ResetControl();
+        }
+
+        protected override void GraphicPicker_GraphicPick(object sender, GraphicPickEventArgs e)
+        {
+            if (e.PickedObject != null)
+            {
+                m_PosInput.Position = e.PickedPosition;
+            }
         }
 
         private void m_Sequence_SelectedIndexChanged(object sender, EventArgs e)
@@ -134,11 +167,9 @@ namespace ProcessPac.CreateUserControls
             task.ActivePathProcedure = item.PathProcedure;
             LgTask lgTask = new LgTask(task);
 
-            LgTargetMath point = item.HasTarget
-                ? new LgTargetMath(item.LgTarget.Target)
-                : new LgTargetMath(new ABB.Robotics.Math.Matrix4(new ABB.Robotics.Math.Vector3(0, 0, 0)), task.ActiveTool.Frame.GlobalMatrix);
+            _Point.SetTargetMatrixTranslation(m_PosInput.Position);
             RobotConfiguration config = _itemLists.ActiveView.GetConfigSetting(item.Index);
-            RsTarget target = lgTask.CreateTarget(point, config, (int)LgTarget.e_InstructionType.Search, sequence.SearchType);
+            RsTarget target = lgTask.CreateTarget(_Point, config, (int)LgTarget.e_InstructionType.Search, sequence.SearchType);
             RsMoveInstruction instruction = new RsMoveInstruction(task, sequence.DefinitionName, template.TemplateName, template.MotionType,
                 task.ActiveWorkObject.Name, target.Name, task.ActiveTool.Name);
             foreach (PpSearchInstructionArgument argument in new[] { template.SearchName, template.SchSpeed, template.NomWidth, template.InitSchL, template.SetupRadius })

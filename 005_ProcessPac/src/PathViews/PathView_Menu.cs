@@ -234,17 +234,16 @@ namespace ProcessPac.PathViews
                         AddToModifyMenu(rootItem, MenuNames.PathView_Edit_StickOut, true);
                     }
 
-                    // The Linear_To_Joint item is shown when the move is already Joint and a joint
-                    // template exists, so it depends on the current motion type and the available
-                    // template rather than on its name.
+                    // As on the toolbar, a linear move with a joint template offers Linear_To_Joint
+                    // and a joint move with a linear template offers Joint_To_Linear.
                     if (TheItem.IsApproachOrDepart)
                     {
-                        if (TheItem.MotionType == (int)MotionType.Joint && TheItem.HasJointProcTemplate)
+                        if (TheItem.MotionType == (int)MotionType.Linear && TheItem.HasJointProcTemplate)
                         {
                             AddToModifyMenu(rootItem, MenuNames.PathView_Convert_Linear_To_Joint, false);
                         }
 
-                        if (TheItem.MotionType == (int)MotionType.Linear && TheItem.HasLinearProcTemplate)
+                        if (TheItem.MotionType == (int)MotionType.Joint && TheItem.HasLinearProcTemplate)
                         {
                             AddToModifyMenu(rootItem, MenuNames.PathView_Convert_Joint_To_Linear, false);
                         }
@@ -255,12 +254,12 @@ namespace ProcessPac.PathViews
                     {
                         // Outside approach/depart moves, linear/joint conversion is also limited
                         // to items whose RelatedIndex is -1.
-                        if (TheItem.MotionType == (int)MotionType.Joint && TheItem.HasJointProcTemplate && TheItem.RelatedIndex == -1)
+                        if (TheItem.MotionType == (int)MotionType.Linear && TheItem.HasJointProcTemplate && TheItem.RelatedIndex == -1)
                         {
                             AddToModifyMenu(rootItem, MenuNames.PathView_Convert_Linear_To_Joint, false);
                         }
 
-                        if (TheItem.MotionType == (int)MotionType.Linear && TheItem.HasLinearProcTemplate && TheItem.RelatedIndex == -1)
+                        if (TheItem.MotionType == (int)MotionType.Joint && TheItem.HasLinearProcTemplate && TheItem.RelatedIndex == -1)
                         {
                             AddToModifyMenu(rootItem, MenuNames.PathView_Convert_Joint_To_Linear, false);
                         }

@@ -202,7 +202,7 @@ namespace ProcessPac.PathViews.UserControls.Edit
 
 			// Delegate 
 			InterfaceHelper.DefineButton(this, m_Cancel, (int)eInterfaceButtonType.Cancel, -1);
-			InterfaceHelper.DefineButton(this, m_Apply, (int)eInterfaceButtonType.OK, -1);
+			InterfaceHelper.DefineButton(this, m_Apply, (int)eInterfaceButtonType.Apply, -1);
 
 			SetControlVisibility();
 
