@@ -45,7 +45,7 @@ namespace Tests.Cut
             {
                 ProcessPac.PathViews.PathView view = OpenNewPath(s);
                 AddAirMove(view, "MoveL");
-                Menu(view, "mnuCreateMenu_Click", menu);
+                Menu(view, menu);
                 CommonUCInterface panel = Panel(view, panelField);
                 if (panel is ProcessPac.CreateForms.ucCreateCut2DShape) ((TextBox)Get(panel, "tbShapeDataName")).Text = "Square";
                 PickOnPlate(s, points);
@@ -68,9 +68,7 @@ namespace Tests.Cut
             using (AddInSession s = new AddInSession())
             {
                 AddAirMove(OpenNewPath(s), "MoveL");
-                CommandBarButton create = s.Button("Ribbon_Create_2DShapeData");
-                Assert.True(create.IsEnabled());
-                create.Execute();
+                s.Press("Ribbon_Create_2DShapeData");
                 ShapeDataFromEdge panel = (ShapeDataFromEdge)ToolControlServices.ActiveToolControl;
                 Face top = ((Part)s.Station.GraphicComponents["Plate"]).Bodies[0].Shells[0].Faces[0];
                 GraphicPicker.Pick(top, new Vector3(1.29, -0.1, Top));
@@ -93,7 +91,7 @@ namespace Tests.Cut
             {
                 ProcessPac.PathViews.PathView view = OpenNewPath(s);
                 AddAirMove(view, "MoveL");
-                Menu(view, "mnuCreateMenu_Click", MenuNames.PathView_Create_Cutting_Instruction);
+                Menu(view, MenuNames.PathView_Create_Cutting_Instruction);
                 CommonUCInterface panel = Panel(view, "m_ucCreateProcInst");
                 PickOnPlate(s, new[] { 1.3, -0.2 });
                 panel.m_OK_Click(null, EventArgs.Empty);
