@@ -167,7 +167,7 @@ namespace Tests.AddIn
                 foreach (var (id, type) in new[] { ("Ribbon_Create_SetupPath", NodeBase.ENodeType.SetupCycle), ("Ribbon_Create_ServicePath", NodeBase.ENodeType.ServiceCycle) })
                 {
                     s.Browser.m_ActiveProcTree.SelectedNode = path;
-                    AddInSession.AnswerNextDialog(DialogResult.OK, f => ((FormPathProperties)f).m_OK_Click(null, null));
+                    AddInSession.AnswerNextDialog(DialogResult.OK, f => PathView.PathViewTests.Press(f, "m_OK"));
                     s.Press(id);
                     Assert.Equal(type, ((NodeBase)Selected(s).Tag).NodeType);
                     Assert.NotNull(task.PathProcedures[Selected(s).Text]);

@@ -8,6 +8,7 @@ using ProcessPac.PathViews;
 using ProcessPac.ppUserControls;
 using ProcessPac.RobotConfigurationTools;
 using Tests.AddIn;
+using Tests.Browser;
 using Xunit;
 
 namespace Tests.AddInViews
@@ -35,7 +36,7 @@ namespace Tests.AddInViews
             {
                 path.Instructions.Add(new RsMoveInstruction(task, "Move", "Default", MotionType.Linear, task.ActiveWorkObject.Name, Target(lgTask, x).Name, task.ActiveTool.Name));
             }
-            session.Browser.GetType().GetMethod("mnuPathOpen_Click", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(session.Browser, new object[] { session.Browser, EventArgs.Empty });
+            session.Browser.Menu(setups.Nodes[0], "BROWSER_POPUPMENU_OPEN_PATH");
             return (ProcessPac.PathViews.PathView)session.Browser.GetType().GetField("m_PathView", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(session.Browser);
         }
 

@@ -24,10 +24,8 @@ namespace Tests.Browser
         static string Picture(AddInSession s) => Path.Combine(s.SystemDir, "HOME", "Pic1.png");
         static T Find<T>(Control c, string name) => (T)(object)c.Controls.Find(name, true).Single();
 
-        // A click on a button of a tool panel (the host's main window, which holds the panels, is
-        // not shown in tests, so PerformClick would do nothing).
-        static void Click(Button button) =>
-            typeof(Button).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(button, new object[] { EventArgs.Empty });
+        // A click on a button of a tool panel, pressed on screen: only an enabled one can be.
+        static void Click(Button button) => PathView.PathViewTests.Press(button);
 
         static void Run(Action<AddInSession> test)
         {
@@ -40,7 +38,7 @@ namespace Tests.Browser
 
         // Answers the screenshot preview with OK, which saves the picture into the controller's HOME.
         static void AnswerScreenShot() =>
-            AddInSession.AnswerNextDialog(DialogResult.OK, f => Find<Button>(f, "m_OK").PerformClick());
+            AddInSession.AnswerNextDialog(DialogResult.OK, f => Click(Find<Button>(f, "m_OK")));
 
         // As the user creates one: picture name, work object (the first is selected), Preview, Create.
         static TreeNode CreateCalibration(AddInSession s)

@@ -107,11 +107,11 @@ namespace Tests.Browser
                 // A maximum that is no number is refused: the form stays open and the rule keeps its value.
                 double max = new LgTask(0, 0).SavedCuttingTableRule.rules[0].max;
                 grid.Rows[0].Cells["Max"].Value = "abc";
-                form.m_OK_Click(null, null);
+                PathView.PathViewTests.Press(form, "m_OK");
                 Assert.True(form.Visible && form.FormVisible);
                 Assert.Equal(max, new LgTask(0, 0).SavedCuttingTableRule.rules[0].max);
                 grid.Rows[0].Cells["Max"].Value = "40";
-                form.m_OK_Click(null, null);
+                PathView.PathViewTests.Press(form, "m_OK");
                 Assert.False(form.FormVisible);
                 Assert.Equal(40, new LgTask(0, 0).SavedCuttingTableRule.rules[0].max);
                 Assert.Contains("<max>40</max>", File.ReadAllText(Path.Combine(s.SystemDir, "HOME", "RS", "LsCuttingParamTables", "TableRule.xml")));

@@ -23,7 +23,7 @@ namespace Tests.Browser
                 TreeNode part = PartAndPathTests.CreatePart(s);
                 string file = Path.Combine(s.Dir, "Part_1_Pth_1.xml");
 
-                BrowserMenu.AnswerFileDialog(file, f => ((CommonFormInterface)f).m_OK_Click(null, null));
+                BrowserMenu.AnswerFileDialog(file, f => PathView.PathViewTests.Press(f, "m_OK"));
                 b.Menu(part.Nodes[0], "PTH_MENU_EXPORT_PATH", "...");
                 Assert.Contains("Part_1_Pth_1", File.ReadAllText(file));
 
@@ -32,7 +32,7 @@ namespace Tests.Browser
                 Assert.Null(task.PathProcedures["Part_1_Pth_1"]);
 
                 // The import proposes a new path name, here the task's next free one.
-                BrowserMenu.AnswerFileDialog(file, f => ((CommonFormInterface)f).m_OK_Click(null, null));
+                BrowserMenu.AnswerFileDialog(file, f => PathView.PathViewTests.Press(f, "m_OK"));
                 b.Menu(part, "PTH_MENU_IMPORT_PATH", "...");
                 Assert.Equal(new[] { "Path_1" }, part.Nodes.Cast<TreeNode>().Select(n => n.Text));
                 Assert.Equal("mPart_1", task.PathProcedures["Path_1"].ModuleName);

@@ -19,7 +19,7 @@ namespace Tests.Browser
 
         internal static TreeNode CreatePart(AddInSession s)
         {
-            AddInSession.AnswerNextDialog(DialogResult.OK, f => ((FormPartProperties)f).m_OK_Click(null, null));
+            AddInSession.AnswerNextDialog(DialogResult.OK, f => PathView.PathViewTests.Press(f, "m_OK"));
             s.Browser.Menu(s.Browser.Node(Type.PartCycles), "BROWSER_POPUPMENU_CREATE_PART", "...");
             return s.Browser.Node(Type.PartCycle);
         }
@@ -40,7 +40,7 @@ namespace Tests.Browser
                 {
                     FormPartProperties form = (FormPartProperties)f;
                     ((TextBox)form.Ctrl.Controls.Find("m_PartName", true).Single()).Text = "PartA";
-                    form.m_OK_Click(null, null);
+                    PathView.PathViewTests.Press(form, "m_OK");
                 });
                 b.Menu(part, "BROWSER_POPUPMENU_PROPERTIES", "...");
                 Assert.Equal("PartA", part.Text);

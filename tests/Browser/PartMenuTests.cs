@@ -31,7 +31,7 @@ namespace Tests.Browser
                 TreeNode part = PartAndPathTests.CreatePart(s);
                 string file = Path.Combine(s.Dir, "Part_1.xml");
 
-                BrowserMenu.AnswerFileDialog(file, f => ((CommonFormInterface)f).m_OK_Click(null, null));
+                BrowserMenu.AnswerFileDialog(file, f => PathView.PathViewTests.Press(f, "m_OK"));
                 b.Menu(part, "PTH_MENU_EXPORT_PART", "...");
                 Assert.Contains("Part_1_Pth_1", File.ReadAllText(file));
 
@@ -39,14 +39,14 @@ namespace Tests.Browser
                 b.Menu(part, "BROWSER_POPUPMENU_DELETE");
                 Assert.Empty(Task(s).PathProcedures);
 
-                BrowserMenu.AnswerFileDialog(file, f => ((CommonFormInterface)f).m_OK_Click(null, null));
+                BrowserMenu.AnswerFileDialog(file, f => PathView.PathViewTests.Press(f, "m_OK"));
                 b.Menu(b.Node(Type.PartCycles), "PTH_MENU_IMPORT_PART", "...");
                 part = b.Node(Type.PartCycle);
                 Assert.Single(part.Nodes);
                 Assert.Contains(part.Text, Task(s).PathProcedures.Cast<RsPathProcedure>().Select(p => p.Name));
 
                 // Imported on a part, the new part is put behind that part.
-                BrowserMenu.AnswerFileDialog(file, f => ((CommonFormInterface)f).m_OK_Click(null, null));
+                BrowserMenu.AnswerFileDialog(file, f => PathView.PathViewTests.Press(f, "m_OK"));
                 b.Menu(part, "PTH_MENU_IMPORT_PART", "...");
                 TreeNode[] parts = b.Node(Type.PartCycles).Nodes.Cast<TreeNode>().ToArray();
                 Assert.Equal(2, parts.Length);
@@ -93,7 +93,7 @@ namespace Tests.Browser
                 Assert.False(((NodePath)part.Nodes[0].Tag).PathIsOpen);
 
                 // A part created from a part proposes the next name after the last part.
-                AddInSession.AnswerNextDialog(DialogResult.OK, f => ((FormPartProperties)f).m_OK_Click(null, null));
+                AddInSession.AnswerNextDialog(DialogResult.OK, f => PathView.PathViewTests.Press(f, "m_OK"));
                 b.Menu(part, "BROWSER_POPUPMENU_CREATE_PART", "...");
                 Assert.Equal(new[] { "Part_1", "Part_2" }, b.Node(Type.PartCycles).Nodes.Cast<TreeNode>().Select(n => n.Text));
                 Assert.NotNull(Task(s).PathProcedures["Part_2"]);
@@ -131,11 +131,11 @@ namespace Tests.Browser
                 Assert.False(((NodePath)setup.Tag).PathIsOpen);
 
                 string file = Path.Combine(s.Dir, "setup.xml");
-                BrowserMenu.AnswerFileDialog(file, f => ((CommonFormInterface)f).m_OK_Click(null, null));
+                BrowserMenu.AnswerFileDialog(file, f => PathView.PathViewTests.Press(f, "m_OK"));
                 b.Menu(setup, "PTH_MENU_EXPORT_PATH", "...");
                 Assert.Contains(setup.Text, File.ReadAllText(file));
 
-                BrowserMenu.AnswerFileDialog(file, f => ((CommonFormInterface)f).m_OK_Click(null, null));
+                BrowserMenu.AnswerFileDialog(file, f => PathView.PathViewTests.Press(f, "m_OK"));
                 b.Menu(setup, "PTH_MENU_IMPORT_PATH", "...");
                 TreeNode[] paths = b.Node(Type.SetupCycles).Nodes.Cast<TreeNode>().ToArray();
                 Assert.Equal(2, paths.Length);

@@ -18,7 +18,7 @@ namespace Tests.Browser
     {
         internal static TreeNode CreatePath(AddInSession s, Type branch, string key)
         {
-            AddInSession.AnswerNextDialog(DialogResult.OK, f => ((FormPathProperties)f).m_OK_Click(null, null));
+            AddInSession.AnswerNextDialog(DialogResult.OK, f => PathView.PathViewTests.Press(f, "m_OK"));
             s.Browser.Menu(s.Browser.Node(branch), key, "...");
             return s.Browser.Node(branch).Nodes[0];
         }
@@ -27,9 +27,9 @@ namespace Tests.Browser
         static void ExportAndImport(AddInSession s, TreeNode path, TreeNode on)
         {
             string file = Path.Combine(s.Dir, "path.xml");
-            BrowserMenu.AnswerFileDialog(file, f => ((CommonFormInterface)f).m_OK_Click(null, null));
+            BrowserMenu.AnswerFileDialog(file, f => PathView.PathViewTests.Press(f, "m_OK"));
             s.Browser.Menu(path, "PTH_MENU_EXPORT_PATH", "...");
-            BrowserMenu.AnswerFileDialog(file, f => ((CommonFormInterface)f).m_OK_Click(null, null));
+            BrowserMenu.AnswerFileDialog(file, f => PathView.PathViewTests.Press(f, "m_OK"));
             s.Browser.Menu(on, "PTH_MENU_IMPORT_PATH", "...");
         }
 
@@ -90,7 +90,7 @@ namespace Tests.Browser
                     TextBox name = (TextBox)form.Ctrl.Controls.Find("m_PathName", true).Single();
                     shown = name.Text;
                     name.Text = "SetupA";
-                    form.m_OK_Click(null, null);
+                    PathView.PathViewTests.Press(form, "m_OK");
                 });
                 b.Menu(setup, "BROWSER_POPUPMENU_PROPERTIES", "...");
                 Assert.Equal(before, shown);

@@ -69,7 +69,7 @@ namespace Tests.Browser
                 FormToolProperties form = b.Field<FormToolProperties>("m_ToolProperties");
                 Assert.True(form.Visible);
                 Assert.Equal(string.Empty, ObjAttributes.ReadString(tool, "ppToolProperties"));
-                form.m_OK_Click(null, null);
+                PathView.PathViewTests.Press(form, "m_OK");
                 Assert.False(form.FormVisible);
                 Assert.Contains("NominalStickOut", ObjAttributes.ReadString(tool, "ppToolProperties"));
             }

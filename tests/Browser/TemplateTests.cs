@@ -30,7 +30,7 @@ namespace Tests.Browser
                 Assert.Equal("MoveJ", instruction.SelectedItem.ToString());
 
                 instruction.SelectedIndex = 1;
-                form.m_OK_Click(null, null);
+                PathView.PathViewTests.Press(form, "m_OK");
                 Assert.Equal(MotionType.Linear, air.ActiveMotionType);
             }
         }

@@ -65,10 +65,17 @@ namespace Tests.CreateInst
                 AddInSession.AnswerNextDialog(DialogResult.OK, f =>
                 {
                     proposed = new[] { "m_DataName", "m_Expression" }.Select(n => f.Controls.Find(n, true)[0].Text).ToArray();
-                    ((Button)f.Controls.Find("m_OK", true)[0]).PerformClick();
+                    Press(f, "m_OK");
                 });
-                time.SelectedItem = ResManager.GetString("CREATE_NEW_GEN_DATA");
-                panel.m_OK_Click(null, EventArgs.Empty);
+                // The user picks new data in the time box. Windows gives the focus back to the box
+                // as the dialog closes, before the box shows the new data; Mono does so later.
+                time.SelectedIndexChanged += (o, e) => time.Focus();
+                OnScreen(panel, () =>
+                {
+                    Assert.True(time.Focus());
+                    time.SelectedItem = ResManager.GetString("CREATE_NEW_GEN_DATA");
+                });
+                Press(panel, "m_OK");
 
                 Assert.Matches("^num_[0-9]+$", proposed[0]);
                 Assert.Equal("0", proposed[1]);
@@ -109,7 +116,7 @@ namespace Tests.CreateInst
                 string setup = SetupAndServicePathTests.CreatePath(s, NodeType.SetupCycles, "BROWSER_POPUPMENU_CREATE_SETUP_PATH").Text;
                 CommonUCInterface panel = Open(view, MenuNames.PathView_Create_Procedure_Call, "m_ucCreateProcCall");
                 Assert.Equal(setup, ((ComboBox)Get(panel, "m_Instruction")).SelectedItem);
-                panel.m_OK_Click(null, EventArgs.Empty);
+                Press(panel, "m_OK");
 
                 Assert.Equal(setup, Assert.IsType<RsActionInstruction>(Second(s)).Name);
             }

@@ -49,7 +49,7 @@ namespace Tests.Cut
                 CommonUCInterface panel = Panel(view, panelField);
                 if (panel is ProcessPac.CreateForms.ucCreateCut2DShape) ((TextBox)Get(panel, "tbShapeDataName")).Text = "Square";
                 PickOnPlate(s, points);
-                panel.m_OK_Click(null, EventArgs.Empty);
+                Press(panel, "btnOK");
 
                 Assert.Equal(new[] { "MoveL", instruction }, Instructions(s));
                 RsInstruction cut = Path(s).Instructions[1];
@@ -76,7 +76,7 @@ namespace Tests.Cut
                 Assert.Equal(2, panel.EdgeCount);
                 string file = System.IO.Path.Combine(s.Dir, "Holes.mod");
                 Tests.Browser.BrowserMenu.AnswerFileDialog(file);
-                Call(panel, "m_btnCreate_Click", null, EventArgs.Empty);
+                Press(panel, "m_btnCreate");
 
                 Vector3[] points = Regex.Matches(File.ReadAllText(file), @"\[\[(-?[0-9.]+),(-?[0-9.]+),0\],")
                     .Cast<Match>().Select(m => new Vector3(double.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture), double.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture), 0)).ToArray();
@@ -94,7 +94,7 @@ namespace Tests.Cut
                 Menu(view, MenuNames.PathView_Create_Cutting_Instruction);
                 CommonUCInterface panel = Panel(view, "m_ucCreateProcInst");
                 PickOnPlate(s, new[] { 1.3, -0.2 });
-                panel.m_OK_Click(null, EventArgs.Empty);
+                Press(panel, "m_OK");
 
                 Assert.Equal(new[] { "MoveL", "MoveL" }, Instructions(s));
                 RsTarget target = s.Station.Irc5Controllers[0].Tasks[0].Targets[Argument(Path(s).Instructions[1], "ToPoint")];

@@ -68,7 +68,7 @@ namespace Tests.EditPanels
                 {
                     Assert.True(speed.Focus());
                     speed.SelectedIndex = speed.Items.Cast<object>().ToList().FindIndex(i => i.ToString() == "v500");
-                    panel.m_Apply_Click(null, EventArgs.Empty);
+                    Press(panel, "m_Apply");
                 });
 
                 Assert.Empty(Errors(log));
@@ -88,7 +88,7 @@ namespace Tests.EditPanels
                 CommonUCInterface panel = Open(view, MenuNames.PathView_Edit_Target, "m_ucEditTarget");
                 Type(((PosInput)Get(panel, "m_TargetPosition")).NumTextBoxArray[2], 50);
                 ((SliderEx[])Get(panel, "m_Sliders"))[2].Value = 30;
-                panel.m_Apply_Click(null, EventArgs.Empty);
+                Press(panel, "m_Apply");
 
                 Assert.Empty(Errors(log));
                 Matrix4 after = Target(s, 0).Transform.GlobalMatrix;
@@ -104,7 +104,7 @@ namespace Tests.EditPanels
             {
                 View view = OpenNewPath(s);
                 Tool(view, "PathView_Create_AbsJoint_Instruction");
-                ((CommonUCInterface)Get(view, "m_ucCreateAbsInst")).m_OK_Click(null, EventArgs.Empty);
+                Press(Panel(view, "m_ucCreateAbsInst"), "m_OK");
                 int log = Logger.Messages.Count;
                 CommonUCInterface panel = Open(view, MenuNames.PathView_Edit_JointTarget, "m_ucEditAxesValues");
                 // The user types 30 on the first axis slider, which opens its edit box, and presses Enter.
@@ -117,7 +117,7 @@ namespace Tests.EditPanels
                     Message enter = Message.Create(box.Handle, 0x100, (IntPtr)Keys.Enter, IntPtr.Zero);
                     Assert.True(box.PreProcessMessage(ref enter));
                     Application.DoEvents();
-                    panel.m_Apply_Click(null, EventArgs.Empty);
+                    Press(panel, "m_Apply");
                 });
 
                 Assert.Empty(Errors(log));
@@ -145,7 +145,7 @@ namespace Tests.EditPanels
                 CommonUCInterface pos = Open(view, MenuNames.PathView_Edit_RCS_Pos, "m_ucModifyRcsPos");
                 ((CheckBox)Get(pos, "m_LinkToTarget")).Checked = true;
                 Type(Boxes(pos, "m_RcsPosition")[0], 1100);
-                pos.m_OK_Click(null, EventArgs.Empty);
+                Press(pos, "m_OK");
                 Assert.Empty(Errors(log));
                 Assert.Equal(1.1, Target(s, 1).ReferenceFrame.GlobalMatrix.Translation.x, 6);
                 Assert.Equal(1.1, Position(s, 1).x, 6);
@@ -156,7 +156,7 @@ namespace Tests.EditPanels
                 ((CheckBox)Get(rot, "m_ModRelative")).Checked = true;
                 ((CheckBox)Get(rot, "m_LinkToTarget")).Checked = true;
                 Type(Boxes(rot, "m_Rotation")[2], 45);
-                rot.m_OK_Click(null, EventArgs.Empty);
+                Press(rot, "m_OK");
                 Assert.Empty(Errors(log));
                 Assert.Equal(45, Turn(reference, Target(s, 1).ReferenceFrame.GlobalMatrix), 3);
                 Assert.Equal(45, Turn(target, Target(s, 1).Transform.GlobalMatrix), 3);
@@ -175,14 +175,14 @@ namespace Tests.EditPanels
                 int log = Logger.Messages.Count;
                 CommonUCInterface pos = Open(view, MenuNames.PathView_Edit_target_Pos, "m_ucModifyTargetPos");
                 Type(Boxes(pos, "m_RcsPosition")[1], 200);
-                pos.m_OK_Click(null, EventArgs.Empty);
+                Press(pos, "m_OK");
                 Assert.Empty(Errors(log));
                 Assert.Equal(0.2, Position(s, 0).y, 4);
 
                 Vector3 before = Position(s, 0);
                 CommonUCInterface offset = Open(view, MenuNames.PathView_Edit_Offset, "m_ucModifyOffset");
                 Type(Boxes(offset, "m_Offset")[2], 10);
-                offset.m_OK_Click(null, EventArgs.Empty);
+                Press(offset, "m_OK");
                 Assert.Empty(Errors(log));
                 Assert.Equal(0.01, Position(s, 0).Distance(before), 6);
             }
@@ -204,7 +204,7 @@ namespace Tests.EditPanels
                 string before = Target(s, 1).RobTarget.ConfigurationData.ToString();
                 Assert.True(solutions.Items.Count > 1, "solutions: " + solutions.Items.Count);
                 solutions.SelectedIndex = 1;
-                panel.m_Apply_Click(null, EventArgs.Empty);
+                Press(panel, "m_Apply");
                 Assert.Empty(Errors(log));
                 Assert.NotEqual(before, Target(s, 1).RobTarget.ConfigurationData.ToString());
 
@@ -230,11 +230,7 @@ namespace Tests.EditPanels
             {
                 View view = OpenNewPath(s);
                 AddAirMove(view, "MoveL");
-                s.Press("Ribbon_Create_PathSection");
-                PathFromEdge edge = (PathFromEdge)ToolControlServices.ActiveToolControl;
-                Part plate = (Part)s.Station.GraphicComponents.Cast<GraphicComponent>().Single(g => g.Name == "Plate");
-                GraphicPicker.Pick(plate.Bodies[0].Shells[0].Faces[0], new Vector3(1.29, -0.1, 0.205));
-                Call(edge, "m_btnCreateInst_Click", null, EventArgs.Empty);
+                Section.SectionTests.CreateSection(s, "Cut_1");
                 ItemListView list = view.ItemLists.ActiveView;
                 int index = Enumerable.Range(0, list.pnItemList.Controls.Count).First(i => list.GetPathItemByIndex(i).IsProcessSection);
                 Click(view, index, PathItemEventData.eAction.Click);
@@ -245,7 +241,7 @@ namespace Tests.EditPanels
                 CommonUCInterface panel = Open(view, MenuNames.PathView_Edit_StickOut, "m_ucModifyStickOut");
                 NumericTextBoxArray stickOut = Boxes(panel, "m_OffsetStickOut");
                 Type(stickOut[0], stickOut[0].Value + 3);
-                panel.m_OK_Click(null, EventArgs.Empty);
+                Press(panel, "m_OK");
 
                 Assert.Empty(Errors(log));
                 Vector3 moved = target.Transform.GlobalMatrix.Translation.Subtract(before.Translation);
@@ -274,7 +270,7 @@ namespace Tests.EditPanels
                 int log = Logger.Messages.Count;
                 CommonUCInterface panel = Open(view, MenuNames.PathView_Edit_ExternalAxes, "m_ucModifyExtAxes");
                 Type(((NumericTextBox[])Get(panel, "m_ExtAxesValues"))[0], 1500);
-                panel.m_OK_Click(null, EventArgs.Empty);
+                Press(panel, "m_OK");
 
                 Assert.Empty(Errors(log));
                 Assert.Equal(1.5, Target(s, 0).RobTarget.GetExternalAxes(true).Eax_a, 6);
@@ -294,13 +290,13 @@ namespace Tests.EditPanels
                 CommonUCInterface hole = Panel(view, "m_ucCreateCutHole");
                 foreach (double[] xy in new[] { new[] { 1.29, -0.1 }, new[] { 1.25, -0.06 }, new[] { 1.21, -0.1 } })
                     GraphicPicker.Pick(s.Station.GraphicComponents["Plate"], new Vector3(xy[0], xy[1], 0.205));
-                hole.m_OK_Click(null, EventArgs.Empty);
+                Press(hole, "btnOK");
                 RsInstructionArgument refVectX = Move(s, 1).InstructionArguments["RefVectX"];
                 int log = Logger.Messages.Count;
 
                 CommonUCInterface panel = Open(view, MenuNames.PathView_Edit_RefVect, "m_ucEditRefVector");
                 GraphicPicker.Pick(s.Station.GraphicComponents["Plate"], Position(s, 1).Add(new Vector3(0, 0.1, 0)));
-                panel.m_Apply_Click(null, EventArgs.Empty);
+                Press(panel, "m_Apply");
 
                 Assert.Empty(Errors(log));
                 Assert.Equal(1, new Vector3(Target(s, 1).ReferenceFrame.GlobalMatrix.x).Dot(new Vector3(0, 1, 0)), 6);

@@ -22,7 +22,7 @@ namespace Tests.PathView
             {
                 View view = OpenNewPath(s);
                 Tool(view, "PathView_Create_AbsJoint_Instruction");
-                Panel(view, "m_ucCreateAbsInst").m_OK_Click(null, EventArgs.Empty);
+                Press(Panel(view, "m_ucCreateAbsInst"), "m_OK");
                 AddAirMove(view, "MoveL");
 
                 Assert.Equal(new[] { "MoveAbsJ", "MoveL" }, Instructions(s));
@@ -38,7 +38,7 @@ namespace Tests.PathView
                 View view = OpenPathWithMoves(s, "MoveL", 3);
                 SelectRange(view, 1, 3);
                 Menu(view, MenuNames.PathView_Convert_Air_To_Weld);
-                Panel(view, "m_ucConvertToProcess").m_OK_Click(null, EventArgs.Empty);
+                Press(Panel(view, "m_ucConvertToProcess"), "mOk");
 
                 view.ItemLists.ActiveView.ActiveIndex = 1;
                 Menu(view, MenuNames.PathView_Create_Approach_Instruction);

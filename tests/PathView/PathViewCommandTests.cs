@@ -66,7 +66,7 @@ namespace Tests.PathView
                 Assert.True(panel.UserControlVisibleFlag);
                 ((RadioButton)Get(panel, "radCopyOrient")).Checked = true;
                 ((ProcessPac.UI.SliderEx)Get(panel, "sliderExFirstZ")).Value += 30;
-                panel.m_Apply_Click(null, EventArgs.Empty);
+                Press(panel, "m_Apply");
 
                 Matrix4 first = Target(s, 0).Transform.GlobalMatrix;
                 foreach (int i in new[] { 1, 2 })
@@ -88,7 +88,7 @@ namespace Tests.PathView
                 View view = OpenPathWithMoves(s, "MoveL", 6);
                 SelectRange(view, 1, 6);
                 Menu(view, MenuNames.PathView_Convert_Air_To_Weld);
-                Panel(view, "m_ucConvertToProcess").m_OK_Click(null, EventArgs.Empty);
+                Press(Panel(view, "m_ucConvertToProcess"), "mOk");
                 view.ItemLists.ActiveView.ActiveIndex = 3;
                 CtrlClick(view, 4);
                 Menu(view, MenuNames.PathView_Convert_Linear_To_Circular);
@@ -109,7 +109,7 @@ namespace Tests.PathView
                 View view = OpenPathWithMoves(s, "MoveL", 3);
                 SelectRange(view, 1, 3);
                 Menu(view, MenuNames.PathView_Convert_Air_To_Weld);
-                Panel(view, "m_ucConvertToProcess").m_OK_Click(null, EventArgs.Empty);
+                Press(Panel(view, "m_ucConvertToProcess"), "mOk");
                 Assert.Equal(new[] { "ProcessAsMove_2", "ProcessAsMove_3", "ProcessAsMove_4" },
                     Path(s).Instructions.Cast<RsMoveInstruction>().Select(i => i.ProcessDefinitionName));
                 Assert.True(view.ItemLists.ActiveView.GetPathItemByIndex(2).IsProcessSection);
@@ -178,14 +178,14 @@ namespace Tests.PathView
                 View view = OpenPathWithMoves(s, "MoveL", 2);
                 SelectRange(view, 1, 2);
                 string file = System.IO.Path.Combine(s.Dir, "section.xml");
-                BrowserMenu.AnswerFileDialog(file, f => ((CommonFormInterface)f).m_OK_Click(null, null));
+                BrowserMenu.AnswerFileDialog(file, f => Press(f, "m_OK"));
                 Menu(view, "PathView_Export_PathSection");
                 Assert.True(System.IO.File.Exists(file));
 
                 view.ItemLists.ActiveView.ActiveIndex = 2;
                 BrowserMenu.AnswerFileDialog(file);
                 Menu(view, MenuNames.PathView_Import_PathSection);
-                Panel(view, "m_ucImportPathSection").m_OK_Click(null, EventArgs.Empty);
+                Press(Panel(view, "m_ucImportPathSection"), "m_OK");
 
                 Assert.Equal(4, Path(s).Instructions.Count);
                 for (int i = 0; i < 2; i++)

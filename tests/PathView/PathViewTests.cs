@@ -86,13 +86,22 @@ namespace Tests.PathView
             finally { UIEnvironment.MainWindow.Hide(); }
         }
 
-        // A panel's button pressed on screen: only an enabled one can be.
-        internal static void Press(Control panel, string button) => OnScreen(panel, () =>
+        // A button pressed on screen: only an enabled one can be. A button of a shown window (a
+        // dialog, a pendant view) is pressed there; one of a host panel with the host's window shown.
+        internal static void Press(Button b, string name = null)
         {
-            Button b = (Button)Get(panel, button);
-            Assert.True(b.Enabled, button + " is enabled");
-            b.PerformClick();
-        });
+            Action press = () =>
+            {
+                Assert.True(b.Enabled, (name ?? b.Text) + " is enabled");
+                Assert.True(b.CanSelect, (name ?? b.Text) + " is on screen");
+                b.PerformClick();
+            };
+            if (b.FindForm()?.Visible == true) press();
+            else OnScreen(b, press);
+        }
+
+        // The panel's or form's button of that field pressed.
+        internal static void Press(Control panel, string button) => Press((Button)Get(panel, button), button);
 
         internal static CommonUCInterface Panel(View view, string field) => (CommonUCInterface)Get(view, field);
 
@@ -113,7 +122,7 @@ namespace Tests.PathView
             CommonUCInterface panel = Panel(view, "m_ucCreateAirInst");
             ComboBox process = (ComboBox)Get(panel, "m_ActiveProcess");
             process.SelectedIndex = process.Items.Cast<object>().ToList().FindIndex(i => i.ToString() == instruction);
-            panel.m_OK_Click(null, EventArgs.Empty);
+            Press(panel, "m_OK");
         }
 
         internal static RsPathProcedure Path(AddInSession s) => s.Station.Irc5Controllers[0].Tasks[0].PathProcedures["Part_1_Pth_1"];
@@ -141,7 +150,7 @@ namespace Tests.PathView
                 AddAirMove(view, "MoveL");
                 AddAirMove(view, "MoveJ");
                 Tool(view, "PathView_Create_AbsJoint_Instruction");
-                Panel(view, "m_ucCreateAbsInst").m_OK_Click(null, EventArgs.Empty);
+                Press(Panel(view, "m_ucCreateAbsInst"), "m_OK");
 
                 Assert.Equal(new[] { "MoveL", "MoveJ", "MoveAbsJ" }, Instructions(s));
                 RsMoveInstruction first = (RsMoveInstruction)Path(s).Instructions[0];
@@ -249,14 +258,16 @@ namespace Tests.PathView
                 View view = OpenNewPath(s);
                 AddAirMove(view, "MoveL");
                 Tool(view, "PathView_Create_AbsJoint_Instruction");
-                Panel(view, "m_ucCreateAbsInst").m_OK_Click(null, EventArgs.Empty);
+                Press(Panel(view, "m_ucCreateAbsInst"), "m_OK");
                 SetupAndServicePathTests.CreatePath(s, NodeBase.ENodeType.SetupCycles, "BROWSER_POPUPMENU_CREATE_SETUP_PATH");
                 Tool(view, MenuNames.PathView_Create_Procedure_Call);
-                Panel(view, "m_ucCreateProcCall").m_OK_Click(null, EventArgs.Empty);
+                Press(Panel(view, "m_ucCreateProcCall"), "m_OK");
                 Tool(view, MenuNames.PathView_Create_Action_Instruction);
                 ComboBox action = (ComboBox)Get(Panel(view, "m_ucCreateActionInst"), "m_Instruction");
                 action.SelectedItem = action.Items.Cast<object>().Single(i => i.ToString() == "WaitTime");
-                Panel(view, "m_ucCreateActionInst").m_OK_Click(null, EventArgs.Empty);
+                ComboBox time = (ComboBox)((Panel)Get(Panel(view, "m_ucCreateActionInst"), "m_InstArgs")).Controls[1];
+                OnScreen(time, () => { Assert.True(time.Focus()); time.SelectedItem = "nHexId"; });
+                Press(Panel(view, "m_ucCreateActionInst"), "m_OK");
                 AddAirMove(view, "MoveL");
                 Assert.Equal(new[] { "MoveL", "MoveAbsJ", "Path_1", "WaitTime", "MoveL" }, Instructions(s));
 

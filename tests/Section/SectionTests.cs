@@ -35,14 +35,21 @@ namespace Tests.Section
 
         // A process section as the ribbon's Create Path Section makes it: an edge of the plate's
         // hole picked in the graphics, the section named and created after the active move.
-        static void CreateSection(AddInSession s, string name, double x = 1.29)
+        internal static void CreateSection(AddInSession s, string name, double x = 1.29)
         {
             s.Press("Ribbon_Create_PathSection");
             PathFromEdge panel = (PathFromEdge)ToolControlServices.ActiveToolControl;
             Part plate = (Part)s.Station.GraphicComponents.Cast<GraphicComponent>().Single(g => g.Name == "Plate");
             GraphicPicker.Pick(plate.Bodies[0].Shells[0].Faces[0], new Vector3(x, -0.1, 0.205));
+            Create(panel, name);
+        }
+
+        // On the panel's last tab the section is named and created.
+        static void Create(PathFromEdge panel, string name)
+        {
+            ((TabControl)Get(panel, "m_tabControl")).SelectedIndex = 2;
             ((TextBox)Get(panel, "m_txtCutName")).Text = name;
-            Call(panel, "m_btnCreateInst_Click", null, EventArgs.Empty);
+            Press(panel, "m_btnCreateInst");
         }
 
         // The process section node's menu (S3): optimize setting, edit, open and delete.
@@ -64,9 +71,8 @@ namespace Tests.Section
 
                 s.Browser.Menu(SectionNode(s), "BROWSER_POPUPMENU_EDIT");
                 PathFromEdge panel = (PathFromEdge)ToolControlServices.ActiveToolControl;
-                ((TextBox)Get(panel, "m_txtCutName")).Text = "Cut_2";
                 AddInSession.AnswerNextDialog(DialogResult.Yes);
-                Call(panel, "m_btnCreateInst_Click", null, EventArgs.Empty);
+                Create(panel, "Cut_2");
                 Assert.Equal(new[] { "Cut_2" }, s.Browser.Node(NodeBase.ENodeType.ProcessPath).Nodes.Cast<TreeNode>().Select(n => n.Text));
                 Assert.Equal(count, Path(s).Instructions.Count);
 
@@ -119,7 +125,7 @@ namespace Tests.Section
                 View view = (View)MainClass.PathViewToolWindow.Control;
                 AddAirMove(view, "MoveL");
                 Tool(view, "PathView_Create_AbsJoint_Instruction");
-                Panel(view, "m_ucCreateAbsInst").m_OK_Click(null, EventArgs.Empty);
+                Press(Panel(view, "m_ucCreateAbsInst"), "m_OK");
                 AddAirMove(view, "MoveL");
                 s.Browser.Menu(part.Nodes[1], "BROWSER_POPUPMENU_CLOSE_PATH");
                 s.Browser.Menu(part.Nodes[0], "BROWSER_POPUPMENU_OPEN_PATH");
@@ -195,7 +201,7 @@ namespace Tests.Section
                     RsInstructionCollection insts = tasks[t].PathProcedures["Path_" + t].Instructions;
                     view.ItemLists.ActiveView.SetRangeSelection(ItemOf(view, insts[0]), ItemOf(view, insts[1]));
                     Menu(view, MenuNames.PathView_Create_MultiMove);
-                    ((CommonUCInterface)Get(view, "m_ucCreateMultiMoveSection")).m_OK_Click(null, EventArgs.Empty);
+                    Press(Panel(view, "m_ucCreateMultiMoveSection"), "m_OK");
                     Assert.Equal(new[] { "SyncMoveOn", "MoveL", "MoveJ", "SyncMoveOff" }, insts.Cast<RsInstruction>().Select(i => i.Name));
                     Assert.Equal(new[] { 10f, 20f }, Moves(insts).Select(m => m.IdentNo));
                 }

@@ -61,9 +61,10 @@ namespace Tests.SelbeVia
             return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
         }
 
-        private static void Click(object o, string handler)
+        /// <summary>Presses the view's button or command bar item of that field (an enabled one, on screen).</summary>
+        private static void Click(object o, string button)
         {
-            o.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, new object[] { o, EventArgs.Empty });
+            PathView.PathViewTests.Press((Control)o, button);
             Application.DoEvents();
         }
 
@@ -122,7 +123,7 @@ namespace Tests.SelbeVia
         /// <summary>Opens Shape tuning and waits until the setting module has been parsed.</summary>
         private TpsView_SelbeVia.View_ShapeTunning Tuning(string mode = "ManualReduced")
         {
-            Click(Open(mode), "btn_FricTune_Click");
+            Click(Open(mode), "btn_FricTune");
             var tuning = Field<TpsView_SelbeVia.View_ShapeTunning>(_view, "view_FricTune");
             Wait(() => Field<TpsListView>(tuning, "lv_Instrutions").Items.Count == 3);
             return tuning;
@@ -147,7 +148,7 @@ namespace Tests.SelbeVia
         {
             Open();
             new Controller().Configuration.Write(dll, "PROC", "CUTTING_UI", "Cutting_UI_1", "EQUIPMENT_DLL");
-            Click(_view, "button_Setup_Click");
+            Click(_view, "btn_Setup");
             Control launched = Field<Control>(_view, "_cookieD");
             Assert.Equal(screen, launched.Controls[0].GetType().FullName);
             Assert.Equal(string.Empty, Boxes());
@@ -164,7 +165,7 @@ namespace Tests.SelbeVia
             Assert.Equal("Rectangle, X: 40, Y: 20", Field<TpsLabel>(tuning, "tpsLabel_Size").Text);
             Assert.Equal("Power:2000", Field<TpsLabel>(tuning, "tpsLabel_cdInfo1").Text);
             Assert.Equal("GlobalFricData_2", Field<TpsLabel>(tuning, "tpsLabel_fdN").Text);
-            Click(tuning, "button_pgmedit_Click");
+            Click(tuning, "button_pgmedit");
             Control editor = Field<Control>(tuning, "_cookie");
             Assert.Equal("CutProgram", editor.Text);
             Assert.StartsWith("    LsCutRectL 2,", editor.Controls.OfType<TextBox>().Single().SelectedText);
@@ -174,14 +175,14 @@ namespace Tests.SelbeVia
         public void P5_TuneSettingsChangeTheModuleResetPathMemoryAndClearLogs()
         {
             var tuning = Tuning();
-            Click(tuning, "menuItem_setup_Click");
+            Click(tuning, "menuItem_setting");
             var settings = Field<TpsView_SelbeVia.View_TuneSetting>(tuning, "form_Configuration");
-            Click(settings, "menuItem_Reset_Click");
+            Click(settings, "menuItem_Reset");
             Assert.Equal("TRUE", Data("CwInterfaceData", "bCwLocalResetShapePth").Value.ToString());
-            Click(settings, "menuItem_LogClear_Click");
+            Click(settings, "menuItem_Log");
             Assert.False(File.Exists(Path.Combine(_dir, "HOME", "CuttingHMI.log")));
             Field<ComboBox>(settings, "cb_Module").Text = "MainModule";
-            Click(settings, "menuItem_OK_Click");
+            Click(settings, "menuItem_OK");
             Assert.Equal("MainModule", Config("EDITTING_MODULE"));
             Wait(() => Field<TpsListView>(tuning, "lv_Instrutions").Items.Count == 0);
         }
@@ -190,14 +191,14 @@ namespace Tests.SelbeVia
         public void P5_AdvancedShowsAndWritesFrictionStatusAndLimits()
         {
             var tuning = Tuning();
-            Click(tuning, "menuItem_Advanced_Click");
+            Click(tuning, "menuItem_Advanced");
             var advanced = Field<TpsView_SelbeVia.TpsForm_Advanced>(tuning, "form_advancedSetting");
             TpsListView status = Field<TpsListView>(advanced, "listView_fricdataStatus");
             Assert.Equal(new[] { true, false, true, false, false }, status.Items.Cast<ListViewItem>().Select(i => i.Checked));
             Assert.Equal("[110,100,100,100,100,100]", Field<TpsListView>(advanced, "listView_FricDataList").Items[1].SubItems[1].Text);
             status.Items[1].Checked = true;
             Field<ABB.Robotics.Tps.Windows.Forms.NumEditor>(advanced, "textBox_maxNum").Value = 250;
-            Click(advanced, "menuItem_OK_Click");
+            Click(advanced, "menuItem_OK");
             Assert.Equal("[TRUE,TRUE,TRUE,FALSE,FALSE]", Data("CW_Base2", "GlobalFricDataStatus").Value.ToString());
             Assert.Equal("250", Data("LsDefaultData", "nTuneFricLevelMax").Value.ToString());
         }
@@ -206,11 +207,11 @@ namespace Tests.SelbeVia
         public void P5_FrameWritesTheReferenceVectorFromP1ToTheRobotPosition()
         {
             var tuning = Tuning();
-            Click(tuning, "button_frame_Click");
+            Click(tuning, "button_frame");
             var frame = Field<Control>(tuning, "form_Frame");
             Field<TpsListView>(frame, "listView_Points").SelectedIndex = 1;
-            Click(frame, "menuItem_ModifyPos_Click");
-            Click(frame, "menuItem_OK_Click");
+            Click(frame, "menuItem_ModifyPos");
+            Click(frame, "menuItem_OK");
             // P1 is pCircle1 [500,100,300]; the robot stands at [600,0,800].
             Assert.Equal("[0.1925,-0.1925,0.9623]", Data("CutProgram", "pRefX1").Value.ToString());
             Assert.Equal(string.Empty, Boxes());
@@ -219,42 +220,42 @@ namespace Tests.SelbeVia
         [Fact]
         public void P5_ProcessBlockApplyWritesCwState()
         {
-            Click(Open(), "btn_BlockState_Click");
+            Click(Open(), "btn_BlockState");
             var block = Field<TpsView_SelbeVia.TpsForm_ProcessBlock>(_view, "view_StateBolck");
-            Click(block, "button_deviceState_Click");
-            Click(block, "menuItem_Apply_Click");
+            Click(block, "button_deviceState");
+            Click(block, "menuItem_Apply");
             Assert.Equal("3", Data("CwInterfaceData", "CW_State").Value.ToString());
-            Click(block, "button_FricState_Click");
-            Click(block, "menuItem_OK_Click");
+            Click(block, "button_FricState");
+            Click(block, "menuItem_OK");
             Assert.Equal("19", Data("CwInterfaceData", "CW_State").Value.ToString());
         }
 
         [Fact]
         public void P5_TableListActivatesAndTheEditorSavesAndSavesAs()
         {
-            Click(Open(), "btn_table_Click");
+            Click(Open(), "btn_table");
             var tables = Field<TpsView_SelbeVia.TpsForm_TablesList>(_view, "view_Table");
             TpsListView list = Field<TpsListView>(tables, "listView1");
             Assert.Equal(new[] { "Alu1mm", "(*)Steel2mm" }, list.Items.Cast<ListViewItem>().Select(i => i.Text));
             list.SelectedIndex = 0;
-            Click(tables, "menuItem_active_Click");
+            Click(tables, "menuItem_active");
             Assert.Equal("Alu1mm", Config("sActiveLsCuttingTable"));
             Assert.Equal("Steel2mm", list.Items[1].Text);
 
-            Click(tables, "menuItem_edit_Click");
+            Click(tables, "menuItem_edit");
             var editor = Field<TpsView_SelbeVia.TpsForm_TableEditor>(tables, "tableEditor");
             var head = (TpsListView)Field<ABB.Robotics.Tps.Windows.Forms.TabControl>(editor, "tabControl1").TabPages[0].Controls[0];
             head.Items[0].SubItems[1].Text = "2500";
-            Click(editor, "menuItem_save_Click");
+            Click(editor, "menuItem_save");
             string folder = Path.Combine(_dir, "HOME", "LsCutTables");
             Assert.Contains("CuttingParamTableHead.CutPower := 2500;", File.ReadAllText(Path.Combine(folder, "Alu1mm.mod")));
 
-            Click(editor, "menuItem_saveas_Click");
+            Click(editor, "menuItem_saveas");
             var dialog = editor.Parent.Controls.OfType<ABB.Robotics.Tps.Windows.Forms.GTPUSaveFileDialog>().Single();
             Field<TextBox>(dialog, "_name").Text = "Alu1mmFast";
-            Click(dialog, "OnOk");
+            PathView.PathViewTests.Press(dialog.MainMenu.MenuItems.OfType<ABB.Robotics.Tps.Windows.Forms.MenuItem>().Single(m => m.Text == "OK"));
             Assert.Contains("MODULE Alu1mmFast", File.ReadAllText(Path.Combine(folder, "Alu1mmFast.mod")));
-            Click(editor, "menuItem_close_Click");
+            Click(editor, "menuItem_close");
             Assert.Equal(new[] { "(*)Alu1mm", "Steel2mm", "Alu1mmFast" }, list.Items.Cast<ListViewItem>().Select(i => i.Text));
         }
 
@@ -283,10 +284,10 @@ namespace Tests.SelbeVia
                 Assert.Equal("Process start", Field<TpsLabel>(box, "tpsLabel_Head").Text);
                 Assert.Equal("The laser cutting process is about to start.", Field<TpsLabel>(box, "tpsLabel1").Text);
                 Assert.Equal("Continue", Field<Control>(box, "menuItem2").Text);
-                Click(box, "menuItem2_Click");
+                Click(box, "menuItem2");
                 Assert.Equal("2", Data("UnicodeMsgBox", "nUIAnswer").Value.ToString());
                 Assert.Equal(2, subscribed());
-                Click(_view, "button_Setup_Click");
+                Click(_view, "btn_Setup");
                 Assert.Equal(1, subscribed());
                 window.CloseView(Field<object>(_view, "_cookieD"));
                 Assert.Equal(2, subscribed());
@@ -301,10 +302,10 @@ namespace Tests.SelbeVia
         // Rules the jobs rest on.
 
         [Theory]
-        [InlineData("Auto", "button_Setup_Click", "Not allowed in auto mode")]
-        [InlineData("Auto", "btn_BlockState_Click", "Not allowed in auto mode")]
-        [InlineData("ManualReduced", "button_Setup_Click", "Not allowed while the program is running")]
-        [InlineData("ManualReduced", "btn_FricTune_Click", "Not allowed while the program is running")]
+        [InlineData("Auto", "btn_Setup", "Not allowed in auto mode")]
+        [InlineData("Auto", "btn_BlockState", "Not allowed in auto mode")]
+        [InlineData("ManualReduced", "btn_Setup", "Not allowed while the program is running")]
+        [InlineData("ManualReduced", "btn_FricTune", "Not allowed while the program is running")]
         public void IllegalActionsAreRefusedWithTheirMessage(string mode, string button, string message)
         {
             Open(mode);
@@ -312,11 +313,12 @@ namespace Tests.SelbeVia
                 Status(ExecutionStatus.Running);
             string before = Data("CwInterfaceData", "CW_State").Value.ToString();
             Click(_view, button);
-            if (button == "btn_BlockState_Click")
+            if (button == "btn_BlockState")
             {
                 var block = Field<TpsView_SelbeVia.TpsForm_ProcessBlock>(_view, "view_StateBolck");
-                Click(block, "button_deviceState_Click");
-                Click(block, "menuItem_OK_Click");
+                Click(block, "button_deviceState");
+                // The refused toggle leaves nothing to confirm.
+                Assert.False(Field<Control>(block, "menuItem_OK").Enabled);
             }
             Assert.Contains(message, Boxes());
             Assert.Null(Field<object>(_view, "_cookieD"));
@@ -328,13 +330,14 @@ namespace Tests.SelbeVia
         public void FrameRefusesAutoAndWritesNothing()
         {
             var tuning = Tuning();
-            Click(tuning, "button_frame_Click");
+            Click(tuning, "button_frame");
             var frame = Field<Control>(tuning, "form_Frame");
             Field<TpsListView>(frame, "listView_Points").SelectedIndex = 1;
+            Click(frame, "menuItem_ModifyPos");
             // The key switch is turned to Auto while the frame form is open.
             Rc().GetType().GetField("OperatingMode").SetValue(Rc(), ControllerOperatingMode.Auto);
-            Click(frame, "menuItem_ModifyPos_Click");
-            Click(frame, "menuItem_OK_Click");
+            Click(frame, "menuItem_ModifyPos");
+            Click(frame, "menuItem_OK");
             Assert.Contains("Not allowed in auto mode", Boxes());
             Assert.Equal("[510,100,300]", Data("CutProgram", "pRefX1").Value.ToString());
         }
@@ -342,15 +345,15 @@ namespace Tests.SelbeVia
         [Fact]
         public void ProcessBlockTogglesFollowTheBitRules()
         {
-            Click(Open(), "btn_BlockState_Click");
+            Click(Open(), "btn_BlockState");
             var block = Field<TpsView_SelbeVia.TpsForm_ProcessBlock>(_view, "view_StateBolck");
             Func<string, int> press = b => { Click(block, b); return Field<int>(block, "_CW_Mode"); };
             // ILC cycles off -> init -> continue -> off.
-            Assert.Equal(new[] { 32, 64, 0 }, new[] { press("button_ILC_Click"), press("button_ILC_Click"), press("button_ILC_Click") });
+            Assert.Equal(new[] { 32, 64, 0 }, new[] { press("button_ILC"), press("button_ILC"), press("button_ILC") });
             // Laser/gas on brings the process with it; while linked, process off takes laser/gas along.
-            Assert.Equal(3, press("button_deviceState_Click"));
-            Assert.Equal(0, press("button_ProcessState_Click"));
-            Assert.Equal(16, press("button_FricState_Click"));
+            Assert.Equal(3, press("button_deviceState"));
+            Assert.Equal(0, press("button_ProcessState"));
+            Assert.Equal(16, press("button_FricState"));
         }
 
         [Theory]

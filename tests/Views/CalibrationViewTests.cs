@@ -60,7 +60,7 @@ namespace Tests.Views
             {
                 TpsForm_calibration view = (TpsForm_calibration)host.Controls[0];
                 Select(view, "B");
-                Click(view, "menuItem_GoTo_Click");
+                Click(view, "menuItem_GoTo");
                 Assert.Equal(Data("CalibData", "Part1_pB").StringValue, Data("CalibData", "GoTo_pos").StringValue);
             }
         }
@@ -73,7 +73,7 @@ namespace Tests.Views
                 TpsForm_calibration view = (TpsForm_calibration)host.Controls[0];
                 Select(view, "A");
                 Assert.Equal(0, Field<TpsComboBox>(view, "comboBox_PtType").SelectedIndex);
-                Click(view, "menuItem_Modify_Click");
+                Click(view, "menuItem_Modify");
                 RobTarget written = (RobTarget)Data("CalibData", "Part1_pA").Value;
                 Assert.Equal(600f, written.Trans.X);
                 Assert.Equal(800f, written.Trans.Z);
@@ -88,16 +88,16 @@ namespace Tests.Views
                 TpsForm_calibration view = (TpsForm_calibration)host.Controls[0];
                 Select(view, "C_CC");
                 Assert.Equal(1, Field<TpsComboBox>(view, "comboBox_PtType").SelectedIndex);
-                Click(view, "menuItem_Modify_Click");
+                Click(view, "menuItem_Modify");
                 TpsForm_CircleCenter form = host.Controls.OfType<TpsForm_CircleCenter>().Single();
                 TpsListView points = Field<TpsListView>(form, "listView_Points");
                 for (int i = 0; i < 3; i++)
                 {
                     points.SelectedIndex = i;
-                    Click(form, "menuItem_modifypos_Click");
+                    Click(form, "menuItem_modifypos");
                 }
                 Set("CalibData", "Calib_circle_center", "[610,5,790]");
-                Click(form, "menuItem_ok_Click");
+                Click(form, "menuItem_ok");
                 Assert.Equal("[600,0,800]", Data("CalibData", "Calib_circle_1").StringValue);
                 RobTarget written = (RobTarget)Data("CalibData", "Part1_pC_CC").Value;
                 Assert.Equal(new[] { 610f, 5f, 790f }, new[] { written.Trans.X, written.Trans.Y, written.Trans.Z });
@@ -111,7 +111,7 @@ namespace Tests.Views
             {
                 TpsForm_calibration view = (TpsForm_calibration)host.Controls[0];
                 Set("CalibData", "Calib1__Result", "[\"0.100\",\"0.050\",\"2026-12-13 09:00:00\"]");
-                Click(view, "menuItem_Calc_Click");
+                Click(view, "menuItem_Calc");
                 Assert.Equal(0.1.ToString(), Field<TpsLabel>(view, "label_errMaxValue").Text);
                 Assert.Equal("2026-12-13 09:00:00", Field<TpsLabel>(view, "label_dateValue").Text);
             }
@@ -123,7 +123,7 @@ namespace Tests.Views
             using (Form host = Host(new TpsForm_calibration()))
             {
                 TpsForm_calibration view = (TpsForm_calibration)host.Controls[0];
-                Click(view, "menuItem_Detail_Click");
+                Click(view, "menuItem_Detail");
                 TpsForm_calibrationResultDetals detail = host.Controls.OfType<TpsForm_calibrationResultDetals>().Single();
                 TpsListView errors = Field<TpsListView>(detail, "listView_pointErr");
                 Assert.Equal(3, errors.Items.Count);
@@ -142,12 +142,12 @@ namespace Tests.Views
             using (Form host = Host(new TpsForm_calibration()))
             {
                 TpsForm_calibration view = (TpsForm_calibration)host.Controls[0];
-                Click(view, "menuItem_Setting_Click");
+                Click(view, "menuItem_Setting");
                 TpsForm_calibrationList list = host.Controls.OfType<TpsForm_calibrationList>().Single();
                 TpsListView rows = Field<TpsListView>(list, "listView1");
                 Assert.Equal(new[] { "Calib1", "Calib2" }, rows.Items.Cast<ListViewItem>().Select(i => i.Text));
                 rows.SelectedIndex = 1;
-                Click(list, "menuItem_ok_Click");
+                Click(list, "menuItem_ok");
                 Assert.Equal("Calib2", view.Text);
                 Assert.Equal(new[] { "A", "B", "C" },
                     Field<TpsListView>(view, "listBox_calibPts").Items.Cast<ListViewItem>().Select(i => i.Text));

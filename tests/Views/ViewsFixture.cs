@@ -70,10 +70,10 @@ namespace Tests.Views
             return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
         }
 
-        public static void Click(object o, string handler)
+        /// <summary>Presses the view's command bar item of that field (an enabled one, on screen).</summary>
+        public static void Click(object o, string button)
         {
-            o.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(o, new object[] { o, EventArgs.Empty });
+            PathView.PathViewTests.Press((System.Windows.Forms.Control)o, button);
         }
 
         public void Dispose()
