@@ -101,7 +101,7 @@ namespace ProcessPac.ModifyUserControls
             this._AirVectPosInputData[2] = new PosInputData(ResManager.GetString("Label_Text_POSITION"), InterfaceHelper.TextVectorIndex(2) + " " + InterfaceHelper.Textvector, 16, 0, false, false, true);
             top += this.m_RefVectPos.Height + 4;
             InterfaceHelper.DefineButton(this, this.m_Cancel, (int)eInterfaceButtonType.Cancel, -1);
-            InterfaceHelper.DefineButton(this, this.m_Apply, (int)eInterfaceButtonType.OK, -1);
+            InterfaceHelper.DefineButton(this, this.m_Apply, (int)eInterfaceButtonType.Apply, -1);
             this.m_Cancel.Location = new Point(base.ClientSize.Width - this.m_Cancel.Width - 50, top);
             this.m_Apply.Location = new Point(this.m_Cancel.Left - this.m_Apply.Width - 4, this.m_Cancel.Top);
             base.MinimumSize = new Size(3 * this.m_Cancel.Width + 48, 100);
