@@ -105,7 +105,7 @@ namespace Tests.AddIn
             {
                 s.Activate();
                 RsTask task = s.Station.Irc5Controllers[0].Tasks[0];
-                AddInSession.AnswerNextDialog(DialogResult.OK);
+                AddInSession.AnswerNextDialog(DialogResult.OK, f => Tests.PathView.PathViewTests.Press(f, "m_OK"));
                 s.Press("Ribbon_Create_Part");
                 RsPathProcedure path = task.PathProcedures.Cast<RsPathProcedure>().First(p => new LgPath(p).PathType == NodeBase.ENodeType.ProcessPath);
                 AddInSession.AnswerNextDialog(DialogResult.OK, f => f.Controls.Find("m_OK", true).OfType<Button>().Single().PerformClick());
@@ -154,7 +154,7 @@ namespace Tests.AddIn
             {
                 s.Activate();
                 RsTask task = s.Station.Irc5Controllers[0].Tasks[0];
-                AddInSession.AnswerNextDialog(DialogResult.OK);
+                AddInSession.AnswerNextDialog(DialogResult.OK, f => Tests.PathView.PathViewTests.Press(f, "m_OK"));
                 s.Press("Ribbon_Create_Part");
                 TreeNode part = Selected(s);
                 s.Press("Ribbon_Create_ProcessPath");
@@ -216,7 +216,7 @@ namespace Tests.AddIn
             using (AddInSession s = new AddInSession())
             {
                 s.Activate();
-                AddInSession.AnswerNextDialog(DialogResult.OK);
+                AddInSession.AnswerNextDialog(DialogResult.OK, f => Tests.PathView.PathViewTests.Press(f, "m_OK"));
                 s.Press("Ribbon_Create_Part");
                 Tests.Browser.BrowserMenu.Menu(s.Browser, Selected(s).Nodes[0], "BROWSER_POPUPMENU_OPEN_PATH");
                 ProcessPac.PathViews.PathView view = (ProcessPac.PathViews.PathView)MainClass.PathViewToolWindow.Control;

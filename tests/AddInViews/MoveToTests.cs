@@ -25,9 +25,7 @@ namespace Tests.AddInViews
         private static ProcessPac.PathViews.PathView OpenTwoTargetPath(AddInSession session, out RsPathProcedure path)
         {
             TreeNode setups = session.Browser.m_ActiveProcTree.Nodes[0].Nodes[2];
-            session.Browser.m_ActiveProcTree.SelectedNode = setups;
-            AddInSession.AnswerNextDialog(DialogResult.OK);
-            session.Browser.CreateSetupPath();
+            Tests.Browser.SetupAndServicePathTests.CreatePath(session, ProcessPac.TreeViewNodeData.NodeBase.ENodeType.SetupCycles, "BROWSER_POPUPMENU_CREATE_SETUP_PATH");
             session.Browser.m_ActiveProcTree.SelectedNode = setups.Nodes[0];
             RsTask task = session.Station.Irc5Controllers[0].Tasks[0];
             path = task.PathProcedures[setups.Nodes[0].Text];

@@ -73,7 +73,7 @@ namespace Tests.Browser
                 s.Activate();
                 PpBrowser b = s.Browser;
                 TreeNode tables = b.Node(Type.CuttingParamTables);
-                AddInSession.AnswerNextDialog(DialogResult.OK);
+                AddInSession.AnswerNextDialog(DialogResult.OK, f => PathView.PathViewTests.Press(f, "m_OK"));
                 b.Menu(b.Node(Type.CuttingParamTable, "Alu1mm"), "BROWSER_POPUPMENU_COPY_PROC_TMPL");
                 Assert.Equal("Alu1mm_1", tables.Nodes[2].Text);
 

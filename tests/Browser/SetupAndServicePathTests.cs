@@ -44,7 +44,7 @@ namespace Tests.Browser
                 TreeNode[] paths = s.Browser.Node(Type.SetupCycles).Nodes.Cast<TreeNode>().ToArray();
                 Assert.Equal(2, paths.Length);
                 Assert.Equal(Type.SetupCycle, ((NodeBase)paths[1].Tag).NodeType);
-                Assert.NotNull(s.Station.Irc5Controllers[0].Tasks[0].PathProcedures[paths[1].Text]);
+                Assert.Equal("SetupModule", s.Station.Irc5Controllers[0].Tasks[0].PathProcedures[paths[1].Text].ModuleName);
             }
         }
 

@@ -44,7 +44,7 @@ namespace Tests.Browser
                 PpBrowser b = s.Browser;
                 RsTask task = s.Station.Irc5Controllers[0].Tasks[0];
 
-                AddInSession.AnswerNextDialog(DialogResult.OK);
+                AddInSession.AnswerNextDialog(DialogResult.OK, f => PathView.PathViewTests.Press(f, "m_OK"));
                 b.Menu(b.Node(Type.ProcessTemplate, "ProcessAsMove"), "BROWSER_POPUPMENU_COPY_PROC_TMPL");
                 Assert.Equal(new[] { "ProcessAsMove", "ProcessAsMove_2" }, Templates(b));
                 Assert.NotNull(task.ProcessDefinitions["ProcessAsMove_2_5"]);

@@ -51,14 +51,12 @@ namespace Tests.OptData
             return moves;
         }
 
-        // A new part from the browser (its dialog taken as proposed), with the section on the
+        // A new part from the browser's menu (its dialog confirmed as proposed), with the section on the
         // part's first path; the section's node is selected.
         public static List<LgMoveInstruction> PartSection(AddInSession s, params Vector3[] points)
         {
             PpBrowser browser = s.Browser;
-            AddInSession.AnswerNextDialog(DialogResult.OK);
-            browser.CreatePartProgram();
-            TreeNode pathNode = browser.m_ActiveProcTree.SelectedNode.Nodes[0];
+            TreeNode pathNode = Tests.Browser.PartAndPathTests.CreatePart(s).Nodes[0];
             List<LgMoveInstruction> moves = AddTo(s, new LgTask(Task(s)).FindPathProcedure(pathNode.Text), points);
             browser.UpdateProcessPathNode(pathNode);
             browser.m_ActiveProcTree.SelectedNode = pathNode.Nodes[0];

@@ -14,18 +14,6 @@ namespace Tests.OptData
     // the part, through the file dialogs and the export and import forms.
     public class PathFileTests
     {
-        // Types the file name into the open or save dialog and confirms it; then answers the form
-        // that follows with OK.
-        static void ChooseFile(string file, string button)
-        {
-            AddInSession.AnswerNextDialog(DialogResult.OK, f =>
-            {
-                f.Controls.OfType<ComboBox>().Single(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle != ComboBoxStyle.DropDownList).Text = file;
-                f.Controls.OfType<Button>().Single(b => b.Text == button).PerformClick();
-                AddInSession.AnswerNextDialog(DialogResult.OK);
-            });
-        }
-
         [Fact]
         public void ExportedPathImportsBackIntoThePart()
         {
@@ -38,12 +26,12 @@ namespace Tests.OptData
                 string file = Path.Combine(s.Dir, "exported.xml");
 
                 s.Browser.m_ActiveProcTree.SelectedNode = pathNode;
-                ChooseFile(file, "Save");
+                Tests.Browser.BrowserMenu.AnswerFileDialog(file, f => Tests.PathView.PathViewTests.Press(f, "m_OK"));
                 OptDataStation.ClickMenuItem(s, ResManager.GetString("PTH_MENU_EXPORT_PATH") + "...");
                 Assert.True(File.Exists(file));
 
                 s.Browser.m_ActiveProcTree.SelectedNode = partNode;
-                ChooseFile(file, "Open");
+                Tests.Browser.BrowserMenu.AnswerFileDialog(file, f => Tests.PathView.PathViewTests.Press(f, "m_OK"));
                 OptDataStation.ClickMenuItem(s, ResManager.GetString("PTH_MENU_IMPORT_PATH") + "...");
 
                 Assert.Equal(2, partNode.Nodes.Count);

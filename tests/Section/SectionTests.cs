@@ -65,7 +65,7 @@ namespace Tests.Section
                 int count = Path(s).Instructions.Count;
                 Assert.True(count > 4);
 
-                AddInSession.AnswerNextDialog(DialogResult.OK);
+                AddInSession.AnswerNextDialog(DialogResult.OK, f => Press(f, "m_OK"));
                 s.Browser.Menu(SectionNode(s), "OptView_Setting");
                 Assert.Contains("<StepAngle>", Moves(s).Single(m => m.InstructionType == (int)LgTarget.e_InstructionType.ProcStart).OptimizeSettingInfo);
 

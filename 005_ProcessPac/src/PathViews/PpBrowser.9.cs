@@ -163,12 +163,14 @@ namespace ProcessPac.PathViews
 					else
 					{
 						ParentCycleNode = MainTreeViewNode(SelectedBaseNode.ControllerIndex, SelectedBaseNode.TaskIndex, TreeViewNodeData.NodeBase.ENodeType.PartCycles);
-						// On a setup or service branch the name is proposed as on a part. On the
-						// last path the suggested name starts from the selected name itself. On
-						// any other path a "_" is appended, so that name comes after the selected one.
+						// On a setup or service branch the path goes into the branch's module and
+						// its name is proposed as on a part. On the last path the suggested name
+						// starts from the selected name itself. On any other path a "_" is
+						// appended, so that name comes after the selected one.
 						if(SelectedBaseNode.NodeType == TreeViewNodeData.NodeBase.ENodeType.SetupCycles ||
 							SelectedBaseNode.NodeType == TreeViewNodeData.NodeBase.ENodeType.ServiceCycles)
 						{
+							ModuleName = SelectedBaseNode.NodeType == TreeViewNodeData.NodeBase.ENodeType.SetupCycles ? LgTask.VcSetupModuleName : LgTask.VcServiceModuleName;
 							PathName = LgTask.GetValidPathName(ModuleName);
 						}
 						else if(SelectedNode.Index == SelectedNode.Parent.Nodes.Count - 1)
