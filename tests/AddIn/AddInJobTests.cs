@@ -173,6 +173,9 @@ namespace Tests.AddIn
                     Assert.NotNull(task.PathProcedures[Selected(s).Text]);
                 }
 
+                // Check reach is offered only with a process section selected.
+                Assert.False(s.Button("Ribbon_Optimize_CheckReach").IsEnabled());
+
                 s.Press("RIBBON_CREATE_CALIBRATION");
                 Assert.IsType<ProcessPac.PpSettingCtrl.CreateCalibEditor>(ToolControlServices.ActiveToolControl);
                 ToolControlServices.CloseActiveToolControl();
