@@ -8,30 +8,32 @@ using HostStart = SimHost.HostStart;
 
 namespace Tests.SimHost
 {
-    /// <summary>Job S1: the simulation host program opens the sample station and starts the add-in.</summary>
+    /// <summary>Job S1: the simulation host program opens each sample station and starts the add-in.</summary>
     public class SimHostStartTests
     {
         // A copy of the sample station and its controller system, as the controller writes into its system folder.
-        static string CopySampleStation()
+        static string CopySampleStation(string station, string system)
         {
             string output = Path.GetDirectoryName(new Uri(typeof(HostStart).Assembly.CodeBase).LocalPath);
             string dir = Path.Combine(Path.GetTempPath(), "simhost_tests_" + Guid.NewGuid().ToString("N"));
-            foreach (string file in Directory.GetFiles(Path.Combine(output, "SampleSystem"), "*", SearchOption.AllDirectories))
+            foreach (string file in Directory.GetFiles(Path.Combine(output, system), "*", SearchOption.AllDirectories))
             {
-                string target = Path.Combine(dir, "SampleSystem", file.Substring(Path.Combine(output, "SampleSystem").Length + 1));
+                string target = Path.Combine(dir, system, file.Substring(Path.Combine(output, system).Length + 1));
                 Directory.CreateDirectory(Path.GetDirectoryName(target));
                 File.Copy(file, target);
             }
-            File.Copy(Path.Combine(output, "SampleStation.xml"), Path.Combine(dir, "SampleStation.xml"));
-            return Path.Combine(dir, "SampleStation.xml");
+            File.Copy(Path.Combine(output, station + ".xml"), Path.Combine(dir, station + ".xml"));
+            return Path.Combine(dir, station + ".xml");
         }
 
-        [Fact]
-        public void Start_AddInLoads_CanActivate_ActivationStopsAtLicenceCheck()
+        [Theory]
+        [InlineData("SampleStation", "SampleSystem")]
+        [InlineData("SampleStation2", "SampleSystem2")]
+        public void Start_AddInLoads_CanActivate_ActivationStopsAtLicenceCheck(string sample, string system)
         {
             var start = new HostStart();
             HostStart.CreateWindows();
-            string station = CopySampleStation();
+            string station = CopySampleStation(sample, system);
             start.OpenStation(station);
             int tabs = UIEnvironment.RibbonTabs.Count, windows = UIEnvironment.Windows.Count, logged = Logger.Messages.Count;
 
