@@ -26,11 +26,12 @@ namespace Tests.PathView
 
         internal static object Call(object target, string method, params object[] args) => target.GetType().GetMethod(method, Any).Invoke(target, args);
 
-        internal static View OpenNewPath(AddInSession s)
+        // The session is activated with the path of the first task; a later task's path joins the view.
+        internal static View OpenNewPath(AddInSession s, int task = 0)
         {
-            s.Activate();
+            if (task == 0) s.Activate();
             PpBrowser browser = s.Browser;
-            TreeNode part = (TreeNode)Call(browser, "pvCreatePart", browser.GetPartCyclesNode(0, 0), "", "Part_1", "",
+            TreeNode part = (TreeNode)Call(browser, "pvCreatePart", browser.GetPartCyclesNode(0, task), "", "Part_1", "",
                 new[] { "Part_1_Pth_1" }, "", "Part_1_Mod", null, false, null);
             browser.Menu(part.Nodes[0], "BROWSER_POPUPMENU_OPEN_PATH");
             return (View)MainClass.PathViewToolWindow.Control;
