@@ -213,6 +213,27 @@ namespace Tests.AddIn
             }
         }
 
+        // On the second sample station (production manager), Options shows the production-manager
+        // group; a changed auto-reply delay is written back to the controller.
+        [Fact]
+        public void OptionsShowTheProductionManagerGroupAndWriteTheAutoReplyDelay()
+        {
+            using (AddInSession s = new AddInSession("SampleStation2", "SampleSystem2"))
+            {
+                s.Activate();
+                AddInSession.AnswerNextDialog(DialogResult.OK, f =>
+                {
+                    Assert.True(Field<GroupBox>(f, "m_grProdManagerSettings").Visible);
+                    Field<CheckBox>(f, "m_AutoReplyUserMsg").Checked = true;
+                    Field<TextBox>(f, "m_AutoDelayTime").Text = "12";
+                    Tests.PathView.PathViewTests.Press(f, "m_OK");
+                });
+                s.Press("Ribbon_VC_Options");
+                Assert.Equal("12", VcTask().GetRapidData("PmEngine", "pmAutoReplyDelay").Value.ToString());
+                Assert.Equal("2", VcTask().GetRapidData("PmEngine", "nPmVcExecMode").Value.ToString());
+            }
+        }
+
         [Fact]
         public void MoveToTakesTheRobotToTheActiveTarget()
         {

@@ -78,6 +78,33 @@ namespace Tests.Browser
             }
         }
 
+        // On the second sample station (production manager), the new part's Production manager
+        // dialog sets its part data, which the part's sync stores on the controller.
+        [Fact]
+        public void ProductionManagerDialogSetsThePartDataStoredOnTheController()
+        {
+            using (AddInSession s = new AddInSession("SampleStation2", "SampleSystem2"))
+            {
+                s.Activate();
+                AddInSession.AnswerNextDialog(DialogResult.OK, f =>
+                {
+                    AddInSession.AnswerNextDialog(DialogResult.OK, pm =>
+                    {
+                        pm.Controls.Find("m_Description", true).Single().Text = "Plate with two holes";
+                        pm.Controls.Find("m_grTasks", true).Single().Controls.OfType<CheckBox>().Single(c => c.Text == "T_ROB2").Checked = true;
+                        PathView.PathViewTests.Press(pm, "m_btnOk");
+                    });
+                    PathView.PathViewTests.Press(((FormPartProperties)f).Ctrl.Controls.Find("m_btnProductionManager", true).OfType<Button>().Single());
+                    PathView.PathViewTests.Press(f, "m_OK");
+                });
+                s.Browser.Menu(s.Browser.Node(Type.PartCycles), "BROWSER_POPUPMENU_CREATE_PART", "...");
+                TreeNode part = s.Browser.Node(Type.PartCycle);
+                AddInSession.AnswerNextDialog(DialogResult.OK, f => f.Controls.Find("m_OK", true).OfType<Button>().Single().PerformClick());
+                s.Browser.Menu(part, "Menu_Synchronize_To_VC", "...");
+                Assert.Contains("partdata pd_Part_1:=[\"Part_1\",\"Plate with two holes\",\"T_ROB1:T_ROB2\"", VcModule(Task(s).PathProcedures["Part_1"].ModuleName).GetText());
+            }
+        }
+
         [Fact]
         public void PartOpensItsPathsOffersOnlyCloseWhileOpenAndCreatesTheNextPart()
         {
