@@ -155,5 +155,40 @@ namespace Tests.Pendant
                 Assert.Equal(1, Field<ABB.Robotics.Tps.Windows.Forms.Led>(view, "led_showlaseron").Value);
             }
         }
+
+        // From the host's start: SelbeVia's Setup opens the equipment view on top (SelbeVia drops its
+        // motion-task subscription); the host's Close closes it, SelbeVia is on top and active again,
+        // and Setup opens the equipment view once more.
+        [Fact]
+        public void HostCloseClosesTheViewOnTop()
+        {
+            using (new SampleSystem())
+            {
+                EventHandler steps = null;
+                steps = delegate
+                {
+                    Application.Idle -= steps;
+                    PendantWindow window = Application.OpenForms.OfType<PendantWindow>().Last();
+                    Control selbeVia = window.Controls[0];
+                    object task = selbeVia.Controls[0].GetType().Assembly.GetType("TpsView_SelbeVia.SDKWrapper").GetProperty("MotionTask").GetValue(null);
+                    Func<int> subscribed = () => Field<Delegate>(task, "ProgramChanged")?.GetInvocationList().Length ?? 0;
+                    int active = subscribed();
+                    PathView.PathViewTests.Press(selbeVia.Controls[0], "btn_Setup");
+                    Assert.Equal("LaserStdEqu.MainScreen", window.Controls[0].Controls[0].GetType().FullName);
+                    Assert.Equal(active - 1, subscribed());
+                    System.Windows.Forms.MenuItem close = window.Menu.MenuItems.Cast<System.Windows.Forms.MenuItem>().Single(m => m.Text == "Close");
+                    Assert.True(close.Enabled);
+                    close.PerformClick();
+                    Assert.Same(selbeVia, window.Controls.Cast<Control>().Single());
+                    Assert.Equal(active, subscribed());
+                    PathView.PathViewTests.Press(selbeVia.Controls[0], "btn_Setup");
+                    Assert.Equal("LaserStdEqu.MainScreen", window.Controls[0].Controls[0].GetType().FullName);
+                    window.Close();
+                };
+                Application.Idle += steps;
+                string[] args = { "TpsView_SelbeVia.gtpu.dll", "ABB.Robotics.SDK.Views.TpsView_SelbeVia" };
+                Assert.Equal(0, typeof(PendantWindow).Assembly.EntryPoint.Invoke(null, new object[] { args }));
+            }
+        }
     }
 }

@@ -16,15 +16,17 @@ namespace PendantHost
 {
     /// <summary>
     /// Each launched view fills the window; the last one opened lies on top and is the active one.
-    /// The cookie handed out for a view is the view itself.
+    /// The cookie handed out for a view is the view itself. Close on the window's menu closes the view on top.
     /// </summary>
     public class PendantWindow : Form, ITpsViewLaunchServices
     {
         public PendantWindow()
         {
             Text = "Pendant";
-            ClientSize = new Size(640, 480);
+            Menu = new System.Windows.Forms.MainMenu();
+            Menu.MenuItems.Add("Close", delegate { CloseView(TopView); });
             FormBorderStyle = FormBorderStyle.FixedSingle;
+            ClientSize = new Size(640, 480);
             MaximizeBox = false;
         }
 
