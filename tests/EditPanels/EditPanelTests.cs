@@ -221,6 +221,24 @@ namespace Tests.EditPanels
             }
         }
 
+        // The solution chosen in the set-configuration panel (not the one it proposes) is the one
+        // stored, though the panel comes back on the target after Apply.
+        [Fact]
+        public void SetConfigurationStoresTheChosenSolution()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                View view = OpenNewPath(s);
+                AddAirMove(view, "MoveL");
+                CommonUCInterface panel = Open(view, MenuNames.PathView_Edit_Config_Set, "m_ucSetRobConfForm");
+                ComboBox solutions = (ComboBox)Get(panel, "m_Solutions");
+                solutions.SelectedIndex = 3;
+                string chosen = solutions.Text.Replace(" ", "");
+                Press(panel, "m_Apply");
+                Assert.StartsWith(Target(s, 0).RobTarget.ConfigurationData.ToString(), chosen);
+            }
+        }
+
         // The stick-out of a process section's targets (a section made as the ribbon's Create
         // Path Section makes it, on the plate's hole) is lengthened.
         [Fact]

@@ -13,7 +13,7 @@ namespace Tests.OptData
 {
     // A process section on the sample station's plate, built the way the path tools leave it:
     // linear moves of tLaser in wobjTable, tool Z down onto the plate, a process start, vias and
-    // an end, each target marked as changed by the add-in. Positions are in the work object (m).
+    // an end, each target as the program makes it. Positions are in the work object (m).
     // Section adds them to a new path; AddTo appends them to a path of the browser's tree.
     static class OptDataStation
     {
@@ -45,7 +45,6 @@ namespace Tests.OptData
                 int type = i == 0 ? (int)LgTarget.e_InstructionType.ProcStart
                     : i == points.Length - 1 ? (int)LgTarget.e_InstructionType.ProcEnd : (int)LgTarget.e_InstructionType.ProcVia;
                 new LgTarget(target).InstructionType = type;
-                rt.ConfigurationStatus = ConfigurationStatus.ChangedByAddin;
                 moves.Add(new LgMoveInstruction(move));
             }
             return moves;

@@ -144,6 +144,28 @@ namespace Tests.Section
             }
         }
 
+        // Check reach on a section just made: the targets the solver reaches take its configuration
+        // (their items show as configured); the two it flags for a wrist flip or joint jump are marked.
+        [Fact]
+        public void CheckReachConfiguresTheTargetsOfAFreshSection()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                View view = OpenNewPath(s);
+                AddAirMove(view, "MoveL");
+                CreateSection(s, "Cut_1");
+                OnScreen(view, () =>
+                {
+                    s.Browser.Items(SectionNode(s));
+                    s.Press("Ribbon_Optimize_CheckReach");
+                });
+                RsRobTarget[] targets = Moves(s).Skip(1).Select(m => m.ToPoint.RobTarget).ToArray();
+                Assert.Equal(new[] { ConfigurationStatus.Unknown, ConfigurationStatus.Ok, ConfigurationStatus.Unknown, ConfigurationStatus.Ok, ConfigurationStatus.Ok, ConfigurationStatus.Ok },
+                    targets.Select(t => t.ConfigurationStatus).ToArray());
+                Assert.All(targets.Where(t => t.ConfigurationStatus == ConfigurationStatus.Ok), t => Assert.NotEqual("[0,0,0,0]", t.ConfigurationData.ToString()));
+            }
+        }
+
         static void Click(View view, int index, ProcessPac.PathLists.PathItemEventData.eAction action) =>
             Call(view.ItemLists.ActiveView, "pathItem_ItemClick", null, new ProcessPac.PathLists.PathItemEventData(index, 0, (int)action, System.Drawing.Point.Empty));
 
