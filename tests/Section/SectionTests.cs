@@ -144,6 +144,28 @@ namespace Tests.Section
             }
         }
 
+        // With the view opened on a section, Sync to VC and the browser's refreshes keep the open
+        // path's section node, so the view still refreshes and shows every move of the path.
+        [Fact]
+        public void RefreshAfterSyncToVcKeepsTheSectionShownInTheView()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                View view = OpenNewPath(s);
+                AddAirMove(view, "MoveL");
+                CreateSection(s, "Cut_1");
+                Menu(view, "PathView_Close_Path", (Control)Get(view.ItemLists.ActiveView, "vlTaskName"));
+                s.Browser.Menu(SectionNode(s), "BROWSER_POPUPMENU_OPEN_PATH");
+                int log = Logger.Messages.Count;
+                AddInSession.AnswerNextDialog(DialogResult.OK, f => Press(f, "m_OK"));
+                s.Press("Ribbon_Simulation_SynchToVC");
+                s.Browser.Menu(s.Browser.Node(NodeBase.ENodeType.Robot), "BROWSER_POPUPMENU_REFRESH");
+                s.Browser.Menu(s.Browser.Node(NodeBase.ENodeType.Robot), "BROWSER_POPUPMENU_REFRESH");
+                Assert.DoesNotContain(Logger.Messages.Skip(log), m => m.Text.Contains("RefreshItemList"));
+                Assert.All(Path(s).Instructions.Cast<RsInstruction>(), i => ItemOf(view, i));
+            }
+        }
+
         static void Click(View view, int index, ProcessPac.PathLists.PathItemEventData.eAction action) =>
             Call(view.ItemLists.ActiveView, "pathItem_ItemClick", null, new ProcessPac.PathLists.PathItemEventData(index, 0, (int)action, System.Drawing.Point.Empty));
 

@@ -506,7 +506,7 @@ namespace ProcessPac.PathViews
                                         }
 
                                         PathNb.LgPath.UpdatePath();
-                                        PathNb.UpdateTreeNode(PathNode, true, true);
+                                        PathNb.UpdateTreeNode(PathNode, true);
                                         if (_AddedPathProcedures.Contains(PathNode.Text) == false)
                                             _AddedPathProcedures.Add(PathNode.Text, string.Empty);
                                     }
