@@ -55,8 +55,12 @@ namespace Tests.PathView
                     Press(Panel(view, "m_ucCreateMultiMoveSection"), "m_OK");
                 }
                 Assert.Equal(new[] { "SyncMoveOn", "MoveL", "MoveL", "SyncMoveOff" }, s.Station.Irc5Controllers[0].Tasks[1].PathProcedures["Part_1_Pth_1"].Instructions.Cast<RsInstruction>().Select(i => i.Name));
+                // A fine point in one task makes its partner in the other fine.
+                s.Station.Irc5Controllers[0].Tasks[1].PathProcedures["Part_1_Pth_1"].Instructions.OfType<RsMoveInstruction>().First().InstructionArguments["Zone"].Value = "fine";
                 SelectSection(view);
                 Menu(view, MenuNames.PathView_Check_MultiMove);
+                Assert.Equal("fine", Moves(s, 0, "Zone")[0]);
+                s.Station.Irc5Controllers[0].Tasks[1].PathProcedures["Part_1_Pth_1"].Instructions.OfType<RsMoveInstruction>().First().InstructionArguments["ID"].Value = "55";
                 foreach (int list in new[] { 0, 1 })
                 {
                     ClickList(view, list);

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using System.Xml.Linq;
 using ABB.Robotics.Math;
 using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Environment;
@@ -15,13 +14,11 @@ using Tests.AddIn;
 using Tests.Browser;
 using Xunit;
 using static Tests.PathView.PathViewTests;
-using StationModel = ABB.Robotics.RobotStudio.Stations.Station;
 using View = ProcessPac.PathViews.PathView;
 
 namespace Tests.Section
 {
-    // Process sections (browser, S3) and multi-move sections (path view, S4) on a process path
-    // of the sample station, behind the licence check, as PathViewTests opens one.
+    // Process sections (browser, S3) on a process path of the sample station, behind the licence check, as PathViewTests opens one.
     public class SectionTests
     {
         static RsTask Task(AddInSession s) => s.Station.Irc5Controllers[0].Tasks[0];
@@ -188,9 +185,6 @@ namespace Tests.Section
             }
         }
 
-        static void Click(View view, int index, ProcessPac.PathLists.PathItemEventData.eAction action) =>
-            Call(view.ItemLists.ActiveView, "pathItem_ItemClick", null, new ProcessPac.PathLists.PathItemEventData(index, 0, (int)action, System.Drawing.Point.Empty));
-
         // The list index of the item that shows the instruction.
         static int ItemOf(View view, RsInstruction inst) => Enumerable.Range(0, 20).First(i =>
         {
@@ -198,74 +192,5 @@ namespace Tests.Section
             return item?.PathProcedure != null && item.ItemType != (int)ProcessPac.ppUserControls.PathItem.eType.PathDivider && item.InstructionIndex >= 0 && item.InstructionIndex < item.PathProcedure.Instructions.Count
                 && item.PathProcedure.Instructions[item.InstructionIndex] == inst;
         });
-
-        // A second robot with its own task (T_ROB2) beside the sample's, in the station and in the
-        // controller's system, before the add-in starts: multi-move coordinates two tasks.
-        static StationModel AddSecondRobotTask(AddInSession s)
-        {
-            string rapid = System.IO.Path.Combine(s.SystemDir, "RAPID");
-            System.IO.Directory.CreateDirectory(System.IO.Path.Combine(rapid, "T_ROB2"));
-            foreach (string f in System.IO.Directory.GetFiles(System.IO.Path.Combine(rapid, "T_ROB1")))
-                System.IO.File.Copy(f, System.IO.Path.Combine(rapid, "T_ROB2", System.IO.Path.GetFileName(f)));
-            System.IO.File.AppendAllText(System.IO.Path.Combine(s.SystemDir, "controller.cfg"), "\nUnit.ROB_2 = T_ROB2\n");
-            string file = System.IO.Path.Combine(s.Dir, "SampleStation.xml");
-            XDocument xml = XDocument.Load(file);
-            XElement robot = new XElement(xml.Root.Element("Robot"));
-            robot.SetAttributeValue("Name", "IRB_Sample2");
-            robot.SetAttributeValue("Pos", "2500 0 0");
-            xml.Root.Element("Robot").AddAfterSelf(robot);
-            xml.Root.Element("Controller").Add(new XElement("Task", new XAttribute("Name", "T_ROB2"),
-                new XAttribute("Robot", "IRB_Sample2"), new XAttribute("MechanicalUnit", "ROB_2")));
-            xml.Save(file);
-            StationModel station = StationModel.Load(file);
-            station.Name = s.Station.Name;
-            Project.ActiveProject = station;
-            return station;
-        }
-
-        // The path view's multi-move entries (S4) on a path of each robot: a synchronized section
-        // made around the selected moves, checked against the other task's section (a fine point
-        // there makes its partner fine), and its identifiers numbered anew by resequence.
-        [Fact]
-        public void MultiMoveSectionsAreCreatedCheckedAndResequenced()
-        {
-            using (AddInSession s = new AddInSession())
-            {
-                ProjectObjectCollection<RsTask> tasks = AddSecondRobotTask(s).Irc5Controllers[0].Tasks;
-                s.Activate();
-                View view = null;
-                for (int t = 0; t < 2; t++)
-                {
-                    TreeNode part = (TreeNode)Call(s.Browser, "pvCreatePart", s.Browser.GetPartCyclesNode(0, t), "", "Part_" + t, "",
-                        new[] { "Path_" + t }, "", "Part_" + t + "_Mod", null, false, null);
-                    s.Browser.Menu(part.Nodes[0], "BROWSER_POPUPMENU_OPEN_PATH");
-                    view = (View)MainClass.PathViewToolWindow.Control;
-                    AddAirMove(view, "MoveL");
-                    AddAirMove(view, "MoveJ");
-                    RsInstructionCollection insts = tasks[t].PathProcedures["Path_" + t].Instructions;
-                    view.ItemLists.ActiveView.SetRangeSelection(ItemOf(view, insts[0]), ItemOf(view, insts[1]));
-                    Menu(view, MenuNames.PathView_Create_MultiMove);
-                    Press(Panel(view, "m_ucCreateMultiMoveSection"), "m_OK");
-                    Assert.Equal(new[] { "SyncMoveOn", "MoveL", "MoveJ", "SyncMoveOff" }, insts.Cast<RsInstruction>().Select(i => i.Name));
-                    Assert.Equal(new[] { 10f, 20f }, Moves(insts).Select(m => m.IdentNo));
-                }
-
-                RsInstructionCollection path = tasks[0].PathProcedures["Path_0"].Instructions;
-                Assert.Equal("z100", Moves(path)[0].GetArgumentValueByArgName("Zone"));
-                Moves(tasks[1].PathProcedures["Path_1"].Instructions)[0].SetArgumentValueByArgName("Zone", "fine");
-                view.ItemLists.ActivateList(0);
-                // The user clicks SyncMoveOn and shift-clicks SyncMoveOff.
-                Click(view, ItemOf(view, path[0]), ProcessPac.PathLists.PathItemEventData.eAction.Click);
-                Click(view, ItemOf(view, path[3]), ProcessPac.PathLists.PathItemEventData.eAction.MarkRange);
-                Menu(view, MenuNames.PathView_Check_MultiMove);
-                Assert.Equal("fine", Moves(path)[0].GetArgumentValueByArgName("Zone"));
-
-                Moves(path)[0].IdentNo = 55;
-                Click(view, ItemOf(view, path[0]), ProcessPac.PathLists.PathItemEventData.eAction.Click);
-                Click(view, ItemOf(view, path[3]), ProcessPac.PathLists.PathItemEventData.eAction.MarkRange);
-                Menu(view, MenuNames.PathView_Resequence_MultiMove);
-                Assert.Equal(new[] { 10f, 20f }, Moves(path).Select(m => m.IdentNo));
-            }
-        }
     }
 }
