@@ -506,7 +506,7 @@ namespace ProcessPac.PathViews
                                         }
 
                                         PathNb.LgPath.UpdatePath();
-                                        PathNb.UpdateTreeNode(PathNode, true);
+                                        PathNb.UpdateTreeNode(PathNode, !PathNb.PathIsOpen, true);
                                         if (_AddedPathProcedures.Contains(PathNode.Text) == false)
                                             _AddedPathProcedures.Add(PathNode.Text, string.Empty);
                                     }
