@@ -18,7 +18,8 @@ using View = ProcessPac.PathViews.PathView;
 
 namespace Tests.Section
 {
-    // Process sections (browser, S3) on a process path of the sample station, behind the licence check, as PathViewTests opens one.
+    // Process sections (browser, S3) on a process path of the sample station, behind the licence
+    // check, as PathViewTests opens one.
     public class SectionTests
     {
         static RsTask Task(AddInSession s) => s.Station.Irc5Controllers[0].Tasks[0];
