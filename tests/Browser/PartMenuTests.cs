@@ -102,6 +102,7 @@ namespace Tests.Browser
                 AddInSession.AnswerNextDialog(DialogResult.OK, f => f.Controls.Find("m_OK", true).OfType<Button>().Single().PerformClick());
                 s.Browser.Menu(part, "Menu_Synchronize_To_VC", "...");
                 Assert.Contains("partdata pd_Part_1:=[\"Part_1\",\"Plate with two holes\",\"T_ROB1:T_ROB2\"", VcModule(Task(s).PathProcedures["Part_1"].ModuleName).GetText());
+                Assert.DoesNotContain(ABB.Robotics.RobotStudio.Logger.Messages, m => m.Text.StartsWith("pvUpdateTpuImagePaths") && m.Text.Contains(s.Dir));
             }
         }
 
