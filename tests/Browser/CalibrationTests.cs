@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using ABB.Robotics.Math;
 using ABB.Robotics.RobotStudio;
@@ -95,6 +96,23 @@ namespace Tests.Browser
                 Click(editor._btnCreate);
                 Assert.Equal(new[] { "ProcessPac", "The name is not a valid RAPID name or is already in use" }, warning);
                 Assert.Empty(b.Node(Type.CalibrationList).Nodes);
+            });
+        }
+
+        // Synchronize to VC from the robot node declares, in the controller's calibration module,
+        // a robtarget for each measured point of the calibration (the names in its __Pts).
+        [Fact]
+        public void SyncToVcDeclaresARobTargetForEachMeasuredPoint()
+        {
+            Run(s =>
+            {
+                CreateCalibration(s);
+                AddInSession.AnswerNextDialog(DialogResult.OK, f => Click(Find<Button>(f, "m_OK")));
+                s.Browser.Menu(s.Browser.Node(Type.Robot), "Menu_Synchronize_To_VC", "...");
+                string mod = File.ReadAllText(Path.Combine(s.SystemDir, "RAPID", "T_ROB1", "CalibData.mod"));
+                string[] points = Regex.Match(mod, @"Calib_1__Pts\{3\}:=\[(.*?)\]").Groups[1].Value.Split(',').Select(n => n.Trim('"')).ToArray();
+                Assert.Equal(new[] { "Calib_1__P1", "Calib_1__P2", "Calib_1__P3" }, points);
+                Assert.All(points, n => Assert.Matches(@"robtarget " + n + ":=", mod));
             });
         }
 

@@ -3554,11 +3554,11 @@ namespace ProcessPac.ObjectLogic
                 try
                 {
                     LgTask lgTask = new LgTask(Task);
-                    string name = calibTargetList[i].TargetName;
+                    string name = calibTargetList[i + targetList.Count].TargetName;
                     RsRobTarget robtarget = lgTask.FindRsRobTargetByName(name);
                     // A declaration found in the target's own module scope takes precedence over
                     // the one found by name.
-                    RsDataDeclaration dt = Task.FindDataDeclarationFromModuleScope(robtarget.Name, robtarget.ModuleName);
+                    RsDataDeclaration dt = (robtarget == null) ? null : Task.FindDataDeclarationFromModuleScope(robtarget.Name, robtarget.ModuleName);
                     if (dt != null)
                         robtarget = dt as RsRobTarget;
                     // If no robtarget is found, a variable one is declared in the default
