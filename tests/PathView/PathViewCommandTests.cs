@@ -2,8 +2,10 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using ABB.Robotics.Math;
+using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Stations;
 using ProcessPac.PathViews;
+using ProcessPac.TreeViewNodeData;
 using Tests.AddIn;
 using Tests.Browser;
 using Xunit;
@@ -241,6 +243,30 @@ namespace Tests.PathView
                 Tool(view, "PathView_Button_Execute_Stop");
                 WaitForOperation(view);
                 Assert.Equal(away, robot.GetJointValues());
+            }
+        }
+
+        // Move to on a target the robot can't reach leaves it an all-zero configuration, failed;
+        // the path view's rebuild after Sync to VC reads it without an error.
+        [Fact]
+        public void MoveToAnUnreachableTargetLeavesAZeroConfigurationThatTheRefreshReads()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                View view = OpenNewPath(s);
+                AddAirMove(view, "MoveL");
+                Tests.Section.SectionTests.CreateSection(s, "EdgeZ", 1.7);
+                int last = Path(s).Instructions.Count;
+                view.ItemLists.ActiveView.ActiveIndex = last;
+                s.Press("Ribbon_Optimize_MoveTo");
+                WaitForOperation(view);
+                int log = Logger.Messages.Count;
+                AddInSession.AnswerNextDialog(DialogResult.OK, f => Press(f, "m_OK"));
+                s.Press("Ribbon_Simulation_SynchToVC");
+                s.Browser.Menu(s.Browser.Node(NodeBase.ENodeType.Robot), "BROWSER_POPUPMENU_REFRESH");
+                Assert.DoesNotContain(Logger.Messages.Skip(log), m => m.Severity == LogMessageSeverity.Error);
+                Assert.Equal("[0,0,0,0]", Target(s, last - 1).RobTarget.ConfigurationData.ToString());
+                Assert.Equal(ConfigurationStatus.NoConfiguration, Target(s, last - 1).RobTarget.ConfigurationStatus);
             }
         }
     }

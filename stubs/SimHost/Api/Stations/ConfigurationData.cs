@@ -1,7 +1,7 @@
-// Stand-in for the simulation host's station model: a robot configuration (cf1, cf4, cf6, cfx), with the joint values it was taken from.
+// Stand-in for the simulation host's station model: a robot configuration (cf1, cf4, cf6, cfx), with the joint values it was taken from; a value type (its default is [0,0,0,0]).
 namespace ABB.Robotics.RobotStudio.Stations
 {
-    public class ConfigurationData
+    public struct ConfigurationData
     {
         double[] jointValues;
 
@@ -28,7 +28,6 @@ namespace ABB.Robotics.RobotStudio.Stations
         /// <summary>Sets cf1, cf4, cf6 and cfx from the list (in that order).</summary>
         public static void SetConfigurationData(ref ConfigurationData data, int[] values)
         {
-            if (data == null) data = new ConfigurationData();
             data.Cf1 = values[0]; data.Cf4 = values[1]; data.Cf6 = values[2]; data.Cfx = values[3];
         }
 

@@ -111,7 +111,7 @@ namespace ABB.Robotics.RobotStudio.Stations
         public bool CalculateInverseKinematics(RsTarget target, RsToolData tool, bool useConfiguration, ref double[] jointValues)
         {
             Matrix4 targetInBase = Transform.GlobalMatrix.Inverse() * target.Transform.GlobalMatrix;
-            ConfigurationData wanted = useConfiguration && target.RobTarget.ConfigurationStatus != ConfigurationStatus.Uninitialized ? target.RobTarget.ConfigurationData : null;
+            ConfigurationData? wanted = useConfiguration && target.RobTarget.ConfigurationStatus != ConfigurationStatus.Uninitialized ? target.RobTarget.ConfigurationData : null;
             return Solve(targetInBase * tool.Frame.Matrix.Inverse(), wanted, ref jointValues);
         }
 
@@ -138,7 +138,7 @@ namespace ABB.Robotics.RobotStudio.Stations
             return Solve(targetInBase * toolFrame.Inverse(), null, ref j);
         }
 
-        bool Solve(Matrix4 flangeInBase, ConfigurationData wanted, ref double[] result)
+        bool Solve(Matrix4 flangeInBase, ConfigurationData? wanted, ref double[] result)
         {
             double[] seed = result != null && result.Length >= rows.Length ? result : jointValues;
             double[] best = null;
@@ -149,7 +149,7 @@ namespace ABB.Robotics.RobotStudio.Stations
                 if (wanted != null)
                 {
                     ConfigurationData c = GetConfiguration(s);
-                    if (c.Cf1 != wanted.Cf1 || c.Cf4 != wanted.Cf4 || c.Cf6 != wanted.Cf6 || (c.Cfx & 7) != (wanted.Cfx & 7)) continue;
+                    if (c.Cf1 != wanted.Value.Cf1 || c.Cf4 != wanted.Value.Cf4 || c.Cf6 != wanted.Value.Cf6 || (c.Cfx & 7) != (wanted.Value.Cfx & 7)) continue;
                 }
                 double d = 0;
                 for (int i = 0; i < s.Length; i++) d += (s[i] - seed[i]) * (s[i] - seed[i]);

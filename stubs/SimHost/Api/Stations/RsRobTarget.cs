@@ -23,7 +23,7 @@ namespace ABB.Robotics.RobotStudio.Stations
         {
             get
             {
-                ConfigurationData c = ConfigurationData ?? new ConfigurationData();
+                ConfigurationData c = ConfigurationData;
                 return "[" + RapidText.Pos(Frame.Matrix.Translation) + "," + RapidText.Orient(Frame.Matrix.Quaternion) + ",["
                     + c.Cf1 + "," + c.Cf4 + "," + c.Cf6 + "," + c.Cfx + "]," + RapidText.ExtAxes(GetExternalAxes(false)) + "]";
             }
