@@ -47,7 +47,7 @@ namespace Tests.Browser
         // then runs next on the dialog that follows, if any.
         public static void AnswerFileDialog(string fileName, Action<Form> next = null)
         {
-            Timer timer = new Timer { Interval = 50 };
+            Timer timer = new Timer(Tests.AddIn.AddInSession.PendingAnswers) { Interval = 50 };
             timer.Tick += (s, e) =>
             {
                 Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);

@@ -62,7 +62,9 @@ namespace Tests.OptData
                 OptimizationView view = View(s, moves);
                 view.Dock = DockStyle.Fill;
                 host.Controls.Add(view);
-                host.Show();
+                // The run fills the lists the chart paints from on a worker thread, so the chart is
+                // shown when the run is over; until then only the view's window is there to report to.
+                System.IntPtr window = view.Handle;
 
                 view.InitDisplaySetting();
                 CommandBarButton run = CommandBarButton.FromID("OptView_Run");
@@ -72,6 +74,7 @@ namespace Tests.OptData
                     Thread.Sleep(25);
                 }
                 Assert.Equal(ResManager.GetString("OptView_Update"), run.Caption);
+                host.Show();
 
                 Control chart = (Control)typeof(OptimizationView).GetField("pbOptimizationGraph", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
                 using (Bitmap bmp = new Bitmap(chart.Width, chart.Height))
