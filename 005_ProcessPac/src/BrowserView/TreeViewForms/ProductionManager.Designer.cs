@@ -272,7 +272,7 @@ namespace ProcessPac.BrowserView.TreeViewForms
                             cb.Checked = true;
                         }
                         cb.Location = new Point(X, Y);
-                        Y = Y + cb.Height;
+                        X = X + cb.PreferredSize.Width + cb.Margin.Horizontal;
                         m_grTasks.Controls.Add(cb);
                     }
                 }
