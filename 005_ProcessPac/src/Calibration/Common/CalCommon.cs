@@ -296,7 +296,7 @@ namespace ProcessPac.Calibration.Common
                         ctrlObject.Text = outputText;
                         // Parses the displayed text with the current culture, so the text must be
                         // a plain number in that culture.
-                        ctrlObject.Value = Convert.ToDouble(ctrlObject.Text);
+                        ctrlObject.Value = objQuantity.ActiveMeasuringUnit.ConvertToSI(Convert.ToDouble(ctrlObject.Text));
 
                         tagObject.UpdatingFlag = false;
                     }
