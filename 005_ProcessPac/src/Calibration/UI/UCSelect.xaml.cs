@@ -50,6 +50,7 @@ namespace ProcessPac.Calibration.UI
         {
 			bEdit = false;
 			InitializeComponent();
+			Unloaded += UCSelect_OnUnloaded;
 			calibInfo = DataContext as CalibrationInfo;
 			if (calibInfo != null) calibInfo.LgTask = lgTask;
 			PopulateControlsDefaultValue();
@@ -60,6 +61,7 @@ namespace ProcessPac.Calibration.UI
         {
 			bEdit = true;
 			InitializeComponent();
+			Unloaded += UCSelect_OnUnloaded;
 			btnCreateTarget.Content = ModifyButtonText;
 
 			calibInfo = calibInfoCreated;
@@ -377,7 +379,7 @@ namespace ProcessPac.Calibration.UI
 				else
 				{
 					// An unreachable point adds no TargetInfo and returns false. The button
-					// handler ignores the return value, so the panel still advances.
+					// handler then stays on the current teach target.
 					valueReturned = false;
 					var content = new[] { ResManager.GetString("OUTPUT_ApproachPointUnReachable") };
 					var userMessage = new UserMessage(ResManager.GetString("OUTPUT_CreateAirInstruction"), content, true);
@@ -423,6 +425,17 @@ namespace ProcessPac.Calibration.UI
 
 		private void UCSelect_OnLoaded(object sender, RoutedEventArgs e)
 		{
+			if (calibInfo == null || airPosInputData == null) return;
+			EnableGraphicPick();
+			UIEnvironment.ExecutedCommand -= UIEnvironment_ExecutedCommand;
+			UIEnvironment.ExecutedCommand += UIEnvironment_ExecutedCommand;
+		}
+
+		private void UCSelect_OnUnloaded(object sender, RoutedEventArgs e)
+		{
+			GraphicPicker.GraphicPick -= GraphicPicker_GraphicPick;
+			_GraphicPickModeActive = false;
+			UIEnvironment.ExecutedCommand -= UIEnvironment_ExecutedCommand;
 		}
 
 		private void ResetTranslation(bool isButtonClicked)
@@ -589,8 +602,8 @@ namespace ProcessPac.Calibration.UI
                     numRotationZ.IsReadOnly = false;
                     numRotationZ.FormatString = "F";
                 }
-                // currentDisplayMatrix is not recomputed here, so the values come from the last
-                // SetCurrentDisplayMatrix call.
+                // currentDisplayMatrix is recomputed here, so the values follow the selected frame.
+                SetCurrentDisplayMatrix();
                 PopulatePosition();
             }
             catch (Exception)
@@ -680,7 +693,8 @@ namespace ProcessPac.Calibration.UI
 				// text is also used as the current mode.
 				if (btnCreateTarget.Content.ToString().Equals(CreateButtonText) || btnCreateTarget.Content.ToString().Equals("Create Target"))
 				{
-					CreateAirMove(calibInfo.LgTask.Task, new RobotConfiguration());
+					if (!CreateAirMove(calibInfo.LgTask.Task, new RobotConfiguration()))
+						return;
 					// After the last teach target is created, the button switches to modify mode.
 					if (cbTeachTarget.SelectedIndex == calibInfo.GetTargetCount() - 1)
 						btnCreateTarget.Content = ModifyButtonText;
@@ -701,6 +715,9 @@ namespace ProcessPac.Calibration.UI
 							// If nothing was picked since the last create or modify, the stored
 							// target is left untouched.
 							if (!bPositionUpdated) break;
+							var previousInstruction = targetInfo.Instruction;
+							var previousReferenceFrame = targetInfo.ReferenceFrame;
+							var previousMatrix = targetInfo.TargetMatrix4;
 							targetInfo.Instruction = calibInfo.MoveInstruction;
 							targetInfo.ReferenceFrame = calibInfo.ReferenceFrame;
 							targetInfo.TargetMatrix4 = data.TargetMatrix;
@@ -737,6 +754,14 @@ namespace ProcessPac.Calibration.UI
 									jValue.Rax_4 = jointValues[3]; jValue.Rax_5 = jointValues[4]; jValue.Rax_6 = jointValues[5];
 									jt.SetRobotAxes(jValue, true);
 									jt.SetExternalAxes(calibInfo.LgTask.GetPresentExtAxValues(), true);
+								}
+								else
+								{
+									targetInfo.Instruction = previousInstruction;
+									targetInfo.ReferenceFrame = previousReferenceFrame;
+									targetInfo.TargetMatrix4 = previousMatrix;
+									ModifyAssociatedCadTargets(targetInfo);
+									MainClass.OutputLog(LogMessageSeverity.Warning, ResManager.GetString("OUTPUT_CreateAirInstruction"), ResManager.GetString("OUTPUT_PointUnReachable"));
 								}
 							}
 							break;
@@ -811,9 +836,9 @@ namespace ProcessPac.Calibration.UI
 			// The create button is disabled before the early return, so it stays off for CAD
 			// labels whether or not copies are made here.
 			btnCreateTarget.IsEnabled = false;
-			// Once the list already holds every target, the CAD copies exist, and running again
-			// would duplicate them.
-			if (calibInfo.AllTargetInfos.Count == calibInfo.GetTargetCount())
+			// Copies are made only when exactly the taught half exists. Otherwise the CAD copies
+			// exist already, or some taught targets are still missing.
+			if (calibInfo.AllTargetInfos.Count != calibInfo.GetTargetCount() / 2)
 				return;
 			// The count is captured before the loop because the loop appends to AllTargetInfos.
 			// Reading Count on every pass would make the loop copy its own copies without end.
