@@ -179,7 +179,12 @@ namespace ProcessPac.CreateForms
                 }
                 currInd++;
             }
-            // If no used id reaches minVal, this returns false and featureId is left unchanged.
+            // If no used id reaches minVal, the whole range is free and minVal is chosen.
+            if (minInd < 0)
+            {
+                featureId = minVal;
+                return true;
+            }
             if (minInd >= 0)
             {
                 if (maxInd < 0)
@@ -402,7 +407,7 @@ namespace ProcessPac.CreateForms
                 // true with valVec at zero.
                 try
                 {
-                    valVec = CuttingHelper.GetVectorValueFromArgData(lgTask, argRefVector, err);
+                    valVec = CuttingHelper.GetVectorValueFromArgData(lgTask, argRefVector, ref err);
 
                     if ((valVec == Vector3.ZeroVector && err.Equals(VectorValueError.Invalid_name__of_reference_vector)) || err.Equals(VectorValueError.Wrong_data_type_of_reference_vector) || err.Equals(VectorValueError.Null_Arguments_Passed))
                     {
@@ -443,7 +448,7 @@ namespace ProcessPac.CreateForms
             {
                 try
                 {
-                    refVect = CuttingHelper.GetVectorValueFromArgData(lgTask, refVectXArg, err);
+                    refVect = CuttingHelper.GetVectorValueFromArgData(lgTask, refVectXArg, ref err);
 
                     if (err.Equals(VectorValueError.Invalid_name__of_reference_vector) || err.Equals(VectorValueError.Wrong_data_type_of_reference_vector) || err.Equals(VectorValueError.Null_Arguments_Passed))
                     {
@@ -463,7 +468,7 @@ namespace ProcessPac.CreateForms
                     {
                         err = VectorValueError.Valid;
 
-                        tcpVect = GetVectorValueFromArgData(lgTask, refVectZArg, err);
+                        tcpVect = GetVectorValueFromArgData(lgTask, refVectZArg, ref err);
 
                         if (err.Equals(VectorValueError.Invalid_name__of_reference_vector) || err.Equals(VectorValueError.Wrong_data_type_of_reference_vector) || err.Equals(VectorValueError.Null_Arguments_Passed))
                         {
@@ -489,7 +494,8 @@ namespace ProcessPac.CreateForms
                 double rangeMax = 160.0;
 
                 // Calculate the active angle between RefVect and TCP direction
-                double angle = Math.Acos(Math.Abs(refVect.Dot(tcpVect)));
+                double lenProduct = Math.Sqrt(refVect.Dot(refVect) * tcpVect.Dot(tcpVect));
+                double angle = Math.Acos(lenProduct > 0 ? Math.Min(1.0, Math.Abs(refVect.Dot(tcpVect)) / lenProduct) : 0);
                 angle = Globals.RadToDeg(angle);
 
                 if (angle < rangeMin || angle > rangeMax)
@@ -544,7 +550,7 @@ namespace ProcessPac.CreateForms
         /// <param name="lgTask"></param>
         /// <param name="argData"></param>
         /// <returns></returns>
-        public static Vector3 GetVectorValueFromArgData(LgTask lgTask, PpInstructionArgumentData argData, VectorValueError code)
+        public static Vector3 GetVectorValueFromArgData(LgTask lgTask, PpInstructionArgumentData argData, ref VectorValueError code)
         {
             Vector3 valVec = Vector3.ZeroVector;
             if (lgTask != null && argData != null)
@@ -596,7 +602,10 @@ namespace ProcessPac.CreateForms
                 return;
             }
             RsGenericDataDeclaration gData = lgTask.FindGenericDataByTypeAndName(argData.DataType, argData.Value);
-            gData.InitialExpression = strVec;
+            if (gData != null)
+            {
+                gData.InitialExpression = strVec;
+            }
         }
 
         /// <summary>
