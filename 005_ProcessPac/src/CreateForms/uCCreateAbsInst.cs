@@ -390,8 +390,8 @@ namespace ProcessPac.CreateForms
 		public override void ActivateControl(ItemListView View)
 		{
 			base.ActivateControl (View);
-			// Any exception leaves _blockEventFlag true, because the reset at the end is skipped.
-			// While it stays true, the slider, fine-tune and process handlers ignore user input.
+			// Any exception is logged and the catch resets _blockEventFlag, so the slider,
+			// fine-tune and process handlers keep accepting user input.
 			try
 			{
 				// Events stay blocked while sliders and the combo box are filled. Otherwise every
@@ -487,7 +487,7 @@ namespace ProcessPac.CreateForms
 										// Logical axes 7..12 map to slider indexes 0..5; for
 										// example, logical axis 9 drives m_ExtAxes[2]. A logical
 										// axis outside 7..12 would index out of range, and the
-										// empty catch below would then silently abort the rest of
+										// catch below would then log it and abort the rest of
 										// the activation.
 										EnableExtAxes[ExtAxMap.LogicalAxis - 7] = true;
 										this.m_ToolTip.SetToolTip(m_ExtAxes[ExtAxMap.LogicalAxis - 7], ExtAxMap.InfoString);
@@ -537,14 +537,18 @@ namespace ProcessPac.CreateForms
 				// index the list with -1 on OK.
 				if(this.m_ActiveProcess.Items.Count > 0)
 					this.m_ActiveProcess.SelectedIndex = this._SelectedIndexLast;
+				else
+					this.m_OK.Enabled = false;
 				//
 				this._RobotAxesValueChangeCount = 0;
 				this._ExtAxesValueChangeCount = 0;
 				//
 				this._blockEventFlag = false;
 			} //try
-			catch(Exception)
+			catch(Exception ex)
 			{
+				this._blockEventFlag = false;
+				MainClass.OutputLog("ActivateControl", ex.Message);
 			} //catch
 		} //ActivateControl
 		public override void DeactivateControl()
@@ -885,22 +889,22 @@ namespace ProcessPac.CreateForms
 			switch(ExtAxMap.LogicalAxis)
 			{
 				case 7:
-					ExternalAxesValues.Eax_a = m_quantity.ActiveMeasuringUnit.ConvertToSI(Values[ExtAxMap.JointIndex]);
+					ExternalAxesValues.Eax_a = Values[ExtAxMap.JointIndex];
 					break;
 				case 8:
-					ExternalAxesValues.Eax_b = m_quantity.ActiveMeasuringUnit.ConvertToSI(Values[ExtAxMap.JointIndex]);
+					ExternalAxesValues.Eax_b = Values[ExtAxMap.JointIndex];
 					break;
 				case 9:
-					ExternalAxesValues.Eax_c = m_quantity.ActiveMeasuringUnit.ConvertToSI(Values[ExtAxMap.JointIndex]);
+					ExternalAxesValues.Eax_c = Values[ExtAxMap.JointIndex];
 					break;
 				case 10:
-					ExternalAxesValues.Eax_d = m_quantity.ActiveMeasuringUnit.ConvertToSI(Values[ExtAxMap.JointIndex]);
+					ExternalAxesValues.Eax_d = Values[ExtAxMap.JointIndex];
 					break;
 				case 11:
-					ExternalAxesValues.Eax_e = m_quantity.ActiveMeasuringUnit.ConvertToSI(Values[ExtAxMap.JointIndex]);
+					ExternalAxesValues.Eax_e = Values[ExtAxMap.JointIndex];
 					break;
 				case 12:
-					ExternalAxesValues.Eax_f = m_quantity.ActiveMeasuringUnit.ConvertToSI(Values[ExtAxMap.JointIndex]);
+					ExternalAxesValues.Eax_f = Values[ExtAxMap.JointIndex];
 					break;
 				default:
 					break;
@@ -1134,7 +1138,7 @@ namespace ProcessPac.CreateForms
 			ExtAxisMech.SetJointValues(NewValues, UpdateController); // SyncToDevice if UpdateController is true
 			//
 			// "Move to absolute joint instruction" must be enabled as soon as the axes are really moved
-			if(!this.m_OK.Enabled)
+			if(!this.m_OK.Enabled && this.m_ActiveProcess.Items.Count > 0)
 				this.m_OK.Enabled = true;
 		} //MoveExtAxMech
 		private void EnableExtAxSliders(SliderEx[] Slider, bool[] Enable)
