@@ -2067,14 +2067,14 @@ namespace ProcessPac.CreateForms
 
                     // The arc angle depends on how the picked second point and the projected end
                     // point sit relative to the circle frame's X axis (the start radius). If both
-                    // are on the same side, the arc is either the direct angle or a full turn plus
-                    // that angle. If they are on opposite sides, the arc is a full turn minus the
-                    // angle.
+                    // are on the same side, the arc is either the direct angle to the end point or
+                    // the angle to the mid point. If they are on opposite sides, the arc is a full
+                    // turn minus the angle.
                     if (EndPointOnCircleSide(frameCirc, posInputs[1].Position, endpts))
                     {
                         if (totalAngle <= secondAngle)
                         {
-                            arcangle += totalAngle;
+                            arcangle = secondAngle;
                         }
                         else
                             arcangle = totalAngle;
