@@ -425,7 +425,7 @@ namespace ProcessPac.CreateForms
 					task.GetPpActionInstructionArgumentDatas((PpActionInstructionTemplate) m_Instruction.SelectedItem);
 				pvFillInstArgumentPanel(m_InstArgs);
 				pvLayoutArgControls(true);
-				m_OK.Enabled = InstructionArgumentsComplete();
+				m_OK.Enabled = InstructionArgumentDatas != null && InstructionArgumentsComplete();
 				_blockEventFlag = false;
 			}
 		}
