@@ -767,8 +767,7 @@ namespace ProcessPac.CreateForms
 
 			// ItemType 4 marks the placeholder row of an empty path. If the procedure still has
 			// instructions, a copy of the first one is put in front of it to act as an anchor. The
-			// copy is removed again only when CreateAirMove returns true. On a false return it
-			// stays in the path.
+			// copy is removed again after CreateAirMove returns, whether it returns true or false.
 			if (PthItem.ItemType == 4)
 			{
 				// [Special case] Add non-targeting instruction to an empty path
@@ -813,6 +812,11 @@ namespace ProcessPac.CreateForms
 				}
 
 				_itemLists.ActiveView.RefreshItemList(ActiveIdx, false);
+			}
+			else if (RemovePreviousInstruction)
+			{
+				RsInstruction InstructionToRemove = Station.ActiveTask.ActivePathProcedure.Instructions[0];
+				Station.ActiveTask.ActivePathProcedure.Instructions.Remove(InstructionToRemove);
 			}
 		}
 
@@ -881,6 +885,11 @@ namespace ProcessPac.CreateForms
 				}
 
 				_itemLists.ActiveView.RefreshItemList(ActiveIdx, false);
+			}
+			else if (RemovePreviousInstruction)
+			{
+				RsInstruction InstructionToRemove = Station.ActiveTask.ActivePathProcedure.Instructions[0];
+				Station.ActiveTask.ActivePathProcedure.Instructions.Remove(InstructionToRemove);
 			}
 		}
 
@@ -1021,8 +1030,7 @@ namespace ProcessPac.CreateForms
 					// For template descriptions containing "CAD", the action instruction is placed
 					// after the first half of the moves. Integer division means 5 targets put it
 					// after the 2nd move, and 1 target never reaches cnt == 0, so it is never
-					// inserted. Note that Add without an anchor appends it to the end of the
-					// procedure, not next to the moves.
+					// inserted. Like the moves, it is added at the anchor when there is one.
 					if (DescriptionName.Contains("CAD") && cnt == cal.AllTargetInfos.Count / 2)
 					{
 						InstructionArgumentDatas = LSTask.GetPpActionInstructionArgumentDatas(strTemplateName);
@@ -1030,7 +1038,14 @@ namespace ProcessPac.CreateForms
 						RsActionInstruction ActionEntryRobotIns
 							= this.Instruction;
 
-						Task.ActivePathProcedure.Instructions.Add(ActionEntryRobotIns);
+						if (InstBefore == null)
+						{
+							Task.ActivePathProcedure.Instructions.Add(ActionEntryRobotIns);
+						}
+						else
+						{
+							Task.ActivePathProcedure.Instructions.Add(ActionEntryRobotIns, InstBefore);
+						}
 					}
 				}
 
@@ -1043,7 +1058,14 @@ namespace ProcessPac.CreateForms
 					// 初期化付加
 					InstructionArgumentDatas = LSTask.GetPpActionInstructionArgumentDatas(strTemplateName);
 					RsActionInstruction ActionEntryRobotIns = this.Instruction;
-					Task.ActivePathProcedure.Instructions.Add(ActionEntryRobotIns);
+					if (InstBefore == null)
+					{
+						Task.ActivePathProcedure.Instructions.Add(ActionEntryRobotIns);
+					}
+					else
+					{
+						Task.ActivePathProcedure.Instructions.Add(ActionEntryRobotIns, InstBefore);
+					}
 				}
 
 
@@ -1169,7 +1191,14 @@ namespace ProcessPac.CreateForms
 
 						RsActionInstruction ActionExitRobotIns = this.Instruction;
 
-						Task.ActivePathProcedure.Instructions.Add(ActionExitRobotIns);
+						if (InstBefore == null)
+						{
+							Task.ActivePathProcedure.Instructions.Add(ActionExitRobotIns);
+						}
+						else
+						{
+							Task.ActivePathProcedure.Instructions.Add(ActionExitRobotIns, InstBefore);
+						}
 						#endregion
 					}
 					else
