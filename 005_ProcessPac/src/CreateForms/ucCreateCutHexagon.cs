@@ -311,8 +311,8 @@ namespace ProcessPac.CreateForms
 			}
 			lgTargetMath.RefMatrix = new Matrix4(cutFrameX, cutFrameY, normal, center);
 			double num2 = Length.ActiveMeasuringUnit.ConvertFromSI(y);
-			// The range check uses the "CutRect" parameter "Y", in display units.
-			int parameterRangeLimit = base.CheckShapeParameter("CutRect", "Y", num2);
+			// The range check uses the "CutHex" parameter "Y", in display units.
+			int parameterRangeLimit = base.CheckShapeParameter("CutHex", "Y", num2);
 			if (parameterRangeLimit != 0)
 			{
 				switch (parameterRangeLimit)
