@@ -774,6 +774,8 @@ namespace ProcessPac.CreateForms
                         // Writing it back raises TextChanged again with the normalised text.
                         InstArgData.Value = PpHelper.RapidNumValue(newValue,
                             InstArgData.InitValue, true);
+                        InstArgData.Modified = true;
+                        InstArgData.Enabled = true;
                         cb.Text = InstArgData.Value;
                     }
                     else if (InstArgData.BaseDataType == "string")
