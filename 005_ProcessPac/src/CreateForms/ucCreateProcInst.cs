@@ -1007,16 +1007,18 @@ namespace ProcessPac.CreateForms
 
                 }
 
-                GraphicPicker.GraphicPick += GraphicPicker_GraphicPick;
-
-                this._GraphicPickModeActive = true;
-
             }
 
             catch (Exception ex)
             {
                 MainClass.OutputLog(ResManager.GetString(
                     "OUTPUT_GraphicPicker_GraphicPickError") + ": ", ex.Message);
+            }
+            finally
+            {
+                GraphicPicker.GraphicPick += GraphicPicker_GraphicPick;
+
+                this._GraphicPickModeActive = true;
             }
         }
 
