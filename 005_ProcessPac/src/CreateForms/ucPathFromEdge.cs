@@ -937,7 +937,7 @@ namespace ProcessPac.CreateForms
             // a tolerance of 1 mm becomes 0.001 and a maximum length of 1000 mm becomes 1.0.
             curveLengthTolerance = (double)_lenTolerance.Value / 1000d;
             curveMaxLength = (double)_maxLength.Value / 1000d;
-            curveMaxAngle = (double)_maxAngle.Value / 360d * 3.1415926;
+            curveMaxAngle = (double)_maxAngle.Value / 180d * 3.1415926;
 
             GenerateAllPoints(curveLengthTolerance, curveMaxLength, curveMaxAngle);
             UpdateIndicator(true);
