@@ -508,7 +508,7 @@ namespace ProcessPac.EditForms
                     }
                     else
                     {
-                        this.pvAddRsInstructionTemplates(Task, mvInst.MotionType, true, false, true, defn.PointCount);
+                        this.pvAddRsInstructionTemplates(Task, mvInst.MotionType, true, false, true, -1);
                     }
                     m_lbTop.Visible = true;
                     m_ActiveProcess.Visible = true;
@@ -528,7 +528,7 @@ namespace ProcessPac.EditForms
                 }
                 else
                 {
-                    this.pvAddRsInstructionTemplates(Task, mvInst.MotionType, true, false, true, defn.PointCount);
+                    this.pvAddRsInstructionTemplates(Task, mvInst.MotionType, true, false, true, -1);
                 }
                 m_lbTop.Visible = true;
                 m_ActiveProcess.Visible = true;
@@ -547,7 +547,7 @@ namespace ProcessPac.EditForms
                 }
                 else
                 {
-                    this.pvAddRsInstructionTemplates(Task, mvInst.MotionType, false, true, IsRobot, defn.PointCount);
+                    this.pvAddRsInstructionTemplates(Task, mvInst.MotionType, false, true, IsRobot, -1);
                 }
                 m_lbTop.Visible = true;
                 m_ActiveProcess.Visible = true;
@@ -1001,7 +1001,7 @@ namespace ProcessPac.EditForms
                             try
                             {
                                 if (0 < value.Length)
-                                    value = Math.Round(double.Parse(value), AppSettings.OutputDecimalNumber).ToString(CultureInfo.InvariantCulture);
+                                    value = Math.Round(double.Parse(value, CultureInfo.InvariantCulture), AppSettings.OutputDecimalNumber).ToString(CultureInfo.InvariantCulture);
                             }
                             catch
                             {
@@ -1148,7 +1148,7 @@ namespace ProcessPac.EditForms
                         {
                             ppSupport.ParamCheckItem paramItem = new ppSupport.ParamCheckItem();
                             paramItem.ParamName = item.ParameterName;
-                            paramItem.ToCheckValue = Globals.RadToDeg(Math.Acos(refV3.Dot(tcpDir))); //To degree
+                            paramItem.ToCheckValue = Globals.RadToDeg(Math.Acos(Math.Max(-1.0, Math.Min(1.0, refV3.Dot(tcpDir))))); //To degree
                             cutInstDataChecker.AddParamCheckItem(paramItem, false);
                         }
                     }
@@ -1445,6 +1445,9 @@ namespace ProcessPac.EditForms
 
         private PpInstructionArgumentData GetInstructionArgDataByArgName(string argName)
         {
+            if (this.InstructionArgumentDatas == null)
+                return null;
+
             for (int Argument = 0; Argument < this.InstructionArgumentDatas.Length; Argument++)
             {
                 if (0 == this.InstructionArgumentDatas[Argument].ParameterName.CompareTo(argName))
@@ -2416,7 +2419,8 @@ namespace ProcessPac.EditForms
 
         /// <summary>
         /// Offers the public process templates of the task that build a valid definition and have
-        /// the same point count as the current instruction. The name already at index 0 is skipped.
+        /// the same point count as the current instruction; a negative count accepts any point
+        /// count. The name already at index 0 is skipped.
         /// Each added name is appended together with its Definition, so that _RsProcesses[i]
         /// matches item i.
         /// </summary>
@@ -2436,7 +2440,7 @@ namespace ProcessPac.EditForms
                         Definition InstDef = new Definition(Task, ProcessDefinition.Name, PT.Name, MotionType, NeedRobTarget, NeedJointTarget, IsRobot);
                         if (InstDef.Valid)
                         {
-                            if (Text != InstDef.FullName && InstDef.PointCount == PointCount)
+                            if (Text != InstDef.FullName && (PointCount < 0 || InstDef.PointCount == PointCount))
                             {
                                 _RsProcesses.Add(InstDef);
                                 m_ActiveProcess.Items.Add(InstDef.FullName);
