@@ -82,9 +82,9 @@ namespace ProcessPac.GenericData
         }
         else if (MyTestChar == '[' || MyTestChar == ']')
         {
-          // Brackets always land in a separator component, even right after a comma, so ",[" is
-          // kept as one separator.
-          if (!myCurrentDataComponent.IsSeparator)
+          // Outside an open string literal, brackets land in a separator component, even right
+          // after a comma, so ",[" is kept as one separator.
+          if (!myCurrentDataComponent.IsSeparator && !(myCurrentDataComponent.IsString && !myCurrentDataComponent.StringComplete))
           {
             _dataComponents.Add(myCurrentDataComponent);
             myCurrentDataComponent = new PpRapidDataComponent();
