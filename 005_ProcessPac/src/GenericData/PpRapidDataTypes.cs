@@ -673,7 +673,7 @@ namespace ProcessPac.GenericData
       {
         data = data.Remove(0, 1);
       }
-      if (data[data.Length - 1] == '\"')
+      if (data.Length > 0 && data[data.Length - 1] == '\"')
       {
         data = data.Remove(data.Length - 1, 1);
       }
