@@ -243,7 +243,7 @@ namespace ProcessPac
     {
       if (string.IsNullOrEmpty(name))
         name = "gc";
-      if (Helper.NameIsValid_GraphicComponent(name))
+      if (!(Project.ActiveProject is Station) || Helper.NameIsValid_GraphicComponent(name))
         return name;
       // Adds _1, _2 and so on until the name is free; "part" becomes "part_1" if "part" is taken.
       int num = 1;
