@@ -181,11 +181,10 @@ namespace HostWpfUserControl
             if (rightTW != null)
             {
                 UCBase ctrl = rightTW.Control as UCBase;
-                if (ctrl != null && ctrl.UcDataChanged)
+                if (ctrl != null && ctrl.UcDataChanged && CheckForSaveChanges(ctrl))
                 {
-                    // With unsaved data the dialog result is ignored and the window stays open,
-                    // even when the user picks Yes or No.
-                    CheckForSaveChanges(ctrl);
+                    // With unsaved data the window stays open only when the user cancels.
+                    return;
                 }
                 else
                 {
