@@ -225,7 +225,8 @@ namespace ProcessPac
                 switch (_Type)
                 {
                     case (int)eType.Tool:
-                        ModifyToolPosition();
+                        RemoveTempGraphic();
+                        CreateTool();
                         break;
                     case (int)eType.Sphere:
                         RemoveTempGraphic();
