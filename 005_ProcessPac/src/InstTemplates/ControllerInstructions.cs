@@ -89,9 +89,9 @@ namespace ProcessPac.InstTemplates
 				foreach (FileInfo fi in files)
 				{
 					string Filename = Path.GetFileNameWithoutExtension(fi.FullName);
-					// The exclude list and bForce are not used here; every XML file in the
-					// directory is imported.
-					this.ImportMoveInstruction(fi.FullName);
+					// Unless bForce is set, files of an excluded instruction type are skipped.
+					if (bForce || IncludeFile(fi.FullName, ExcludeInstructionOfType))
+						this.ImportMoveInstruction(fi.FullName);
 				}
 			}
 		}
