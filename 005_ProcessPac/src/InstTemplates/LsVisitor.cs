@@ -97,8 +97,8 @@ namespace ProcessPac.InstTemplates
                     table.PiercingParamGroups.Add(group);
                 }
             }
-            // Always true, even when the read failed.
-            return true;
+            // False when the read failed.
+            return bReadSuccess;
         }
 
         /// <summary>
@@ -169,7 +169,7 @@ namespace ProcessPac.InstTemplates
                 // With no resolver, external entities and DTDs are not fetched.
                 xmlDoc.XmlResolver = null;
                 xmlDoc.Load(obj as string);
-                table.Name = xmlDoc.GetElementsByTagName("Name")[0].Value;
+                table.Name = xmlDoc.GetElementsByTagName("Name")[0].InnerText;
 
                 System.Xml.XmlNode node = xmlDoc.GetElementsByTagName("TableHead")[0];
                 table.TableHead.Accept(node, this);
