@@ -475,11 +475,15 @@ namespace ProcessPac.InstTemplates
 			// SaveToStationObject writes the settings there.
 			Process NewProcess = new Process(Task, NewName);
 
-			// The Name and Description are set on this process's own settings object before it is
-			// saved under the new process.
+			// The Name and Description are set on this process's own settings object while it is
+			// saved under the new process, and put back afterwards.
+			string OldName = ArcProcessProperties.Name;
+			string OldDescription = ArcProcessProperties.Description;
 			ArcProcessProperties.Name = NewName;
 			ArcProcessProperties.Description = Description;
 			NewProcess.SaveToStationObject(Task, this.ArcProcessProperties);
+			ArcProcessProperties.Name = OldName;
+			ArcProcessProperties.Description = OldDescription;
 
 			// Building the process again reads back the settings just written, so the returned
 			// object matches what the station now holds.
