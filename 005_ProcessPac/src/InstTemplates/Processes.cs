@@ -689,11 +689,11 @@ namespace ProcessPac.InstTemplates
             catch (Exception Ex)
             {
                 MainClass.OutputLog(LogMessageSeverity.Error, ResManager.GetString("BROWSER_POPUPMENU_IMPORT_PROC_TMPL_FORM"), Ex.Message);
+                Changed = false;
             }
             // When any legacy tag was renamed the file is rewritten in place before the caller
             // deserializes it, so a later load of the same file needs no migration. If the read
-            // failed part way, List holds only the lines read so far, yet a rewrite still happens
-            // when a rename was already seen.
+            // failed part way, List holds only the lines read so far, so no rewrite happens.
             if (Changed)
             {
                 char J = (char)13;
