@@ -72,10 +72,10 @@ namespace ProcessPac.InstTemplates
 			cuttingParamTable.Name = Path.GetFileNameWithoutExtension(ResManager.GetString("LS_CUT_TABLE_TEMPLATE"));
 			ApplicationInformation appInfo = AppSettings.Information.Version;
 			// The version becomes Major plus the minor digits as a fraction: Major 6 and Minor 13
-			// give 13, then 1.3, then 0.13, so the version is 6.13. A Minor of exactly 1 stays 1.0
-			// and gives 7.0.
+			// give 13, then 1.3, then 0.13, so the version is 6.13. A Minor of exactly 1 becomes 0.1
+			// and gives 6.1.
 			cuttingParamTable.version = appInfo.Minor;
-			while( cuttingParamTable.version > 1.0)
+			while( cuttingParamTable.version >= 1.0)
 				cuttingParamTable.version /= 10.0;
 			cuttingParamTable.version += appInfo.Major;
 
