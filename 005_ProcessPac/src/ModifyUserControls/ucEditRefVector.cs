@@ -11,6 +11,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Globalization;
 using System.Windows.Forms;
 
 
@@ -196,11 +197,11 @@ namespace ProcessPac.ModifyUserControls
             base._blockEventFlag = false;
             // The combo box holds zero, one or two entries. When only RefVectZ was read it sits at
             // index 0, so a previous Z selection maps to index 0 in that case.
-            if (this._CurRefVectType == eRefVect.Empty || this._CurRefVectType == eRefVect.VectorX)
+            if (this.m_RefVectType.Items.Count > 0 && (this._CurRefVectType == eRefVect.Empty || this._CurRefVectType == eRefVect.VectorX))
             {
                 this.m_RefVectType.SelectedIndex = 0;
             }
-            else if (this._CurRefVectType == eRefVect.VectorZ)
+            else if (this.m_RefVectType.Items.Count > 0 && this._CurRefVectType == eRefVect.VectorZ)
             {
                 if (this.m_RefVectType.Items.Count == 1)
                 {
@@ -334,7 +335,7 @@ namespace ProcessPac.ModifyUserControls
                     paramCheckItem.ParamName = "RefVectZ";
                     // Both vectors are unit length in work object coordinates, so Acos of their
                     // dot product gives the angle. For example, identical vectors give 0°.
-                    paramCheckItem.ToCheckValue = Globals.RadToDeg(Math.Acos(this._RefVectZ.Dot(this._NegZToPointInWobj)));
+                    paramCheckItem.ToCheckValue = Globals.RadToDeg(Math.Acos(Math.Max(-1.0, Math.Min(1.0, this._RefVectZ.Dot(this._NegZToPointInWobj)))));
                     cutInstDataChecker.AddParamCheckItem(paramCheckItem, false);
                     bool num = cutInstDataChecker.Check(out text);
                     cutInstDataChecker.EndCheck();
@@ -430,8 +431,8 @@ namespace ProcessPac.ModifyUserControls
                         if (dataComponent.IsNum)
                         {
                             // Only numeric components are collected, and the first three are taken
-                            // as x, y and z. double.Parse uses the current culture.
-                            list.Add(double.Parse(dataComponent.ComponentValue));
+                            // as x, y and z. double.Parse uses the invariant culture.
+                            list.Add(double.Parse(dataComponent.ComponentValue, CultureInfo.InvariantCulture));
                         }
                     }
                     if (list.Count < 3)
