@@ -413,7 +413,7 @@ namespace ProcessPac.ModifyUserControls
                         if (Item.LgTarget.GasCupSearch)
                             _SearchData = new SearchData(Prop, Item.LgTarget.GetSearchClearDistance(Prop.WireClearanceGasCupSearch), false, Prop.MaxWireClearance);
                         else
-                            _SearchData = new SearchData(Prop, Item.LgTarget.GetSearchClearDistance(Prop.GasCupClearanceWireSearch), true, Prop.MaxWireClearance);
+                            _SearchData = new SearchData(Prop, Item.LgTarget.GetSearchClearDistance(Prop.GasCupClearanceWireSearch), true, Prop.MaxGasCupClearance);
                     }
                 }
                 else
