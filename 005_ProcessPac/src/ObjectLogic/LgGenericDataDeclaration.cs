@@ -75,6 +75,19 @@ namespace ProcessPac.ObjectLogic
 					// Process-data sync ignores the module name that was passed in and uses the
 					// task's process-data module.
 					moduleName = _LgTask.VcProcDataModuleName;
+					if (moduleName == string.Empty)
+					{
+						moduleName = AppSettings.Global.VcSettings.DefaultProcDataModuleName;
+					}
+				}
+				else if (DataDescription.SyncToModuleSetting == 4)
+				{
+					SyncToModuleSetting = 4;
+					moduleName = _LgTask.VcCalibDataModuleName;
+					if (moduleName == string.Empty)
+					{
+						moduleName = AppSettings.Global.VcSettings.DefaultCalibDataModuleName;
+					}
 				}
 				else
 				{
