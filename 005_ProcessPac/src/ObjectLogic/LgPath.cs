@@ -1897,15 +1897,16 @@ namespace ProcessPac.ObjectLogic
                 return false;
             }
 
+            if (LgEndMoveInst == null)
+            {
+                LgEndMoveInst = LgStartMoveInst;
+            }
+
             //查找approach与departure：从该Seam的上一条move instruction向后/前找
 
             //若从该Seam的上一条move指令找到Operation，则认为是approach
             if (iStartIndex > 0)
             {
-                if (iEndIndex < 0)
-                {
-                    LgEndMoveInst = LgStartMoveInst;
-                }
                 RsMoveInstruction rsSNxtMvInst = _path.Instructions[iStartIndex - 1] as RsMoveInstruction;
                 if (rsSNxtMvInst != null)
                 {
