@@ -506,13 +506,14 @@ namespace ProcessPac.ObjectLogic{
         {
             get
             {
-                // Process start, via and end all share the Process reference type; Depart has no
-                // case of its own and falls to Air.
+                // Process start, via and end all share the Process reference type; Approach and
+                // Depart share the ApproachDepart reference type.
                 switch (InstructionType)
                 {
                     case (int)e_InstructionType.Air:
                         return (int)eTargetReferenceType.Air;
                     case (int)e_InstructionType.Approach:
+                    case (int)e_InstructionType.Depart:
                         return (int)eTargetReferenceType.ApproachDepart;
                     case (int)e_InstructionType.ProcStart:
                         return (int)eTargetReferenceType.Process; //5
