@@ -652,6 +652,7 @@ namespace ProcessPac.ObjectLogic
 			newMat.Rotate(newMat.Translation, new ABB.Robotics.Math.Vector3(newMat.y), rotationAngle);//RefToNew
 
 			m_TargetMatrix = newMat.Multiply(Temp);
+			m_RefMatrix = newMat;
 		}
 
         /// <summary>
