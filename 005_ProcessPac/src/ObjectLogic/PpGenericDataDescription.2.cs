@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Environment;
 using ABB.Robotics.RobotStudio.Stations;
@@ -157,7 +158,7 @@ namespace ProcessPac.ObjectLogic
 
 			// The bracket opened here is closed by the "]]" appended after the external axes.
 			// Every part must be appended in this order or the literal will not parse.
-			Expression = "[[" + vX.ToString() + "," + vY.ToString() + "," + vZ.ToString() + "]";
+			Expression = "[[" + vX.ToString(CultureInfo.InvariantCulture) + "," + vY.ToString(CultureInfo.InvariantCulture) + "," + vZ.ToString(CultureInfo.InvariantCulture) + "]";
 
 			// Quaternion parts are rounded to 6 places, finer than the position, because they are
 			// unit-scale values.
@@ -166,9 +167,9 @@ namespace ProcessPac.ObjectLogic
 			double q3 = System.Math.Round(lgTarget.Target.RobTarget.Frame.Matrix.Quaternion.q3, 6);
 			double q4 = System.Math.Round(lgTarget.Target.RobTarget.Frame.Matrix.Quaternion.q4, 6);
 
-			// ToString uses the current culture, so a decimal comma culture would put commas
-			// inside these numbers and clash with the separators.
-			Expression += ",[" + q1.ToString() + "," + q2.ToString() + "," + q3.ToString() + "," + q4.ToString() + "]";
+			// ToString uses the invariant culture, so no commas appear inside these numbers to
+			// clash with the separators.
+			Expression += ",[" + q1.ToString(CultureInfo.InvariantCulture) + "," + q2.ToString(CultureInfo.InvariantCulture) + "," + q3.ToString(CultureInfo.InvariantCulture) + "," + q4.ToString(CultureInfo.InvariantCulture) + "]";
 
 			int Cf1 = lgTarget.Target.RobTarget.ConfigurationData.Cf1;
 			int Cf4 = lgTarget.Target.RobTarget.ConfigurationData.Cf4;
@@ -264,7 +265,7 @@ namespace ProcessPac.ObjectLogic
 		private string pvExtAxToString(double ExtAxtValue)
 		{
 			if (ExtAxtValue == 9.0E+09) return "9E+09";
-			return System.Math.Round(ExtAxtValue, 3).ToString();
+			return System.Math.Round(ExtAxtValue, 3).ToString(CultureInfo.InvariantCulture);
 		}
 
 		/// <summary>
