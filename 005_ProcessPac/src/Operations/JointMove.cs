@@ -286,11 +286,11 @@ namespace ProcessPac.Operations
                 // inverse kinematics depends on where they are.
                 if (_ActiveExtAxMechUnits.Count > 0)
                     Item.JumpTo(true);
-                // If this fails only a message is logged, and the array may hold zeros or partial
-                // values.
+                // If this fails a message is logged and null is returned.
                 if (!_Task.Mechanism.CalculateInverseKinematics(Item.LgTarget.Target, Item.Tool, true, ref RobAxesValues))
                 {
                     MainClass.OutputLog("CalculateInverseKinematics failed");
+                    return null;
                 }
             }
             else if (Item.ItemType == (int)PathItem.eType.JointTarget)
