@@ -40,10 +40,9 @@ namespace ProcessPac.Operations
                 if (Item.IsCircTarget || Item.IsViaTarget)
                 {
                     ExternalAxisValues ExtAxesValues = Item.LgTarget.Target.RobTarget.GetExternalAxes(true);
-                    // The MoveExtAxesOnly flag is passed as MoveAllExtAxesMechs' updateController
-                    // argument. The arm result below overwrites this value whenever the arm is
-                    // moved.
-                    AllAxesMoved = JumpToHelper.MoveAllExtAxesMechs(RsTask, ExtAxesValues, MoveExtAxesOnly);
+                    // The caller's updateController flag is passed on to MoveAllExtAxesMechs. The
+                    // arm result below overwrites this value whenever the arm is moved.
+                    AllAxesMoved = JumpToHelper.MoveAllExtAxesMechs(RsTask, ExtAxesValues, updateController);
                     if(!MoveExtAxesOnly)
                     {
                         if (Item.LgTarget.HasSolution)
@@ -94,7 +93,7 @@ namespace ProcessPac.Operations
                 else if ((Item.ItemType & (int)PathItem.eType.Target) != (int)PathItem.eType.Any)
                 {
                     ExternalAxisValues ExtAxesValues = Item.LgTarget.Target.RobTarget.GetExternalAxes(true);
-                    AllAxesMoved = JumpToHelper.MoveAllExtAxesMechs(RsTask, ExtAxesValues, MoveExtAxesOnly);
+                    AllAxesMoved = JumpToHelper.MoveAllExtAxesMechs(RsTask, ExtAxesValues, updateController);
                     if(!MoveExtAxesOnly)
                     {
                         if(!Item.LgTarget.HasSolution)
@@ -147,7 +146,7 @@ namespace ProcessPac.Operations
                 else if ((Item.ItemType & (int)PathItem.eType.JointTarget) != (int)PathItem.eType.Any)
                 {
                     ExternalAxisValues ExtAxesValues = Item.JointTarget.GetExternalAxes(true);
-                    AllAxesMoved = MoveAllExtAxesMechs(RsTask, ExtAxesValues, MoveExtAxesOnly);
+                    AllAxesMoved = MoveAllExtAxesMechs(RsTask, ExtAxesValues, updateController);
                     if (!MoveExtAxesOnly)
                     {
                         // Joint values are only written to a robot arm; for other mechanisms only
@@ -155,7 +154,7 @@ namespace ProcessPac.Operations
                         if (RsTask.Mechanism.MechanismType == MechanismType.RobotArm)
                         {
                             RobotAxisValues RobAxesValues = Item.JointTarget.GetRobotAxes(true);
-                            AllAxesMoved = RsTask.Mechanism.SetJointValues(RobAxesValues.GetAxisValues(), true);
+                            AllAxesMoved = RsTask.Mechanism.SetJointValues(RobAxesValues.GetAxisValues(), updateController);
                         }
                     }
                 }
