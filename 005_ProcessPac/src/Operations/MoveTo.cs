@@ -599,7 +599,9 @@ namespace ProcessPac.Operations
             LgTask lgTaskObjRob            = new LgTask(TaskObjRob);
 
             JointMove objJointMove         = new JointMove(SegObjRobot, _MaxDistOri, false, _MaxJointIncrements);
+            if (!objJointMove.DataValid) { return 2; }
             LinCircMove toolLinCircMove    = new LinCircMove(SegToolRob, _MaxDistPos, _MaxDistOri, _MaxLinIncrements, _MaxJointIncrements);
+            if (!toolLinCircMove.ValidSegment) { return 2; }
             // Unlike the joint-joint case, equal counts also overwrite the tool count, which
             // leaves it unchanged.
             if (objJointMove.Count < toolLinCircMove.IpmCount) { objJointMove.Count                 = toolLinCircMove.IpmCount; }
