@@ -1276,9 +1276,9 @@ namespace ProcessPac.Optimization
                 bool getPointX = true;
                 int i = 1; //Start from one again
                 // This scans forward while points share the first point's X, so tmpCutPointY ends
-                // at the last point of the first column. It throws if every relative point has the
-                // same X, because i then runs past the end of the list.
-                while (getPointX)
+                // at the last point of the first column. The scan also stops at the end of the
+                // list when every relative point has the same X.
+                while (getPointX && i < m_ListAllRelativePoints.Count)
                 {
                     if (m_ListAllRelativePoints[i].X == xCutPoint)
                     {
@@ -1500,8 +1500,19 @@ namespace ProcessPac.Optimization
                 m_optimizerToolOrient.ParsePath();
             }
             OptimizationDataManager manager = OptimizationDataManager.OptDataManager;
-            ClearAllPointsList();
-            m_optimizerToolOrient.GetOptResultState(m_ListCutPath, m_listAllActualPoints, out m_listTOResultStatic, out m_listTOResultDynamic);
+            MethodInvoker refill = delegate
+            {
+                ClearAllPointsList();
+                m_optimizerToolOrient.GetOptResultState(m_ListCutPath, m_listAllActualPoints, out m_listTOResultStatic, out m_listTOResultDynamic);
+            };
+            if (this.InvokeRequired)
+            {
+                this.Invoke(refill);
+            }
+            else
+            {
+                refill();
+            }
         }
 
 
