@@ -337,6 +337,9 @@ namespace ProcessPac
         {
             UpdatePicker(GraphicControl.ActiveGraphicControl);
             GraphicControl.ActiveGraphicControlChanged += new EventHandler(GraphicControl_ActiveGraphicControlChanged);
+            // The constructor has hooked the pick already; it is unhooked first so that a click is
+            // handled once.
+            GraphicPicker.GraphicPick -= GraphicPicker_GraphicPick;
             GraphicPicker.GraphicPick += new GraphicPickEventHandler(GraphicPicker_GraphicPick);
             GraphicPicker.GraphicPickPreview += new GraphicPickEventHandler(GraphicPicker_GraphicPickPreview);
         }
@@ -447,6 +450,10 @@ namespace ProcessPac
 
                 _percentStartPos = percentPos;
                 UpdateEndPointPercent(eEndPointUpdateType.UpdateStart);
+                _BlockControls = false;
+                UpdateButtonState();
+                Cursor.Current = Cursors.Default;
+                return;
             }
             if (_selectEnd)
             {
@@ -457,6 +464,10 @@ namespace ProcessPac
 
                 _percentEndPos = percentPos;
                 UpdateEndPointPercent(eEndPointUpdateType.UpdateEnd);
+                _BlockControls = false;
+                UpdateButtonState();
+                Cursor.Current = Cursors.Default;
+                return;
             }
 
             Face face = e.PickedObject as Face;
