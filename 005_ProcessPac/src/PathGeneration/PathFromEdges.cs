@@ -112,12 +112,13 @@ namespace ProcessPac.PathGeneration
 				{
 					dist += wireFace.Wire.Length;
 				}
+				dist /= 2.0;
 
 				foreach (WireFace wireFace in WireFaces)
 				{
 					// Subtracts whole wires until the remaining distance falls inside one. That
-					// wire's edges are then scanned, and the midpoint of the last edge that fits
-					// is kept. An empty pass returns the origin.
+					// wire's edges are then scanned, and the midpoint of the first edge that
+					// reaches it is returned. An empty pass returns the origin.
 					if ((wireFace.Wire.Length) < dist)
 					{
 						dist -= wireFace.Wire.Length;
@@ -133,6 +134,7 @@ namespace ProcessPac.PathGeneration
 							else
 							{
 								midVertex = coedge.Edge.MidPoint;
+								return midVertex;
 							}
 						}
 					}
