@@ -3064,7 +3064,7 @@ namespace ProcessPac
         {
             List<PathPos> aEdgePosList = GetAllPathPos();
             List<PathPos> lastList = FilterPoints(aEdgePosList, CordaFault, MinDistance);
-            return lastList.Count;
+            return lastList == null ? 0 : lastList.Count;
         }
 
         public void UnhighlightSegments()
