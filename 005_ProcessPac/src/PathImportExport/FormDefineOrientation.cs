@@ -261,14 +261,18 @@ namespace ProcessPac.PathImportExport
 				// If two points coincide the difference is zero and cannot be normalised
 				// meaningfully.
 				Vector3 xaxis = _arrVec[1] - _arrVec[0];
-				xaxis.Normalize();
-
 				Vector3 yaxis = _arrVec[2] - _arrVec[0];
-				yaxis.Normalize();
+				Vector3 zeroVec = new Vector3(0, 0, 0);
+				Boolean zeroAxis = xaxis.AlmostEquals(zeroVec) || yaxis.AlmostEquals(zeroVec);
+				if(!zeroAxis) 
+				{
+					xaxis.Normalize();
+					yaxis.Normalize();
+				}
 
 				// Parallel or antiparallel axes give a zero cross product and no frame, so OK
 				// stays disabled.
-				if(xaxis.AlmostEquals(yaxis) || xaxis.AlmostEquals(-yaxis)) 
+				if(zeroAxis || xaxis.AlmostEquals(yaxis) || xaxis.AlmostEquals(-yaxis)) 
 				{
 					_CompleteFlag = false;
 					m_OK.Enabled = false;
