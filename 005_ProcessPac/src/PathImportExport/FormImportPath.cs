@@ -739,7 +739,7 @@ namespace ProcessPac.PathImportExport
 
 				if(_ModuleInfoList != null && _ModuleInfoList.Contains(ModuleName))
 				{
-					ModuleName = _ModuleInfoList.GetByModuleName(m_ModuleName.Text.Trim()).Name;
+					ModuleName = _ModuleInfoList.GetByModuleName(ModuleName).Name;
 				}
 			}
 
