@@ -74,24 +74,27 @@ namespace ProcessPac.PathImportExport
 
         public void Save(string FileName)
         {
-            // The target file is deleted before the writer opens it, so a failed serialization
-            // leaves no old content behind.
-            InterfaceHelper.DeleteFile(FileName);
-
+            // The description is serialized in memory first; the target file is only deleted and
+            // rewritten once serialization has succeeded, so a failed serialization keeps the old file.
             System.Xml.Serialization.XmlSerializer x =  new System.Xml.Serialization.XmlSerializer(typeof(PpXmlRapidDescription));
             StringBuilder b = new StringBuilder();
-            TextWriter t =  new StreamWriter(FileName);
+            MemoryStream m = new MemoryStream();
+            TextWriter t =  new StreamWriter(m);
             try
             {
                 x.Serialize(t, XmlRapidDescription);
+                t.Flush();
+                InterfaceHelper.DeleteFile(FileName);
+                File.WriteAllBytes(FileName, m.ToArray());
                 t.Close();   
             }
             catch (Exception e) 
             {
-                // On failure the error is only logged and not rethrown, so the caller cannot tell
-                // whether the save succeeded.
+                // On failure the error is logged and rethrown, so the caller can tell that the
+                // save did not succeed.
                 if(t != null) t.Close();
                 MainClass.OutputLog(LogMessageSeverity.Error, ResManager.GetString("OUTPUT_SavePathFile") + ", ", e.Message );
+                throw;
             }
         }
 
