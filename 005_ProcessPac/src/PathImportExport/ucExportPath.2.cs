@@ -168,6 +168,8 @@ namespace ProcessPac.PathImportExport
             _ControllerName = lgController.ShortName();
 
             _ProcessSectionDescription = null;
+            _PartDescription = null;
+            _PathDescription = null;
             _FirstProcessTarget = null;
 
             string commonWObjName = "";
@@ -470,6 +472,9 @@ namespace ProcessPac.PathImportExport
             RsWorkObject workObject = lgTask.Task.ActiveWorkObject;
 
             _ProcessSectionDescription = null;
+            _PartDescription = null;
+            _PathDescription = null;
+            _FirstPathProcedureName = "";
             _FirstProcessTarget = null;
             //Defaults
                  int n_ProcessStart = 0;
