@@ -185,10 +185,10 @@ namespace ProcessPac
                     double dist, dist2;
                     Vector3 pt;
                     pt = Edge.StartVertex.Position;
-                    pt = pt.Subtract(point);
+                    pt = pt.Subtract(im.MultiplyPoint(point));
                     dist = pt.Length();
                     pt = Edge.EndVertex.Position;
-                    pt = pt.Subtract(point);
+                    pt = pt.Subtract(im.MultiplyPoint(point));
                     dist2 = pt.Length();
                     // The segment is reversed when the picked point lies closer to the edge's end
                     // vertex. The path then begins at the end nearest the pick.
