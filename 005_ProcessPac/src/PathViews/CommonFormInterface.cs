@@ -202,6 +202,7 @@ namespace ProcessPac.PathViews
             {
                 GraphicPicker.GraphicPick -= GraphicPicker_GraphicPick;
                 _GraphicPickModeActive = false;
+                _TemporaryGraphicPickHidden = false;
             }
         }
 
