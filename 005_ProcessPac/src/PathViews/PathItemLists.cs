@@ -1491,6 +1491,7 @@ namespace ProcessPac.PathViews
 
                         if (ListViewSyncRobot.HasOpenNodes && new ProcessPac.ObjectLogic.LgTask(ListViewSyncRobot.RsData).Task.Mechanism.MechanismType == MechanismType.Robot)
                         { break; }
+                        ListViewSyncRobot = null;
                     }
                 }
                 for (int i = ItemIndexMin; i <= ItemIndexMax; i++)
