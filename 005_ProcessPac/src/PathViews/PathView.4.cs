@@ -361,19 +361,23 @@ namespace ProcessPac.PathViews
 
         private void m_ImportPathSection_OKPressed(object r, EventArgs e)
         {
+            string undoStepText = null;
             try
             {
                 RsTask rsTask = ((Station)Project.ActiveProject).Irc5Controllers[ItemLists.ActiveView.ControllerIndex].Tasks[ItemLists.ActiveView.TaskIndex];
                 // The undo step name joins the task name, the control's caption and the seam name,
                 // so the undo list shows which seam was imported.
-                string undoStepText = rsTask.Name + " " + m_ucImportPathSection.Text + ": " + m_ucImportPathSection.SeamName;
+                undoStepText = rsTask.Name + " " + m_ucImportPathSection.Text + ": " + m_ucImportPathSection.SeamName;
                 UndoStepStart(undoStepText);
                 m_ucImportPathSection.OnFinished();
                 pvUpdateTargetDataViews();
                 UndoStepEnd(undoStepText);
             }
-            catch (Exception)
+            catch (Exception exc)
             {
+                if (undoStepText != null)
+                    UndoStepEnd(undoStepText, true);
+                MainClass.OutputLog(LogMessageSeverity.Error, m_ucImportPathSection.Text + ": ", exc.Message);
             }
         }
         #endregion
@@ -423,19 +427,22 @@ namespace ProcessPac.PathViews
 
         private void m_EditInst_ApplyPressed(object r, EventArgs e)
         {
+            string undoStepText = null;
             try
             {
                 Station station = (Station)Project.ActiveProject;
                 // The undo entry is named after the task and the edit control's caption.
-                string undoStepText = ItemLists.ActiveView.TaskName + " " + m_ucEditInst.Text;
+                undoStepText = ItemLists.ActiveView.TaskName + " " + m_ucEditInst.Text;
                 UndoStepStart(undoStepText);
                 m_ucEditInst.OnFinished();
                 pvUpdateTargetDataViews();
                 UndoStepEnd(undoStepText);
             }
-            catch (Exception)
+            catch (Exception exc)
             {
-
+                if (undoStepText != null)
+                    UndoStepEnd(undoStepText, true);
+                MainClass.OutputLog(LogMessageSeverity.Error, m_ucEditInst.Text + ": ", exc.Message);
             }
         }
         #endregion
@@ -971,13 +978,14 @@ namespace ProcessPac.PathViews
         bool ModifyConvertToJointMove()
         {
             bool isOk = true;
+            string undoStepText = null;
             try
             {
                 m_Menu.MenuItems.Clear();
                 LgPath lgPath = new LgPath(ItemLists.ActiveView.ActivePathItem.PathProcedure);
                 // The undo entry is named after the active item, even when a whole range is
                 // converted.
-                string undoStepText = ItemLists.ActiveView.TaskName + " " + ResManager.GetString("PathView_Convert_Linear_To_Joint")
+                undoStepText = ItemLists.ActiveView.TaskName + " " + ResManager.GetString("PathView_Convert_Linear_To_Joint")
                     + ": " + ItemLists.ActiveView.ActivePathItem.ItemNameWithID;
                 UndoStepStart(undoStepText);
 
@@ -1003,6 +1011,8 @@ namespace ProcessPac.PathViews
             catch (Exception)
             {
                 // Any failure during conversion is reported to the caller as false.
+                if (undoStepText != null)
+                    UndoStepEnd(undoStepText, true);
                 isOk = false;
             }
             return isOk;
@@ -1013,11 +1023,12 @@ namespace ProcessPac.PathViews
         bool ModifyConvertToLinearMove()
         {
             bool isOk = true;
+            string undoStepText = null;
             try
             {
                 m_Menu.MenuItems.Clear();
                 LgPath lgPath = new LgPath(ItemLists.ActiveView.ActivePathItem.PathProcedure);
-                string undoStepText = ItemLists.ActiveView.TaskName + " " + ResManager.GetString("PathView_Convert_Joint_To_Linear")
+                undoStepText = ItemLists.ActiveView.TaskName + " " + ResManager.GetString("PathView_Convert_Joint_To_Linear")
                     + ": " + ItemLists.ActiveView.ActivePathItem.ItemNameWithID;
                 UndoStepStart(undoStepText);
 
@@ -1040,6 +1051,8 @@ namespace ProcessPac.PathViews
             }
             catch (Exception)
             {
+                if (undoStepText != null)
+                    UndoStepEnd(undoStepText, true);
                 isOk = false;
             }
             return isOk;
