@@ -169,10 +169,12 @@ namespace ProcessPac.PathViews
                     }
                     this._SimulationResultLog.PlayInterval = (int)ABB.Robotics.RobotStudio.Stations.Simulator.Resolution;
                 }
-                // StartLog runs for every task, including non-robot ones, so it relies on a robot
-                // task having created _SimulationResultLog earlier in this loop or in an earlier
-                // run.
-                this._SimulationResultLog.StartLog(this.ItemLists, task.Task);
+                // StartLog runs for every task, including non-robot ones, once a robot task has
+                // created _SimulationResultLog earlier in this loop or in an earlier run.
+                if (this._SimulationResultLog != null)
+                {
+                    this._SimulationResultLog.StartLog(this.ItemLists, task.Task);
+                }
             }
         }
 
