@@ -387,9 +387,9 @@ namespace ProcessPac.PathViews
         }
 
         /// <summary>
-        /// The file name comes from the node text. For the active table this text includes the
-        /// active suffix, so the file name carries that suffix too. If the store directory is
-        /// missing, the save is silently skipped. A null table is ignored.
+        /// The file name comes from the table name of the selected node, without the active
+        /// suffix. If the store directory is missing, the save is silently skipped. A null table
+        /// is ignored.
         /// </summary>
         private void SaveCuttingParamTableToControllerDirectory(CuttingParamTable cuttingParamTable, ParamTableFormat format)
         {
@@ -400,7 +400,7 @@ namespace ProcessPac.PathViews
             RsIrc5Controller rsC = (RsIrc5Controller)(new LgTask(prNodeIndex.ControllerIndex, prNodeIndex.TaskIndex)).Task.Parent;
             LgController lgC = new LgController(rsC);
             string myStorePath = System.IO.Path.Combine(lgC.BaseDirectory, ppText.DirTableModFiles);
-            string fileName = System.IO.Path.Combine(myStorePath, (prNodeIndex.NodeText + "." + format.ToString()));
+            string fileName = System.IO.Path.Combine(myStorePath, (prNodeIndex.ParamTable.Name + "." + format.ToString()));
             if (System.IO.Directory.Exists(myStorePath))
             {
                 cuttingParamTable.Save(fileName);
@@ -429,9 +429,8 @@ namespace ProcessPac.PathViews
             // Add all tables to table folder for next install
             foreach (CuttingParamTable paramTable in currentTableList)
             {
-                // Each table is written under its plain Name, without the active suffix. This
-                // differs from SaveCuttingParamTableToControllerDirectory, which uses the node
-                // text.
+                // Each table is written under its plain Name, without the active suffix, as in
+                // SaveCuttingParamTableToControllerDirectory.
                 string fileName = System.IO.Path.Combine(myStorePath, (paramTable.Name + "." + ParamTableFormat.mod.ToString()));
 
                 if (System.IO.Directory.Exists(myStorePath))
