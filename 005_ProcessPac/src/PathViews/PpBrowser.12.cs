@@ -100,10 +100,13 @@ namespace ProcessPac.PathViews
             }
             finally
             {
-                m_CuttingParamTableProperties.Ctrl.CreateGenData -= new CommonUCEventGenData(Ctrl_CreateGenData);
-                m_CuttingParamTableProperties.ApplyPressed -= new CommonFormEventPressed(m_CuttingParamTableProperties_ApplyPressed);
-                m_CuttingParamTableProperties.OKPressed -= new CommonFormEventPressed(m_CuttingParamTableProperties_OkPressed);
-                m_CuttingParamTableProperties.Dispose();
+                if (m_CuttingParamTableProperties != null)
+                {
+                    m_CuttingParamTableProperties.Ctrl.CreateGenData -= new CommonUCEventGenData(Ctrl_CreateGenData);
+                    m_CuttingParamTableProperties.ApplyPressed -= new CommonFormEventPressed(m_CuttingParamTableProperties_ApplyPressed);
+                    m_CuttingParamTableProperties.OKPressed -= new CommonFormEventPressed(m_CuttingParamTableProperties_OkPressed);
+                    m_CuttingParamTableProperties.Dispose();
+                }
             }
 
         }
@@ -899,8 +902,9 @@ namespace ProcessPac.PathViews
             if (m_ActiveProcTree != null)
             {
                 // The search runs only through PartCycles, then PartCycle, then ProcessPath, then
-                // section nodes under the top node; service and setup cycles are never searched.
-                foreach (TreeNode nodePartCycles in m_ActiveProcTree.TopNode.Nodes)
+                // section nodes under each root node; service and setup cycles are never searched.
+                foreach (TreeNode nodeRoot in m_ActiveProcTree.Nodes)
+                foreach (TreeNode nodePartCycles in nodeRoot.Nodes)
                 {
 
                     if (GetNodeTypeFromNode(nodePartCycles) == NodeBase.ENodeType.PartCycles)
