@@ -336,14 +336,15 @@ namespace ProcessPac.PathViews
 			for (int ii = 0; ii < tabContrl.TabPages.Count; ii++)
 			{
 				ControllerTabPage = (TabPage)tabContrl.TabPages[ii];
-				// If no tab's Tag matches, the loop ends with ControllerTabPage set to the last
-				// tab, so the robot search below runs on that tab's tree instead of being skipped.
-				// An empty tab collection leaves it null.
+				// If no tab's Tag matches, ControllerTabPage is cleared after the loop, so the
+				// robot search below is skipped. An empty tab collection leaves it null.
 				if ((int)ControllerTabPage.Tag == ControllerIndex)
 				{
 					break;
 				}
 			}
+			if (ControllerTabPage != null && (int)ControllerTabPage.Tag != ControllerIndex)
+				ControllerTabPage = null;
 
 			if (ControllerTabPage != null)
 			{
