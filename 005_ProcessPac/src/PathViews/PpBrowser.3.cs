@@ -242,7 +242,7 @@ namespace ProcessPac.PathViews
         {
           CuttingParamTable table = savedCuttingParamTables.tableList[index];
           // Only tables that pass the "GROUP" check of VisitorValid are listed.
-          if (table.Accept("GROUP", Visitor) && !str1.Contains(table.Name))
+          if (table.Accept("GROUP", Visitor) && !(str1 + "###").Contains("###" + table.Name + "###"))
           {
             str1 = str1 + "###" + table.Name;
             this.pvAddCuttingParamTableNode(cuttingParamTablesNode, ControllerIndex, TaskIndex, PathViewListIndex, table);
@@ -260,7 +260,7 @@ namespace ProcessPac.PathViews
         if (System.IO.Path.GetExtension(file).ToLower() == ".mod")
         {
           CuttingParamTable table = new CuttingParamTable(lgController.BaseDirectory, file);
-          if (table.Accept("GROUP", Visitor) && !str1.Contains(table.Name))
+          if (table.Accept("GROUP", Visitor) && !(str1 + "###").Contains("###" + table.Name + "###"))
           {
             str1 = str1 + "###" + table.Name;
             this.pvAddCuttingParamTableNode(cuttingParamTablesNode, ControllerIndex, TaskIndex, PathViewListIndex, table);
