@@ -68,59 +68,63 @@ namespace ProcessPac.PathViews
                 // undo label lists every chosen file name after the task name.
                 UndoStepStart(undoStepStr);
                 GraphicHelper.StartProgressBar();
-
-                // The tabs are disabled while importing so the tree cannot be edited partway
-                // through the batch. They are re-enabled only on this path, after the undo step
-                // closes.
-                this.tabContrl.Enabled = false;
-                for (int i = 0; i < fileNames.Length; i++)
+                try
                 {
-                    ArcProcessProperties apProc = new ArcProcessProperties(fileNames[i]);
-                    // A file whose template name is empty is logged as an error and skipped. Later
-                    // files are still processed.
-                    if (apProc.Name != string.Empty)
+                    // The tabs are disabled while importing so the tree cannot be edited partway
+                    // through the batch. They are re-enabled after the undo step closes, even when an
+                    // import throws.
+                    this.tabContrl.Enabled = false;
+                    for (int i = 0; i < fileNames.Length; i++)
                     {
-                        string fileNameWithoutExt = Path.GetFileNameWithoutExtension(fileNames[i]);
-                        // The template is always renamed to its file name, so the tree text and
-                        // the duplicate check below use the file name, not the name stored in the
-                        // file.
-                        if (apProc.Name != fileNameWithoutExt)
+                        ArcProcessProperties apProc = new ArcProcessProperties(fileNames[i]);
+                        // A file whose template name is empty is logged as an error and skipped. Later
+                        // files are still processed.
+                        if (apProc.Name != string.Empty)
                         {
-                            apProc.Name = fileNameWithoutExt;
-                        }
-
-                        TreeNode tn = null;
-                        // Removes an existing node with the same name so that re-importing a
-                        // template replaces its node instead of adding a second one. Only the
-                        // first match is removed.
-                        for (int j = 0; j < Templates.Nodes.Count; j++)
-                        {
-                            tn = Templates.Nodes[j];
-                            if (tn.Text == apProc.Name)
+                            string fileNameWithoutExt = Path.GetFileNameWithoutExtension(fileNames[i]);
+                            // The template is always renamed to its file name, so the tree text and
+                            // the duplicate check below use the file name, not the name stored in the
+                            // file.
+                            if (apProc.Name != fileNameWithoutExt)
                             {
-                                Templates.Nodes.Remove(tn);
-                                break;
+                                apProc.Name = fileNameWithoutExt;
+                            }
+
+                            TreeNode tn = null;
+                            // Removes an existing node with the same name so that re-importing a
+                            // template replaces its node instead of adding a second one. Only the
+                            // first match is removed.
+                            for (int j = 0; j < Templates.Nodes.Count; j++)
+                            {
+                                tn = Templates.Nodes[j];
+                                if (tn.Text == apProc.Name)
+                                {
+                                    Templates.Nodes.Remove(tn);
+                                    break;
+                                }
+                            }
+
+                            // A template is added to the tree only when the import returns a process.
+                            // If the import fails, the old node stays removed.
+                            Process process = lgTask.ImportPpProcessTemplateFile(apProc);
+                            if (process != null)
+                            {
+                                pvAddProcessTemplateNode(Templates, nb.ControllerIndex, nb.TaskIndex, nb.PathViewListIndex, process);
+                                MainClass.OutputLog(LogMessageSeverity.Information, lgTask.Task.Name + " " + ResManager.GetString("OUTPUT_ImportedProcess") + ":", apProc.Name);
                             }
                         }
-
-                        // A template is added to the tree only when the import returns a process.
-                        // If the import fails, the old node stays removed.
-                        Process process = lgTask.ImportPpProcessTemplateFile(apProc);
-                        if (process != null)
+                        else
                         {
-                            pvAddProcessTemplateNode(Templates, nb.ControllerIndex, nb.TaskIndex, nb.PathViewListIndex, process);
-                            MainClass.OutputLog(LogMessageSeverity.Information, lgTask.Task.Name + " " + ResManager.GetString("OUTPUT_ImportedProcess") + ":", apProc.Name);
+                            MainClass.OutputLog(LogMessageSeverity.Error, ResManager.GetString("BROWSER_POPUPMENU_IMPORT_PROC_TMPL_FORM"), "Name in the file is empty.");
                         }
                     }
-                    else
-                    {
-                        MainClass.OutputLog(LogMessageSeverity.Error, ResManager.GetString("BROWSER_POPUPMENU_IMPORT_PROC_TMPL_FORM"), "Name in the file is empty.");
-                    }
                 }
-
-                UndoStepEnd(undoStepStr, false);
-                GraphicHelper.StopProgressBar();
-                this.tabContrl.Enabled = true;
+                finally
+                {
+                    UndoStepEnd(undoStepStr, false);
+                    GraphicHelper.StopProgressBar();
+                    this.tabContrl.Enabled = true;
+                }
             }
         }
 
