@@ -23,6 +23,7 @@ namespace ProcessPac.PathViews
 
       // First pass: attach the procedures listed in the cycle's ProcNames, in list order, keeping
       // only those already typed as process paths or living in the part procedure's module.
+      TreeNode[] partCycleNodes = new TreeNode[partCycles.Count];
       for (int n = 0; n < partCycles.Count; n++)
       {
         RsPathProcedure partProcedure = lgTask.FindPartProcedure(partCycles[n].PartName, true);
@@ -69,6 +70,7 @@ namespace ProcessPac.PathViews
           }
 
           PartCyclesNode.Nodes.Add(PartCycleNode);
+          partCycleNodes[n] = PartCycleNode;
         }
       }
 
@@ -84,10 +86,9 @@ namespace ProcessPac.PathViews
             _AddedPathProcedures.Add(partProcedure.Name, partProcedure.Name);
           }
 
-          // Indexing by n assumes PartCyclesNode had no children before the first pass and that
-          // both passes skip the same part cycles; a part procedure found in one pass but not the
-          // other would shift the index.
-          TreeNode PartCycleNode = PartCyclesNode.Nodes[n];
+          // The node built for part cycle n in the first pass is reused here; both passes are
+          // assumed to find the same part procedures.
+          TreeNode PartCycleNode = partCycleNodes[n];
 
           for (int i = 0; i < tempRsTask.PathProcedures.Count; i++)
           {
