@@ -383,8 +383,8 @@ namespace ProcessPac.PathViews
                 // Clean-up runs whether the dialog closed normally or the build-up threw, so the
                 // undo step opened above is always ended and the viewport settings copied at the
                 // start are put back afterwards.
-                m_FormCalibPt.DeactivateControl();
-                m_FormCalibPt.Dispose();
+                m_FormCalibPt?.DeactivateControl();
+                m_FormCalibPt?.Dispose();
                 UndoStepEnd(methodName, false);
                 // Graphics restoration has its own try so that a failure while resetting the view
                 // is only logged and cannot hide an exception already being handled, nor skip work
