@@ -363,6 +363,8 @@ namespace ProcessPac.PathViews
 
 							// Create the procedure
 							TreeNode NewNode = null;
+							PathName = FormExport.PathName;
+							ModuleName = FormExport.ModuleName;
 
 							// If the name is no longer valid when the path is created, the user is
 							// warned and a default name in the same module is used instead.
