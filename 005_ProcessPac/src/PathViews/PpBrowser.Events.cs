@@ -331,7 +331,7 @@ namespace ProcessPac.PathViews
                                     if (!string.IsNullOrEmpty(moveInst.FreeFormPathInfo))
                                     {
                                         PathGenerateData tempData = PathGenerateData.GetObjectFromAttributeString(moveInst.FreeFormPathInfo);
-                                        if (tempData == null || !hasCutName || cutName.CompareTo(tempData.ConfigInfo.CutName) != 0)
+                                        if (tempData != null && (!hasCutName || cutName.CompareTo(tempData.ConfigInfo.CutName) == 0))
                                         {
                                             generateData = tempData;
                                             isFound = true;
@@ -406,6 +406,8 @@ namespace ProcessPac.PathViews
                 PathFromEdge editPathEdgeUI = new PathFromEdge();
                 editPathEdgeUI.SetEditMode(generateData, firstInstPathIndex, lastInstPathIndex);
                 ToolControlServices.ShowToolControl(editPathEdgeUI);
+                // The path view controls stay disabled while the section edit control is in use.
+                m_PathView.SetControlEnabled = false;
                 #endregion Open PathView, Select path instructions in range and edit process section
             }
             catch
@@ -415,9 +417,6 @@ namespace ProcessPac.PathViews
             {
                 UndoStepEnd(undoTitle, false);
             }
-            // This runs even when the edit failed; the path view controls stay disabled while the
-            // section edit control is in use.
-            m_PathView.SetControlEnabled = false;
         }
 
         /// <summary>
@@ -628,6 +627,7 @@ namespace ProcessPac.PathViews
             {
                 m_PathView = new PathView();
                 ((Window)MainClass.PathViewToolWindow).Control = m_PathView;
+                m_PathView.UserModify += new PathView.PathViewEventHandler(m_PathView_UserModify);
                 
                 Application.DoEvents();
             }
