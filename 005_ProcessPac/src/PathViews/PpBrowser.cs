@@ -351,8 +351,9 @@ namespace ProcessPac.PathViews
                 HideModalForms(true);
                 for (var i = 0; i <= MainClass.myVc.RsVirtControllers.List.Count - 1; i++)
                 {
-                    // Each tab page is expected to hold its tree view as its first control, in the
+                    // Each tab page holds its tree view, if any, as its first control, in the
                     // same order as the controller list.
+                    if (tabContrl.TabPages[i].Controls.Count == 0) continue;
                     var tv = (TreeView)tabContrl.TabPages[i].Controls[0];
                     for (var n = 0; n <= tv.Nodes.Count - 1; n++)
                     {
