@@ -311,7 +311,7 @@ namespace ProcessPac.PathViews.UserControls.Edit
 			PathItem firstItem = _FirstMotionPathItem;
 			_FirstTargetData = new LgTargetMath(firstItem.LgTarget.Target);
 			_FirstTargetOriginalData = new LgTargetMath(firstItem.LgTarget.Target);
-			if (_KeepFirstOffset)
+			if (!_KeepFirstOffset)
 			{
 				posInputFirstTarget.InitControl(2, 0, _FirstTargetData.RefMatrix);
 				posInputFirstTarget.ActivateControl(_FirstTargetPosInputData, AppSettings.Global.TemporaryObjectSizes.SphereRadius, _FirstTargetData.TargetMatrix, false);
