@@ -434,6 +434,8 @@ namespace ProcessPac.PathViews.UserControls.Edit
 					ObjectLogic.LgTask currentTask = new ObjectLogic.LgTask(ItemList.RsData);
 
 					ABB.Robotics.RobotStudio.Stations.MechanismType type = currentTask.Task.Mechanism.MechanismType;
+					_ExtAxValuesFirst = new ABB.Robotics.RobotStudio.Stations.ExternalAxisValues();
+					_ExtAxValuesLast = new ABB.Robotics.RobotStudio.Stations.ExternalAxisValues();
 					if (type == ABB.Robotics.RobotStudio.Stations.MechanismType.Robot)
 					{
 						ppUserControls.PathItem item = ItemList.GetPathItemByIndex(ItemList.SelectedIndexMin);
