@@ -242,6 +242,10 @@ namespace ProcessPac.PpSettingCtrl
             // Reading TnCalibProc here reuses the node built by the preview, or builds one now if
             // it was reset.
             TreeNode node = TnCalibProc;
+            if (node == null)
+            {
+                return;
+            }
 
             NodeCalibration calnode = node.Tag as NodeCalibration;
             // If the picture name was edited after the preview, the captured file is copied to the
@@ -791,7 +795,7 @@ namespace ProcessPac.PpSettingCtrl
 
         /// <summary>
         /// Opened from a row whose type is circle centre with sub-option "circle points". The row
-        /// is bound to the tool only when the form is first created. Errors are logged, and the
+        /// is bound to the tool each time it is opened. Errors are logged, and the
         /// undo step is still ended.
         /// </summary>
         private void AdvancedPointInput_Click(object sender, EventArgs e)
@@ -814,12 +818,12 @@ namespace ProcessPac.PpSettingCtrl
 
                     m_FormCircleCenterTool.Location = new Point(X, Y);
                     m_FormCircleCenterTool.FormBorderStyle = FormBorderStyle.FixedDialog;
+                }
 
-                    PositionControl pc = sender as PositionControl;
-                    if (pc != null)
-                    {
-                        m_FormCircleCenterTool.Tag = pc;
-                    }
+                PositionControl pc = sender as PositionControl;
+                if (pc != null)
+                {
+                    m_FormCircleCenterTool.Tag = pc;
                 }
 
                 if (m_FormCircleCenterTool.FormVisible == false)
@@ -999,8 +1003,8 @@ namespace ProcessPac.PpSettingCtrl
             catch (Exception myException)
             {
                 // The rollback runs before UndoStepEnd in finally, so a failed build leaves no
-                // targets behind. newNode may still be returned partly filled, or null if the
-                // failure came before it was created.
+                // targets behind. A failed build returns null.
+                newNode = null;
                 UndoStepRollback();
                 MainClass.OutputLog(LogMessageSeverity.Error, undoStepName, ResManager.GetString("_FAILED") + myException.Message);
             }
