@@ -96,7 +96,7 @@ namespace ProcessPac.PpSettingCtrl
         {
             // This calls the explicit IDisposable.Dispose, which only runs Clear, so the finalizer
             // never disposes the Control.
-            this.Dispose();
+            ((IDisposable)this).Dispose();
         }
 
         /// <summary>
