@@ -81,6 +81,8 @@ namespace ProcessPac.Simulation
                     if (((BindableControl)sender).DataPropertyName == "CheckState1")
                     {
                         child.CheckState1 = parentCheckState;
+                        if (parentCheckState == CheckState.Unchecked)
+                            child.CheckState2 = CheckState.Unchecked;
                     }
                     else
                     {
@@ -89,6 +91,8 @@ namespace ProcessPac.Simulation
                 }
 
                 GetParentNodes(sender, (Node)e.Path.LastNode);
+                if (((BindableControl)sender).DataPropertyName == "CheckState1" && parentCheckState == CheckState.Unchecked)
+                    GetParentNodes(new NodeCheckBox { DataPropertyName = "CheckState2" }, (Node)e.Path.LastNode);
             }
             catch (Exception ex)
             {
