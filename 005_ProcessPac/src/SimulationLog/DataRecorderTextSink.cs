@@ -730,6 +730,10 @@ namespace ProcessPac.SimulationLog
         {
             int i = 0;
             SimulationMotionLogItem item = GetMotionLogItem(timeStamp, out i);
+            if (item == null)
+            {
+                return;
+            }
 
             System.EventArgs e;
 
@@ -743,7 +747,7 @@ namespace ProcessPac.SimulationLog
             }
             else
             {
-                // item is null when no motion entries exist, so this dereference then throws.
+                // item is not null here, since the method returns early when no motion entries exist.
                 double[] jointValues = item.GetJointValues();
                 this.Task.Mechanism.SetJointValues(jointValues, false);
             }
@@ -781,6 +785,10 @@ namespace ProcessPac.SimulationLog
                 endOfLogReached = true;
             }
 
+            if (this.ItemList.Count == 0)
+            {
+                return true;
+            }
             LogDataItem item = (LogDataItem)ItemList[itemIndex];
             if (item.Data is SimulationMotionLogItem)
             {
