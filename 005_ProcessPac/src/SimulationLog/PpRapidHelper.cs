@@ -118,7 +118,7 @@ namespace ProcessPac.SimulationLog
                         }
                         else if (Idx == (NewLine.Length - 1)) // last instruction in the line
                         {
-                            VarText = VarText + CurrChar.ToString();
+                            if (CurrChar != semi) VarText = VarText + CurrChar.ToString();
                             lookingForNEXT = true;
                             lookingForVar = true;
                             InstLine.InstDescription = new InstructionDescription(VarText);
