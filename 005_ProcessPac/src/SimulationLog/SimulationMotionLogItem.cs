@@ -144,9 +144,8 @@ namespace ProcessPac.SimulationLog
             double lamda = (Time - TimeStamp) / (NextIMotionItem.TimeStamp - TimeStamp);
             double[] TargetJoints = NextIMotionItem.GetJointValues();
 
-            // Only the first six joints are blended; fewer than six joint values in either item
-            // throws.
-            for (int i = 0; i < 6; i++)
+            // Every joint present in both items is blended.
+            for (int i = 0; i < Joints.Count && i < TargetJoints.Length; i++)
             {
                 Joints[i] = (lamda) * (TargetJoints[i] - Joints[i]) + Joints[i];
             }
@@ -222,9 +221,9 @@ namespace ProcessPac.SimulationLog
 
             for (int i = 0; i < JointSpeed.Count; i++)
             {
-                // The backward term is divided by time while the forward term is only halved.
-                this.JointSpeed[i] = (JointValues[i] - LastItem.JointValues[i]) / LastDeltaTime +
-                    (NextItem.JointValues[i] - JointValues[i]) / 2.0;
+                // Average of the backward and forward joint speeds.
+                this.JointSpeed[i] = ((JointValues[i] - LastItem.JointValues[i]) / LastDeltaTime +
+                    (NextItem.JointValues[i] - JointValues[i]) / NextDeltaTime) / 2.0;
             }
 
             // Average of the backward and forward TCP speeds, scaled by 1000 for the mm/s shown in
