@@ -989,20 +989,20 @@ namespace ProcessPac.SimulationLog
         }
 
         /// <summary>
-        /// Chart point indices match log sample indices. A hit at point 0, or a click on no point
-        /// where PointIndex is -1, clears the readout instead. The selected sample is stored as one
-        /// less than the clicked point. Logs with fewer than two samples are ignored.
+        /// Chart point indices match log sample indices. A click on no point, where PointIndex is
+        /// -1, clears the readout instead. The selected sample is the clicked point. Logs with
+        /// fewer than two samples are ignored.
         /// </summary>
         private void m_PathError_MouseClick(object sender, MouseEventArgs e)
         {
             if (_ControlsInitiated == false) { return; }
 
             HitTestResult r = m_PathError.HitTest(e.X, e.Y);
-            if (r.PointIndex > 0) //else must be that we did not click an on a point
+            if (r.PointIndex >= 0) //else must be that we did not click an on a point
             {
                 if (_Log != null && _Log.Result != null && _Log.Result.List.Count > 1)
                 {
-                    _SelectedDataIndex = r.PointIndex - 1;
+                    _SelectedDataIndex = r.PointIndex;
                     DisplayNumericData();
                     EventArgs e1 = new EventArgs();
                     if (SelectedIndexChanged != null)
@@ -1018,19 +1018,19 @@ namespace ProcessPac.SimulationLog
         }
 
         /// <summary>
-        /// Same selection rule as the motor speed chart: a hit at point index 0 or below clears the
-        /// readout, and otherwise the sample one before the clicked point is selected.
+        /// Same selection rule as the motor speed chart: a hit below point index 0 clears the
+        /// readout, and otherwise the sample of the clicked point is selected.
         /// </summary>
         private void m_MotorTorque_MouseClick(object sender, MouseEventArgs e)
         {
             if (_ControlsInitiated == false) { return; }
 
             HitTestResult r = m_MotorTorque.HitTest(e.X, e.Y);
-            if (r.PointIndex > 0) //else must be that we did not click an on a point
+            if (r.PointIndex >= 0) //else must be that we did not click an on a point
             {
                 if (_Log != null && _Log.Result != null && _Log.Result.List.Count > 1)
                 {
-                    _SelectedDataIndex = r.PointIndex - 1;
+                    _SelectedDataIndex = r.PointIndex;
                     DisplayNumericData();
                     EventArgs e1 = new EventArgs();
                     if (SelectedIndexChanged != null)
@@ -1059,11 +1059,11 @@ namespace ProcessPac.SimulationLog
             if (_ControlsInitiated == false) { return; }
 
             HitTestResult r = m_TcpSpeed.HitTest(e.X, e.Y);
-            if (r.PointIndex > 0) //else must be that we did not click an on a point
+            if (r.PointIndex >= 0) //else must be that we did not click an on a point
             {
                 if (_Log != null && _Log.Result != null && _Log.Result.List.Count > 1)
                 {
-                    _SelectedDataIndex = r.PointIndex - 1;
+                    _SelectedDataIndex = r.PointIndex;
                     DisplayNumericData();
                     EventArgs e1 = new EventArgs();
                     if (SelectedIndexChanged != null)
@@ -1088,11 +1088,11 @@ namespace ProcessPac.SimulationLog
             if (_ControlsInitiated == false) { return; }
 
             HitTestResult r = m_AmrAngles.HitTest(e.X, e.Y);
-            if (r.PointIndex > 0) //else must be that we did not click an on a point
+            if (r.PointIndex >= 0) //else must be that we did not click an on a point
             {
                 if (_Log != null && _Log.Result != null && _Log.Result.List.Count > 1)
                 {
-                    _SelectedDataIndex = r.PointIndex - 1;
+                    _SelectedDataIndex = r.PointIndex;
                     switch (r.Series.Name)
                     {
                         case "Series1":
