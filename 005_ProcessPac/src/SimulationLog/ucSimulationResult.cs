@@ -1555,6 +1555,11 @@ namespace ProcessPac.SimulationLog
 		}
 		private void DeactivateEvents()
 		{
+			foreach (RsTask task in _taskEventAdded)
+			{
+				task.Mechanism.JointValuesChanged -= Mechanism_JointValuesChanged;
+			}
+			_taskEventAdded.Clear();
 			if (_Controller != null)
 			{
 				// Remove the event handling when recording stops.
