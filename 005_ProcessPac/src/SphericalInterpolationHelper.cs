@@ -278,8 +278,8 @@ namespace ProcessPac
             Matrix4 mat = _listBaseMatrix[0];
             Vector3 vec = targetMat.GetAxisVector(Axis.AZ);
             QuadrantInfo quadInfo;
-            // A vector along Z projects to zero in the X-Y plane and has no quadrant. That case is
-            // handled like the opposite-axis case above.
+            // A vector along Z projects to zero in the X-Y plane and has no quadrant. That case
+            // starts from the remembered pose, which stays remembered for later such points.
             if (!GetQuadrantInfoInXYPlane(vec, out quadInfo))
             {
                 // edge case 
@@ -287,8 +287,9 @@ namespace ProcessPac
                 {
                     return targetMat;
                 }
-                _bSetPreviousTarget = false;
-                mat = _matPreviousTarget;
+                mat = RotateMatrix(_matPreviousTarget, vec);
+                mat.Translation = targetMat.Translation;
+                return mat;
             }
             else
             {
