@@ -140,9 +140,8 @@ namespace ProcessPac.TreeViewUserControls
 
                 if (_dict.Count > 0)
                 {
-                    // realList collects the tables in _dict order, and _dict is then rebuilt to
-                    // index into realList. Those indices only match _cuttingParamTables when the
-                    // mapping already numbered the tables 0..n-1 in that order.
+                    // realList collects the tables in _dict order, and _dict is then rebuilt under
+                    // the current table names, keeping each table's index in _cuttingParamTables.
                     CuttingParamTableList realList = new CuttingParamTableList();
 
                     foreach (KeyValuePair<string, int> kv in _dict)
@@ -180,11 +179,12 @@ namespace ProcessPac.TreeViewUserControls
                         realList.Add(paramTable);
                     }
 
+                    List<int> keptIndices = new List<int>(_dict.Values);
                     _dict.Clear();
 
                     for (int index = 0; index < realList.Count; ++index)
                     {
-                        _dict.Add(realList[index].Name, index);
+                        _dict.Add(realList[index].Name, keptIndices[index]);
                     }
                 }
             }
@@ -416,15 +416,19 @@ namespace ProcessPac.TreeViewUserControls
         {
             CuttingParamTable paramTable = null;
             // The template is the table in the first grid row, not the selected one.
-            if (dataGridViewTablesList.Rows != null && dataGridViewTablesList.Rows[0].Cells[0].Value != null && _cuttingParamTables != null && _dict != null)
+            if (dataGridViewTablesList.Rows != null && dataGridViewTablesList.Rows.Count > 0 && dataGridViewTablesList.Rows[0].Cells[0].Value != null && _cuttingParamTables != null && _dict != null)
             {
                 paramTable = _cuttingParamTables[_dict[dataGridViewTablesList.Rows[0].Cells[strName].Value.ToString()]];
+            }
+            if (null == paramTable)
+            {
+                return;
             }
 
             string newName = null != paramTable ? paramTable.Name : string.Empty;
             makeNewName(ref newName);
 
-            // paramTable.Name is read here even when paramTable is null.
+            // paramTable is always set by this point.
             FormCopyCuttingParamTable formCopy = new FormCopyCuttingParamTable(paramTable.Name, new Point(Control.MousePosition.X, Control.MousePosition.Y), newName);
             if (formCopy.ShowDialog(UIEnvironment.MainWindow) == DialogResult.OK)
             {
