@@ -663,7 +663,7 @@ namespace ProcessPac.TreeViewUserControls
 				// name.
 				if (this._ModuleInfoList != null && this._ModuleInfoList.Contains(ModuleName) == true)
 				{
-					ModuleName = this._ModuleInfoList.GetByModuleName(this.m_ModuleName.Text.Trim()).Name;
+					ModuleName = this._ModuleInfoList.GetByModuleName(ModuleName).Name;
 				}
 			}
 
@@ -848,6 +848,7 @@ namespace ProcessPac.TreeViewUserControls
 			}
 			catch (Exception ex)
 			{
+				this._blockEventFlag = false;
 				this.PartFormSendEnableOk(false);
 
 				this.ErrorProviderControl.SetError(this.m_lbPartName,
