@@ -780,7 +780,7 @@ namespace ProcessPac.TreeViewUserControls
 
         if (_ModuleInfoList != null && _ModuleInfoList.Contains(NewModuleName))
         {
-          NewModuleName = _ModuleInfoList.GetByModuleName(m_ModuleName.Text.Trim()).Name;
+          NewModuleName = _ModuleInfoList.GetByModuleName(NewModuleName).Name;
         }
       }
 
@@ -878,7 +878,10 @@ namespace ProcessPac.TreeViewUserControls
         {
          m_DataName.Text = _LgTask.DefaultMenuDataName(PathName, _MenuDataType);
         }
-        m_DataName.Text = _LgTask.DefaultPartDataName(Value);
+        else
+        {
+          m_DataName.Text = _LgTask.DefaultPartDataName(Value);
+        }
 
         pvSendEnableApply();
 
