@@ -518,16 +518,15 @@ namespace ProcessPac.TreeViewUserControls
                     if (ModuleList[i].IsOpen)
                     {
                         m_CalibrationModule.Items.Add(ModuleList[i]);
-                        // Matches against the stored name and not against the default used above,
-                        // so when the task has no module name the selection falls back to index 0
-                        // of the sorted list and not to the default module.
-                        if (ModuleList[i].Name == _lgTask.VcCalibDataModuleName)
+                        // Matches against the name chosen above, so when the task has no module
+                        // name the default module is selected.
+                        if (ModuleList[i].Name == CalibModule)
                         {
                             CalibIndex = m_CalibrationModule.Items.Count - 1;
                         }
 
                         m_ProcDataModule.Items.Add(ModuleList[i]);
-                        if (ModuleList[i].Name == _lgTask.VcProcDataModuleName)
+                        if (ModuleList[i].Name == ProcessModule)
                         {
                             ModulIndex = m_ProcDataModule.Items.Count - 1;
                         }
@@ -663,11 +662,12 @@ namespace ProcessPac.TreeViewUserControls
                 NewSettings.BlockWeaving = m_BlockWeaving.Checked;
                 NewSettings.BlockTracking = m_BlockTracking.Checked;
                 NewSettings.BlockAll = m_BlockAll.Checked;
-                // The setting is sent only when some flag differs from what was read at
-                // activation.
+                // The setting is sent only when some flag differs from what was last read or
+                // written.
                 if (!_ArcWeldBlocking.IsEqual(NewSettings))
                 {
                     MainClass.myVc.SetAwBlockingSetting(_lgTask.Task, NewSettings);
+                    _ArcWeldBlocking = NewSettings;
                 }
 
             }
