@@ -339,14 +339,15 @@ namespace ProcessPac.WELSAVO
         writer.WriteLine("</Program>");
         writer.Close();
 
-        // success stays true when the load fails; that failure is only logged. It becomes false
-        // only when writing the files throws.
+        // success becomes false when the load fails, and that failure is logged. It also becomes
+        // false when writing the files throws.
         if (LoadProgramFromFile(TempProgramFile, false))
         {
           RemoveModule("mPpTempSim");
         }
         else
         {
+          success = false;
           MainClass.OutputLog(LogMessageSeverity.Error, ResManager.GetString("OUTPUT_SET_PROGRAM_NAME") + ": ", ResManager.GetString("OUTPUT_FAILED"));
         }
       }
