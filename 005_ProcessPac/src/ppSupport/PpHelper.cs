@@ -560,7 +560,7 @@ namespace ProcessPac.ppSupport
             }
 
             // Match entry point convect string
-            Regex reErreryptVecty = new Regex(@"pos\s+entrypointvecty\b\s*\{[0-9]*\}\s*:=\s*\[(?<points>.*\])\]", RegexOptions.Compiled);
+            Regex reErreryptVecty = new Regex(@"pos\s+entrypointvecty\b\s*\{[0-9]*\}\s*:=\s*\[(?<points>.*?\])\]", RegexOptions.Compiled);
             // Apply regx on string
             Match matEntryPointVectY = reErreryptVecty.Match(strDataStr);
             strText = matEntryPointVectY.Groups["points"].Value;
