@@ -82,8 +82,7 @@ namespace ProcessPac.ppSupport
                 // This is to make the syncident behave ok when changes are made to existing calibration data.
                 if (!LabelList.ContainsKey(E.Key))
                 {
-                    // Keys come from the task data as given, with no lower-casing, unlike
-                    // LabelText.
+                    // Keys come lower-cased from GetDataNamesByTypeName, as in LabelText.
                     LabelList.Add( E.Key , GetSyncLabel(LabelList.Count));
                 }
             }
