@@ -1714,6 +1714,8 @@ namespace ProcessPac.ppUserControls
           this.SelectedItems.Add((object) index);
         }
       }
+      this._selectedIndexMin = -1;
+      this._selectedIndexMax = -1;
     }
 
     public void ClearAllSelection()
@@ -1721,6 +1723,8 @@ namespace ProcessPac.ppUserControls
       for (int index = 0; index < this.SelectedItems.Count; ++index)
         ((PathItem) this.pnItemList.Controls[(int) this.SelectedItems[index]]).Marked = false;
       this.SelectedItems.Clear();
+      this._selectedIndexMin = -1;
+      this._selectedIndexMax = -1;
     }
 
     public void SetEditPathProcessSectionMode(bool bEnable, TreeNode pathProcessNode)
@@ -2197,6 +2201,8 @@ namespace ProcessPac.ppUserControls
           this.SelectedItems.Add((object) index);
         }
       }
+      this._selectedIndexMin = -1;
+      this._selectedIndexMax = -1;
       if (this.UpdateToolbar == null)
         return;
       this.UpdateToolbar((object) this, new EventArgs());
