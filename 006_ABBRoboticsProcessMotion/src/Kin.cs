@@ -970,8 +970,8 @@ namespace ABB.Robotics.Process.Motion
             {
                 outPosList[i] = new double[4];
             }
-            outSolutionList = new double[32][];
-            for (i = 0; i < 32; i++)
+            outSolutionList = new double[48][];
+            for (i = 0; i < 48; i++)
             {
                 outSolutionList[i] = new double[10];
             }
