@@ -218,7 +218,7 @@ namespace TpsView_Calibration
         /// <summary>
         /// Copies the measured and CAD points into the fixed Calib_pos and Calib_cpos slots, runs
         /// CalcPtErr, and then reads Calib_ptErr. dPtErr is only written when the routine call
-        /// returns Ok or the retry path runs.
+        /// or its retry returns Ok.
         /// </summary>
         public bool CalcPtErr(string posName, string cposName, ref double dPtErr)
         {
@@ -244,6 +244,11 @@ namespace TpsView_Calibration
                         case StartResult.IllegalWhenMotorsOn:
                             {
                                 sr = currentTask.CallRoutine(sPtErrRoutineName, RegainMode.UserConfirm);
+                                if (sr != StartResult.Ok)
+                                {
+                                    returnVal = false;
+                                    break;
+                                }
                                 Num num = (Num)(currentTask.GetRapidData(sCalibrationModuleName, sErrName).Value);
                                 dPtErr = (double)num;
                             }
@@ -314,8 +319,8 @@ namespace TpsView_Calibration
             }
         }
         /// <summary>
-        /// The three points are written whether or not the task is stopped. pcc is left unchanged
-        /// when the routine is not run.
+        /// The three points are written whether or not the task is stopped. pcc is only written
+        /// when the routine call or its retry returns Ok.
         /// </summary>
         public bool CalcCircleCenter(Pos p1, Pos p2, Pos p3, ref Pos pcc)
         {
@@ -339,6 +344,11 @@ namespace TpsView_Calibration
                         case StartResult.IllegalWhenMotorsOn:
                             {
                                 sr = currentTask.CallRoutine(sCircleCenterRoutineName, RegainMode.UserConfirm);
+                                if (sr != StartResult.Ok)
+                                {
+                                    returnVal = false;
+                                    break;
+                                }
                                 pcc = (Pos)(currentTask.GetRapidData(sCalibrationModuleName, sCircleCenterName).Value);
 
                             }
@@ -443,8 +453,8 @@ namespace TpsView_Calibration
             }
         }
         /// <summary>
-        /// The result array holds max error, mean error and date as strings. Double.Parse uses the
-        /// current culture, so "0.25" can fail on a comma-decimal locale. Any parse failure makes
+        /// The result array holds max error, mean error and date as strings. Numbers are parsed
+        /// with the invariant culture. Any parse failure makes
         /// the method return false.
         /// </summary>
         public bool ReadRapidResultDate(string CalibrationName, ref double dErrMax, ref double dErrMean, ref string sDate)
@@ -467,11 +477,11 @@ namespace TpsView_Calibration
                         int[] maxIndex = new int[1];
                         maxIndex[0] = 1;
                         string maxString = ((ABB.Robotics.Controllers.RapidDomain.String)rapidResultData.ReadItem(maxIndex));
-                        dErrMax = Double.Parse(maxString);
+                        dErrMax = Double.Parse(maxString, System.Globalization.CultureInfo.InvariantCulture);
                         int[] meanIndex = new int[1];
                         meanIndex[0] = 2;
                         string meanString = ((ABB.Robotics.Controllers.RapidDomain.String)rapidResultData.ReadItem(meanIndex));
-                        dErrMean = Double.Parse(meanString);
+                        dErrMean = Double.Parse(meanString, System.Globalization.CultureInfo.InvariantCulture);
                         int[] dateIndex = new int[1];
                         dateIndex[0] = 3;
                         sDate = ((ABB.Robotics.Controllers.RapidDomain.String)rapidResultData.ReadItem(dateIndex));
