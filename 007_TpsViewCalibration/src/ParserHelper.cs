@@ -69,7 +69,8 @@ namespace TpsView_Calibration
         {
             get
             {
-                return _parser.GetErrorDescription;
+                // Without a parser the command formats could not be loaded.
+                return null == _parser ? Errors.CmdParseFailed : _parser.GetErrorDescription;
             }
         }
         #endregion
@@ -80,8 +81,8 @@ namespace TpsView_Calibration
         /// </summary>
         public ParserHelper()
         {
-            // The constructor's return value is ignored. A failed init leaves the parser created
-            // but incomplete, and the failure is only visible in the log.
+            // The init result is ignored. An init that throws leaves no parser, so
+            // GetAllInformation builds it again; the failure is only visible in the log.
             _InitParser();
         }
         #endregion
@@ -136,8 +137,10 @@ namespace TpsView_Calibration
                 catch (System.SystemException ex)
                 {
                     FPDebug.WriteToLog("Faild to read process type" + ex.Message, DebugLevel.CmdParse);
-                    // When the process type cannot be read, the parser object stays assigned with
-                    // no formats. The next call then skips this block and reports success.
+                    // When the process type cannot be read, the incomplete parser is released so
+                    // that the next call builds it again.
+                    _parser.Dispose();
+                    _parser = null;
                     return false;
                 }
                 
@@ -228,6 +231,8 @@ namespace TpsView_Calibration
                 catch (System.SystemException)
                 {
                     FPDebug.WriteToLog("_InitParser: exception", DebugLevel.Exception);
+                    _parser.Dispose();
+                    _parser = null;
                     return false;
                 }
             }
@@ -568,7 +573,11 @@ namespace TpsView_Calibration
 
                 moduleText = tskMudle.GetText(range);
             }
-            catch { }
+            catch (System.Exception ex)
+            {
+                FPDebug.WriteToLog("GetAllInformation: failed to read module text " + ex.Message, DebugLevel.Exception);
+                return;
+            }
             finally
             {
                 // Both SDK objects are disposed on every path, including the early returns inside
@@ -590,6 +599,11 @@ namespace TpsView_Calibration
             {
                 // After Dispose the parser is rebuilt here. Its init result is not checked.
                 _InitParser();
+            }
+            if (null == _parser)
+            {
+                FPDebug.WriteToLog("GetAllInformation: parser could not be created", DebugLevel.CutCommandParse);
+                return;
             }
             bool bRes = _parser.ParseMultiCmdLines(moduleText, true, out _cutInstruCollect);
             if (false == bRes)
