@@ -19,7 +19,7 @@ namespace TpsView_Calibration
                 {
                     double temp;
                     ReadDoubleFrRapid(line, out temp);
-                    value = temp.ToString();
+                    value = temp.ToString(System.Globalization.CultureInfo.InvariantCulture);
                 }
                 else if (type.ToLower() == "int")
                 {
@@ -68,7 +68,7 @@ namespace TpsView_Calibration
                         && (strList[i] != string.Empty)
                         && -1 == strList[i].ToLower().IndexOf("piercing"))
                     {
-                        data = Double.Parse(strList[i]);
+                        data = Double.Parse(strList[i], System.Globalization.CultureInfo.InvariantCulture);
                         break;
                     }
                 }
