@@ -130,6 +130,8 @@ namespace TpsView_Calibration
 
     void ITpsViewActivation.Activate()
     {
+        SDKWrapper.MotionTask.ProgramChanged -= new ProgramChangedEventHandler(MotionTask_ProgramChanged);
+        SDKWrapper.MotionTask.MotionPointerChanged -= new PPChangedEventHandler(MotionTask_MotionPointerChanged);
         SDKWrapper.MotionTask.ProgramChanged += new ProgramChangedEventHandler(MotionTask_ProgramChanged);
         SDKWrapper.MotionTask.MotionPointerChanged += new PPChangedEventHandler(MotionTask_MotionPointerChanged);
     }
@@ -236,11 +238,24 @@ namespace TpsView_Calibration
         {
             if (disposing)
             {
+                if (_rdCW_State != null)
+                {
+                    _rdCW_State.ValueChanged -= new DataValueChangedEventHandler(_rdCW_State_ValueChanged);
+                    _rdCW_State.Dispose();
+                    _rdCW_State = null;
+                }
+                SDKWrapper.MotionTask.ProgramChanged -= new ProgramChangedEventHandler(MotionTask_ProgramChanged);
+                SDKWrapper.MotionTask.MotionPointerChanged -= new PPChangedEventHandler(MotionTask_MotionPointerChanged);
+
                 CalibrationData.Instance().Detach(this);
                 CalibrationData.Dispose();
 
                 CalibrationHelper.Dispose();
 
+                if (pictureBox_calib.Image != null)
+                {
+                    pictureBox_calib.Image.Dispose();
+                }
                 pictureBox_calib.Image = null;
 
                 // delete temporary pictures
@@ -565,7 +580,12 @@ namespace TpsView_Calibration
             try
             {
                 Bitmap pictureTemp = new Bitmap(picPathTemp);
+                Image oldPicture = pictureBox_calib.Image;
                 pictureBox_calib.Image = pictureTemp;
+                if (oldPicture != null)
+                {
+                    oldPicture.Dispose();
+                }
                 listTempPictures.Add(picPathTemp);
             }
             catch (Exception ex)
