@@ -67,7 +67,7 @@ namespace TpsView_Calibration
         }
 
         /// <summary>
-        /// Always returns true, even when writing fails.
+        /// Returns false when writing fails.
         /// </summary>
         public override bool VisitAtt(Object obj, ParamAtt att)
         {
@@ -77,6 +77,7 @@ namespace TpsView_Calibration
             if (!writeXmlFile(obj as string, typeof(ParamAtt), att))
             {
                 att._name = name;
+                success = false;
             }
             return success;
         }
