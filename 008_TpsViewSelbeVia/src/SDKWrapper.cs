@@ -928,7 +928,7 @@ namespace TpsView_SelbeVia
         }
 
         /// <summary>
-        /// The task from GetTask is never disposed here, and ownership of rd passes to the caller.
+        /// The task from GetTask is disposed before returning, and ownership of rd passes to the caller.
         /// Returns false only when the task is missing or the data is null.
         /// </summary>
         public static bool GetRdWithName(string strMod, string strName, out RapidData rd)
@@ -957,6 +957,11 @@ namespace TpsView_SelbeVia
             {
                 FPDebug.WriteToLog("GetRdWithName: " + strName + " ", DebugLevel.RapidGet);
                 throw new LsCut_Exception("GetRdWithName: " + strName + " " + sysEx.Message);
+            }
+            finally
+            {
+                rt.Dispose();
+                rt = null;
             }
 
             return bLocal;
