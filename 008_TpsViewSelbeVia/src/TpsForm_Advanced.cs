@@ -56,6 +56,7 @@ namespace TpsView_SelbeVia
 		private ABB.Robotics.Tps.Windows.Forms.TpsLabel label4;
 		private ABB.Robotics.Tps.Windows.Forms.TpsLabel label3;
 		private ABB.Robotics.Tps.Windows.Forms.TpsLabel label1;
+		private bool fricLimitRead = false;
 		
 		
 		private System.ComponentModel.IContainer components = null;
@@ -730,6 +731,8 @@ namespace TpsView_SelbeVia
                     this.fp_fricdate.Text = rd.Name;
                     this.fp_fricdate.Closing += new System.ComponentModel.CancelEventHandler(this.fp_FricData_Closing);
                     this.fp_fricdate.ShowMe(this);
+                    // The open editor keeps using rd, so it is not disposed here.
+                    rd = null;
                 }
             }
             catch (LsCut_Exception cutex)
@@ -809,9 +812,12 @@ namespace TpsView_SelbeVia
                 textBox_maxNum.Value = Convert.ToDecimal(int.Parse(rdValue));
                 SDKWrapper.GetRdWithName(SDKWrapper.MinFricLimitNum, out rdValue);
                 textBox_minNum.Value = Convert.ToDecimal(int.Parse(rdValue));
+                fricLimitRead = true;
             }
-            catch (Exception)
-            { }
+            catch (Exception ex)
+            {
+                FPDebug.WriteToLog("Exception with update_fricLimit " + ex.Message, DebugLevel.General);
+            }
         }
 
         /// <summary>
@@ -821,6 +827,7 @@ namespace TpsView_SelbeVia
         private void set_fricLimit()
         {
             RapidData rd = null;
+            if (!fricLimitRead) return;
 
             try
             {
