@@ -487,6 +487,8 @@ namespace TpsView_SelbeVia
                 return;
 
             _SetLaserGasMode();
+            if (_CW_Mode < 0)
+                return;
             _bCWModeChange = true;
             menuItem_OK.Enabled = true;
             menuItem_Apply.Enabled = true;
@@ -498,6 +500,8 @@ namespace TpsView_SelbeVia
                 return;
 
             _SetProcessMode();
+            if (_CW_Mode < 0)
+                return;
             _bCWModeChange = true;
             menuItem_OK.Enabled = true;
             menuItem_Apply.Enabled = true;
@@ -509,6 +513,8 @@ namespace TpsView_SelbeVia
                 return;
 
             _SetFricTuneMode();
+            if (_CW_Mode < 0)
+                return;
             _bCWModeChange = true;
             menuItem_OK.Enabled = true;
             menuItem_Apply.Enabled = true;
@@ -520,6 +526,8 @@ namespace TpsView_SelbeVia
                 return;
 
             _SetILCMode();
+            if (_CW_Mode < 0)
+                return;
             _bCWModeChange = true;
             menuItem_OK.Enabled = true;
             menuItem_Apply.Enabled = true;
@@ -787,6 +795,8 @@ namespace TpsView_SelbeVia
                 GRM.ShowExceptionMsg(this, (sText + ex.Message));
             }
 
+            if (_CW_Mode < 0)
+                return;
             int cwtemp = _CW_Mode;
 
 
@@ -885,6 +895,8 @@ namespace TpsView_SelbeVia
             // Clearing laser/gas also clears process only while the two are linked. Setting
             // laser/gas always turns process on, so the laser never runs with process blocked.
             // Example with laser/gas = 1 and process = 2: a mode of 0 becomes 3.
+            if (_CW_Mode < 0)
+                return;
             int cwtemp = _CW_Mode;
             if ((cwtemp & GRM._CW_LASERGAS) > 0)
             {
@@ -937,6 +949,8 @@ namespace TpsView_SelbeVia
 
             // When linked, process and laser/gas are switched on and off together. When not
             // linked, only the process bit changes.
+            if (_CW_Mode < 0)
+                return;
             int cwtemp = _CW_Mode;
             if ((cwtemp & GRM._CW_Process) > 0)
             {
