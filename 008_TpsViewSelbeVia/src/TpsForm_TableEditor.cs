@@ -263,6 +263,13 @@ namespace TpsView_SelbeVia
 					{
 						FPDebug.WriteToLog("4",DebugLevel.Debug);
 					}
+					else
+					{
+						// The temp file was not written, so the new table is not published.
+						FPDebug.WriteToLog("CopyTempFileToHome failed in TpsForm_TableEditor.SaveProgram_FileDialog_EventHandler",DebugLevel.General);
+						GRM.ShowExceptionMsg(this, "TpsForm_TableEditor.SaveProgram_FileDialog_EventHandler() " + savestring + " could not be copied to the table folder.");
+						return;
+					}
 
 					if (File.Exists(FileSysHandle.LocalDir +savestring))
 					{
