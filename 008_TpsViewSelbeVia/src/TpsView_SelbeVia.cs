@@ -827,6 +827,11 @@ namespace TpsView_SelbeVia
         /// </summary>
         private void _rdCW_State_ValueChanged(object sender, DataValueChangedEventArgs e)
         {
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new DataValueChangedEventHandler(this._rdCW_State_ValueChanged), new Object[] { sender, e });
+                return;
+            }
            _LinkCWModeWithUI();
         }
 
