@@ -1087,6 +1087,11 @@ namespace TpsView_SelbeVia
         #region _rdCW_State_ValueChanged
         private void _rdCW_State_ValueChanged(object sender, DataValueChangedEventArgs e)
         {
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new DataValueChangedEventHandler(this._rdCW_State_ValueChanged), new object[] { sender, e });
+                return;
+            }
             this._LinkCWModeWithUI();
         }
         #endregion
@@ -1162,7 +1167,7 @@ namespace TpsView_SelbeVia
         {
             // The form stays disabled with the progress line running until shape_RefreshEnd,
             // _FillTree or a selection change re-enables it. An exception from StartRefresh is
-            // only reported here and does not re-enable the form.
+            // reported here and stops the progress line and re-enables the form.
             this.dpl_Refresh.Start(3000);
             this.Enabled = false;
             try
@@ -1171,11 +1176,15 @@ namespace TpsView_SelbeVia
             }
             catch (LsCut_Exception ex)
             {
+                this.dpl_Refresh.Stop();
+                this.Enabled = true;
                 FPDebug.WriteToLog("LsCut_Exception with fresh shape view", DebugLevel.General);
                 GRM.ShowExceptionMsg(this, ex.Message);
             }
             catch (System.Exception ex)
             {
+                this.dpl_Refresh.Stop();
+                this.Enabled = true;
                 FPDebug.WriteToLog("SystemException with fresh shape view", DebugLevel.General);
                 GRM.ShowExceptionMsg(this, ex.Message);
             }
@@ -2134,7 +2143,7 @@ namespace TpsView_SelbeVia
                 // removes the outer brackets, and the two Replace calls remove the inner ones, so
                 // every leaf field ends up in one flat list. For example, "[1,[2,3],4]" becomes
                 // "1,[2,3],4", then "1,2,3,4", then four fields.
-                string str_tmp = showStr.Substring(0x01, showStr.Length - 2);
+                string str_tmp = showStr.Length > 1 ? showStr.Substring(0x01, showStr.Length - 2) : showStr;
                 string str_dele = str_tmp.Replace("[", string.Empty);
                 string str_dele2 = str_dele.Replace("]", string.Empty);
                 string[] Rdsi = str_dele2.Split(new char[] { ',' });
@@ -2146,7 +2155,7 @@ namespace TpsView_SelbeVia
                     // of the active table, instead of being split into fields.
                     if (isPTNum)
                     {
-                        this.tpsLabel_cdInfo1.Text = rdTemp.Value.ToString();
+                        this.tpsLabel_cdInfo1.Text = showStr;
                         this.tpsLabel_cdInfo2.Text = SDKWrapper.GetActiveParamTable();
                     }
                     else
