@@ -954,7 +954,7 @@ namespace TpsView_SelbeVia
             // Both names are stored before the empty-module check, so a rejected OK still
             // overwrites the stored scope.
             SDKWrapper.SettingTaskName = cb_Task.Text;
-            SDKWrapper.SettingModuleName = cb_Module.Text;
+            SDKWrapper.SettingModuleName = rd_Module.Checked ? cb_Module.Text : string.Empty;
 
             // An empty module text keeps the screen open with a warning, even when task scope is
             // selected.
