@@ -295,6 +295,7 @@ namespace ProcessPac.PathViews
                 GraphicPicker.GraphicHover -= GraphicPicker_GraphicHover;
 
                 _GraphicPickModeActive = false;
+                _TemporaryGraphicPickHidden = false;
             }
         }
 
