@@ -594,9 +594,10 @@ namespace ProcessPac.PathViews
 
 		private void SetActiveProcTree(int TabIndex)
 		{
-			// SelectedIndex is -1 when there are no tabs; the active tree is then cleared, and
-			// callers that read m_ActiveProcTree must allow for null.
-			if( (TabIndex >= 0)  && (TabIndex < tabContrl.TabPages.Count) )
+			// SelectedIndex is -1 when there are no tabs, and the tab of a controller without
+			// tasks holds no tree; the active tree is then cleared, and callers that read
+			// m_ActiveProcTree must allow for null.
+			if( (TabIndex >= 0)  && (TabIndex < tabContrl.TabPages.Count) && tabContrl.TabPages[TabIndex].Controls.Count > 0 )
 			{
 				m_ActiveProcTree = (System.Windows.Forms.TreeView)tabContrl.TabPages[TabIndex].Controls[0];
 				// Selecting TopNode, the first visible node, makes the ribbon commands below match
