@@ -114,7 +114,8 @@ namespace ProcessPac.PathViews
         for (int index = 0; index < this.tabContrl.TabPages.Count; ++index)
         {
           TabPage tabPage = this.tabContrl.TabPages[index];
-          // Each tab page must hold its TreeView as its first control.
+          // Each tab page holds its TreeView, if any, as its first control.
+          if (tabPage.Controls.Count == 0) continue;
           this.m_ActiveProcTree = (TreeView) tabPage.Controls[0];
           this.m_ActiveProcTree.SelectedNode = this.m_ActiveProcTree.TopNode;
         }
