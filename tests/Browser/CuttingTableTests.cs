@@ -93,6 +93,36 @@ namespace Tests.Browser
             }
         }
 
+        // OK on the properties of the active table saves it into its own file, not into one named
+        // with the active mark.
+        [Fact]
+        public void PropertiesOfTheActiveTableSaveItsOwnFile()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                s.Activate();
+                PpBrowser b = s.Browser;
+                string dir = Path.Combine(s.SystemDir, "HOME", "LsCutTables");
+                AddInSession.AnswerNextDialog(DialogResult.OK, f => PathView.PathViewTests.Press(f, "m_OK"));
+                b.Menu(b.Node(Type.CuttingParamTables).Nodes[0], "BROWSER_POPUPMENU_PROPERTIES", "...");
+                Assert.Equal(new[] { "Alu1mm.mod", "Steel2mm.mod" }, Directory.GetFiles(dir).Select(Path.GetFileName).OrderBy(n => n));
+            }
+        }
+
+        // A table whose name is the start of another table's name is listed too.
+        [Fact]
+        public void TableWhoseNameIsPartOfAnotherIsListed()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                s.Activate();
+                string dir = Path.Combine(s.SystemDir, "HOME", "LsCutTables");
+                File.WriteAllText(Path.Combine(dir, "Alu1.mod"), File.ReadAllText(Path.Combine(dir, "Alu1mm.mod")).Replace("Alu1mm", "Alu1"));
+                using (PpBrowser again = new PpBrowser())
+                    Assert.Contains("Alu1", Tables(again.Node(Type.CuttingParamTables)));
+            }
+        }
+
         [Fact]
         public void TableRulePropertiesWriteTheRules()
         {
