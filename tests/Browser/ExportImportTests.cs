@@ -38,5 +38,28 @@ namespace Tests.Browser
                 Assert.Equal("mPart_1", task.PathProcedures["Path_1"].ModuleName);
             }
         }
+
+        // The import takes the path name the user types over the proposed one.
+        [Fact]
+        public void ImportedPathTakesTheTypedName()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                s.Activate();
+                PpBrowser b = s.Browser;
+                TreeNode part = PartAndPathTests.CreatePart(s);
+                string file = Path.Combine(s.Dir, "Part_1_Pth_1.xml");
+                BrowserMenu.AnswerFileDialog(file, f => PathView.PathViewTests.Press(f, "m_OK"));
+                b.Menu(part.Nodes[0], "PTH_MENU_EXPORT_PATH", "...");
+
+                BrowserMenu.AnswerFileDialog(file, f =>
+                {
+                    f.Controls.Find("m_NewPathPartName", true).Single().Text = "Typed_1";
+                    PathView.PathViewTests.Press(f, "m_OK");
+                });
+                b.Menu(part, "PTH_MENU_IMPORT_PATH", "...");
+                Assert.NotNull(s.Station.Irc5Controllers[0].Tasks[0].PathProcedures["Typed_1"]);
+            }
+        }
     }
 }
