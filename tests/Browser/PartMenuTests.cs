@@ -106,6 +106,31 @@ namespace Tests.Browser
             }
         }
 
+        // The production manager dialog shows a box for each robot task inside its task group,
+        // so the user can see and tick each one.
+        [Fact]
+        public void ProductionManagerShowsTheBoxOfEachTaskInsideItsGroup()
+        {
+            using (AddInSession s = new AddInSession("SampleStation2", "SampleSystem2"))
+            {
+                s.Activate();
+                string[] boxes = null, outside = null;
+                AddInSession.AnswerNextDialog(DialogResult.Cancel, f =>
+                {
+                    AddInSession.AnswerNextDialog(DialogResult.Cancel, pm =>
+                    {
+                        Control group = pm.Controls.Find("m_grTasks", true).Single();
+                        boxes = group.Controls.OfType<CheckBox>().Select(c => c.Text).ToArray();
+                        outside = group.Controls.OfType<CheckBox>().Where(c => !group.ClientRectangle.Contains(c.Bounds)).Select(c => c.Text).ToArray();
+                    });
+                    PathView.PathViewTests.Press(((FormPartProperties)f).Ctrl.Controls.Find("m_btnProductionManager", true).OfType<Button>().Single());
+                });
+                s.Browser.Menu(s.Browser.Node(Type.PartCycles), "BROWSER_POPUPMENU_CREATE_PART", "...");
+                Assert.Equal(new[] { "T_ROB1", "T_ROB2" }, boxes);
+                Assert.Empty(outside);
+            }
+        }
+
         [Fact]
         public void PartOpensItsPathsOffersOnlyCloseWhileOpenAndCreatesTheNextPart()
         {
