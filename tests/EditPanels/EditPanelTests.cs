@@ -76,6 +76,42 @@ namespace Tests.EditPanels
             }
         }
 
+        // A size typed into the edit panel of a cut hole (made on the plate as the create menu
+        // makes it) is written as typed, also where the system's decimal separator is a comma.
+        [Fact]
+        public void EditInstructionWritesATypedSizeOnACommaDecimalSystem()
+        {
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            using (AddInSession s = new AddInSession())
+            {
+                View view = OpenNewPath(s);
+                AddAirMove(view, "MoveL");
+                Menu(view, MenuNames.PathView_Create_CutHole_Instruction);
+                CommonUCInterface hole = Panel(view, "m_ucCreateCutHole");
+                foreach (double[] xy in new[] { new[] { 1.29, -0.1 }, new[] { 1.25, -0.06 }, new[] { 1.21, -0.1 } })
+                    GraphicPicker.Pick(s.Station.GraphicComponents["Plate"], new Vector3(xy[0], xy[1], 0.205));
+                Press(hole, "btnOK");
+                try
+                {
+                    System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                    CommonUCInterface panel = Open(view, MenuNames.PathView_Edit_Instruction, "m_ucEditInst");
+                    ComboBox diameter = ((Panel)Get(panel, "m_InstArgs")).Controls.OfType<ComboBox>().Single(c => c.Text == "80");
+                    OnScreen(panel, () =>
+                    {
+                        Assert.True(diameter.Focus());
+                        diameter.Text = "85.5";
+                        Press(panel, "m_Apply");
+                    });
+                }
+                finally
+                {
+                    System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+                }
+
+                Assert.Equal("85.5", Move(s, 1).InstructionArguments["Diameter"].Value);
+            }
+        }
+
         [Fact]
         public void EditTargetMovesAndTurnsTheTarget()
         {
