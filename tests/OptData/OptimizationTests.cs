@@ -93,6 +93,35 @@ namespace Tests.OptData
             }
         }
     
+        // A section of one target puts every point of the chart in one column.
+        [Fact]
+        public void SweepOnOneTargetDrawsTheChart()
+        {
+            using (AddInSession s = new AddInSession())
+            using (Form host = new Form { Width = 700, Height = 300 })
+            {
+                s.Activate();
+                OptimizationView view = View(s, OptDataStation.Section(s, "Path_10", new Vector3(0.3, 0.1, 0.005)));
+                view.Dock = DockStyle.Fill;
+                host.Controls.Add(view);
+                System.IntPtr window = view.Handle;
+
+                view.InitDisplaySetting();
+                CommandBarButton run = CommandBarButton.FromID("OptView_Run");
+                for (int i = 0; i < 400 && run.Caption != ResManager.GetString("OptView_Update"); i++)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(25);
+                }
+                Assert.Equal(ResManager.GetString("OptView_Update"), run.Caption);
+                host.Show();
+
+                Control chart = (Control)typeof(OptimizationView).GetField("pbOptimizationGraph", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
+                using (Bitmap bmp = new Bitmap(chart.Width, chart.Height))
+                    chart.DrawToBitmap(bmp, new Rectangle(Point.Empty, bmp.Size));
+            }
+        }
+
         static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();
 
         [Fact]
