@@ -98,5 +98,26 @@ namespace Tests.Browser
                 Assert.NotNull(task.PathProcedures["SetupA"]);
             }
         }
+
+        // The menudata name shown follows the path name typed in the properties.
+        [Fact]
+        public void PathNameTypedInThePropertiesShowsItsMenuDataName()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                s.Activate();
+                TreeNode setup = CreatePath(s, Type.SetupCycles, "BROWSER_POPUPMENU_CREATE_SETUP_PATH");
+                string shown = null;
+                AddInSession.AnswerNextDialog(DialogResult.Cancel, f =>
+                {
+                    Control ctrl = ((FormPathProperties)f).Ctrl;
+                    ((TextBox)ctrl.Controls.Find("m_PathName", true).Single()).Text = "SetupA";
+                    shown = ctrl.Controls.Find("m_DataName", true).Single().Text;
+                });
+                s.Browser.Menu(setup, "BROWSER_POPUPMENU_PROPERTIES", "...");
+                Assert.StartsWith("md", shown);
+                Assert.EndsWith("SetupA", shown);
+            }
+        }
     }
 }
