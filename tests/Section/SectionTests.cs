@@ -186,6 +186,33 @@ namespace Tests.Section
             }
         }
 
+        // The plate's outer border picked edge by edge closes a loop; the <Start> row then armed,
+        // the click on the first edge sets the start position and adds no edge to the chain; so
+        // does the end position set there.
+        [Fact]
+        public void PickingTheStartOnAClosedChainAddsNoEdge()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                View view = OpenNewPath(s);
+                AddAirMove(view, "MoveL");
+                s.Press("Ribbon_Create_PathSection");
+                PathFromEdge panel = (PathFromEdge)ToolControlServices.ActiveToolControl;
+                Face top = ((Part)s.Station.GraphicComponents.Cast<GraphicComponent>().Single(g => g.Name == "Plate")).Bodies[0].Shells[0].Faces[0];
+                foreach (Vector3 p in new[] { new Vector3(1.4, -0.3, 0.205), new Vector3(1.7, -0.1, 0.205), new Vector3(1.4, 0.1, 0.205), new Vector3(1.1, -0.1, 0.205) })
+                    GraphicPicker.Pick(top, p);
+                ListBox edges = (ListBox)Get(panel, "listBoxEdges");
+                Assert.Equal(6, edges.Items.Count);
+
+                edges.SelectedIndex = 0;
+                GraphicPicker.Pick(top, new Vector3(1.3, -0.3, 0.205));
+                Assert.Equal(6, edges.Items.Count);
+                edges.SelectedIndex = 5;
+                GraphicPicker.Pick(top, new Vector3(1.6, -0.3, 0.205));
+                Assert.Equal(6, edges.Items.Count);
+            }
+        }
+
         // The list index of the item that shows the instruction.
         static int ItemOf(View view, RsInstruction inst) => Enumerable.Range(0, 20).First(i =>
         {
