@@ -39,26 +39,29 @@ namespace Tests.Browser
             }
         }
 
-        // The import takes the path name the user types over the proposed one.
+        // The import takes the path name the user types over the proposed one, and a loaded
+        // module's name typed in double quotes into its module box as that module.
         [Fact]
-        public void ImportedPathTakesTheTypedName()
+        public void ImportTakesTheTypedPathNameAndQuotedModuleName()
         {
             using (AddInSession s = new AddInSession())
             {
                 s.Activate();
-                PpBrowser b = s.Browser;
                 TreeNode part = PartAndPathTests.CreatePart(s);
                 string file = Path.Combine(s.Dir, "Part_1_Pth_1.xml");
                 BrowserMenu.AnswerFileDialog(file, f => PathView.PathViewTests.Press(f, "m_OK"));
-                b.Menu(part.Nodes[0], "PTH_MENU_EXPORT_PATH", "...");
+                s.Browser.Menu(part.Nodes[0], "PTH_MENU_EXPORT_PATH", "...");
 
                 BrowserMenu.AnswerFileDialog(file, f =>
                 {
                     f.Controls.Find("m_NewPathPartName", true).Single().Text = "Typed_1";
+                    ComboBox module = (ComboBox)PathView.PathViewTests.Get(f, "m_ModuleName");
+                    module.Focus();
+                    module.Text = "\"mPart_1\"";
                     PathView.PathViewTests.Press(f, "m_OK");
                 });
-                b.Menu(part, "PTH_MENU_IMPORT_PATH", "...");
-                Assert.NotNull(s.Station.Irc5Controllers[0].Tasks[0].PathProcedures["Typed_1"]);
+                s.Browser.Menu(part, "PTH_MENU_IMPORT_PATH", "...");
+                Assert.Equal("mPart_1", s.Station.Irc5Controllers[0].Tasks[0].PathProcedures["Typed_1"].ModuleName);
             }
         }
     }
