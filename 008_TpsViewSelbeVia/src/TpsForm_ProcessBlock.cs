@@ -623,6 +623,11 @@ namespace TpsView_SelbeVia
 
         private void _rdCW_State_ValueChanged(object sender, DataValueChangedEventArgs e)
         {
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new DataValueChangedEventHandler(this._rdCW_State_ValueChanged), new object[] { sender, e });
+                return;
+            }
             _LinkCWModeWithUI();
         }
 
