@@ -259,6 +259,28 @@ namespace Tests.SelbeVia
             Assert.Equal(new[] { "(*)Alu1mm", "Steel2mm", "Alu1mmFast" }, list.Items.Cast<ListViewItem>().Select(i => i.Text));
         }
 
+        [Fact]
+        public void TableEditorSavesDecimalsUnchangedUnderACommaDecimalLocale()
+        {
+            System.Globalization.CultureInfo before = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                Click(Open(), "btn_table");
+                var tables = Field<TpsView_SelbeVia.TpsForm_TablesList>(_view, "view_Table");
+                Field<TpsListView>(tables, "listView1").SelectedIndex = 0;
+                Click(tables, "menuItem_edit");
+                Click(Field<TpsView_SelbeVia.TpsForm_TableEditor>(tables, "tableEditor"), "menuItem_save");
+                string saved = File.ReadAllText(Path.Combine(_dir, "HOME", "LsCutTables", "Alu1mm.mod"));
+                Assert.Contains("CuttingParamTableHead.FocalPoint := -0.5;", saved);
+                Assert.Contains("CuttingParamGroups{1}.Delay := 0.2;", saved);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = before;
+            }
+        }
+
         // P5 from the host's start: the view opened with a RAPID message-box context shows the box
         // and writes the pressed answer into nUIAnswer. Setup's equipment view deactivates SelbeVia
         // (it drops its motion-task subscription) until it is closed; closing the window deactivates

@@ -54,6 +54,26 @@ namespace Tests.Views
         }
 
         [Fact]
+        public void P4_ResultIsReadUnderACommaDecimalLocale()
+        {
+            System.Globalization.CultureInfo before = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                using (Form host = Host(new TpsForm_calibration()))
+                {
+                    TpsForm_calibration view = (TpsForm_calibration)host.Controls[0];
+                    Assert.Equal("0,412", Field<TpsLabel>(view, "label_errMaxValue").Text);
+                    Assert.Equal("0,275", Field<TpsLabel>(view, "label_ErrMeanValue").Text);
+                }
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = before;
+            }
+        }
+
+        [Fact]
         public void P4_GoToCopiesThePointIntoGoToPos()
         {
             using (Form host = Host(new TpsForm_calibration()))
