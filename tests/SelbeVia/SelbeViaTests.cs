@@ -188,6 +188,17 @@ namespace Tests.SelbeVia
         }
 
         [Fact]
+        public void TuneSettingsStoreTaskScopeWithoutAModule()
+        {
+            var tuning = Tuning();
+            Click(tuning, "menuItem_setting");
+            var settings = Field<TpsView_SelbeVia.View_TuneSetting>(tuning, "form_Configuration");
+            Field<RadioButton>(settings, "rd_Task").PerformClick();
+            Click(settings, "menuItem_OK");
+            Assert.Equal(string.Empty, Config("EDITTING_MODULE"));
+        }
+
+        [Fact]
         public void P5_AdvancedShowsAndWritesFrictionStatusAndLimits()
         {
             var tuning = Tuning();
