@@ -215,6 +215,17 @@ namespace Tests.SelbeVia
         }
 
         [Fact]
+        public void AdvancedOkKeepsLimitsItCouldNotRead()
+        {
+            var tuning = Tuning();
+            Set("LsDefaultData", "nTuneFricLevelMax", "200.5");
+            Click(tuning, "menuItem_Advanced");
+            Click(Field<TpsView_SelbeVia.TpsForm_Advanced>(tuning, "form_advancedSetting"), "menuItem_OK");
+            Assert.Equal("200.5", Data("LsDefaultData", "nTuneFricLevelMax").Value.ToString());
+            Assert.Equal("50", Data("LsDefaultData", "nTuneFricLevelMin").Value.ToString());
+        }
+
+        [Fact]
         public void P5_FrameWritesTheReferenceVectorFromP1ToTheRobotPosition()
         {
             var tuning = Tuning();
