@@ -67,5 +67,33 @@ namespace Tests.Browser
                 Assert.NotNull(task.ProcessDefinitions["ProcessDefinitions_Move_5"]);
             }
         }
+
+        [Fact]
+        public void CopyLeavesTheOriginalsNameAndDescription()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                s.Activate();
+                PpBrowser b = s.Browser;
+                TreeNode original = b.Node(Type.ProcessTemplate, "ProcessAsMove");
+                ProcessPac.InstTemplates.Process process = ((ProcessPac.TreeViewNodeData.NodeProcess)original.Tag).Process;
+                string description = process.ArcProcessProperties.Description;
+
+                AddInSession.AnswerNextDialog(DialogResult.OK, f =>
+                {
+                    f.Controls.Find("m_Description", true).Single().Text = "Copied";
+                    PathView.PathViewTests.Press(f, "m_OK");
+                });
+                b.Menu(original, "BROWSER_POPUPMENU_COPY_PROC_TMPL");
+                Assert.Equal(new[] { "ProcessAsMove", "ProcessAsMove_2" }, Templates(b));
+
+                // The next copy of the original offers the original's own description.
+                string offered = null;
+                AddInSession.AnswerNextDialog(DialogResult.Cancel, f => offered = f.Controls.Find("m_Description", true).Single().Text);
+                b.Menu(original, "BROWSER_POPUPMENU_COPY_PROC_TMPL");
+                Assert.Equal(description, offered);
+                Assert.Equal("ProcessAsMove", process.ArcProcessProperties.Name);
+            }
+        }
     }
 }
