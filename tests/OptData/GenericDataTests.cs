@@ -53,5 +53,37 @@ namespace Tests.OptData
                 Assert.Equal("7", MainClass.myVc.GetGenericDatasInTask(task, "num", create.DataName).Expression);
             }
         }
+
+        // A string value holding brackets stays one value in the data editor.
+        [Fact]
+        public void StringWithBracketsIsEditedAsOneValue()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                s.Activate();
+                RsTask task = OptDataStation.Task(s);
+                LgTask lgTask = new LgTask(task);
+                PpInstructionArgumentData argument = new PpInstructionArgumentData(0, true, 0, "Label", "string", false, true, ParameterAccessMode.ReadWrite, 0, 1, 0, true, "", RsPointType.None);
+
+                FormCreateGenData create = new FormCreateGenData(task, ResManager.GetString("CREATE_NEW_GEN_DATA"), argument, "sLabel", Point.Empty);
+                AddInSession.AnswerNextDialog(DialogResult.OK, f =>
+                {
+                    ((FormCreateGenData)f).SetExpression("\"Hole[1]\"");
+                    Find<Button>(f, "m_OK").PerformClick();
+                });
+                Assert.Equal(DialogResult.OK, create.ShowDialog());
+                Assert.True(create.CreateData());
+                RsGenericDataDeclaration data = lgTask.FindGenericDataByTypeAndName("string", create.DataName);
+
+                FormEditGenericdata edit = new FormEditGenericdata(lgTask, new PpGenericDataDescription(data), Point.Empty, 400);
+                AddInSession.AnswerNextDialog(DialogResult.OK, f =>
+                {
+                    Find<Panel>(f, "m_DataComponentList").Controls.OfType<TextBox>().Single().Text = "Slot[2]";
+                    Find<Button>(f, "m_OK").PerformClick();
+                });
+                Assert.Equal(DialogResult.OK, edit.ShowDialog());
+                Assert.Equal("\"Slot[2]\"", edit.GenericDataDescription.Expression);
+            }
+        }
     }
 }
