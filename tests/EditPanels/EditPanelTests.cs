@@ -358,5 +358,26 @@ namespace Tests.EditPanels
                 Assert.Equal("[0,1,0]", data.InitialExpression);
             }
         }
+
+        // A section's depart target is edited as its approach target is, not as an air target.
+        [Fact]
+        public void EditTargetTreatsTheDepartTargetAsTheApproachTarget()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                View view = OpenNewPath(s);
+                AddAirMove(view, "MoveL");
+                Tests.Section.SectionTests.CreateSection(s, "Cut_1");
+                Func<ProcessPac.ObjectLogic.LgTarget.e_InstructionType, string[]> modifyTypes = type =>
+                {
+                    ItemListView list = view.ItemLists.ActiveView;
+                    list.ActiveIndex = Enumerable.Range(0, list.pnItemList.Controls.Count)
+                        .First(i => list.GetPathItemByIndex(i).HasTarget && list.GetPathItemByIndex(i).LgTarget.InstructionType == (int)type);
+                    CommonUCInterface panel = Open(view, MenuNames.PathView_Edit_Target, "m_ucEditTarget");
+                    return ((ComboBox)Get(panel, "m_RefModifyType")).Items.Cast<object>().Select(i => i.ToString()).ToArray();
+                };
+                Assert.Equal(modifyTypes(ProcessPac.ObjectLogic.LgTarget.e_InstructionType.Approach), modifyTypes(ProcessPac.ObjectLogic.LgTarget.e_InstructionType.Depart));
+            }
+        }
     }
 }
