@@ -151,6 +151,26 @@ namespace Tests.PathView
             }
         }
 
+        // Pivoting the tool turns the target's reference frame with it, so the target keeps its
+        // pose in its reference frame.
+        [Fact]
+        public void PivotToolTurnsTheReferenceFrameWithTheTarget()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                View view = OpenPathWithMoves(s, "MoveL", 2);
+                Matrix4 before = Target(s, 1).Transform.GlobalMatrix;
+                Menu(view, MenuNames.PathView_Optimize_SelectedTargets);
+                CommonUCInterface panel = Panel(view, "m_ucOptimizeTargets");
+                ((RadioButton)Get(panel, "m_rbPivotToolX")).Checked = true;
+                Press(panel, "m_Apply");
+
+                Matrix4 after = Target(s, 1).Transform.GlobalMatrix;
+                Assert.True(new Vector3(after.z).Dot(new Vector3(before.z)) < 0.9999);
+                Assert.Equal(1, System.Math.Abs(new Vector3(after.z).Dot(new Vector3(Target(s, 1).ReferenceFrame.GlobalMatrix.z))), 6);
+            }
+        }
+
         [Fact]
         public void InterpolateExternalAxesSpreadsTheEndValuesOverThePathLength()
         {
