@@ -1,209 +1,216 @@
 using System;
 using System.Collections;
-
+using System.Drawing;
+using System.Text;
 using System.Windows.Forms;
-using System.IO;
-
 using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Stations;
 using ABB.Robotics.RobotStudio.Stations.Forms;
-using ABB.Robotics.Math;
-
-using ProcessPac.ppUserControls;
-using ProcessPac.ObjectLogic;
-using ProcessPac.PathImportExport;
-using ProcessPac.ppSupport;
-using ProcessPac.Resources;
 using ProcessPac.InstTemplates;
+using ProcessPac.ObjectLogic;
+using ProcessPac.PathViews;
+using ProcessPac.ppUserControls;
+using ProcessPac.TreeViewNodeData;
+using ABB.Robotics.Math;
+using ProcessPac.GenericData;
 
 namespace ProcessPac.PathImportExport
 {
     /// <summary>
-    /// Class containing all information about a path or part cycle.
-    /// Used for export and import.
+    /// Export settings panel. One of the UpdateControl overloads fills it from a tree node or a
+    /// path view selection. The caller then reads back the file name, description, included paths,
+    /// and reference frame.
     /// </summary>
-    public class PpXmlRapidDescription
+    public class ucExportPath : CommonUCInterface
     {
-        /// <summary>
-        /// File version number
-        /// </summary>
-        public int FileVersion;
-        /// <summary>
-        /// Mechanism description
-        /// </summary>
-        public string Description = "";
-        /// <summary>
-        /// Name of the station the object was created with.
-        /// </summary>
-        public string StationName = "";
-        /// <summary>
-        /// Name of the controller the object was created with.
-        /// </summary>
-        public string ControllerName = "";
-        /// <summary>
-        /// Name of the task the object was created with.
-        /// </summary>
-        public string TaskName = "";
-        /// <summary>
-        /// Type of mechanism
-        /// </summary>
-        public int MechanismType = 2;
-        /// <summary>
-        /// Number that identifies the reference.
-        /// </summary>
-        public int ReferenceType;
-        /// <summary>
-        /// Name of the reference frame or target point
-        /// </summary>
-        public string ReferenceName;
-        private Matrix4 _Reference;
-        /// <summary>
-        /// Description of the part cycle.
-        /// </summary>
-        public PpPartDescription PartDescription;
-        /// <summary>
-        /// Description of the path.
-        /// </summary>
-        public PpPathDescription PathDescription;
-        /// <summary>
-        /// Description of the process section
-        /// </summary>
-        public PpProcessSectionDescription ProcessSectionDescription;
-        /// <summary>
-        /// Description of RAPID data declarations
-        /// </summary>
-        public PpGenericDataDescriptions GenericDataDescriptions;
-        /// <summary>
-        /// Description of procedures
-        /// </summary>
-        public PpProcedureDescriptions ProcedureDescriptions;
-        /// <summary>
-        /// Description of called procedures on level A.
-        /// </summary>
-        public PpProcedureDescriptions CalledProcedureDescriptionsA;
-        /// <summary>
-        /// Description of called procedures on level B.
-        /// </summary>
-        /// <remarks>
-        /// Procedures called from the procedures in CalledProcedureDescriptionsA 
-        /// </remarks>
-        public PpProcedureDescriptions CalledProcedureDescriptionsB;
+        private ReferenceComboBox m_RefCoordSystem;
+        private ABB.Robotics.RobotStudio.Stations.Forms.RefCoordSys refCoordSys;
+        private ABB.Robotics.RobotStudio.Stations.Forms.WorldRefCoordSys worldRefCoordSys;
+        private ABB.Robotics.RobotStudio.Stations.Forms.LocalRefCoordSys robotBase;
+        private ABB.Robotics.RobotStudio.Stations.Forms.UcsRefCoordSys ucsRefCoordSys;
+        private ABB.Robotics.RobotStudio.Stations.Forms.ParentRefCoordSys parentRefCoordSys;
+        private ABB.Robotics.RobotStudio.Stations.Forms.LocalRefCoordSys rcsFirstProcessTarget;
+        private ABB.Robotics.RobotStudio.Stations.RsTarget _FirstProcessTarget;
+        private PpProcessSectionDescription _ProcessSectionDescription;
+        private PpPartDescription _PartDescription;
+        private PpPathDescription _PathDescription;
 
-        public PpXmlRapidDescription()
+        private string _StationName = "";
+        private string _ControllerName = "";
+        private string _TaskName = "";
+        private int _MechanismType = 2;
+        private int _MinPathViewIndex;
+        private int _MaxPathViewIndex;
+        private bool _IsProcessSection;
+        private string _FirstPathProcedureName = "";
+        private string _FirstProcSectionSeamName = "";
+
+        #region Controls
+        private Label m_lbFileName;
+        private Label m_FileName;
+        private Label m_lbDescription;
+        private TextBox m_Description;
+        private Label m_lbReference;
+
+        private Label m_lbFilePath;
+        private Label m_FilePath;
+
+        private ToolTip m_ToolTip;
+        private System.ComponentModel.IContainer components;
+        private Panel m_IncludedPaths;
+        private Label m_lbIncludedPaths;
+        #endregion
+
+        /// <summary>
+        /// Width is applied before layout because BuildControls sizes every field from
+        /// ClientSize.Width.
+        /// </summary>
+        public ucExportPath(int Width)
         {
-            this.FileVersion = 1;
+            InitializeComponent();
+            BuildControls(Width);
         }
 
         /// <summary>
-        /// Copies the header and the part, path and process section descriptions from the export
-        /// control. Each included path name becomes an empty procedure description in level A.
-        /// CalledProcedureDescriptionsA stays null when no paths are included, so readers must
-        /// check for null before use.
+        /// Stacks the controls top to bottom, overriding the designer positions. The running y ends
+        /// as the control Height, so the panel is exactly as tall as its content.
         /// </summary>
-        public PpXmlRapidDescription(ucExportPath ExportPath)
+        private void BuildControls(int Width)
         {
-            FileVersion = 1;
-            Description = ExportPath.Description;
-            StationName = ExportPath.StationName;
-            ControllerName = ExportPath.ControllerName;
-            TaskName = ExportPath.TaskName;
-            MechanismType = ExportPath.MechanismType;
-            ReferenceType = ExportPath.ReferenceType;
-            ReferenceName = ExportPath.ReferenceName;
-            // The reference matrix is only stored here. It is read back by AddPath and
-            // AddPathViewItems as the frame in which targets are described.
-            Reference = ExportPath.Reference;
-            PartDescription = ExportPath.PartDescription;
-            PathDescription = ExportPath.PathDescription;
-            ProcessSectionDescription = ExportPath.ProcessSectionDescription;
-            ArrayList PathList = ExportPath.IncludedPaths();
-            if (PathList.Count > 0)
+            this.Width = Width;
+
+            int x = 0;
+            int y = 6;
+            int dist_v = 4;
+
+            //Description
+            m_lbDescription.Location = new Point(x, y);
+            m_lbDescription.Text = ResManager.GetString("Label_Description");
+            y += m_lbDescription.Height;
+            m_Description.Location = new Point(x, y);
+            // Every later field copies this width, so this line sets the column width for the
+            // whole panel.
+            m_Description.Size = new Size(ClientSize.Width, 70);
+            y += m_Description.Height + dist_v;
+
+            //Path
+            m_lbFilePath.Location = new Point(x, y);
+            m_lbFilePath.Text = ResManager.GetString("Label_Path");
+            y += m_lbFilePath.Height;
+            m_FilePath.Location = new Point(x, y);
+            m_FilePath.Width = m_Description.Width;
+            y += m_FilePath.Height + dist_v;
+
+            //File Name
+            m_lbFileName.Location = new Point(x, y);
+            m_lbFileName.Text = ResManager.GetString("Label_FileName");
+            y += m_lbFileName.Height;
+            m_FileName.Location = new Point(x, y);
+            m_FileName.Width = m_Description.Width;
+            y += m_FileName.Height + dist_v;
+
+            //Ref Coord System
+            m_lbReference.Location = new Point(x, y);
+            m_lbReference.Text = ResManager.GetString("Label_ReferenceFrame");
+            y += m_lbReference.Height;
+            // The reference combo is created here rather than in InitializeComponent.
+            // DeactivateControl disposes it on its own.
+            m_RefCoordSystem = new ReferenceComboBox();
+            m_RefCoordSystem.Location = new Point(x, y);
+            m_RefCoordSystem.Width = m_Description.Width;
+            m_RefCoordSystem.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left
+                                                 | System.Windows.Forms.AnchorStyles.Right);
+            this.Controls.Add(m_RefCoordSystem);
+
+            y += m_RefCoordSystem.Height + dist_v;
+
+            //Include
+            m_lbIncludedPaths.Location = new Point(x, y);
+            m_lbIncludedPaths.Text = ResManager.GetString("Label_IncludedPaths");
+            y += m_lbIncludedPaths.Height;
+            m_IncludedPaths.Location = new Point(x, y);
+            m_IncludedPaths.Width = m_Description.Width;
+            y += m_IncludedPaths.Height + dist_v;
+
+            //Tooltips
+            m_ToolTip.SetToolTip(m_Description, ResManager.GetString("ToolTip_ExportPath_Description"));
+            m_ToolTip.SetToolTip(m_lbReference, ResManager.GetString("ToolTip_ExportPath_RefCoordSys"));
+            m_ToolTip.SetToolTip(m_lbIncludedPaths, ResManager.GetString("ToolTip_ExportPath_IncludedPaths_I")
+                       + "\r\n" + ResManager.GetString("ToolTip_ExportPath_IncludedPaths_II"));
+
+            // The final y is the bottom of the included-paths panel plus one spacing gap.
+            Height = y;
+        }
+
+        /// <summary>
+        /// Fills the panel from a part-cycle node or a path node in the tree. It resolves the
+        /// node's controller and task by index in the active station. It collects the paths to
+        /// include and picks a default work object frame. Every path through the method returns
+        /// true. A missing path procedure is reported only through ErrorMessage, so callers must
+        /// test that string as well.
+        /// </summary>
+        public bool UpdateControl(TreeNode SelectedNode, out string ErrorMessage)
+        {
+            // Tree exports are never process sections, so the flag and section description are
+            // reset on every call.
+            _IsProcessSection = false;
+            ErrorMessage = "";
+
+            NodeBase lg = (NodeBase)SelectedNode.Tag;
+
+            Station station = (Station)ABB.Robotics.RobotStudio.Project.ActiveProject;
+            LgController lgController = new LgController(station.Irc5Controllers[lg.ControllerIndex]);
+            LgTask lgTask = new LgTask(lgController.Controller.Tasks[lg.TaskIndex]);
+
+            _StationName = station.Name;
+            _TaskName = lgTask.Task.Name;
+            _MechanismType = (int) lgTask.Task.Mechanism.MechanismType;
+            _ControllerName = lgController.ShortName();
+
+            _ProcessSectionDescription = null;
+            _PartDescription = null;
+            _PathDescription = null;
+            _FirstProcessTarget = null;
+
+            string commonWObjName = "";
+
+            m_lbIncludedPaths.Visible = true;
+            m_IncludedPaths.Visible = true;
+            // The list is rebuilt from scratch. AddToIncludedPaths skips names already present, so
+            // entry order decides which Checked and Enabled state wins for a duplicate name.
+            m_IncludedPaths.Controls.Clear();
+
+            if (lg.NodeType == NodeBase.ENodeType.PartCycle)
             {
-                CalledProcedureDescriptionsA = new PpProcedureDescriptions();
-                for (int i = 0; i < PathList.Count; i++)
+                // The part itself and its child paths are added checked but disabled.
+                // IncludedPaths skips disabled entries, so they are shown for information and not
+                // returned as extras.
+                AddToIncludedPaths(SelectedNode.Text, true, false, lg.NodeType);
+
+                PpCycleProcNames names = new PpCycleProcNames();
+                for (int i = 0; i < SelectedNode.Nodes.Count; i++)
                 {
-                    CalledProcedureDescriptionsA.Add(new PpProcedureDescription((string)PathList[i]));
-                }
-            }
-        }
-
-        /// <summary>
-        /// Write-only property. The stored frame is read only inside this class, when targets are
-        /// converted.
-        /// </summary>
-        public Matrix4 Reference
-        {
-            set { _Reference = value; }
-        }
-
-        /// <summary>
-        /// Identifies the file type.
-        /// </summary>
-        /// <remarks>
-        /// Returns the values:
-        /// 1: Process section
-        /// 2: Generic Data
-        /// 3: Path cycle description
-        /// 4: Part cycle description
-        /// </remarks>
-        public int FileType
-        {
-            // The checks run in priority order. A description holding both a part and a path
-            // description reports 4, not 3. Type 2 (generic data) is the fallback when none of the
-            // three descriptions is set.
-            get
-            {
-                if (this.PartDescription != null)
-                { return 4; }
-
-                if (this.PathDescription != null)
-                { return 3; }
-
-                if (this.ProcessSectionDescription != null)
-                { return 1; }
-
-                return 2;
-            }
-        }
-
-        /// <summary>
-        /// Read the motion type of the first motion instruction in the process section
-        /// </summary>
-        /// <returns>
-        /// Value stays at its default if the first process section does not include motion instructions.
-        /// </returns>
-        public int MotionTypeFirstProcessSegment
-        {
-            // Scans only the first procedure. The result stays 1 unless ReferenceType is 4 and the
-            // procedure has motion instructions. A motion instruction of type 32 marks the start.
-            // The motion type is taken from the first later instruction of type 64 or 128, so type
-            // 64/128 instructions before any type 32 are ignored.
-            get
-            {
-                int MotionTypeFirstProcessSegment = 1;
-                if (this.ProcedureDescriptions != null && this.ReferenceType == 4)
-                {
-                    if (this.ProcedureDescriptions.Count > 0)
+                    names.Add(SelectedNode.Nodes[i].Text);
+                    RsPathProcedure pathProcProcedure = lgTask.FindPathProcedure(SelectedNode.Nodes[i].Text);
+                    if (pathProcProcedure != null)
                     {
-                        ProcessPac.PathImportExport.PpProcedureDescription ProcedureDescription = this.ProcedureDescriptions[0];
-                        bool ProcessSectionStarted = false;
-                        foreach (ProcessPac.PathImportExport.PpInstructionDescription InstructionDescription in ProcedureDescription.InstructionList)
+                        AddToIncludedPaths(pathProcProcedure.Name, true, false, NodeBase.ENodeType.ProcessPath);
+                        // The work object is taken from the first child path that yields one.
+                        // Later children are not scanned once a name is found.
+                        if (commonWObjName == "")
                         {
-                            if (InstructionDescription.IsMotionInstruction)
+                            for (int j = 0; j < pathProcProcedure.Instructions.Count; j++)
                             {
-                                if (InstructionDescription.InstructionType == 32)
+                                if (pathProcProcedure.Instructions[j] is RsMoveInstruction)
                                 {
-                                    ProcessSectionStarted = true;
-                                }
-                                else 
-                                {
-                                    if (ProcessSectionStarted &&
-                                        (InstructionDescription.InstructionType == 64 ||
-                                        InstructionDescription.InstructionType == 128))
+                                    LgMoveInstruction lgMove = new LgMoveInstruction((RsMoveInstruction)pathProcProcedure.Instructions[j]);
+                                    // Only a move with a to-point and a named work object other
+                                    // than wobj0 (any letter case) counts. The default work object
+                                    // never becomes the common one this way.
+                                    if (lgMove.HasToPoint
+                                        && lgMove.WObjName.ToLower() != "wobj0" && lgMove.WObjName.Length > 0)
                                     {
-                                        // The scan stops at the first match, so later segments
-                                        // with a different motion type never change the result.
-                                        MotionTypeFirstProcessSegment = InstructionDescription.TargetData.MotionType;
+                                        commonWObjName = lgMove.WObjName;
                                         break;
                                     }
                                 }
@@ -211,1013 +218,1004 @@ namespace ProcessPac.PathImportExport
                         }
                     }
                 }
-                return MotionTypeFirstProcessSegment;
-            }
-        }
 
-        public void ApplyNewProcess(Process NewProcess)
-        {
-            foreach (PpProcedureDescription ProcDescription in this.ProcedureDescriptions)
-            {
-                ProcDescription.ApplyNewProcess(NewProcess);
-            }
-        }
+                PpCycle cycle = new PpCycle(names);
+                cycle.PartName = SelectedNode.Text;
 
-        public void ApplyOffsetAngleOnProcessSection(Vector3 Offset, Vector3 AngleXYS)
-        {
-            foreach (PpProcedureDescription ProcDescription in this.ProcedureDescriptions)
-            {
-                ProcDescription.ApplyOffsetAngleOnProcessSection(Offset, AngleXYS);
-            }
-        }
+                _PartDescription = new PpPartDescription(cycle);
+                _PartDescription.PathType = lg.NodeType;
 
-        public void ApplyApproachPointSetings(Process Process, bool AddApproach, Vector3 ApproachOffset)
-        {
-            foreach (PpProcedureDescription ProcDescription in this.ProcedureDescriptions)
-            {
-                ProcDescription.ApplyApproachPointSetings(Process, AddApproach, ApproachOffset);
-            }
-        }
-
-        public void ApplyDepartPointSetings(Process Process, bool AddDepart, Vector3 DepartOffset)
-        {
-            foreach (PpProcedureDescription ProcDescription in this.ProcedureDescriptions)
-            {
-                ProcDescription.ApplyDepartPointSetings(Process, AddDepart, DepartOffset);
-            }
-        }
-
-        /// <summary>
-        /// Checks all three procedure levels, skipping any that are null. Every level is checked
-        /// even after a failure, so MissingTemplates collects every missing entry rather than only
-        /// the first.
-        /// </summary>
-        public bool AllTemplatesPresent(RsTask Task, ArrayList MissingTemplates)
-        {
-            bool TemplatesOK = true;
-            if (this.ProcedureDescriptions != null && !TemplatesPresent(Task, MissingTemplates, this.ProcedureDescriptions)) { TemplatesOK = false; }
-            if (this.CalledProcedureDescriptionsA != null && !TemplatesPresent(Task, MissingTemplates, this.CalledProcedureDescriptionsA)) { TemplatesOK = false; }
-            if (this.CalledProcedureDescriptionsB != null && !TemplatesPresent(Task, MissingTemplates, this.CalledProcedureDescriptionsB)) { TemplatesOK = false; }
-            return TemplatesOK;
-        }
-
-        /// <summary>
-        /// This method tests if the process templates of all instructions are present in the task.
-        /// </summary>
-        /// <param name="Task">The task to search in.</param>
-        /// <param name="MissingTemplates">Message of missing templates are added to this List.</param>
-        /// <param name="ProcDescriptions">The path procedure descriptions to search.</param>
-        /// <returns>True if all templates are found.</returns>
-        private bool TemplatesPresent(RsTask Task, ArrayList MissingTemplates, PpProcedureDescriptions ProcDescriptions)
-        {
-            bool AllTemplatesPresent = true;
-            string TypeDescription = "";
-            foreach (PpProcedureDescription ProcDescription in ProcDescriptions)
-            {
-                foreach (PpInstructionDescription InstructionDescription in ProcDescription.InstructionList)
+                // Without a matching part procedure, the description keeps the node type as
+                // PathType and no module, before/after paths, or part data are filled.
+                RsPathProcedure partProcDefinitionDecln = lgTask.FindPartProcedure(SelectedNode.Text, false);
+                if (partProcDefinitionDecln != null)
                 {
-                    bool TemplatePresent = false;
-                    if (InstructionDescription.IsMotionInstruction)
+                    LgPartProcedure lgPartProcDefinition = new LgPartProcedure(partProcDefinitionDecln);
+                    _PartDescription.PathType = lgPartProcDefinition.PathType;
+                    _PartDescription.ModuleName = lgPartProcDefinition.Path.ModuleName;
+                    _PartDescription.SyncAsInlineDataSetting = lgPartProcDefinition.SyncAsInlineDataSetting;
+
+                    _PartDescription.PathBeforeName = lgPartProcDefinition.PathBeforeName;
+                    // Before and after paths are added checked and enabled, so the user can leave
+                    // them out of the export.
+                    if (_PartDescription.PathBeforeName != string.Empty)
                     {
-                        // Motion instructions are matched against the task's process definitions
-                        // and their process templates, by exact, case-sensitive name.
-                        TypeDescription = "Process definition: ";
-                        if (Task.ProcessDefinitions.Contains(InstructionDescription.ProcessDefinitionName))
+                        AddToIncludedPaths(_PartDescription.PathBeforeName, true, true, NodeBase.ENodeType.ServiceCycle);
+                    }
+
+                    _PartDescription.PathAfterName = lgPartProcDefinition.PathAfterName;
+                    if (_PartDescription.PathAfterName != string.Empty)
+                    {
+                        AddToIncludedPaths(_PartDescription.PathAfterName, true, true, NodeBase.ENodeType.ServiceCycle);
+                    }
+
+                    if (lgPartProcDefinition.PartDataName != "")
+                    {
+                        RsGenericDataDeclaration dataDecln = lgTask.FindGenericDataByTypeAndName("partdata", lgPartProcDefinition.PartDataName);
+                        if (dataDecln != null)
                         {
-                            RsProcessDefinition ProcDef = Task.ProcessDefinitions[InstructionDescription.ProcessDefinitionName];
-                            for (int u = 0; u < ProcDef.ProcessTemplates.Count; u++)
+                            _PartDescription.PartDataDescription = new PpGenericDataDescription(dataDecln);
+                            // Advanced part data is looked up only through the name stored in the
+                            // part data's initial expression. An empty name skips the lookup.
+                            PartData pd = new PartData(dataDecln.InitialExpression);
+                            if (pd.AdvPart.Length > 0)
                             {
-                                if (ProcDef.ProcessTemplates[u].Name == InstructionDescription.ProcessTemplateName)
+                                RsGenericDataDeclaration advPartDataDecln = lgTask.FindGenericDataByTypeAndName("partadv", pd.AdvPart);
+                                if (advPartDataDecln != null)
                                 {
-                                    TemplatePresent = true;
+                                    _PartDescription.AdvPartDataDescription 
+                                           = new PpGenericDataDescription(advPartDataDecln);
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+            else //path
+            {
+                RsPathProcedure pathProcDefintionDecln = lgTask.FindPathProcedure(SelectedNode.Text);
+                if (pathProcDefintionDecln != null)
+                {
+                    LgPath lgPathProcDefinition = new LgPath(pathProcDefintionDecln);
+                    AddToIncludedPaths(lgPathProcDefinition.Path.Name, true, false, lg.NodeType);
+
+                    _PathDescription = new PpPathDescription(lgPathProcDefinition.Path.Name);
+                    _PathDescription.PathType = lgPathProcDefinition.PathType;
+                    _PathDescription.ModuleName = lgPathProcDefinition.Path.ModuleName;
+                    _PathDescription.SyncAsInlineDataSetting = lgPathProcDefinition.SyncAsInlineDataSetting;
+                    // Menu data is attached only for setup and service cycles, and only when the
+                    // matching data name is not empty. Other path types leave MenuDataDescription
+                    // unset.
+                    if (lg.NodeType == NodeBase.ENodeType.SetupCycle
+                        && lgPathProcDefinition.SetupDataName != "")
+                    {
+                        RsGenericDataDeclaration dataDecln = lgTask.FindGenericDataByTypeAndName("menudata", 
+                                                                                  lgPathProcDefinition.SetupDataName);
+                        if (dataDecln != null)
+                        {
+                            _PathDescription.MenuDataDescription = new PpGenericDataDescription(dataDecln);
+                        }
+                    }
+                    else if (lg.NodeType == NodeBase.ENodeType.ServiceCycle
+                             && lgPathProcDefinition.ServiceDataName != "")
+                    {
+                        RsGenericDataDeclaration dataDecln = lgTask.FindGenericDataByTypeAndName("menudata",
+                                                                           lgPathProcDefinition.ServiceDataName);
+                        if (dataDecln != null)
+                        {
+                            _PathDescription.MenuDataDescription = new PpGenericDataDescription(dataDecln);
+                        }
+                    }
+                    // commonWObjName is always empty here in this branch, so the first qualifying
+                    // move of the path decides the work object.
+                    if (commonWObjName == "")
+                    {
+                        for (int j = 0; j < pathProcDefintionDecln.Instructions.Count; j++)
+                        {
+                            if (pathProcDefintionDecln.Instructions[j] is RsMoveInstruction)
+                            {
+                                LgMoveInstruction lgMove = new LgMoveInstruction((RsMoveInstruction)pathProcDefintionDecln.Instructions[j]);
+                                if (lgMove.HasToPoint
+                                    && lgMove.WObjName.ToLower() != "wobj0" && lgMove.WObjName.Length > 0)
+                                {
+                                    commonWObjName = lgMove.WObjName;
                                     break;
                                 }
                             }
                         }
                     }
-                    else
-                    {
-                        TypeDescription = "Action instruction: ";
-
-                        // Path procedure calls count as present because they refer to paths, not
-                        // to action instruction templates. Their targets are checked separately by
-                        // ServicePathsToCreate.
-                        if (InstructionDescription.IsPathProcedureCall)
-                        {
-                            TemplatePresent = true;
-                        }
-                        else if (Task.InstructionDescriptions.Contains(InstructionDescription.ProcessDefinitionName))
-                        {
-                            // A description of the same name that is not an action instruction
-                            // description leaves the template marked as missing.
-                            if (Task.InstructionDescriptions[InstructionDescription.ProcessDefinitionName] is RsActionInstructionDescription)
-                            {
-                                RsActionInstructionDescription ActDef = (RsActionInstructionDescription)Task.InstructionDescriptions[InstructionDescription.ProcessDefinitionName];
-                                for (int u = 0; u < ActDef.InstructionTemplates.Count; u++)
-                                {
-                                    if (ActDef.InstructionTemplates[u].Name == InstructionDescription.ProcessTemplateName)
-                                    {
-                                        TemplatePresent = true;
-                                        break;
-                                    }
-                                }
-                            }
-                        }
-                    }
-                    if (!TemplatePresent)
-                    {
-                        AllTemplatesPresent = false;
-                        // Message format, for example "Action instruction: SetDo : Default". This
-                        // is the type prefix, then the definition name, then the template name.
-                        MissingTemplates.Add(TypeDescription + InstructionDescription.ProcessDefinitionName + " : " + InstructionDescription.ProcessTemplateName);
-                    }
-                }
-            }
-            return AllTemplatesPresent;
-        }
-        /// <summary>
-        /// An empty or null name counts as found, because a part without a path before or after
-        /// needs no called path. The comparison ignores case in the current culture. This differs
-        /// from the case-sensitive checks in ServicePathsToCreate.
-        /// </summary>
-        private static bool IsPathExistsInProcedureDescriptions(string pathName, PpProcedureDescriptions calledProcedureDescriptions)
-        {
-            bool pathNameAndPathID_Exists = false;
-            if (string.IsNullOrEmpty(pathName))
-            {
-                return true;
-            }
-            if (calledProcedureDescriptions != null && calledProcedureDescriptions.Count > 0)
-            {
-                foreach (PpProcedureDescription calledProcedureDescription in calledProcedureDescriptions)
-                {
-                    if (calledProcedureDescription.ProcName.Equals(pathName, StringComparison.CurrentCultureIgnoreCase))
-                    {
-                        pathNameAndPathID_Exists = true;
-                        break; // it exists
-                    }
-                }
-            }
-            return pathNameAndPathID_Exists;
-        }
-
-        /// <summary>
-        /// Returns true only if this call added at least one name to MissingPaths. Entries already
-        /// in the list before the call are not counted. Missing before/after paths of a part are
-        /// shown in a message box and are not added to the list.
-        /// </summary>
-        public bool ServicePathsToCreate(RsTask Task, ArrayList MissingPaths)
-        {
-            LgTask lgTask = new LgTask(Task);
-            // Remember the starting count so the result reflects only the names added here.
-            int MissingPathCount = MissingPaths.Count;
-            if (this.PartDescription != null)
-            {
-                bool pathBefore_Exists = IsPathExistsInProcedureDescriptions(this.PartDescription.PathBeforeName, this.CalledProcedureDescriptionsA);
-                bool pathAfter_Exists = IsPathExistsInProcedureDescriptions(PartDescription.PathAfterName, this.CalledProcedureDescriptionsA);
-                if (!pathBefore_Exists || !pathAfter_Exists)
-                {
-                    string pathName = string.Empty;
-                    if (!pathBefore_Exists)
-                    {
-                        // Both missing names are collected into one message, each on its own line,
-                        // so the user sees a single dialog.
-                        pathName += "\n" + ppText.Label_PathBefore + ": " + PartDescription.PathBeforeName;
-                    }
-                    if (!pathAfter_Exists)
-                    {
-                        pathName += "\n" + ppText.Label_PathAfter + ":   " + PartDescription.PathAfterName;
-                    }
-                    MessageBox.Show(ppText.MSG_ImportPartNoDefinition + pathName, InterfaceHelper.TextApplicationName + ": " + lgTask.Task.Name, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-                }
-            }
-
-            if (this.CalledProcedureDescriptionsA != null && this.CalledProcedureDescriptionsA.Count > 0)
-            {
-                foreach (PpProcedureDescription calledProcedureDescriptionA in this.CalledProcedureDescriptionsA)
-                {
-                    if (calledProcedureDescriptionA.IsCompletePath)
-                    {
-                        // A path name that is still valid in the task means no path of that name
-                        // exists there yet, so it has to be created.
-                        if (lgTask.IsValidPathName("", calledProcedureDescriptionA.ProcName, calledProcedureDescriptionA.ModuleName))
-                        {
-                            MissingPaths.Add(calledProcedureDescriptionA.ProcName);
-                        }
-                        // FileType 4 means PartDescription is non-null, so it can be dereferenced
-                        // below.
-                        if (this.FileType == 4)
-                        {
-                            if (calledProcedureDescriptionA.ProcName == this.PartDescription.PathBeforeName || calledProcedureDescriptionA.ProcName == this.PartDescription.PathAfterName)
-                            {
-                                // An existing procedure with the before or after name that is not
-                                // a service cycle is only logged as a warning. Import goes on, and
-                                // the procedure is not added to MissingPaths.
-                                if (
-                                    Task.PathProcedures.Contains(Task.FindPathProcedureFromModuleScope(calledProcedureDescriptionA.ProcName, calledProcedureDescriptionA.ModuleName))
-                                    && new LgPath(Task.FindPathProcedureFromModuleScope(calledProcedureDescriptionA.ProcName, calledProcedureDescriptionA.ModuleName)).PathType != ProcessPac.TreeViewNodeData.NodeBase.ENodeType.ServiceCycle)
-                                {
-                                    if (calledProcedureDescriptionA.ProcName == this.PartDescription.PathBeforeName)
-                                    {
-                                        MainClass.OutputLog(LogMessageSeverity.Warning, ResManager.GetString("MSG_ImportProblem") + ": ", calledProcedureDescriptionA.ProcName + " " + ResManager.GetString("MSG_PartProgram_PathBefore"));
-                                    }
-                                    else
-                                    {
-                                        MainClass.OutputLog(LogMessageSeverity.Warning, ResManager.GetString("MSG_ImportProblem") + ": ", calledProcedureDescriptionA.ProcName + " " + ResManager.GetString("MSG_PartProgram_PathAfter"));
-                                    }
-                                }
-                            }
-                        }
-                    }
-                }
-            }
-
-            // Level B paths are collected with the same rule as level A but get no part-specific
-            // check.
-            if (this.CalledProcedureDescriptionsB != null && this.CalledProcedureDescriptionsB.Count > 0)
-            {
-                foreach (PpProcedureDescription calledProcedureDescriptionB in this.CalledProcedureDescriptionsB)
-                {
-                    if (calledProcedureDescriptionB.IsCompletePath)
-                    {
-                        if (lgTask.IsValidPathName("", calledProcedureDescriptionB.ProcName, calledProcedureDescriptionB.ModuleName))
-                        {
-                            MissingPaths.Add(calledProcedureDescriptionB.ProcName);
-                        }
-                    }
-                }
-            }
-            if (MissingPathCount < MissingPaths.Count)
-            {
-                return true;
-            }
-            else
-            {
-                return false;
-            }
-        }
-
-        /// <summary>
-        /// Add a target definition of a LIN instruction (or JOINT position)
-        /// </summary>
-        /// <param name="ToolName">The name of the tool</param>
-        /// <param name="WobjName">The name of the work object</param>
-        /// <param name="ToPointRCS">Point definition</param>
-        /// <param name="InstructionType">Instruction type</param>
-        public void AddLinInstruction(string ToolName, string WobjName, Matrix4 ToPointRCS, int InstructionType)
-        {
-            if (this.ProcessSectionDescription == null)
-            {
-                this.ProcessSectionDescription = new PpProcessSectionDescription();
-            }
-            PpProcedureDescription ProcedureDescription;
-            PpInstructionDescription InstructionDescription;
-            PpTargetDescription TargetDescription;
-
-            if (this.ProcedureDescriptions == null)
-            {
-                this.ProcedureDescriptions = new PpProcedureDescriptions();
-                PpProcedureDescription NewProcedureDescription = new PpProcedureDescription();
-                this.ProcedureDescriptions.Add(NewProcedureDescription);
-            }
-
-            ProcedureDescription = this.ProcedureDescriptions[0];
-
-            InstructionDescription = new PpInstructionDescription();
-            InstructionDescription.InstructionType = InstructionType;
-            TargetDescription = new PpTargetDescription(new ReferenceFrameData(ToPointRCS));
-            InstructionDescription.TargetData = new PpTargetData(TargetDescription, 1, ToolName, WobjName);
-            // Geometry size is derived from the previous instruction, so instructions must be
-            // appended in path order.
-            if (ProcedureDescription.InstructionList.Count > 0)
-            {
-                InstructionDescription.UpdateGeometrySize(ProcedureDescription.InstructionList[ProcedureDescription.InstructionList.Count - 1]);
-            }
-            ProcedureDescription.InstructionList.Add(InstructionDescription);
-        }
-
-        /// <summary>
-        /// Returns a name only when the main procedures use exactly one tool. Zero or several tools
-        /// return an empty string. Called procedures are not searched.
-        /// </summary>
-        public string UsedToolName()
-        {
-            ArrayList ToolNames = this.UsedToolNames(false);
-            if (ToolNames.Count == 1)
-            { return (string)ToolNames[0]; }
-            return string.Empty;
-        }
-
-        public ArrayList UsedToolNames()
-        {
-            return UsedToolNames(true);
-        }
-
-        /// <summary>
-        /// Names are unique in order of first use. Motion targets with an empty tool name are
-        /// skipped. Tool arguments are matched on their data type without regard to case, and their
-        /// values are not checked for emptiness.
-        /// </summary>
-        public ArrayList UsedToolNames(bool SearchAll)
-        {
-            ArrayList ToolNames = new ArrayList();
-            if (this.ProcedureDescriptions != null)
-            {
-                GetToolNames(this.ProcedureDescriptions, ToolNames);
-            }
-            if (SearchAll)
-            {
-                if (this.CalledProcedureDescriptionsA != null)
-                {
-                    GetToolNames(this.CalledProcedureDescriptionsA, ToolNames);
-                }
-                if (this.CalledProcedureDescriptionsB != null)
-                {
-                    GetToolNames(this.CalledProcedureDescriptionsB, ToolNames);
-                }
-            }
-            return ToolNames;
-        }
-
-        private void GetToolNames(PpProcedureDescriptions ProcDescriptions, ArrayList ToolNames)
-        {
-            foreach (PpProcedureDescription ProcDescription in ProcDescriptions)
-            {
-                foreach (PpInstructionDescription InstructionDescription in ProcDescription.InstructionList)
-                {
-                    if (InstructionDescription.IsMotionInstruction &&
-                        !ToolNames.Contains(InstructionDescription.TargetData.ToolName) &&
-                        InstructionDescription.TargetData.ToolName != "")
-                    {
-                        ToolNames.Add(InstructionDescription.TargetData.ToolName);
-                    }
-                    if (InstructionDescription.Arguments.Count > 0)
-                    {
-                        foreach (PpArgumentDecription ArgumentDecription in InstructionDescription.Arguments)
-                        {
-                            if (ArgumentDecription.DataType.ToLower() == "tooldata" && !ToolNames.Contains(ArgumentDecription.ArgumentValue))
-                            {
-                                ToolNames.Add(ArgumentDecription.ArgumentValue);
-                            }
-                        }
-                    }
-                }
-            }
-        }
-
-        /// <summary>
-        /// Returns a name only when the main procedures use exactly one work object, otherwise an
-        /// empty string.
-        /// </summary>
-        public string UsedWorkObjectName()
-        {
-            ArrayList WorkObjectNames = this.UsedWorkObjectNames(false);
-            if (WorkObjectNames.Count == 1)
-            { return (string)WorkObjectNames[0]; }
-            return string.Empty;
-        }
-
-        public ArrayList UsedWorkObjectNames()
-        {
-            return UsedWorkObjectNames(true);
-        }
-
-        /// <summary>
-        /// Same rules as UsedToolNames, applied to work objects.
-        /// </summary>
-        public ArrayList UsedWorkObjectNames(bool SearchAll)
-        {
-            ArrayList WorkObjectNames = new ArrayList();
-            if (this.ProcedureDescriptions != null)
-            {
-                GetWorkObjectNames(this.ProcedureDescriptions, WorkObjectNames);
-            }
-            if (SearchAll)
-            {
-                if (this.CalledProcedureDescriptionsA != null)
-                {
-                    GetWorkObjectNames(this.CalledProcedureDescriptionsA, WorkObjectNames);
-                }
-                if (this.CalledProcedureDescriptionsB != null)
-                {
-                    GetWorkObjectNames(this.CalledProcedureDescriptionsB, WorkObjectNames);
-                }
-            }
-            return WorkObjectNames;
-        }
-
-        private void GetWorkObjectNames(PpProcedureDescriptions ProcDescriptions, ArrayList WorkObjectNames)
-        {
-            foreach (PpProcedureDescription ProcDescription in ProcDescriptions)
-            {
-                foreach (PpInstructionDescription InstructionDescription in ProcDescription.InstructionList)
-                {
-                    if (InstructionDescription.IsMotionInstruction &&
-                        !WorkObjectNames.Contains(InstructionDescription.TargetData.WorkObjectName) &&
-                        InstructionDescription.TargetData.WorkObjectName != "")
-                    {
-                        WorkObjectNames.Add(InstructionDescription.TargetData.WorkObjectName);
-                    }
-                    if (InstructionDescription.Arguments.Count > 0)
-                    {
-                        foreach (PpArgumentDecription ArgumentDecription in InstructionDescription.Arguments)
-                        {
-                            if (ArgumentDecription.DataType.ToLower() == "wobjdata" && !WorkObjectNames.Contains(ArgumentDecription.ArgumentValue))
-                            {
-                                WorkObjectNames.Add(ArgumentDecription.ArgumentValue);
-                            }
-                        }
-                    }
-                }
-            }
-        }
-
-        /// <summary>
-        /// Add complete path description
-        /// </summary>
-        /// <param name="PathProcedure">The Path Procedure</param>
-        public void AddPath(RsPathProcedure PathProcedure)
-        {
-            if (this.ProcedureDescriptions == null)
-            {
-                this.ProcedureDescriptions = new PpProcedureDescriptions();
-            }
-
-            PpProcedureDescription NewProcedureDescription = new PpProcedureDescription(PathProcedure.Name);
-
-            this.ProcedureDescriptions.Add(NewProcedureDescription);
-            AddPath(NewProcedureDescription, PathProcedure, this._Reference);
-        }
-
-        /// <summary>
-        /// Fills the procedure description with the valid instructions of the path procedure
-        /// </summary>
-        /// <param name="ProcedureDescription">The procedure description to fill</param>
-        /// <param name="PathProcedure">The Path Procedure</param>
-        /// <param name="Reference">The reference frame</param>
-        public void AddPath(PpProcedureDescription ProcedureDescription, RsPathProcedure PathProcedure, Matrix4 Reference)
-        {
-            ProcedureDescription.IsCompletePath = true;
-            LgTask lgTask = new LgTask(LgTask.GetRsTask(PathProcedure));
-            LgPath lgPath = new LgPath(PathProcedure);
-            ProcedureDescription.ModuleName = lgPath.Path.ModuleName;
-            ProcedureDescription.PathType = lgPath.PathType;
-            ProcedureDescription.SyncAsInlineDataSetting = lgPath.SyncAsInlineDataSetting;
-
-            for (int Index = 0; Index < lgPath.Path.Instructions.Count; Index++)
-            {
-                if (lgPath.Path.Instructions[Index] is RsMoveInstruction)
-                {
-                    LgMoveInstruction lgMoveInstruction = new LgMoveInstruction((RsMoveInstruction)lgPath.Path.Instructions[Index]);
-                    bool ToAdd = true;
-
-                    // A circle point takes precedence over a via point. When a circle point is
-                    // present the via point is not validated.
-                    if (lgMoveInstruction.HasToPoint)
-                    {
-                        if (lgMoveInstruction.ToPointValid)
-                        {
-                            if (lgMoveInstruction.HasCircPoint)
-                            {
-                                if (!lgMoveInstruction.CirclePointValid())
-                                {
-                                    ToAdd = false;
-                                }
-                            }
-                            else if (lgMoveInstruction.HasViaPoint)
-                            {
-                                if (!lgMoveInstruction.ViaPointValid())
-                                {
-                                    ToAdd = false;
-                                }
-                            }
-                        }
-                        else
-                        {
-                            ToAdd = false;
-                        }
-                    }
-                    else if (lgMoveInstruction.HasJointPos)
-                    {
-                        if (lgMoveInstruction.JointTargetValid)
-                        {
-                            if (lgMoveInstruction.HasViaPoint)
-                            {
-                                if (!lgMoveInstruction.ViaPointValid())
-                                {
-                                    ToAdd = false;
-                                }
-                            }
-                        }
-                        else
-                        {
-                            ToAdd = false;
-                        }
-                    }
-                    else
-                    {
-                        ToAdd = false;
-                    }
-                    if (ToAdd)
-                    {
-                        // A full path is never treated as a process section, so the sync ident and
-                        // target arguments are always kept.
-                        AddMoveInstruction(lgTask, ProcedureDescription, lgMoveInstruction, Reference, false);
-                    }
                 }
                 else
                 {
-                    LgActionInstruction lgActionInstruction = new LgActionInstruction((RsActionInstruction)lgPath.Path.Instructions[Index]);
-                    AddActionInstruction(lgTask, ProcedureDescription, lgActionInstruction, false);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Returns false, adding nothing, when the active item is of type 32 without a single
-        /// selection and its process start or end cannot be found. Otherwise the selection range is
-        /// exported, or the whole process around the active item.
-        /// </summary>
-        public bool AddPathViewItems(ItemListView View)
-        {
-            if (this.ProcedureDescriptions == null)
-            {
-                this.ProcedureDescriptions = new PpProcedureDescriptions();
-            }
-            LgTask lgTask = new LgTask(View.RsData);
-
-            PpProcedureDescription ProcedureDescription = new PpProcedureDescription();
-
-            int Start = View.SelectedIndexMin;
-            int End = View.SelectedIndexMax;
-
-            if (!View.RangeSelected)
-            {
-                if (View.ActivePathItem.InstructionType == 32)
-                {
-                    PathItem StartItem = View.GetStartOfProcessItem(View.ActivePathItem.Index, true);
-                    if (StartItem == null)
-                    { return false; }
-                    Start = StartItem.Index;
-
-                    PathItem EndItem = View.GetEndOfProcessItem(View.ActivePathItem.Index, true);
-                    if (EndItem == null)
-                    { return false; }
-                    End = EndItem.Index;
+                    ErrorMessage = ResManager.GetString("MSG_Procedure") + ": " + SelectedNode.Text + " " 
+                                      + ResManager.GetString("MSG_CouldNotBeFoundInStation");
+                    return true;
                 }
             }
 
-            // Whether a process section description already exists decides whether sync idents and
-            // arguments of section targets are left out.
-            bool IsProcessSection = this.ProcessSectionDescription != null;
-
-            for (int Index = Start; Index <= End; Index++)
+            //Populate Called Control Paths
+            int ctrl = m_IncludedPaths.Controls.Count;
+            for (int i = 0; i < ctrl; i++)
             {
-                PathItem AddItem = View.GetPathItemByIndex(Index);
-                // Items of the prior path, circle targets, via targets and via joint positions are
-                // skipped. Circle and via points are exported as part of their move instruction.
-                if (AddItem != null && !AddItem.PriorPath)
+                CheckBox ck = (CheckBox)m_IncludedPaths.Controls[i];
+                // Service-cycle entries are not searched for further calls.
+                if ((int)ck.Tag != (int)NodeBase.ENodeType.ServiceCycle)
                 {
-                    if (AddItem.IsMotionInst && !AddItem.IsCircTarget && !AddItem.IsViaTarget && !AddItem.IsViaJointPos)
+                    RsPathProcedure pathProcProcedure = lgTask.FindPathProcedure(ck.Text);
+                    if (pathProcProcedure != null)
                     {
-                        LgMoveInstruction lgMoveInstruction = new LgMoveInstruction((RsMoveInstruction)AddItem.PathProcedure.Instructions[AddItem.InstructionIndex]);
-                        AddMoveInstruction(lgTask, ProcedureDescription, lgMoveInstruction, this._Reference, IsProcessSection);
-                    }
-                    else if (AddItem.ItemType >= 8)   // Synchronization instruction or external instruction
-                    {
-                        LgActionInstruction lgActionInstruction = new LgActionInstruction((RsActionInstruction)AddItem.PathProcedure.Instructions[AddItem.InstructionIndex]);
-                        AddActionInstruction(lgTask, ProcedureDescription, lgActionInstruction, IsProcessSection);
+                        LgPath lgPath = new LgPath(pathProcProcedure);
+                        ArrayList calles = lgPath.FindPathProcCalls(true);
+                        if (calles.Count > 0)
+                        {
+                            for (int j = 0; j < calles.Count; j++)
+                            {
+                                RsPathProcedure pproc = lgTask.FindPathProcedure((string)calles[j]);
+                                if (pproc != null)
+                                {
+                                    LgPath lgPathCalle = new LgPath(pproc);
+                                    // Called paths are added checked and enabled, tagged with the
+                                    // callee's own path type.
+                                    AddToIncludedPaths(pproc.Name, true, true, (NodeBase.ENodeType)lgPathCalle.PathType);
+                                }
+                            }
+                        }
                     }
                 }
             }
+            int newctrl = m_IncludedPaths.Controls.Count;
+            if (ctrl < newctrl)
+            {
+                for (int i = ctrl; i < newctrl; i++)
+                {
+                    CheckBox ck = (CheckBox)m_IncludedPaths.Controls[i];
+                    if ((int)ck.Tag != (int)NodeBase.ENodeType.ServiceCycle)
+                    {
+                        RsPathProcedure pathProcProcedure = lgTask.FindPathProcedure(ck.Text);
+                        if (pathProcProcedure != null)
+                        {
+                            LgPath lgPath = new LgPath(pathProcProcedure);
+                            ArrayList calles = lgPath.FindPathProcCalls(true);
+                            if (calles.Count > 0)
+                            {
+                                for (int j = 0; j < calles.Count; j++)
+                                {
+                                    RsPathProcedure pproc = lgTask.FindPathProcedure((string)calles[j]);
+                                    if (pproc != null)
+                                    {
+                                        LgPath lgPathCalle = new LgPath(pproc);
+                                        AddToIncludedPaths(pproc.Name, true, true, (NodeBase.ENodeType)lgPathCalle.PathType);
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+            // All remaining service cycles of the task are appended unchecked. Names already
+            // listed keep their earlier checked state because duplicates are skipped.
+            AddOtherServicePathsToIncludedPaths(lgTask.Task);
 
-            // The procedure is added even when no item qualified, giving an empty entry.
-            this.ProcedureDescriptions.Add(ProcedureDescription);
+
+
+            //Default Ref Coord System
+            RsWorkObject workObject = lgTask.Task.ActiveWorkObject;
+            // With no named work object found in any move, the frame defaults to wobj0.
+            if (commonWObjName == "")
+            {
+                commonWObjName = "wobj0";
+            }
+            foreach (RsWorkObject wobj in 
+                                 lgTask.Task.FindDataDeclarationsByType(typeof(RsWorkObject)))
+            {
+                // The work object name is matched without regard to letter case, and the first
+                // match wins.
+                if (wobj.Name.ToLower() == commonWObjName.ToLower())
+                {
+                    workObject = wobj;
+                    break; 
+                }
+            }
+
+            // The item order fixes the combo indexes: 0 world, 1 robot base, 2 UCS, 3 work object
+            // frame. ReferenceType relies on these numbers.
+            refCoordSys = new RefCoordSys();
+
+            worldRefCoordSys = new WorldRefCoordSys();
+            refCoordSys.Items.Add(worldRefCoordSys);
+
+            robotBase = new LocalRefCoordSys(lgTask.Task.Mechanism.Name);
+
+            robotBase.Transform = lgTask.Task.Mechanism.Transform;
+            refCoordSys.Items.Add(robotBase);
+
+            ucsRefCoordSys = new UcsRefCoordSys();
+            refCoordSys.Items.Add(ucsRefCoordSys);
+
+            parentRefCoordSys = new ParentRefCoordSys(workObject.Name);
+
+            parentRefCoordSys.Transform = workObject.ObjectFrame; 
+            refCoordSys.Items.Add(parentRefCoordSys);
+
+            m_RefCoordSystem.RefCoordSys = refCoordSys;
+            // Index 3 selects the work object frame as the default reference.
+            m_RefCoordSystem.SelectedIndex = 3;
+
+            SetInitialDescriptionText();
             return true;
         }
 
         /// <summary>
-        /// A null argument list aborts the instruction with a user message. Nothing is added to the
-        /// procedure in that case.
+        /// Fills the panel from a path view selection. It validates the selection ends and whether
+        /// any process sections are complete. It finds the common work object and tool and picks a
+        /// default reference frame. A false return means the selection was rejected, and
+        /// ErrorMessage holds the reason.
         /// </summary>
-        private void AddMoveInstruction(LgTask lgTask, PpProcedureDescription ProcDescription, LgMoveInstruction lgMoveInstruction, Matrix4 Reference, bool IsProcessSection)
+        public bool UpdateControl(ItemListView View, out string ErrorMessage)
         {
-            bool AllowArguments = true;
-            bool AllowSyncId = !IsProcessSection;
+            ErrorMessage = "";
+            _IsProcessSection = false;
 
-            ProcessPac.ppSupport.PpInstructionArgumentData[] full_args = lgMoveInstruction.GetPpInstructionArgumentDatas();
-            if (full_args != null)
+            Station station = (Station)ABB.Robotics.RobotStudio.Project.ActiveProject;
+            _StationName = station.Name;
+
+            LgTask lgTask = new LgTask(View.RsData);
+
+            _TaskName = lgTask.Task.Name;
+            _MechanismType = (int) lgTask.Task.Mechanism.MechanismType;
+
+            // The task's parent is cast to an IRC5 controller, so the view must belong to a task
+            // under such a controller.
+            LgController lgController = new LgController((RsIrc5Controller)lgTask.Task.Parent);
+            _ControllerName = lgController.ShortName();
+
+            RsWorkObject workObject = lgTask.Task.ActiveWorkObject;
+
+            _ProcessSectionDescription = null;
+            _PartDescription = null;
+            _PathDescription = null;
+            _FirstPathProcedureName = "";
+            _FirstProcessTarget = null;
+            //Defaults
+                 int n_ProcessStart = 0;
+                 int n_Process = 0;
+                 int n_Depart = 0;
+                 int n_Approach = 0;
+                 int n_ProcessStyleSync = 0;
+                 bool foundProcessStart = false;
+            _MinPathViewIndex = View.SelectedIndexMin;
+            _MaxPathViewIndex = View.SelectedIndexMax;
+
+            m_lbIncludedPaths.Visible = true;
+            m_IncludedPaths.Visible = true;
+            m_IncludedPaths.Controls.Clear();
+
+            // A single active ProcessStart item is widened to its whole section, from its start
+            // item to its end item. If either end cannot be found, the selection is rejected.
+            if (!View.RangeSelected && View.ActivePathItem.InstructionType == (int)LgTarget.e_InstructionType.ProcStart)
             {
-                PpInstructionDescription InstructionDescription = new PpInstructionDescription(
-                    lgMoveInstruction.InstructionType,
-                    lgMoveInstruction.MoveInstruction.ProcessDefinitionName,
-                    lgMoveInstruction.MoveInstruction.ProcessTemplateName);
-                // Add targets
-                if (lgMoveInstruction.HasToPoint)
+                PathItem startSectionItem = View.GetStartOfProcessItem(View.ActivePathItem.Index, true);
+                if (startSectionItem == null)
+	            {
+		             ErrorMessage = ResManager.GetString("MSG_ProcStartNotFound");
+		             return false;
+	            }
+                _MinPathViewIndex = startSectionItem.Index;
+
+                PathItem endSectionItem = View.GetEndOfProcessItem(View.ActivePathItem.Index, true);
+                if (endSectionItem == null)
                 {
-                    RsTarget ToPoint = lgMoveInstruction.ToPoint;
+                    ErrorMessage = ResManager.GetString("MSG_ProcEndNotFound");
+                    return false;
+                }
+                _MaxPathViewIndex = endSectionItem.Index;
+            }
 
-                    if (ToPoint != null)
+            bool firstProcessTargetFound = false;
+            // Start values of wobj0 and tool0 mean "nothing specific seen yet". The first other
+            // name becomes the common one. A later different name sets the value to an empty
+            // string, meaning the selection mixes work objects or tools.
+            string commonWObjName = "wobj0";
+            string commonToolName = "tool0";
+            for (int j = _MinPathViewIndex; j <= _MaxPathViewIndex; j++)
+            {
+                PathItem item = View.GetPathItemByIndex(j);
+                if (item != null)
+                {
+                    // Action and service items contribute the procedures they call. They are added
+                    // checked and enabled as service cycles.
+                    if (item.ItemType == (int)PathItem.eType.Rapid
+                        || item.ItemType == (int)PathItem.eType.Rapid)
                     {
-                        if (IsProcessSection)
+                        LgActionInstruction lg = new LgActionInstruction((RsActionInstruction)item.PathProcedure.Instructions[item.InstructionIndex]);
+                        if (lg.IsPathProcedureCall)
                         {
-                            LgTarget lgToPoint = new LgTarget(ToPoint);
-                            // In a process section, to points that belong to the section or are
-                            // approach or depart points carry no arguments. Their settings come
-                            // from the section itself.
-                            if (lgToPoint.IsProcessSection || lgToPoint.IsApproachDepart)
-                            {
-                                AllowArguments = false;
-                            }
+                            AddToIncludedPaths(lg.ActionInstruction.Name, true, true, NodeBase.ENodeType.ServiceCycle);
                         }
-
-                        PpTargetDescription ToPointDescription = new PpTargetDescription(ToPoint, Reference);
-                        InstructionDescription.TargetData = new PpTargetData(ToPointDescription,
-                            (int)lgMoveInstruction.MotionType,
-                            lgMoveInstruction.ToolName,
-                            lgMoveInstruction.WObjName);
-
-                        if (lgMoveInstruction.HasCircPoint)
+                        else
                         {
-                            RsTarget CircPoint = lgMoveInstruction.CircPoint;
-
-                            if (CircPoint != null)
+                            string procs = lg.GetProcCallsByArgumentValue();
+                            if (procs != string.Empty)
                             {
-                                InstructionDescription.TargetData.CircPoint = new PpTargetDescription(CircPoint, Reference);
-                            }
-                        }
-                        if (lgMoveInstruction.HasViaPoint)
-                        {
-                            RsTarget ViaPoint = lgMoveInstruction.ViaPoint;
-                            if (ViaPoint != null)
-                            {
-                                InstructionDescription.TargetData.ViaPoint = new PpTargetDescription(ViaPoint, Reference);
+                                AddToIncludedPaths(procs, true, true, NodeBase.ENodeType.ServiceCycle);
                             }
                         }
                     }
-                }
-                else if (lgMoveInstruction.HasJointPos)
-                {
-                    RsJointTarget JointTarget = lgMoveInstruction.JointTarget;
 
-                    if (JointTarget != null)
+                    if (_FirstPathProcedureName == "") 
                     {
-                        // Tool and work object names are recorded for joint targets only when the
-                        // instruction carries them, otherwise they are left empty.
-                        bool HasToolData = false;
-                        string ToolName = "";
-                        if (lgMoveInstruction.HasToolData())
-                        {
-                            ToolName = lgMoveInstruction.ToolName;
-                            HasToolData = true;
-                        }
+                        _FirstPathProcedureName = item.PathProcedure.Name;
+                    }
 
-                        string WObjName = "";
-                        if (lgMoveInstruction.HasWobjData())
+                    // The end-of-selection rules below reject a selection that starts with a
+                    // depart, ends with an approach, or ends on a circle or via point. A lone
+                    // selected approach gets its own message.
+                    if (j == _MinPathViewIndex && _MinPathViewIndex == _MaxPathViewIndex
+                          && item.InstructionType == (int)LgTarget.e_InstructionType.Approach)
+                    {
+                        ErrorMessage = ResManager.GetString("MSG_OnlySelectedItemCannotBeApproach");
+                        return false;
+                    }
+                    if (j == _MinPathViewIndex && item.InstructionType == (int)LgTarget.e_InstructionType.Depart)
+                    {
+                        ErrorMessage = ResManager.GetString("MSG_FirstCannotBeDepart");
+                        return false;
+                    }
+                    if (j == _MaxPathViewIndex && item.InstructionType == (int)LgTarget.e_InstructionType.Approach)
+                    {
+                        ErrorMessage = ResManager.GetString("MSG_LastCannotBeApproach");
+                        return false; 
+                    }
+                    if (j == _MaxPathViewIndex)
+                    {
+                        if (item.IsCircTarget || item.IsViaTarget)
                         {
-                            WObjName = lgMoveInstruction.WObjName;
-                        }
-
-                        InstructionDescription.TargetData = new PpTargetData(new PpJointTargetDescription(JointTarget, HasToolData),
-                            (int)lgMoveInstruction.MotionType,
-                            ToolName,
-                            WObjName);
-                        if (lgMoveInstruction.HasViaPoint)
-                        {
-                            RsJointTarget ViaJointTarget = lgMoveInstruction.ViaJointTarget;
-                            if (ViaJointTarget != null)
-                            {
-                                InstructionDescription.TargetData.ViaJointPoint = new PpJointTargetDescription(ViaJointTarget, HasToolData);
-                            }
+                            ErrorMessage = ResManager.GetString("MSG_LastCannotBeCircOrVia");
+                            return false;
                         }
                     }
-                }
-                // Arguments
-                if (AllowArguments)
-                {
-                    for (int Index = 0; Index < full_args.Length; Index++)
+
+                    // Circle and via points are skipped, so only to-points take part in the work
+                    // object and tool checks and in the section counts.
+                    if (item.HasTarget && !item.IsCircTarget && !item.IsViaTarget)
                     {
-                        ProcessPac.ppSupport.PpInstructionArgumentData Data = full_args[Index];
-                        // Point arguments and tool/work object arguments are left out. Those come
-                        // from the target data instead. The comparison here is case-sensitive,
-                        // unlike the checks below.
-                        if (Data.Enabled && Data.PointType == RsPointType.None && Data.DataType != "tooldata" && Data.DataType != "wobjdata")
+                        LgPath lgPath = new LgPath(item.PathProcedure);
+                        LgMoveInstruction lgMove = new LgMoveInstruction((RsMoveInstruction)lgPath.Path.Instructions[item.InstructionIndex]);
+
+                        // Work object and tool names are compared without regard to letter case.
+                        if (lgMove.WObjName.ToLower() != "wobj0")
                         {
-                            // A switch argument has no value, so it is written with an empty
-                            // value.
-                            if (Data.DataType.ToLower() == "switch")
+                            if (commonWObjName.ToLower() == "wobj0")
                             {
-                                InstructionDescription.Arguments.Add(new PpArgumentDecription(Data.DataType, Data.ParameterName, ""));
+                                commonWObjName = lgMove.WObjName;
                             }
-                            // The sync ident is kept only outside process sections and only when
-                            // set. A switch does not match this check and falls through to the
-                            // value check below.
-                            if (Data.DataType.ToLower() == "syncident")  // Synchronization ident in inline
+                            else if (commonWObjName.ToLower() != lgMove.WObjName.ToLower())
                             {
-                                if (AllowSyncId && Data.Value.Length > 0)
+                                commonWObjName = "";
+                            }
+                        }
+
+                        if (lgMove.ToolName.ToLower() != "tool0")
+                        {
+                            if (commonToolName.ToLower() == "tool0")
+                            {
+                                commonToolName = lgMove.ToolName;
+                            }
+                            else if (commonToolName.ToLower() != lgMove.ToolName.ToLower())
+                            {
+                                commonToolName = "";
+                            }
+                        }
+
+                        //process section
+                        if (item.InstructionType == (int)LgTarget.e_InstructionType.ProcStart)
+                        {
+                            n_ProcessStart++;
+                            // Only the first ProcessStart in the selection fills the section
+                            // description. Any later start just raises the count, and that count
+                            // then fails the one-section check.
+                            if (n_ProcessStart == 1)
+                            {
+                                // foundProcessStart records that no process, style sync, or depart
+                                // item came before this start. That means the selection does not
+                                // begin partway through a section.
+                                if (n_Process + n_ProcessStyleSync + n_Depart == 0)
                                 {
-                                    InstructionDescription.Arguments.Add
-                                        (new PpArgumentDecription(Data.DataType, Data.ParameterName, Data.Value));
+                                    foundProcessStart = true;
+                                }
+                                //Look for SeamName
+                                _FirstProcSectionSeamName = lgMove.GetSeamName(true);
+                                if (_FirstProcSectionSeamName == string.Empty)
+                                {
+                                    _FirstProcSectionSeamName = lgPath.GetSeamNameNextSeam(item.InstructionIndex);
+                                }
+
+                                _FirstProcessTarget = lgMove.ToPoint;
+                                // The first process start's target fixes the work object frame and
+                                // the extra target reference frame, overriding any earlier motion
+                                // target.
+                                workObject = _FirstProcessTarget.WorkObject;
+                                firstProcessTargetFound = true;
+                                Process ppProcess = lgMove.PpProcess();
+                                _ProcessSectionDescription = new PpProcessSectionDescription(ppProcess.Name);
+                                // RelatedIndex -1 means no linked item. The approach offset is
+                                // stored only when the linked item is an approach.
+                                if (item.RelatedIndex != -1)
+                                {
+                                    PathItem startsectionItem = View.GetPathItemByIndex(item.RelatedIndex);
+                                    if (startsectionItem != null)
+                                    {
+                                        if (startsectionItem.InstructionType == (int)LgTarget.e_InstructionType.Approach)
+                                        {
+                                            LgTarget lt = startsectionItem.LgTarget;
+                                            _ProcessSectionDescription.ApproachOffset
+                                                                            = new TargetFrameData(new LgTargetMath(lt.Target));
+                                        }
+                                    }
                                 }
                             }
-                            else if (Data.Value.Length > 0)
+                        }
+                        else if (item.InstructionType == (int)LgTarget.e_InstructionType.ProcVia)
+                        {
+                            n_Process++;
+                            // The motion type of the first process segment is recorded only while
+                            // exactly one section has been started.
+                            if (n_Process == 1 && n_ProcessStart == 1)
                             {
-                                InstructionDescription.Arguments.Add
-                                    (new PpArgumentDecription(Data.DataType, Data.ParameterName, Data.Value));
+                                _ProcessSectionDescription.MotionTypeFirstSegment = item.MotionType;
                             }
-                            // Referenced data is exported once. Duplicates are filtered through
-                            // Contains on the generic data collection, which is created on first
-                            // use.
-                            if (Data.ModifyEnabled && Data.IsDataReferenced)
+                        }
+                        else if (item.InstructionType == (int)LgTarget.e_InstructionType.ProcEnd)
+                        {
+                            n_ProcessStyleSync++;
+                            if (n_ProcessStart == 1)
                             {
-                                RsGenericDataDeclaration rsGenericDataDeclaration = lgTask.FindGenericData(Data.DataType, Data.Value);
-                                if (rsGenericDataDeclaration != null)
+                                // A style sync with no process items before it supplies the
+                                // first-segment motion type instead.
+                                if (n_Process == 0)
                                 {
-                                    PpGenericDataDescription pgGenericDataDescription = new PpGenericDataDescription(rsGenericDataDeclaration);
-                                    if (this.GenericDataDescriptions == null)
+                                    _ProcessSectionDescription.MotionTypeFirstSegment = item.MotionType;
+                                }
+                                if (item.RelatedIndex != -1)
+                                {
+                                    PathItem endSectionItem = View.GetPathItemByIndex(item.RelatedIndex);
+                                    if (endSectionItem != null)
                                     {
-                                        this.GenericDataDescriptions = new PpGenericDataDescriptions(new PpGenericDataDescriptionList());
+                                        // The depart offset is stored only when the item linked to
+                                        // the style sync is a depart.
+                                        if (endSectionItem.InstructionType == (int)LgTarget.e_InstructionType.Depart)
+                                        {
+                                            LgTarget lt = endSectionItem.LgTarget;
+                                            _ProcessSectionDescription.DepartOffset = new TargetFrameData(new LgTargetMath(lt.Target));
+                                        }
                                     }
-                                    if (!this.GenericDataDescriptions.Contains(pgGenericDataDescription))
-                                    {
-                                        this.GenericDataDescriptions.List.Add(pgGenericDataDescription);
-                                    }
+                                }
+                            }
+                        }
+                        else if (item.InstructionType == (int)LgTarget.e_InstructionType.Approach)
+                        {
+                            n_Approach++;
+                        }
+                        else if (item.InstructionType == (int)LgTarget.e_InstructionType.Depart)
+                        {
+                            n_Depart++;
+                        }
+                        else if (item.InstructionType == (int)LgTarget.e_InstructionType.Air
+                                  && !firstProcessTargetFound
+                                  && lgMove.HasToPoint)
+                        {
+                            // Plain motions pick the first target only until a process start or a
+                            // non-wobj0 target is found. A wobj0 target is kept as a provisional
+                            // fallback and can still be replaced later.
+                            if (lgMove.WObjName.ToLower() != "wobj0")
+                            {
+                                _FirstProcessTarget = lgMove.ToPoint;
+                                workObject = _FirstProcessTarget.WorkObject;
+                                firstProcessTargetFound = true;
+                            }
+                            else
+                            {
+                                if (_FirstProcessTarget == null)
+                                {
+                                    _FirstProcessTarget = lgMove.ToPoint;
                                 }
                             }
                         }
                     }
                 }
-
-                ProcDescription.InstructionList.Add(InstructionDescription);
+            }
+            // A process section export needs exactly one start and one style sync, one work
+            // object, and one tool. Example: a start, 4 process moves, and a sync give
+            // NumberOfProcessInstructons = 1 + 4 + 1 = 6.
+            if (n_ProcessStart == 1 && n_ProcessStyleSync == 1
+                 && commonWObjName != "" && commonToolName != "")
+            {
+                if (foundProcessStart)
+                {
+                    _ProcessSectionDescription.ToolName = commonToolName;
+                    _ProcessSectionDescription.WorkObjectName = commonWObjName;
+                    _ProcessSectionDescription.NumberOfProcessInstructons = n_ProcessStart + n_Process + n_ProcessStyleSync;
+                    _IsProcessSection = true;
+                }
+                else
+                {
+                    _ProcessSectionDescription = null;
+                    ErrorMessage = ResManager.GetString("MSG_SelectionMustIncludeCompleteSections");
+                    return false;  
+                }
             }
             else
             {
-                new ProcessPac.OtherForms.UserMessage("Export problem", lgMoveInstruction.ErrorMessage);
+                // Process moves with no start or sync, or unequal start and sync counts, are
+                // rejected as incomplete sections. Balanced counts other than one each export as a
+                // plain section without a description.
+                if (n_ProcessStart == 0 && n_ProcessStyleSync == 0 && n_Process != 0)
+                {
+                    _ProcessSectionDescription = null;
+                    ErrorMessage = ResManager.GetString("MSG_SelectionMustIncludeCompleteSections");
+                    return false;
+                }
+                else if (n_ProcessStart != n_ProcessStyleSync)
+                {
+                    _ProcessSectionDescription = null;
+                    ErrorMessage = ResManager.GetString("MSG_SelectionMustIncludeCompleteSections");
+                    return false;
+                }
+                else
+                {
+                    _ProcessSectionDescription = null;
+                }
+            }
+
+
+            // With no first target found, the work object frame falls back to wobj0. If the task
+            // declares no wobj0, it keeps the active work object.
+            if (!firstProcessTargetFound)
+            {
+                foreach (RsWorkObject wobj in
+                                     lgTask.Task.FindDataDeclarationsByType(typeof(RsWorkObject)))
+                {
+                    if (wobj.Name.ToLower() == "wobj0")
+                    {
+                        workObject = wobj;
+                        break;
+                    }
+                }
+            }
+            refCoordSys = new RefCoordSys();
+
+            worldRefCoordSys = new WorldRefCoordSys();
+            refCoordSys.Items.Add(worldRefCoordSys);
+
+            robotBase = new LocalRefCoordSys(lgTask.Task.Mechanism.Name);
+            robotBase.Transform = lgTask.Task.Mechanism.Transform;
+            refCoordSys.Items.Add(robotBase);
+
+            ucsRefCoordSys = new UcsRefCoordSys();
+            refCoordSys.Items.Add(ucsRefCoordSys);
+
+            parentRefCoordSys = new ParentRefCoordSys(workObject.Name);
+            parentRefCoordSys.Transform = workObject.ObjectFrame;
+            refCoordSys.Items.Add(parentRefCoordSys);
+
+
+            // A fifth item (index 4) exists only when a first target was found. It is the
+            // reference frame of that target's robtarget.
+            if (_FirstProcessTarget != null)
+            {
+                rcsFirstProcessTarget = new LocalRefCoordSys("RCS: " + _FirstProcessTarget.RobTarget.Name);
+                rcsFirstProcessTarget.Transform = _FirstProcessTarget.ReferenceFrame;
+                refCoordSys.Items.Add(rcsFirstProcessTarget);
+            }
+
+            m_RefCoordSystem.RefCoordSys = refCoordSys;
+            // Index 4 is chosen only when a target frame item was added. It is picked for a
+            // process section, or whenever a process start was seen. Otherwise the work object
+            // frame at index 3 is used.
+            if (_IsProcessSection)
+            {
+                m_RefCoordSystem.SelectedIndex = 4;
+            }
+            else if (_FirstProcessTarget != null && n_ProcessStart > 0)
+            {
+                m_RefCoordSystem.SelectedIndex = 4;
+            } 
+            else
+            {
+                m_RefCoordSystem.SelectedIndex = 3;
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// The combo built in code is disposed here because it is not owned by components.
+        /// </summary>
+        public override void DeactivateControl()
+        {
+            if (m_RefCoordSystem != null) m_RefCoordSystem.Dispose();
+            base.DeactivateControl();
+        }
+
+        /// <summary>
+        /// Returns the names of entries that are both enabled and checked. The disabled entries for
+        /// the exported part or path itself are never included. An empty panel gives an empty list.
+        /// </summary>
+        public ArrayList IncludedPaths()
+        {
+            ArrayList included = new ArrayList();
+            if (m_IncludedPaths.Controls.Count > 0)
+            {
+                for (int i = 0; i < m_IncludedPaths.Controls.Count; i++)
+                {
+                    CheckBox ck = (CheckBox)m_IncludedPaths.Controls[i];
+                    if (ck.Enabled && ck.Checked)
+                    {
+                        included.Add(ck.Text);
+                    }
+                }
+            }
+            return included;
+        }
+
+        /// <summary>
+        /// The name is chosen in this priority: process section, part, path, then view section.
+        /// Example: task T_ROB1 and part P1 give "Part_T_ROB1_P1". A section from index 5 to 12
+        /// gives "..._Ind_5_12".
+        /// </summary>
+        public string InitialFileName
+        {
+            get
+            {
+                string name = "NoName.xml";
+                if (_IsProcessSection)
+                {
+                    name = "Template_" + _TaskName + "_" + _FirstProcSectionSeamName + "_Ind_" + _MinPathViewIndex.ToString() + "_" 
+                           + _MaxPathViewIndex.ToString();
+                }
+                else if (_PartDescription != null)
+                {
+                    name = "Part_" + _TaskName + "_" + _PartDescription.PartName;
+                }
+                else if (_PathDescription != null)
+                {
+                    name = "Path_" + _TaskName + "_" + _PathDescription.PathName;
+                }
+                else
+                {
+                    name = "Section_" + _TaskName + "_" + _FirstPathProcedureName + "_Ind_" + _MinPathViewIndex.ToString() + "_"
+                           + _MaxPathViewIndex.ToString(); 
+                }
+                return name;
             }
         }
 
         /// <summary>
-        /// In a process section, instructions listed as MultiMove instructions are left out
-        /// entirely.
+        /// Builds the description in the same priority as InitialFileName, then appends the station
+        /// and task lines to every variant.
         /// </summary>
-        private void AddActionInstruction(LgTask lgTask, PpProcedureDescription ProcDescription, LgActionInstruction lgActionInstruction, bool IsProcessSection)
+        public void SetInitialDescriptionText()
         {
-            if (IsProcessSection)
+            if (_IsProcessSection)
             {
-                if (pvIsMultiMoveInstruction(lgActionInstruction.ActionInstruction.Name))
-                { return; }  // in case of a SpotMultiMove not to be included in a process section
+                m_Description.Text = "Template Section Path: " + _FirstPathProcedureName;
+                m_Description.Text += "\r\nSeamName: " + _FirstProcSectionSeamName;
+                m_Description.Text += "\r\n" + ResManager.GetString("Text_FromIndex") + ": " + _MinPathViewIndex.ToString()
+                                       + " " + ResManager.GetString("Text_ToIndex") + ": " + _MaxPathViewIndex.ToString();
             }
-
-            ProcessPac.ppSupport.PpInstructionArgumentData[] full_args = lgActionInstruction.GetPpInstructionArgumentDatas();
-            if (full_args != null)
+            else if (_PartDescription != null)
             {
-                PpInstructionDescription InstructionDescription;
-                // The last constructor flag marks path procedure calls. TemplatesPresent relies on
-                // this flag.
-                if (lgActionInstruction.IsPathProcedureCall)
-                {
-                    // Call of a path procedure or external program
-                    InstructionDescription = new PpInstructionDescription(lgActionInstruction.InstructionType, lgActionInstruction.ActionInstruction.Name, lgActionInstruction.ActionInstruction.InstructionTemplateName, true);
-                }
-                else
-                {
-                    // A regular action instruction
-                    InstructionDescription = new PpInstructionDescription(lgActionInstruction.InstructionType, lgActionInstruction.ActionInstruction.Name, lgActionInstruction.ActionInstruction.InstructionTemplateName, false);
-                }
-
-                // Arguments
-                for (int Index = 0; Index < full_args.Length; Index++)
-                {
-                    ProcessPac.ppSupport.PpInstructionArgumentData Data = full_args[Index];
-                    if (Data.Enabled)
-                    {
-                        if (Data.DataType.ToLower() == "switch")
-                        {
-                            InstructionDescription.Arguments.Add(new PpArgumentDecription(Data.DataType, Data.ParameterName, ""));
-                        }
-                        else if (Data.Value.Length > 0)
-                        {
-                            InstructionDescription.Arguments.Add
-                                (new PpArgumentDecription(Data.DataType, Data.ParameterName, Data.Value));
-                        }
-                        if (Data.ModifyEnabled && Data.IsDataReferenced)
-                        {
-                            RsGenericDataDeclaration rsGenericDataDeclaration = lgTask.FindGenericData(Data.DataType, Data.Value);
-                            if (rsGenericDataDeclaration != null)
-                            {
-                                PpGenericDataDescription pgGenericDataDescription = new PpGenericDataDescription(rsGenericDataDeclaration);
-                                if (this.GenericDataDescriptions == null)
-                                {
-                                    this.GenericDataDescriptions = new PpGenericDataDescriptions(new PpGenericDataDescriptionList());
-                                }
-                                if (!this.GenericDataDescriptions.Contains(pgGenericDataDescription))
-                                {
-                                    this.GenericDataDescriptions.List.Add(pgGenericDataDescription);
-                                }
-                            }
-                        }
-                    }
-                }
-
-                ProcDescription.InstructionList.Add(InstructionDescription);
+                m_Description.Text = "Part " + _PartDescription.PartName; 
+            }
+            else if (_PathDescription != null)
+            {
+                m_Description.Text = "Path " + _PathDescription.PathName;
             }
             else
             {
-                new ProcessPac.OtherForms.UserMessage("Export problem", lgActionInstruction.ErrorMessage);
+                m_Description.Text = "PathView Section Path: " + _FirstPathProcedureName;
+                m_Description.Text += "\r\n" + ResManager.GetString("Text_FromIndex") + ": " + _MinPathViewIndex.ToString()
+                                       + " " + ResManager.GetString("Text_ToIndex") + ": " + _MaxPathViewIndex.ToString();
+            }
+            m_Description.Text += "\r\nStation: " + _StationName;
+            m_Description.Text += "\r\nTask: " + _TaskName;
+        }
+
+        public string FilePath
+        {
+            set { m_FilePath.Text = value; }
+        }
+
+        public string FileName
+        {
+            set { m_FileName.Text = value; }
+        }
+
+        public string StationName
+        {
+            get { return _StationName; }
+        }
+
+        public string ControllerName
+        {
+            get { return _ControllerName; }
+        }
+
+        public string TaskName
+        {
+            get { return _TaskName; }
+        }
+
+        public int MechanismType
+        {
+            get { return _MechanismType; }
+        }
+
+        public string Description
+        {
+            get { return m_Description.Text; }
+        }
+
+        public PpPartDescription PartDescription
+        {
+            get { return _PartDescription; }
+        }
+
+        public PpPathDescription PathDescription
+        {
+            get { return _PathDescription; }
+        }
+
+        public bool RefCoordSystemEnable { set { m_RefCoordSystem.Enabled = value; } }
+
+        public bool IsProcessSection { get { return _IsProcessSection; } set { _IsProcessSection = value; } }
+
+        /// <summary>
+        /// Returns null unless the last update produced a complete process section, even if a
+        /// description object still exists.
+        /// </summary>
+        public PpProcessSectionDescription ProcessSectionDescription
+        {
+            get
+            {
+                if (_IsProcessSection) return _ProcessSectionDescription;
+                return null;
             }
         }
 
         /// <summary>
-        /// Same as AddLinInstruction, but for a circular move with a circle point and an end point.
+        /// Maps the combo index to the reference kind: 0 world, 1 robot base, 2 UCS, 3 work object,
+        /// 4 target frame. With no selection (-1), it returns world.
         /// </summary>
-        public void AddCircInstruction(string ToolName, string WobjName, Matrix4 CircPointRCS, Matrix4 ToPointRCS, int InstructionType)
+        public int ReferenceType
         {
-            if (this.ProcessSectionDescription == null)
+            get 
             {
-                this.ProcessSectionDescription = new PpProcessSectionDescription();
-            }
-            PpProcedureDescription ProcedureDescription;
-            PpInstructionDescription InstructionDescription;
-            PpTargetDescription CircPointDescription;
-            PpTargetDescription TargetDescription;
-
-            if (this.ProcedureDescriptions == null)
-            {
-                this.ProcedureDescriptions = new PpProcedureDescriptions();
-                PpProcedureDescription NewProcedureDescription = new PpProcedureDescription();
-                this.ProcedureDescriptions.Add(NewProcedureDescription);
-            }
-
-            ProcedureDescription = this.ProcedureDescriptions[0];
-
-            InstructionDescription = new PpInstructionDescription();
-            InstructionDescription.InstructionType = InstructionType;
-            CircPointDescription = new PpTargetDescription(new ReferenceFrameData(CircPointRCS));
-            TargetDescription = new PpTargetDescription(new ReferenceFrameData(ToPointRCS));
-            InstructionDescription.TargetData = new PpTargetData(CircPointDescription, TargetDescription, ToolName, WobjName);
-            if (ProcedureDescription.InstructionList.Count > 0)
-            {
-                InstructionDescription.UpdateGeometrySize(ProcedureDescription.InstructionList[ProcedureDescription.InstructionList.Count - 1]);
-            }
-            ProcedureDescription.InstructionList.Add(InstructionDescription);
-        }
-
-        /// <summary>
-        /// Case-insensitive match against the configured MultiMove instruction names.
-        /// </summary>
-        private bool pvIsMultiMoveInstruction(string InstructionName)
-        {
-            for (int Index = 0; Index < AppSettings.Global.DefaultMultiMoveInstructions.Count; Index++)
-            {
-                if (AppSettings.Global.DefaultMultiMoveInstructions[Index].ToLower() == InstructionName.ToLower())
+                switch (m_RefCoordSystem.SelectedIndex)
                 {
-                    return true;
+                    case 0:  //world
+                        return 0;
+                    case 1: //robotBase
+                        return 1;
+                    case 2: //ucs
+                        return 2;
+                    case 3://parent
+                        return 3;
+                    case 4: //UserDefined
+                        return 4;
+                    default:
+                        return 0;
                 }
             }
-            return false;
         }
-    }
 
-    /// <summary>
-    /// Identifies a cycle with a part program
-    /// </summary>
-    public class PpPartDescription
-    {
-        /// <summary>
-        /// Setting of inline synchronization arguments ident and alltaskbypass (0, 1 or 2)
-        /// </summary>
-        public int SyncAsInlineDataSetting;
-        /// <summary>
-        /// Identifies the type of path for save and reload
-        /// </summary>
-        public string PartName = "";
-        /// <summary>
-        /// Identifies the type of path for save and reload
-        /// </summary>
-        public ProcessPac.TreeViewNodeData.NodeBase.ENodeType PathType = ProcessPac.TreeViewNodeData.NodeBase.ENodeType.PartCycle;
-        /// <summary>
-        /// The module name where the path procedure is defined
-        /// </summary>
-        public string ModuleName = "Module1";
-        /// <summary>
-        /// The Define name of the path before the part program if defined
-        /// </summary>
-        public string PathBeforeName = "";
-        /// <summary>
-        /// The Define name of the path after the part program if defined
-        /// </summary>
-        public string PathAfterName = "";
-        /// <summary>
-        /// The original part cycle description
-        /// </summary>
-        public PpCycle PartCycle;
-        /// <summary>
-        /// The original part cycle data
-        /// </summary>
-        public PpGenericDataDescription PartDataDescription;
-        /// <summary>
-        /// The original advanced part cycle data
-        /// </summary>
-        public PpGenericDataDescription AdvPartDataDescription;
-
-        public PpPartDescription()
+        public string ReferenceName
         {
+            // Fails if nothing is selected in the combo.
+            get { return m_RefCoordSystem.SelectedItem.Text; }
         }
 
-        public PpPartDescription(PpCycle PartCycle)
-        {
-            this.PartCycle = PartCycle;
-            this.PartName = this.PartCycle.PartName;
-        }
-    }
-
-    /// <summary>
-    /// Identifies a path with project specific settings.
-    /// </summary>
-    public class PpPathDescription
-    {
-        /// <summary>
-        /// Setting of inline synchronization arguments ident and alltaskbypass (0, 1 or 2)
-        /// </summary>
-        public int SyncAsInlineDataSetting;
-        /// <summary>
-        /// Identifies the type of path for save and reload
-        /// </summary>
-        public string PathName = "";
-        /// <summary>
-        /// Identifies the type of path for save and reload
-        /// </summary>
-        public ProcessPac.TreeViewNodeData.NodeBase.ENodeType PathType = ProcessPac.TreeViewNodeData.NodeBase.ENodeType.PartCycle;
-        /// <summary>
-        /// The module name where the path procedure is defined
-        /// </summary>
-        public string ModuleName = "Module1";
-        /// <summary>
-        /// The original menu data for path sends
-        /// </summary>
-        public PpGenericDataDescription MenuDataDescription;
-
-        public PpPathDescription()
-        {
-        }
-
-        public PpPathDescription(string PathName)
-        {
-            this.PathName = PathName;
-        }
-    }
-
-    /// <summary>
-    /// Identifies a process section with defined offsets, ToolName and Work object Name
-    /// This support starting with RobotStudio version 5.3.
-    /// </summary>
-    public class PpProcessSectionDescription
-    {
-        public TargetFrameData ApproachOffset;
-        public TargetFrameData DepartOffset;
-        public string PpProcessName = "";
-        public string ToolName = "";
-        public string WorkObjectName = "";
-        public int MotionTypeFirstSegment = 1;
-        /// <summary>
-        /// Defaults to 2 instructions and motion type 1 until set otherwise.
-        /// </summary>
-        public int NumberOfProcessInstructons = 2;
-
-        public PpProcessSectionDescription()
-        {
-        }
-
-        public PpProcessSectionDescription(string PpProcessName)
-        {
-            this.PpProcessName = PpProcessName;
-        }
-
-        /// <summary>
-        /// True when an approach offset has been set.
-        /// </summary>
-        public bool IncludesApproach
+        public Matrix4 Reference
         {
             get
             {
-                if (this.ApproachOffset != null)
-                { return true; }
-                else
-                { return false; }
+                // Returns the global matrix of the frame currently selected in refCoordSys. This
+                // stays valid only as long as refCoordSys is the set assigned to the combo.
+                return refCoordSys.Current.Transform.GlobalMatrix;
             }
         }
+
         /// <summary>
-        /// True when a depart offset has been set.
+        /// Adds one checkbox per distinct name, comparing names case-sensitively. A repeat call
+        /// with the same name changes nothing, even if Checked or Enabled differ. The checkbox
+        /// stores the path type in Tag.
         /// </summary>
-        public bool IncludesDepat
+        private void AddToIncludedPaths(string PathName, bool Checked, bool Enabled, NodeBase.ENodeType PathType)
         {
-            get
+            bool add = true;
+            for (int i = 0; i < m_IncludedPaths.Controls.Count; i++)
             {
-                if (this.DepartOffset != null)
-                { return true; }
-                else
-                { return false; }
+                CheckBox ck = (CheckBox)m_IncludedPaths.Controls[i];
+                if (PathName == ck.Text)
+                {
+                    add = false;
+                    break;
+                }
             }
+            if (add)
+            {
+                CheckBox ck = new CheckBox();
+                ck.Tag = PathType;
+                ck.Appearance = Appearance.Normal;
+                // Rows are stacked by the current entry count times the checkbox height. The row
+                // count therefore decides the row position.
+                ck.Location = new Point(0, m_IncludedPaths.Controls.Count * ck.Height);
+                // 20 pixels are left free so a vertical scroll bar does not cover the checkbox
+                // text.
+                ck.Width = m_IncludedPaths.ClientSize.Width - 20;
+                ck.Text = PathName;
+                ck.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left
+                                               | System.Windows.Forms.AnchorStyles.Right;
+                ck.Checked = Checked;
+                ck.Enabled = Enabled;
+                m_IncludedPaths.Controls.Add(ck);
+            }
+        } 
+
+        /// <summary>
+        /// Lists every service cycle procedure of the task as an optional, unchecked entry.
+        /// </summary>
+        private void AddOtherServicePathsToIncludedPaths(RsTask Task)
+        {
+            for (int i = 0; i < Task.PathProcedures.Count; i++)
+            {
+                LgPath lgPath = new LgPath(Task.PathProcedures[i]);
+                if (lgPath.PathType == NodeBase.ENodeType.ServiceCycle)
+                {
+                    AddToIncludedPaths(lgPath.Path.Name, false, true, (NodeBase.ENodeType)lgPath.PathType);
+                }
+            }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+            this.m_lbFileName = new System.Windows.Forms.Label();
+            this.m_FileName = new System.Windows.Forms.Label();
+            this.m_lbDescription = new System.Windows.Forms.Label();
+            this.m_Description = new System.Windows.Forms.TextBox();
+            this.m_lbReference = new System.Windows.Forms.Label();
+            this.m_lbFilePath = new System.Windows.Forms.Label();
+            this.m_FilePath = new System.Windows.Forms.Label();
+            this.m_ToolTip = new System.Windows.Forms.ToolTip(this.components);
+            this.m_IncludedPaths = new System.Windows.Forms.Panel();
+            this.m_lbIncludedPaths = new System.Windows.Forms.Label();
+            this.SuspendLayout();
+            // 
+            // m_lbFileName
+            // 
+            this.m_lbFileName.AutoSize = true;
+            this.m_lbFileName.Location = new System.Drawing.Point(0, 88);
+            this.m_lbFileName.Name = "m_lbFileName";
+            this.m_lbFileName.Size = new System.Drawing.Size(54, 13);
+            this.m_lbFileName.TabIndex = 0;
+            this.m_lbFileName.Text = "File Name";
+            // 
+            // m_FileName
+            // 
+            this.m_FileName.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right));
+            this.m_FileName.BackColor = System.Drawing.SystemColors.Window;
+            this.m_FileName.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+            this.m_FileName.ForeColor = System.Drawing.SystemColors.WindowText;
+            this.m_FileName.Location = new System.Drawing.Point(3, 101);
+            this.m_FileName.Name = "m_FileName";
+            this.m_FileName.Size = new System.Drawing.Size(313, 20);
+            this.m_FileName.TabIndex = 1;
+            this.m_FileName.Text = "FileName";
+            this.m_FileName.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            // 
+            // m_lbDescription
+            // 
+            this.m_lbDescription.AutoSize = true;
+            this.m_lbDescription.Location = new System.Drawing.Point(0, 0);
+            this.m_lbDescription.Name = "m_lbDescription";
+            this.m_lbDescription.Size = new System.Drawing.Size(60, 13);
+            this.m_lbDescription.TabIndex = 2;
+            this.m_lbDescription.Text = "Description";
+            // 
+            // m_Description
+            // 
+            this.m_Description.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right));
+            this.m_Description.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+            this.m_Description.Location = new System.Drawing.Point(0, 17);
+            this.m_Description.Multiline = true;
+            this.m_Description.Name = "m_Description";
+            this.m_Description.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
+            this.m_Description.Size = new System.Drawing.Size(313, 35);
+            this.m_Description.TabIndex = 3;
+            this.m_Description.Text = "Line 1 \r\nLine 2\r\nLine 3";
+            // 
+            // m_lbReference
+            // 
+            this.m_lbReference.AutoSize = true;
+            this.m_lbReference.Location = new System.Drawing.Point(0, 131);
+            this.m_lbReference.Name = "m_lbReference";
+            this.m_lbReference.Size = new System.Drawing.Size(57, 13);
+            this.m_lbReference.TabIndex = 4;
+            this.m_lbReference.Text = "Reference";
+            // 
+            // m_lbFilePath
+            // 
+            this.m_lbFilePath.AutoSize = true;
+            this.m_lbFilePath.Location = new System.Drawing.Point(0, 55);
+            this.m_lbFilePath.Name = "m_lbFilePath";
+            this.m_lbFilePath.Size = new System.Drawing.Size(29, 13);
+            this.m_lbFilePath.TabIndex = 5;
+            this.m_lbFilePath.Text = "Path";
+            // 
+            // m_FilePath
+            // 
+            this.m_FilePath.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right));
+            this.m_FilePath.BackColor = System.Drawing.SystemColors.Window;
+            this.m_FilePath.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+            this.m_FilePath.ForeColor = System.Drawing.SystemColors.WindowText;
+            this.m_FilePath.Location = new System.Drawing.Point(0, 68);
+            this.m_FilePath.Name = "m_FilePath";
+            this.m_FilePath.Size = new System.Drawing.Size(313, 20);
+            this.m_FilePath.TabIndex = 6;
+            this.m_FilePath.Text = "File Path";
+            this.m_FilePath.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            // 
+            // m_IncludedPaths
+            // 
+            this.m_IncludedPaths.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right));
+            this.m_IncludedPaths.AutoScroll = true;
+            this.m_IncludedPaths.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+            this.m_IncludedPaths.Location = new System.Drawing.Point(3, 185);
+            this.m_IncludedPaths.Name = "m_IncludedPaths";
+            this.m_IncludedPaths.Size = new System.Drawing.Size(307, 165);
+            this.m_IncludedPaths.TabIndex = 7;
+            // 
+            // m_lbIncludedPaths
+            // 
+            this.m_lbIncludedPaths.AutoSize = true;
+            this.m_lbIncludedPaths.Location = new System.Drawing.Point(0, 169);
+            this.m_lbIncludedPaths.Name = "m_lbIncludedPaths";
+            this.m_lbIncludedPaths.Size = new System.Drawing.Size(78, 13);
+            this.m_lbIncludedPaths.TabIndex = 8;
+            this.m_lbIncludedPaths.Text = "Included Paths";
+            // 
+            // ucExportPath
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.Controls.Add(this.m_lbIncludedPaths);
+            this.Controls.Add(this.m_IncludedPaths);
+            this.Controls.Add(this.m_FilePath);
+            this.Controls.Add(this.m_lbFilePath);
+            this.Controls.Add(this.m_lbReference);
+            this.Controls.Add(this.m_Description);
+            this.Controls.Add(this.m_lbDescription);
+            this.Controls.Add(this.m_FileName);
+            this.Controls.Add(this.m_lbFileName);
+            this.Name = "ucExportPath";
+            this.Size = new System.Drawing.Size(313, 364);
+            this.ResumeLayout(false);
+            this.PerformLayout();
+
         }
     }
 }
