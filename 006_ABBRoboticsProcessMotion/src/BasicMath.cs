@@ -527,22 +527,22 @@ namespace ABB.Robotics.Process.Motion
             switch (iAxis)
             {
                 case 0:
-                    matrixForm[5] = (double)System.Math.Cos(fRadian);
-                    matrixForm[6] = (double)(-System.Math.Sin(fRadian));
-                    matrixForm[9] = (double)System.Math.Sin(fRadian);
-                    matrixForm[10] = (double)System.Math.Cos(fRadian);
+                    matrixForm[5] = System.Math.Cos(fRadian);
+                    matrixForm[6] = -System.Math.Sin(fRadian);
+                    matrixForm[9] = System.Math.Sin(fRadian);
+                    matrixForm[10] = System.Math.Cos(fRadian);
                     break;
                 case 1:
-                    matrixForm[0] = (double)System.Math.Cos(fRadian);
-                    matrixForm[2] = (double)System.Math.Sin(fRadian);
-                    matrixForm[8] = (double)(-System.Math.Sin(fRadian));
-                    matrixForm[10] = (double)System.Math.Cos(fRadian);
+                    matrixForm[0] = System.Math.Cos(fRadian);
+                    matrixForm[2] = System.Math.Sin(fRadian);
+                    matrixForm[8] = -System.Math.Sin(fRadian);
+                    matrixForm[10] = System.Math.Cos(fRadian);
                     break;
                 case 2:
-                    matrixForm[0] = (double)System.Math.Cos(fRadian);
-                    matrixForm[1] = (double)(-System.Math.Sin(fRadian));
-                    matrixForm[4] = (double)System.Math.Sin(fRadian);
-                    matrixForm[5] = (double)System.Math.Cos(fRadian);
+                    matrixForm[0] = System.Math.Cos(fRadian);
+                    matrixForm[1] = -System.Math.Sin(fRadian);
+                    matrixForm[4] = System.Math.Sin(fRadian);
+                    matrixForm[5] = System.Math.Cos(fRadian);
                     break;
             }//switch
 

@@ -860,7 +860,7 @@ namespace TpsView_Calibration
                 string newStrParas;
 			    if (!PrepareParameterListStr(cmdItem.FullParamStr, out newStrParas))
 			    {
-			        FPDebug.WriteToLog(((System.Resources.ResourceManager)GRM.TpsRM).GetString("TXT_ERRORTYPE_PGMLINES") + ": " + lineIndex.ToString(), DebugLevel.CutCommandParse);
+			        FPDebug.WriteToLog(GRM.TpsRM.GetString("TXT_ERRORTYPE_PGMLINES") + ": " + lineIndex.ToString(), DebugLevel.CutCommandParse);
                     errorLineList.Add(lineIndex);
                     cmdItem.Dispose();
 			        return false;
@@ -897,7 +897,7 @@ namespace TpsView_Calibration
                                     {
                                         if (!AssignMustNeedParam(sTemp.Trim(), ref cFormat, ref cmdItem))
                                         {
-                                            FPDebug.WriteToLog(((System.Resources.ResourceManager)GRM.TpsRM).GetString("TXT_ERRORTYPE_PGMLINES") + ": " + lineIndex.ToString(), DebugLevel.CutCommandParse);
+                                            FPDebug.WriteToLog(GRM.TpsRM.GetString("TXT_ERRORTYPE_PGMLINES") + ": " + lineIndex.ToString(), DebugLevel.CutCommandParse);
                                             errorLineList.Add(lineIndex);
                                             cmdItem.Dispose();
                                             return false;
@@ -920,7 +920,7 @@ namespace TpsView_Calibration
 
 								if(!success)
 								{
-                                    FPDebug.WriteToLog(((System.Resources.ResourceManager)GRM.TpsRM).GetString("TXT_ERRORTYPE_PGMLINES") + ": " + lineIndex.ToString(), DebugLevel.CutCommandParse);
+                                    FPDebug.WriteToLog(GRM.TpsRM.GetString("TXT_ERRORTYPE_PGMLINES") + ": " + lineIndex.ToString(), DebugLevel.CutCommandParse);
                                     errorLineList.Add(lineIndex);
                                     cmdItem.Dispose();
                                     return false;
@@ -930,7 +930,7 @@ namespace TpsView_Calibration
 					}
 					else if(!AssignMustNeedParam(sParam, ref cFormat, ref cmdItem))
 					{
-                        FPDebug.WriteToLog(((System.Resources.ResourceManager)GRM.TpsRM).GetString("TXT_ERRORTYPE_PGMLINES") + ": " + lineIndex.ToString(), DebugLevel.CutCommandParse);
+                        FPDebug.WriteToLog(GRM.TpsRM.GetString("TXT_ERRORTYPE_PGMLINES") + ": " + lineIndex.ToString(), DebugLevel.CutCommandParse);
                         errorLineList.Add(lineIndex);
                         cmdItem.Dispose();
                         return false;
@@ -952,7 +952,7 @@ namespace TpsView_Calibration
 			}
 			else
             {
-                FPDebug.WriteToLog(((System.Resources.ResourceManager)GRM.TpsRM).GetString("TXT_ERRORTYPE_PGMLINES") + ": " + lineIndex.ToString(), DebugLevel.CutCommandParse);
+                FPDebug.WriteToLog(GRM.TpsRM.GetString("TXT_ERRORTYPE_PGMLINES") + ": " + lineIndex.ToString(), DebugLevel.CutCommandParse);
                 errorLineList.Add(lineIndex);
 					return false;
             }

@@ -319,11 +319,11 @@ namespace TpsView_SelbeVia
             ParamGroup groupTemp;
             for (int i = 0; i < tableList.Count; i++)
             {
-                tempTable = (CuttingParamTable)tableList[i];
+                tempTable = tableList[i];
                 for (int j = 0; j < tempTable.CuttingParamGroups.Count - 1 && j < _Rules.Count; j++)
                 {
-                    groupTemp = (ParamGroup)(tempTable.CuttingParamGroups)[j + 1];
-                    groupTemp.setRule((string)_Rules[j]);
+                    groupTemp = (tempTable.CuttingParamGroups)[j + 1];
+                    groupTemp.setRule(_Rules[j]);
                 }
             }
 
@@ -565,7 +565,7 @@ namespace TpsView_SelbeVia
                 Parent.Controls.Add(tableEditor);
             }
 
-            CuttingParamTable table = (CuttingParamTable)tableList[listView1.SelectedIndex];
+            CuttingParamTable table = tableList[listView1.SelectedIndex];
             tableEditor.UpdateControl(table, table.Name);
             tableEditor.BringToFront();
             tableEditor.Visible = true;
@@ -580,7 +580,7 @@ namespace TpsView_SelbeVia
         {
             for (int i = 0; i < tableList.Count; i++)
             {
-                if (((CuttingParamTable)tableList[i]).Name.Equals(newTable.Name))
+                if (tableList[i].Name.Equals(newTable.Name))
                 {
                     tableList.RemoveAt(i);
                     break;
@@ -695,7 +695,7 @@ namespace TpsView_SelbeVia
                 Parent.Controls.Add(tableEditor);
             }
 
-            CuttingParamTable table = (CuttingParamTable)tableList[listView1.SelectedIndex];
+            CuttingParamTable table = tableList[listView1.SelectedIndex];
             tableEditor.UpdateControl(table, table.Name);
             tableEditor.BringToFront();
             tableEditor.Visible = true;

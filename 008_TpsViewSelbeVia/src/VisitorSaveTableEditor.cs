@@ -86,13 +86,13 @@ namespace TpsView_SelbeVia
             {
                 TabPage tableEditPage = obj as TabPage;
 
-                ListView listView = (ListView)tableEditPage.Controls[0] as ListView;
+                ListView listView = (ListView)tableEditPage.Controls[0];
                 TpsLabel ruleLabel = null;
                 try
                 {
                     if(tableEditPage.Controls.Count > 1)
                     {
-                        ruleLabel = (TpsLabel)tableEditPage.Controls[1] as TpsLabel;
+                        ruleLabel = (TpsLabel)tableEditPage.Controls[1];
                     }
                 }
                 catch

@@ -33,7 +33,7 @@ namespace Xceed.Wpf.Toolkit
             {
                 _text = value ?? string.Empty;
                 double parsed;
-                _value = double.TryParse(_text, NumberStyles.Float, CultureInfo.CurrentCulture, out parsed) ? parsed : (double?)null;
+                _value = double.TryParse(_text, NumberStyles.Float, CultureInfo.CurrentCulture, out parsed) ? parsed : null;
             }
         }
     }

@@ -291,7 +291,7 @@ namespace ProcessPac.CreateForms
 				string str = string.Concat("Point ", (i + 1).ToString());
 				posInputData[i] = new PosInputData(str, string.Empty, 16, 5, false,true);
 			}
-			for (int j = 0; j < (int)posInputs.Length; j++)
+			for (int j = 0; j < posInputs.Length; j++)
 			{
 				posInputs[j] = new PosInput(j);
 			}

@@ -260,7 +260,7 @@ namespace ProcessPac.CreateForms
 			LgTask lgTask = new LgTask(Task);
 
             //Declare 
-            Definition instTemplate = (Definition)SelectedInstDefinition;
+            Definition instTemplate = SelectedInstDefinition;
             // Robot targets come from the stored target matrix. Joint targets, in the branch
             // below, need inverse kinematics on the mechanism instead.
             if (instTemplate.HasToPoint)

@@ -191,7 +191,7 @@ namespace ProcessPac.CreateForms
 			LgTask lgTask = new LgTask(Task);
 
             //Declare 
-            Definition instTemplate = (Definition)SelectedInstDefinition;
+            Definition instTemplate = SelectedInstDefinition;
             // Only point-target templates create anything here. A template without a to-point
             // returns true and adds no instruction.
             if (instTemplate.HasToPoint)

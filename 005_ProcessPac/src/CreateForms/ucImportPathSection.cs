@@ -527,8 +527,8 @@ namespace ProcessPac.CreateForms
       private void BuildControls()
       {
          SuspendLayout();
-		   int ControlLeft = (int)8; // sätt avstånd (marginal) mellan komponentkant och kontrollerna
-		   int ControlTop = (int)0;
+		   int ControlLeft = 8; // sätt avstånd (marginal) mellan komponentkant och kontrollerna
+		   int ControlTop = 0;
 
          // ta ett avstånd från båda kanter för att origo till tabControllen kan ställas in
          // själva borderavståndet
@@ -604,9 +604,9 @@ namespace ProcessPac.CreateForms
          m_Offset.Anchor =  AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
 
          Vector3 Trans = AppSettings.Global.CreateDefaults.TargetOffset;
-         m_Offset[0].Value = Quantity.Length.ActiveMeasuringUnit.ConvertFromSI((double)Trans.x);
-         m_Offset[1].Value = Quantity.Length.ActiveMeasuringUnit.ConvertFromSI((double)Trans.y);
-         m_Offset[2].Value = Quantity.Length.ActiveMeasuringUnit.ConvertFromSI((double)Trans.z);
+         m_Offset[0].Value = Quantity.Length.ActiveMeasuringUnit.ConvertFromSI(Trans.x);
+         m_Offset[1].Value = Quantity.Length.ActiveMeasuringUnit.ConvertFromSI(Trans.y);
+         m_Offset[2].Value = Quantity.Length.ActiveMeasuringUnit.ConvertFromSI(Trans.z);
          m_Offset.LabelText = ResManager.GetString("Label_Text_OFFSET_XYZ") + " (" + Quantity.Length.ActiveMeasuringUnit.DisplayName + ")";
 
          m_grTargetSetting.Controls.Add(m_Offset);
@@ -620,9 +620,9 @@ namespace ProcessPac.CreateForms
          m_Angle.Anchor =  AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
 
          Vector3 Angle = AppSettings.Global.CreateDefaults.TargetAngle;
-         m_Angle[0].Value = Quantity.Angle.ActiveMeasuringUnit.ConvertFromSI((double)Angle.x);
-         m_Angle[1].Value = Quantity.Angle.ActiveMeasuringUnit.ConvertFromSI((double)Angle.y);
-         m_Angle[2].Value = Quantity.Angle.ActiveMeasuringUnit.ConvertFromSI((double)Angle.z);
+         m_Angle[0].Value = Quantity.Angle.ActiveMeasuringUnit.ConvertFromSI(Angle.x);
+         m_Angle[1].Value = Quantity.Angle.ActiveMeasuringUnit.ConvertFromSI(Angle.y);
+         m_Angle[2].Value = Quantity.Angle.ActiveMeasuringUnit.ConvertFromSI(Angle.z);
          m_Angle.LabelText = ResManager.GetString("Label_Text_ANGLE_XYS") + " (" + Quantity.Angle.ActiveMeasuringUnit.DisplayName + ")";
 
          m_grTargetSetting.Controls.Add(m_Angle);
@@ -767,8 +767,8 @@ namespace ProcessPac.CreateForms
          pvInitializePosInputData();
          pvInitializeRefSystem();
 
-         InterfaceHelper.DefineButton(this, m_Cancel, (int)eInterfaceButtonType.Cancel, (int)-1);
-         InterfaceHelper.DefineButton(this, m_OK, (int)eInterfaceButtonType.OK, (int)-1);
+         InterfaceHelper.DefineButton(this, m_Cancel, (int)eInterfaceButtonType.Cancel, -1);
+         InterfaceHelper.DefineButton(this, m_OK, (int)eInterfaceButtonType.OK, -1);
 
          m_RefCoordSystem.SelectionChanged += m_RefCoordSystem_SelectionChanged;
          m_RefCoordSystem.ShowGraphicalFrame = false;
@@ -1047,7 +1047,7 @@ namespace ProcessPac.CreateForms
             LgTask _Task = new LgTask(this._Task);
             foreach (RsWorkObject RP in _Task.Task.FindDataDeclarationsByType(typeof(RsWorkObject)))
             {
-               if (RP.Name == (string)m_ImportReference.SelectedItem.ToString())
+               if (RP.Name == m_ImportReference.SelectedItem.ToString())
                   return RP.ObjectFrame.GlobalMatrix;
             }
             // If no work object matches the selected name, the import falls back to a
@@ -1207,7 +1207,7 @@ namespace ProcessPac.CreateForms
             {
                int ProcedeureLastInstructionIndex = 0;
 
-               PpBrowser Browser = (PpBrowser)((Window)MainClass.BrowserToolWindow).Control;
+               PpBrowser Browser = (PpBrowser)MainClass.BrowserToolWindow.Control;
                TreeNode ServiceCyclesNode = Browser.GetServiceCyclesNode(_itemLists.ActiveView.ControllerIndex, _itemLists.ActiveView.TaskIndex);
                TreeNode SetupCyclesNode = Browser.GetSetupCyclesNode(_itemLists.ActiveView.ControllerIndex, _itemLists.ActiveView.TaskIndex);
 
@@ -1248,7 +1248,7 @@ namespace ProcessPac.CreateForms
 
                int ProcedeureLastInstructionIndex = 0;
 
-               PpBrowser Browser = (PpBrowser)((Window)MainClass.BrowserToolWindow).Control;
+               PpBrowser Browser = (PpBrowser)MainClass.BrowserToolWindow.Control;
                TreeNode ServiceCyclesNode = Browser.GetServiceCyclesNode(_itemLists.ActiveView.ControllerIndex, _itemLists.ActiveView.TaskIndex);
                TreeNode SetupCyclesNode = Browser.GetSetupCyclesNode(_itemLists.ActiveView.ControllerIndex, _itemLists.ActiveView.TaskIndex);
 
@@ -1670,7 +1670,7 @@ namespace ProcessPac.CreateForms
       {
          LgTask LgTask = new LgTask(_Task);
 
-         PpBrowser Browser = (PpBrowser)((Window)MainClass.BrowserToolWindow).Control;
+         PpBrowser Browser = (PpBrowser)MainClass.BrowserToolWindow.Control;
          _ProcessesNode = Browser.GetTemplateNode(View.ControllerIndex, View.TaskIndex, NodeBase.ENodeType.ProcessTemplates);
 
          m_ActiveProcess.Items.Clear();

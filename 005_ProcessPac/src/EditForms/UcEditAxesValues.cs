@@ -683,7 +683,7 @@ namespace ProcessPac.EditForms
 							string TypeName = string.Empty;
 							if (mu.Mechanism.MechanismType == MechanismType.SerialRobot)
 							{
-								LgController LgCtrl = new LgController((RsIrc5Controller)((ProjectObject)task).Parent);
+								LgController LgCtrl = new LgController((RsIrc5Controller)task.Parent);
 								if (LgCtrl != null) TypeName = LgCtrl.GetRobotTypeName(mu.Name);
 							}
 							// Get mapping
@@ -754,7 +754,7 @@ namespace ProcessPac.EditForms
 							string TypeName = string.Empty;
 							if (mu.Mechanism.MechanismType == MechanismType.SerialRobot)
 							{
-								LgController LgCtrl = new LgController((RsIrc5Controller)((ProjectObject)task).Parent);
+								LgController LgCtrl = new LgController((RsIrc5Controller)task.Parent);
 								if (LgCtrl != null) TypeName = LgCtrl.GetRobotTypeName(mu.Name);
 							}
 							for (int i = 0; i < JointIndex.Length; i++)

@@ -26,7 +26,7 @@ namespace ProcessPac.GenericData
             {
                 bool Updated = false;
                 ABB.Robotics.RobotStudio.Stations.RsGenericDataDeclaration GenericData;
-                GenericData = (ABB.Robotics.RobotStudio.Stations.RsGenericDataDeclaration)_LgTask.FindGenericDataByTypeAndName(GenericDataDescription.DataType, GenericDataDescription.DataName);
+                GenericData = _LgTask.FindGenericDataByTypeAndName(GenericDataDescription.DataType, GenericDataDescription.DataName);
                 if (GenericData != null)
                 {
                     ProcessPac.ObjectLogic.LgGenericDataDeclaration LgGenericData = new ProcessPac.ObjectLogic.LgGenericDataDeclaration(GenericData);
@@ -319,7 +319,7 @@ namespace ProcessPac.GenericData
                     
                     // Data already defined
                     ABB.Robotics.RobotStudio.Stations.RsGenericDataDeclaration TestData;
-                    TestData = (ABB.Robotics.RobotStudio.Stations.RsGenericDataDeclaration)_LgTask.FindGenericDataByTypeAndName(GenericData.DataType, GenericData.DataName);
+                    TestData = _LgTask.FindGenericDataByTypeAndName(GenericData.DataType, GenericData.DataName);
                     if (TestData != null)
                     {
                         ProcessPac.ObjectLogic.LgGenericDataDeclaration LgTestData = new ProcessPac.ObjectLogic.LgGenericDataDeclaration(TestData);
@@ -331,7 +331,7 @@ namespace ProcessPac.GenericData
                     }
                     else
                     {
-                        TestData = (ABB.Robotics.RobotStudio.Stations.RsGenericDataDeclaration)_LgTask.FindGenericDataByName(GenericData.DataName);
+                        TestData = _LgTask.FindGenericDataByName(GenericData.DataName);
                         if (TestData != null)
                         {
                             MainClass.OutputLog( ABB.Robotics.RobotStudio.LogMessageSeverity.Error, _LgTask.Task.Name, ResManager.GetString ("MSG_Data") + ": " + TestData.DataType + " " + GenericData.DataName + " " + ResManager.GetString("MSG_PresentButDifferentType"));

@@ -863,8 +863,8 @@ namespace ProcessPac.GenericData
 						{
 							// Assumes one station control and one header per component in the same
 							// order, which holds only when every component created a control.
-							Control			s_Control = (Control)_stationDataControlList[i];
-							Label			s_HeaderLabel = (Label)((Label)_stationDataNameControlList[i]);
+							Control			s_Control = _stationDataControlList[i];
+							Label			s_HeaderLabel = _stationDataNameControlList[i];
 							Label			c_ValueLabel = new Label();
 
 							c_ValueLabel.AutoSize = false;

@@ -250,7 +250,7 @@ namespace ProcessPac.ModifyUserControls
 
             // Templates come from the browser tree for this view's controller and task, and each
             // child node's Tag must hold a NodeProcess or the cast throws.
-            TreeNode node = ((PathViews.PpBrowser)((Window)(MainClass.BrowserToolWindow)).Control).GetTemplateNode(View.ControllerIndex, View.TaskIndex, NodeBase.ENodeType.ProcessTemplates);
+            TreeNode node = ((PathViews.PpBrowser)MainClass.BrowserToolWindow.Control).GetTemplateNode(View.ControllerIndex, View.TaskIndex, NodeBase.ENodeType.ProcessTemplates);
             if (node != null && node.Nodes.Count > 0)
             {
                 for (int i = 0; i < node.Nodes.Count; i++)

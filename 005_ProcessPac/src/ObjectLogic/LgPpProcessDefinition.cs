@@ -40,7 +40,7 @@ namespace ProcessPac.ObjectLogic
 				if (this.ProcessDefinition.ProcessTemplates.Count == 0)
 					return (int) ppInstructionType.NotDefined;
 				var TemplateBase = this.ProcessDefinition.ProcessTemplates[0].GetTemplate( MotionType.Linear);
-				if ((RsInstructionTemplate) TemplateBase == null)
+				if (TemplateBase == null)
 					return (int) ppInstructionType.NotDefined;
 				
 				var MoveInstDesc = Task.GetRsMoveInstructionDescription(TemplateBase.Name);

@@ -531,7 +531,7 @@ namespace ProcessPac.PathViews
                 return;
             }
             
-            PathItem ActiveItem = (PathItem)ItemLists.ActiveView.ActivePathItem;
+            PathItem ActiveItem = ItemLists.ActiveView.ActivePathItem;
             
             // A double click on the path header offers only closing. Close All is added only when
             // more than one path is open.
@@ -543,7 +543,7 @@ namespace ProcessPac.PathViews
                 {
                     m_Menu.MenuItems.Add(ResManager.GetString("PathView_Close_Path_All"), new System.EventHandler(this.mnuCloseAll));
                 }
-                m_Menu.Show((System.Windows.Forms.Control)r1, e.MousePosition);
+                m_Menu.Show(r1, e.MousePosition);
                 return;
             }
             // A connector click offers one preset approach or depart distance per entry in
@@ -564,14 +564,14 @@ namespace ProcessPac.PathViews
                 {
                     m_Menu.MenuItems.Add(Text + Quantity.Length.ActiveMeasuringUnit.ConvertFromSI(_AppDepOffsetArray[i]).ToString() + " " + Quantity.Length.ActiveMeasuringUnit.DisplayName.ToString(), new System.EventHandler(this.mnuConnector_Click));
                 }                
-                m_Menu.Show((System.Windows.Forms.Control)ItemLists.ActiveView, e.MousePosition);
+                m_Menu.Show(ItemLists.ActiveView, e.MousePosition);
                 return;
             }
             // A motion instruction from the prior path can only be jumped to, never edited.
             if (ItemLists.ActiveView.ItemFromPriorPath && ActiveItem.IsMotionInst )
             {
                 m_Menu.MenuItems.Add(ResManager.GetString("PathView_Menu_JumpTo"), new System.EventHandler(this.mnuJumpTo_Click));
-                m_Menu.Show((System.Windows.Forms.Control)ItemLists.ActiveView, e.MousePosition);
+                m_Menu.Show(ItemLists.ActiveView, e.MousePosition);
                 return;
             }
             if ( ItemLists.ActiveView.ActivePathItem.ItemType == (int)PathItem.eType.PathDivider )
@@ -586,7 +586,7 @@ namespace ProcessPac.PathViews
                 {
                     m_Menu.MenuItems.Add(ResManager.GetString("Menu_Synchronize_To_VC"), new System.EventHandler(this.mnuMenuSyncToVC_Click));
                 }
-                m_Menu.Show((System.Windows.Forms.Control)ItemLists.ActiveView, e.MousePosition);
+                m_Menu.Show(ItemLists.ActiveView, e.MousePosition);
             }
             else
             {
@@ -639,7 +639,7 @@ namespace ProcessPac.PathViews
                 {
                     m_Menu.MenuItems.Add(ResManager.GetString("PathView_Delete_Item"), new System.EventHandler(this.mnuDeleteItem_Click));
                 }
-                m_Menu.Show((System.Windows.Forms.Control)ItemLists.ActiveView, e.MousePosition);
+                m_Menu.Show(ItemLists.ActiveView, e.MousePosition);
             }
         }
 
@@ -710,7 +710,7 @@ namespace ProcessPac.PathViews
                 UndoStepStart(CloseUndoStepText, true);
 
             //Get reference to the item list
-            ItemListView LItem = (ItemListView)ItemLists.List[MyTag.PathViewListIndex];
+            ItemListView LItem = ItemLists.List[MyTag.PathViewListIndex];
             // The edit mode has to be set before FillItemList so that the list is built for that
             // mode.
             LItem.SetEditPathProcessSectionMode(_isEditProcessSection, _pathProcessNode);

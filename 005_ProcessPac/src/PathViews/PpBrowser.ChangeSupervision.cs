@@ -750,7 +750,7 @@ namespace ProcessPac.PathViews
             RsTask task = LgTask.GetRsTask(PathProcedure);
             if (task != null)
             {
-                LgTask currentTask = new LgTask((RsTask)task);
+                LgTask currentTask = new LgTask(task);
                 this.ControllerIndex = currentTask.ControllerIndex;
                 this.TaskIndex = currentTask.TaskIndex;
                 this.PathViewListIndex = currentTask.PathViewListIndex;
@@ -766,7 +766,7 @@ namespace ProcessPac.PathViews
             {
                 // The owning task comes from GetRsTask, not from Parent; Parent is only checked
                 // for null.
-                LgTask currentTask = new LgTask((RsTask)LgTask.GetRsTask((RsInstruction)Instruction));
+                LgTask currentTask = new LgTask(LgTask.GetRsTask(Instruction));
                 this.ControllerIndex = currentTask.ControllerIndex;
                 this.TaskIndex = currentTask.TaskIndex;
                 this.PathViewListIndex = currentTask.PathViewListIndex;

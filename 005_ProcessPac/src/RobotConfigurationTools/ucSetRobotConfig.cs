@@ -1345,7 +1345,7 @@ namespace ProcessPac.RobotConfigurationTools
 			if( this.Width < 72 )
 				DimByWidth		= 24;
 			else
-				DimByWidth		= (int)((this.Width - 32)/2);
+				DimByWidth		= (this.Width - 32)/2;
 
 			Dim = DimByWidth;
 			if( DimByWidth > DimByHeight )

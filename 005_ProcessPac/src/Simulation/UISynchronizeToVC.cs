@@ -309,7 +309,7 @@ namespace ProcessPac.Simulation
                     LgPath path = new LgPath(procedure);
                     if (path.PathType == NodeBase.ENodeType.ProcessPath)
                     {
-                        nodeDetails = this.GetNodeObject(((ProjectObject)path.Path).DisplayName, this.GetSyncToRapidTreeItemCheckState(lgTask.Task), true, false, NodeBase.ENodeType.ProcessPath);
+                        nodeDetails = this.GetNodeObject(path.Path.DisplayName, this.GetSyncToRapidTreeItemCheckState(lgTask.Task), true, false, NodeBase.ENodeType.ProcessPath);
                         this.tvListControlSynch.CreateChildNode(nodeDetails);
                         this.tvListControlSynch.SelectParentNode();
                     }
@@ -329,7 +329,7 @@ namespace ProcessPac.Simulation
                 LgPath path = new LgPath((RsPathProcedure)obj2);
                 if (path.PathType == NodeBase.ENodeType.SetupCycle)
                 {
-                    nodeDetails = this.GetNodeObject(((ProjectObject)path.Path).DisplayName, this.GetSyncToRapidTreeItemCheckState(task), true, false, NodeBase.ENodeType.SetupCycle);
+                    nodeDetails = this.GetNodeObject(path.Path.DisplayName, this.GetSyncToRapidTreeItemCheckState(task), true, false, NodeBase.ENodeType.SetupCycle);
                     this.tvListControlSynch.CreateChildNode(nodeDetails);
                     this.tvListControlSynch.ExpandAll();
                     this.tvListControlSynch.SelectParentNode();
@@ -347,7 +347,7 @@ namespace ProcessPac.Simulation
                 LgPath path = new LgPath((RsPathProcedure)obj2);
                 if (path.PathType == NodeBase.ENodeType.ServiceCycle)
                 {
-                    nodeDetails = this.GetNodeObject(((ProjectObject)path.Path).DisplayName, this.GetSyncToRapidTreeItemCheckState(task), true, false, NodeBase.ENodeType.ServiceCycle);
+                    nodeDetails = this.GetNodeObject(path.Path.DisplayName, this.GetSyncToRapidTreeItemCheckState(task), true, false, NodeBase.ENodeType.ServiceCycle);
                     this.tvListControlSynch.CreateChildNode(nodeDetails);
                     this.tvListControlSynch.ExpandAll();
                     this.tvListControlSynch.SelectParentNode();
@@ -357,7 +357,7 @@ namespace ProcessPac.Simulation
 
         private void CreateTreeByTask(RsTask task)
         {
-            NodeDetails nodeDetails = this.GetNodeObject(((ProjectObject)task).Name, this.GetSyncToRapidTreeItemCheckState(task), true, false, NodeBase.ENodeType.Robot);
+            NodeDetails nodeDetails = this.GetNodeObject(task.Name, this.GetSyncToRapidTreeItemCheckState(task), true, false, NodeBase.ENodeType.Robot);
             this.tvListControlSynch.CreateChildNode(nodeDetails);
             this.tvListControlSynch.ExpandAll();
             this.CreateChildNodesOfTask(task);
@@ -788,9 +788,9 @@ namespace ProcessPac.Simulation
                     this.GetRobotNode(node.Parent.Parent.Parent, out node2);
                     // The part list holds parts of all tasks, so a failure is logged only when the
                     // node belongs to the task being synced.
-                    if ((node2 != null) && node2.Text.Equals(((ProjectObject)lgTask.Task).Name, StringComparison.CurrentCultureIgnoreCase))
+                    if ((node2 != null) && node2.Text.Equals(lgTask.Task.Name, StringComparison.CurrentCultureIgnoreCase))
                     {
-                        MainClass.OutputLog(LogMessageSeverity.Information, ((ProjectObject)lgTask.Task).Name + " " + ResManager.GetString("Menu_Synchronize_To_VC"), "Part Cycle: " + node.Text + " " + ResManager.GetString("OUTPUT_FAILED"));
+                        MainClass.OutputLog(LogMessageSeverity.Information, lgTask.Task.Name + " " + ResManager.GetString("Menu_Synchronize_To_VC"), "Part Cycle: " + node.Text + " " + ResManager.GetString("OUTPUT_FAILED"));
                     }
                 }
                 // Keeps the UI responsive between items, since the whole sync runs on the UI
@@ -817,9 +817,9 @@ namespace ProcessPac.Simulation
                 {
                     Node node2;
                     this.GetRobotNode(node, out node2);
-                    if ((node2 != null) && node2.Text.Equals(((ProjectObject)lgTask.Task).Name, StringComparison.CurrentCultureIgnoreCase))
+                    if ((node2 != null) && node2.Text.Equals(lgTask.Task.Name, StringComparison.CurrentCultureIgnoreCase))
                     {
-                        MainClass.OutputLog(LogMessageSeverity.Information, ((ProjectObject)lgTask.Task).Name + " " + ResManager.GetString("Menu_Synchronize_To_VC"), "Path: " + node.Text + " " + ResManager.GetString("OUTPUT_FAILED"));
+                        MainClass.OutputLog(LogMessageSeverity.Information, lgTask.Task.Name + " " + ResManager.GetString("Menu_Synchronize_To_VC"), "Path: " + node.Text + " " + ResManager.GetString("OUTPUT_FAILED"));
                     }
                 }
             }
@@ -834,7 +834,7 @@ namespace ProcessPac.Simulation
                     // Setup and service failures are logged without the owning-task check used for
                     // parts and paths, so a procedure from another task may be logged as failed
                     // under this task.
-                    MainClass.OutputLog(LogMessageSeverity.Information, ((ProjectObject)lgTask.Task).Name + " " + ResManager.GetString("Menu_Synchronize_To_VC"), "Service Cycle: " + node.Text + " " + ResManager.GetString("OUTPUT_FAILED"));
+                    MainClass.OutputLog(LogMessageSeverity.Information, lgTask.Task.Name + " " + ResManager.GetString("Menu_Synchronize_To_VC"), "Service Cycle: " + node.Text + " " + ResManager.GetString("OUTPUT_FAILED"));
                 }
                 Application.DoEvents();
             }
@@ -846,7 +846,7 @@ namespace ProcessPac.Simulation
             {
                 if (!lgTask.SyncSetupOrServiceProcedureToVC(node.Text, syncObjectList))
                 {
-                    MainClass.OutputLog(LogMessageSeverity.Information, ((ProjectObject)lgTask.Task).Name + " " + ResManager.GetString("Menu_Synchronize_To_VC"), "Setup Cycle: " + node.Text + " " + ResManager.GetString("OUTPUT_FAILED"));
+                    MainClass.OutputLog(LogMessageSeverity.Information, lgTask.Task.Name + " " + ResManager.GetString("Menu_Synchronize_To_VC"), "Setup Cycle: " + node.Text + " " + ResManager.GetString("OUTPUT_FAILED"));
                 }
                 Application.DoEvents();
             }
@@ -878,11 +878,11 @@ namespace ProcessPac.Simulation
                 // it are logged separately.
                 if (!lgTask.SyncronizeObjectList(syncObjectList, this._lgContr.UpdateSyncRefOnly, this._syncAsInlineDataSetting))
                 {
-                    MainClass.OutputLog(LogMessageSeverity.Error, ((ProjectObject)lgTask.Task).Name + " " + ResManager.GetString("Menu_Synchronize_To_VC"), ": " + node.Text + " " + ResManager.GetString("OUTPUT_FAILED"));
+                    MainClass.OutputLog(LogMessageSeverity.Error, lgTask.Task.Name + " " + ResManager.GetString("Menu_Synchronize_To_VC"), ": " + node.Text + " " + ResManager.GetString("OUTPUT_FAILED"));
                 }
                 else
                 {
-                    MainClass.OutputLog(LogMessageSeverity.Information, ((ProjectObject)lgTask.Task).Name, ": " + ResManager.GetString("Menu_Synchronize_To_VC") + ": " + ResManager.GetString("OUTPUT_SUCCEED"));
+                    MainClass.OutputLog(LogMessageSeverity.Information, lgTask.Task.Name, ": " + ResManager.GetString("Menu_Synchronize_To_VC") + ": " + ResManager.GetString("OUTPUT_SUCCEED"));
                 }
             }
         }

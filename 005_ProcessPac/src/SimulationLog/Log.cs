@@ -154,7 +154,7 @@ namespace ProcessPac.SimulationLog
 			// = 0, 3, 7 get 0, 3 and 7. Speed and Time are not set here.
 			for (int i = 0; i < List.Count; i++)
 			{
-				DataPoint datd3 = (DataPoint)List[i];
+				DataPoint datd3 = List[i];
 
 				double Distance = 0;
 				if (PreviousPoint != null)
@@ -186,8 +186,8 @@ namespace ProcessPac.SimulationLog
 				{
 					if (i < 0) break;
 					TimeSum += TimePerSample;
-					DataPoint datd1 = (DataPoint)List[i + 1];
-					DataPoint datd2 = (DataPoint)List[i];
+					DataPoint datd1 = List[i + 1];
+					DataPoint datd2 = List[i];
 					DistanceSum += datd1.trans.Distance(datd2.trans);
 				}
 				// Index 0 skips this side, so the result is half the forward average, not the
@@ -204,8 +204,8 @@ namespace ProcessPac.SimulationLog
 				{
 					if (i >= List.Count) break;
 					TimeSum += TimePerSample;
-					DataPoint datd1 = (DataPoint)List[i - 1];
-					DataPoint datd2 = (DataPoint)List[i];
+					DataPoint datd1 = List[i - 1];
+					DataPoint datd2 = List[i];
 					DistanceSum += datd1.trans.Distance(datd2.trans);
 				}
 				Speed2 = DistanceSum / TimeSum;
@@ -229,8 +229,8 @@ namespace ProcessPac.SimulationLog
 				for (int i = Index - 1; i >= Index - Range; i--)
 				{
 					if (i < 0) break;
-					DataPoint datd1 = (DataPoint)List[i + 1];
-					DataPoint datd2 = (DataPoint)List[i];
+					DataPoint datd1 = List[i + 1];
+					DataPoint datd2 = List[i];
 					double t = datd1.Time - datd2.Time;
 					TimeSum += t;
 					// Signed difference, so the speed keeps the direction of joint motion.
@@ -247,8 +247,8 @@ namespace ProcessPac.SimulationLog
 				for (int i = Index + 1; i <= Index + Range; i++)
 				{
 					if (i >= List.Count) break;
-					DataPoint datd1 = (DataPoint)List[i - 1];
-					DataPoint datd2 = (DataPoint)List[i];
+					DataPoint datd1 = List[i - 1];
+					DataPoint datd2 = List[i];
 					double t = datd2.Time - datd1.Time;
 					TimeSum += t;
 					DistanceSum += datd2.ArmAngle.rax_Value(Axis) - datd1.ArmAngle.rax_Value(Axis);
@@ -457,7 +457,7 @@ namespace ProcessPac.SimulationLog
 				bool num = false;
 				// Only the first sample decides; later samples carrying TcpExt do not change the
 				// result.
-				if ((this.List.Count > 0) && (((DataPoint)List[0]).TcpExt != null))
+				if ((this.List.Count > 0) && (List[0].TcpExt != null))
 				{
 					num = true;
 				}
@@ -1075,13 +1075,13 @@ namespace ProcessPac.SimulationLog
 			// Indicator arrows are kept out of _gfPath so they can be replaced one at a time, but
 			// ClearPath still deletes them.
 			_gfIndicator = collection.DrawArrow(StartPoint, EndPoint, 0.0004, 5, Color);
-			((Control)GraphicControl.ActiveGraphicControl).Refresh();
+			GraphicControl.ActiveGraphicControl.Refresh();
 		}
 		private void DrawNomPathIndicator(Vector3 StartPoint, Vector3 EndPoint, System.Drawing.Color Color)
 		{
 			TemporaryGraphicCollection collection = GraphicControl.ActiveGraphicControl.TemporaryGraphics;
 			_gfNomPathIndicator = collection.DrawArrow(StartPoint, EndPoint, 0.0004, 5, Color);
-			((Control)GraphicControl.ActiveGraphicControl).Refresh();
+			GraphicControl.ActiveGraphicControl.Refresh();
 		}
 	}
 }

@@ -1346,8 +1346,8 @@ namespace ProcessPac.TreeViewUserControls
 
             float Voltage = RobotConfiguration.Voltage;
             m_WeldVoltage[0].Value = (double)Voltage;
-            m_WeldSpeed[0].Value = (double)RobotConfiguration.WeldSpeed;
-            m_WireSpeed[0].Value = (double)RobotConfiguration.WireSpeed;
+            m_WeldSpeed[0].Value = RobotConfiguration.WeldSpeed;
+            m_WireSpeed[0].Value = RobotConfiguration.WireSpeed;
 
             ArcSimulationData ArcSimulationData = ProcessParameters.SimulationData;
             m_ArcSimulationData[1, 0].Value = ArcSimulationData.Voltage;

@@ -987,7 +987,7 @@ namespace ProcessPac.WELSAVO
             }
             catch (GeneralException exception)
             {
-                MainClass.OutputLog(LogMessageSeverity.Error, TaskName + ": " + ModuleName + " " + ResManager.GetString("OUTPUT_Write") + ": " + VarName + " " + ResManager.GetString("OUTPUT_FAILED"), ((Exception)exception).Message);
+                MainClass.OutputLog(LogMessageSeverity.Error, TaskName + ": " + ModuleName + " " + ResManager.GetString("OUTPUT_Write") + ": " + VarName + " " + ResManager.GetString("OUTPUT_FAILED"), exception.Message);
             }
         }
         public bool GetStringValue(int ControllerIndex, string TaskName, string ModuleName, string VarName, out string Value)
@@ -1091,7 +1091,7 @@ namespace ProcessPac.WELSAVO
             }
             catch (GeneralException exception)
             {
-                MainClass.OutputLog(LogMessageSeverity.Error, TaskName + ": " + ModuleName + " " + ResManager.GetString("OUTPUT_Write") + ": " + VarName + " " + ResManager.GetString("OUTPUT_FAILED"), ((Exception)exception).Message);
+                MainClass.OutputLog(LogMessageSeverity.Error, TaskName + ": " + ModuleName + " " + ResManager.GetString("OUTPUT_Write") + ": " + VarName + " " + ResManager.GetString("OUTPUT_FAILED"), exception.Message);
             }
         }
         public bool HasObj(int ControllerIndex, string TaskName, string ModuleName, string VarName)
@@ -1225,7 +1225,7 @@ namespace ProcessPac.WELSAVO
             }
             catch (GeneralException exception)
             {
-                MainClass.OutputLog(LogMessageSeverity.Error, TaskName + ": " + ModuleName + " " + ResManager.GetString("OUTPUT_Write") + ": " + VarName + " " + ResManager.GetString("OUTPUT_FAILED"), ((Exception)exception).Message);
+                MainClass.OutputLog(LogMessageSeverity.Error, TaskName + ": " + ModuleName + " " + ResManager.GetString("OUTPUT_Write") + ": " + VarName + " " + ResManager.GetString("OUTPUT_FAILED"), exception.Message);
             }
         }
         public void SetArrayBoolValue(int ControllerIndex, string TaskName, string ModuleName, string VarName, int Index, bool Value)
@@ -1292,7 +1292,7 @@ namespace ProcessPac.WELSAVO
             }
             catch (GeneralException exception)
             {
-                MainClass.OutputLog(LogMessageSeverity.Error, TaskName + ": " + ModuleName + " " + ResManager.GetString("OUTPUT_Write") + ": " + VarName + " " + ResManager.GetString("OUTPUT_FAILED"), ((Exception)exception).Message);
+                MainClass.OutputLog(LogMessageSeverity.Error, TaskName + ": " + ModuleName + " " + ResManager.GetString("OUTPUT_Write") + ": " + VarName + " " + ResManager.GetString("OUTPUT_FAILED"), exception.Message);
             }
         }
 

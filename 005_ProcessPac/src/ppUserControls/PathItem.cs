@@ -458,7 +458,7 @@ namespace ProcessPac.ppUserControls
             if ((ItemType & ((int)(eType.SyncMoveOff | eType.SyncMoveOn | eType.WaitSyncTask))) != 0) // SyncMoveOff, SyncMoveOn, WaitSyncTask
             {
                 SyncMoveData.SyncIdentName = LgInstruction.GetArgumentValueByArgName("SyncID");
-                PpBrowser b = (PpBrowser)((Window)MainClass.BrowserToolWindow).Control;
+                PpBrowser b = (PpBrowser)MainClass.BrowserToolWindow.Control;
                 m_SyncLabel.Text = b.SyncIdentLabelList.LabelText(_RsData.ControllerIndex, SyncMoveData.SyncIdentName);
                 m_SyncLabel.Visible = true;
                 // SyncMoveOn is only ever set to true here, never reset. The flag comes from the

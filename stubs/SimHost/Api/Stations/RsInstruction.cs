@@ -16,7 +16,7 @@ namespace ABB.Robotics.RobotStudio.Stations
 
         public virtual ProjectObject Copy()
         {
-            RsInstruction copy = (RsInstruction)MemberwiseCloneInstruction();
+            RsInstruction copy = MemberwiseCloneInstruction();
             copy.Name = Name;
             copy.Task = Task;
             foreach (RsInstructionArgument a in InstructionArguments)

@@ -133,7 +133,7 @@ namespace ABB.Robotics.Optimization
                     }
                     // Percent of grid cells done; progress is reported only every 2 percent to
                     // limit callbacks.
-                    progressVal = (int)((((i * this.y + j2 + 1) * 100) / itemCnts));
+                    progressVal = (((i * this.y + j2 + 1) * 100) / itemCnts);
                     if (progressVal >= compareVal + 2) {
                         compareVal = progressVal;
                         if (manager.ShowProgress != null) {

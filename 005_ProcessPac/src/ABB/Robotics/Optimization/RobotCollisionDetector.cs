@@ -23,7 +23,7 @@ namespace ABB.Robotics.Optimization
                 throw new ArgumentException("RobotCollisionDetector requires a robot as argument!");
             }
             this._robot = mech;
-            if ((object)cs.ContainingProject == null) {
+            if (cs.ContainingProject == null) {
                 throw new ArgumentException("RobotCollisionDetector requires a Collision Set added into station!");
             }
             this._cs = cs;
