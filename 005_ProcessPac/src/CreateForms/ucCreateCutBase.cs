@@ -615,8 +615,8 @@ namespace ProcessPac.CreateForms
                 station.ActiveTask.ActiveWorkObject = SelectedWorkObject;
 
                 RsInstruction instBefore;
-                // handle the current instruction (item type 4: target)
-                if (pathItem.ItemType == 4)
+                // handle the current instruction
+                if (pathItem.ItemType == (int)PathItem.eType.PathDivider)
                 {
                     // if the active path is empty .. 
                     // create a temporary move instruction so that the machinery works

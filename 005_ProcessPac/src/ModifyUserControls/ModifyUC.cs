@@ -124,11 +124,11 @@ namespace ProcessPac.ModifyUserControls
 		private string SetVectorText(int TargetReferenceType, int SetVector)
 		{
 			// Reference types 5 and 1 get fixed labels; every other type names the vector index.
-			if (this.TargetReferenceType == 5)
+			if (this.TargetReferenceType == (int)LgTarget.eTargetReferenceType.Process)
 			{
 				return InterfaceHelper.TextSet + " " + InterfaceHelper.TextBasePlateNormal;
 			}
-			else if (this.TargetReferenceType == 1)
+			else if (this.TargetReferenceType == (int)LgTarget.eTargetReferenceType.NormalSearch)
 			{
 				return InterfaceHelper.TextSet + " " + InterfaceHelper.TextSearchVector;
 			}
@@ -414,7 +414,7 @@ namespace ProcessPac.ModifyUserControls
             // ItemType 1 reads the axes from the robot target and ItemType 2 from the joint
             // target. Any other type keeps the empty values from InitControls and finds no valid
             // axes, so OK stays disabled.
-            if (CurrentPathItem.ItemType == 1)
+            if (CurrentPathItem.ItemType == (int)PathItem.eType.Target)
             {
                 _ExternalAxesValues = CurrentPathItem.LgTarget.Target.RobTarget.GetExternalAxes(true);
 
@@ -490,7 +490,7 @@ namespace ProcessPac.ModifyUserControls
 					}
 				}
 			}
-			else if (CurrentPathItem.ItemType == 2)
+			else if (CurrentPathItem.ItemType == (int)PathItem.eType.JointTarget)
 			{
 				_ExternalAxesValues = CurrentPathItem.JointTarget.GetExternalAxes(true);
 
@@ -819,8 +819,8 @@ namespace ProcessPac.ModifyUserControls
                     if (item.HasTarget)
                     {
                         // Robot targets with instruction type 8 or 16 are left unchanged.
-                        if (item.InstructionType != 8 &&
-                            item.InstructionType != 16)
+                        if (item.InstructionType != (int)LgTarget.e_InstructionType.Approach &&
+                            item.InstructionType != (int)LgTarget.e_InstructionType.Depart)
                         {
                             item.LgTarget.ModifyExternalAxes(axesValues, true, axesMask, this.ModifyRelative);
                             // Approach and depart points are derived from the target, so they are

@@ -220,8 +220,8 @@ namespace ProcessPac.ModifyUserControls
 		/// </summary>
 		public bool IsValidInstructionType(int InstructionType)
 		{
-			if (InstructionType == 8 ||
-				InstructionType == 16)
+			if (InstructionType == (int)ObjectLogic.LgTarget.e_InstructionType.Approach ||
+				InstructionType == (int)ObjectLogic.LgTarget.e_InstructionType.Depart)
 				return false;
 
 			return true;
@@ -466,7 +466,7 @@ namespace ProcessPac.ModifyUserControls
 				if (Item.LgTarget.IsProcessSection)
 					return true;
 
-				if (Item.LgTarget.InstructionType == 1)
+				if (Item.LgTarget.InstructionType == (int)ObjectLogic.LgTarget.e_InstructionType.Air)
 					return true;
 
 				return false;

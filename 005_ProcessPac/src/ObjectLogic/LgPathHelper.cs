@@ -299,7 +299,7 @@ namespace ProcessPac.ObjectLogic
 
             // An approach move is only added for a new weld whose process defines an approach and
             // whose approach/depart offset is not zero.
-            if (InstructionType == 32)
+            if (InstructionType == (int)LgTarget.e_InstructionType.ProcStart)
             {
                 if (NewWeld && Process.Approach != null && AppDepOffset.Length() > 0)
 				{
@@ -397,7 +397,7 @@ namespace ProcessPac.ObjectLogic
         			return mInstruction;
                 }
             }
-            else if (InstructionType == 128)
+            else if (InstructionType == (int)LgTarget.e_InstructionType.ProcEnd)
             {
                 target = lgTask.CreateTarget(RefFrame, 
                                                           Offset, 

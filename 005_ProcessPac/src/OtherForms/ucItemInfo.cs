@@ -64,7 +64,7 @@ namespace ProcessPac.OtherForms
 
             // Items of type 4 return before any field is touched, so the panel keeps showing
             // whatever it showed before.
-            if( Item.ItemType == 4 )
+            if( Item.ItemType == (int)ppUserControls.PathItem.eType.PathDivider )
                 return;
 
             m_ItemToolTipText.Text = Item.ToolTipText;

@@ -145,9 +145,9 @@ namespace ProcessPac.PathImportExport
             {
                 if (InstDes.IsMotionInstruction)
                 {
-                    if ((InstDes.InstructionType == 32) ||
-                        (InstDes.InstructionType == 64) ||
-                        (InstDes.InstructionType == 128))
+                    if ((InstDes.InstructionType == (int)ProcessPac.ObjectLogic.LgTarget.e_InstructionType.ProcStart) ||
+                        (InstDes.InstructionType == (int)ProcessPac.ObjectLogic.LgTarget.e_InstructionType.ProcVia) ||
+                        (InstDes.InstructionType == (int)ProcessPac.ObjectLogic.LgTarget.e_InstructionType.ProcEnd))
                     {
                         // This replaces the stored offset and angle rather than adding to them, so
                         // calling it twice with the same values gives the same result.
@@ -171,11 +171,11 @@ namespace ProcessPac.PathImportExport
                 PpInstructionDescription inst = InstructionList[Cnt];
                 if (inst.IsMotionInstruction)
                 {
-                    if (inst.InstructionType == 8)
+                    if (inst.InstructionType == (int)ProcessPac.ObjectLogic.LgTarget.e_InstructionType.Approach)
                     {
                         StartIndex = Cnt;
                     }
-                    else if (inst.InstructionType == 32)
+                    else if (inst.InstructionType == (int)ProcessPac.ObjectLogic.LgTarget.e_InstructionType.ProcStart)
                     {
                         // An approach directly before the start counts as that start's approach.
                         // Any logic instruction between the two breaks the pairing, and a new
@@ -232,7 +232,7 @@ namespace ProcessPac.PathImportExport
                 PpInstructionDescription inst = InstructionList[Cnt];
                 if (inst.IsMotionInstruction)
                 {
-                    if (inst.InstructionType == 16)
+                    if (inst.InstructionType == (int)ProcessPac.ObjectLogic.LgTarget.e_InstructionType.Depart)
                     {
                         // Because of this, calling the method twice with AddDepart true toggles
                         // the depart. The first call adds it and the second call removes it.
@@ -241,7 +241,7 @@ namespace ProcessPac.PathImportExport
                     }
                     else if (AddDepart)
                     {
-                        if (inst.InstructionType == 128)
+                        if (inst.InstructionType == (int)ProcessPac.ObjectLogic.LgTarget.e_InstructionType.ProcEnd)
                         {
                             // An existing depart directly after the end is only updated, with no
                             // second one inserted. In practice the earlier type-16 check removes
@@ -252,7 +252,7 @@ namespace ProcessPac.PathImportExport
                                 PpInstructionDescription instNext = InstructionList[NextIndex];
                                 if (instNext.IsMotionInstruction)
                                 {
-                                    if (instNext.InstructionType == 16)
+                                    if (instNext.InstructionType == (int)ProcessPac.ObjectLogic.LgTarget.e_InstructionType.Depart)
                                     {
                                         instNext.TargetData.MotionType = (int)Process.Depart.MotionType;
                                         // The depart target is derived from the end's ToPoint plus
@@ -636,7 +636,7 @@ namespace ProcessPac.PathImportExport
             SyncToModuleSetting = LgTarget.SyncToModuleSetting;
             // Search settings are copied only when the logic target reports instruction type 2.
             // Otherwise SearchType stays at -1 and the clearance stays at its default of 0.003.
-            if (LgTarget.InstructionType == 2)
+            if (LgTarget.InstructionType == (int)ProcessPac.ObjectLogic.LgTarget.e_InstructionType.Search)
             {
                 SearchType = LgTarget.SearchType;
                 this.GasCupSearch = LgTarget.GasCupSearch;

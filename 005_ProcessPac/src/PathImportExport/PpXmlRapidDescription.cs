@@ -191,15 +191,15 @@ namespace ProcessPac.PathImportExport
                         {
                             if (InstructionDescription.IsMotionInstruction)
                             {
-                                if (InstructionDescription.InstructionType == 32)
+                                if (InstructionDescription.InstructionType == (int)LgTarget.e_InstructionType.ProcStart)
                                 {
                                     ProcessSectionStarted = true;
                                 }
                                 else 
                                 {
                                     if (ProcessSectionStarted &&
-                                        (InstructionDescription.InstructionType == 64 ||
-                                        InstructionDescription.InstructionType == 128))
+                                        (InstructionDescription.InstructionType == (int)LgTarget.e_InstructionType.ProcVia ||
+                                        InstructionDescription.InstructionType == (int)LgTarget.e_InstructionType.ProcEnd))
                                     {
                                         // The scan stops at the first match, so later segments
                                         // with a different motion type never change the result.
@@ -753,7 +753,7 @@ namespace ProcessPac.PathImportExport
 
             if (!View.RangeSelected)
             {
-                if (View.ActivePathItem.InstructionType == 32)
+                if (View.ActivePathItem.InstructionType == (int)LgTarget.e_InstructionType.ProcStart)
                 {
                     PathItem StartItem = View.GetStartOfProcessItem(View.ActivePathItem.Index, true);
                     if (StartItem == null)

@@ -262,7 +262,7 @@ namespace ProcessPac.PathViews
                                 // Instruction type 128 is the one that allows a cutting
                                 // instruction to be added on this branch. The same code gates the
                                 // action instruction in the restricted branch below.
-                                if (ItemLists.ActiveView.ActivePathItem.InstructionType == 128)
+                                if (ItemLists.ActiveView.ActivePathItem.InstructionType == (int)LgTarget.e_InstructionType.ProcEnd)
                                 {
                                     SetEnableComandBarButtonById("PathView_Create", "PathView_Create_Cutting_Instruction", true);
                                 }
@@ -292,7 +292,7 @@ namespace ProcessPac.PathViews
                                 else
                                 {
                                     SetEnableComandBarButtonById("PathView_Create", "PathView_Create_Cutting_Instruction", true);
-                                    if (ItemLists.ActiveView.ActivePathItem.InstructionType == 128)
+                                    if (ItemLists.ActiveView.ActivePathItem.InstructionType == (int)LgTarget.e_InstructionType.ProcEnd)
                                     {
                                         if (ItemLists.ActiveView.ShowAddDepartInstructionMenu)
                                         {

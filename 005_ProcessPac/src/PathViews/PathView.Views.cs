@@ -620,7 +620,7 @@ namespace ProcessPac.PathViews
                     if (inst is RsMoveInstruction)
                     {
                         LgMoveInstruction lgInst = new LgMoveInstruction((RsMoveInstruction)inst);
-                        if (lgInst.InstructionType == 32)
+                        if (lgInst.InstructionType == (int)LgTarget.e_InstructionType.ProcStart)
                         {
                             procStarts.Add(path, path.Instructions.IndexOf(inst), count, inst.Name, lgInst.FreeFormPathInfo);
                         }

@@ -97,7 +97,7 @@ namespace ProcessPac.ppUserControls
         {
             for (int num = ItemIndex; num >= 0; num--)
             {
-                if (((PathItem)ItemList.Controls[num]).ItemType == 4)
+                if (((PathItem)ItemList.Controls[num]).ItemType == (int)PathItem.eType.PathDivider)
                 {
                     return num;
                 }
@@ -120,7 +120,7 @@ namespace ProcessPac.ppUserControls
                     for (int i = ItemIndex; i < ItemList.Controls.Count; i++)
                     {
                         PathItem pathItem = (PathItem)ItemList.Controls[i];
-                        if (pathItem.InstructionType == 32)
+                        if (pathItem.InstructionType == (int)LgTarget.e_InstructionType.ProcStart)
                         {
                             LgMoveInstruction getLgMoveInstruction = pathItem.GetLgMoveInstruction;
                             Process process = getLgMoveInstruction.PpProcess();
@@ -138,7 +138,7 @@ namespace ProcessPac.ppUserControls
                     for (int num = ItemIndex; num >= 0; num--)
                     {
                         PathItem pathItem2 = (PathItem)ItemList.Controls[num];
-                        if (pathItem2.InstructionType == 32)
+                        if (pathItem2.InstructionType == (int)LgTarget.e_InstructionType.ProcStart)
                         {
                             LgMoveInstruction getLgMoveInstruction2 = pathItem2.GetLgMoveInstruction;
                             Process process2 = getLgMoveInstruction2.PpProcess();
@@ -168,7 +168,7 @@ namespace ProcessPac.ppUserControls
                     for (int i = ItemIndex; i < ItemList.Controls.Count; i++)
                     {
                         PathItem pathItem = (PathItem)ItemList.Controls[i];
-                        if (pathItem.InstructionType == 32)
+                        if (pathItem.InstructionType == (int)LgTarget.e_InstructionType.ProcStart)
                         {
                             return pathItem.LgTarget.StoredProcessTemplateName;
                         }
@@ -179,7 +179,7 @@ namespace ProcessPac.ppUserControls
                     for (int num = ItemIndex; num >= 0; num--)
                     {
                         PathItem pathItem2 = (PathItem)ItemList.Controls[num];
-                        if (pathItem2.InstructionType == 32)
+                        if (pathItem2.InstructionType == (int)LgTarget.e_InstructionType.ProcStart)
                         {
                             return pathItem2.LgTarget.StoredProcessTemplateName;
                         }
@@ -213,17 +213,17 @@ namespace ProcessPac.ppUserControls
                 for (int num = StartIndex - 1; num >= 0; num--)
                 {
                     PathItem pathItem = (PathItem)ItemList.Controls[num];
-                    if (SamePathOnly && pathItem.ItemType == 4)
+                    if (SamePathOnly && pathItem.ItemType == (int)PathItem.eType.PathDivider)
                     {
                         return null;
                     }
 
-                    if (pathItem.ItemType == 1 && (!ExcludeCircPoints || !pathItem.IsCircTarget))
+                    if (pathItem.ItemType == (int)PathItem.eType.Target && (!ExcludeCircPoints || !pathItem.IsCircTarget))
                     {
                         return pathItem;
                     }
 
-                    if (!TargetItemOnly && pathItem.ItemType == 2)
+                    if (!TargetItemOnly && pathItem.ItemType == (int)PathItem.eType.JointTarget)
                     {
                         return pathItem;
                     }
@@ -244,7 +244,7 @@ namespace ProcessPac.ppUserControls
                 for (int num = StartIndex; num >= 0; num--)
                 {
                     PathItem pathItem = (PathItem)ItemList.Controls[num];
-                    if (pathItem.InstructionType == 32)
+                    if (pathItem.InstructionType == (int)LgTarget.e_InstructionType.ProcStart)
                     {
                         if (IncludeApproach && pathItem.RelatedIndex != -1)
                         {
@@ -270,7 +270,7 @@ namespace ProcessPac.ppUserControls
                 for (int i = StartIndex; i < ItemList.Controls.Count; i++)
                 {
                     PathItem pathItem = (PathItem)ItemList.Controls[i];
-                    if (!pathItem.IsCircTarget && pathItem.InstructionType == 128)
+                    if (!pathItem.IsCircTarget && pathItem.InstructionType == (int)LgTarget.e_InstructionType.ProcEnd)
                     {
                         if (IncludeDepart && pathItem.RelatedIndex != -1)
                         {
@@ -296,17 +296,17 @@ namespace ProcessPac.ppUserControls
                 for (int i = StartIndex; i < ItemList.Controls.Count; i++)
                 {
                     PathItem pathItem = (PathItem)ItemList.Controls[i];
-                    if (pathItem.ItemType == 4 & SamePathOnly)
+                    if (pathItem.ItemType == (int)PathItem.eType.PathDivider & SamePathOnly)
                     {
                         return null;
                     }
 
-                    if (pathItem.ItemType == 1)
+                    if (pathItem.ItemType == (int)PathItem.eType.Target)
                     {
                         return pathItem;
                     }
 
-                    if (pathItem.ItemType == 2 && !TargetItemOnly)
+                    if (pathItem.ItemType == (int)PathItem.eType.JointTarget && !TargetItemOnly)
                     {
                         return pathItem;
                     }
@@ -326,17 +326,17 @@ namespace ProcessPac.ppUserControls
                 for (int i = StartIndex + 1; i < ItemList.Controls.Count; i++)
                 {
                     PathItem pathItem = (PathItem)ItemList.Controls[i];
-                    if (pathItem.ItemType == 4)
+                    if (pathItem.ItemType == (int)PathItem.eType.PathDivider)
                     {
                         return null;
                     }
 
-                    if (pathItem.ItemType == 1)
+                    if (pathItem.ItemType == (int)PathItem.eType.Target)
                     {
                         return pathItem;
                     }
 
-                    if (pathItem.ItemType == 2 && !TargetItemOnly)
+                    if (pathItem.ItemType == (int)PathItem.eType.JointTarget && !TargetItemOnly)
                     {
                         return pathItem;
                     }
