@@ -181,7 +181,7 @@ namespace ProcessPac.PathImportExport
             get
             {
                 int MotionTypeFirstProcessSegment = 1;
-                if (this.ProcedureDescriptions != null && this.ReferenceType == 4)
+                if (this.ProcedureDescriptions != null && this.ReferenceType == (int)PpPathFile.eReferenceType.RcsFirstProcessStart)
                 {
                     if (this.ProcedureDescriptions.Count > 0)
                     {
