@@ -137,28 +137,28 @@ namespace ProcessPac
         return;
       // Always uses the first flange of the task's mechanism; the true flag is passed to the
       // attach call.
-      task.Mechanism.GetFlanges()[0].Attach((IAttachableChild) gcTool, true);
+      task.Mechanism.GetFlanges()[0].Attach(gcTool, true);
     }
 
     public static void DetachTool(RsTask task, GraphicComponent gcTool)
     {
       if (task == null || gcTool == null)
         return;
-      task.Mechanism.GetFlanges()[0].Detach((IAttachableChild) gcTool);
+      task.Mechanism.GetFlanges()[0].Detach(gcTool);
     }
 
     public static void AttachPartToWorkObject(RsWorkObject workObject, GraphicComponent gcPart)
     {
       if (workObject == null || gcPart == null)
         return;
-      ((Part) gcPart).Attach((IAttachableChild) workObject, false, Matrix4.Identity);
+      ((Part) gcPart).Attach(workObject, false, Matrix4.Identity);
     }
 
     public static void DetachPartFromWorkObject(RsWorkObject workObject, GraphicComponent gcPart)
     {
       if (workObject == null || gcPart == null)
         return;
-      ((Part) gcPart).Detach((IAttachableChild) workObject);
+      ((Part) gcPart).Detach(workObject);
     }
 
     public static void AttachPartToLink6(RsTask task, GraphicComponent gcPart)
@@ -166,14 +166,14 @@ namespace ProcessPac
       if (task == null || gcPart == null)
         return;
       // Puts the part on the first flange, in the same way as a tool.
-      task.Mechanism.GetFlanges()[0].Attach((IAttachableChild) gcPart, true);
+      task.Mechanism.GetFlanges()[0].Attach(gcPart, true);
     }
 
     public static void DetachPartFromLink6(RsTask task, GraphicComponent gcPart)
     {
       if (task == null || gcPart == null)
         return;
-      task.Mechanism.GetFlanges()[0].Detach((IAttachableChild) gcPart);
+      task.Mechanism.GetFlanges()[0].Detach(gcPart);
     }
 
     public static GraphicComponent LoadLibraryFile(string path)
@@ -183,22 +183,22 @@ namespace ProcessPac
 
     public static GraphicComponent LoadLibraryFile(string path, bool addToStation)
     {
-      FileInfo destFile = (FileInfo) null;
+      FileInfo destFile = null;
       // Matches the file name by exact, case-sensitive comparison within its folder, so a path
       // that differs only in case is reported as missing.
       if (!Helper.FileExist(path, out destFile))
       {
         MainClass.OutputLog(LogMessageSeverity.Error, "Cannot find library file " + path, "Cannot find library file " + path);
-        return (GraphicComponent) null;
+        return null;
       }
-      GraphicComponent destGC = (GraphicComponent) null;
+      GraphicComponent destGC = null;
       try
       {
         string extension = Path.GetExtension(path);
         if (!extension.ToLower().Contains("rslib"))
         {
           MainClass.OutputLog(LogMessageSeverity.Warning, "Please select a rslib file", "Please select a rslib file");
-          return (GraphicComponent) null;
+          return null;
         }
         if (extension.ToLower().Contains("rslib"))
         {
@@ -215,12 +215,12 @@ namespace ProcessPac
       }
       // Falls back to the file name when the component has no name, then makes it unique among
       // station components.
-      string name = destGC != null ? ((ProjectObject) destGC).Name : string.Empty;
+      string name = destGC != null ? destGC.Name : string.Empty;
       if (string.IsNullOrEmpty(name))
         name = Path.GetFileNameWithoutExtension(path);
       if (destGC != null)
       {
-        ((ProjectObject) destGC).Name = Helper.CreateValidName_GraphicComponent(name);
+        destGC.Name = Helper.CreateValidName_GraphicComponent(name);
         if (addToStation)
           Helper.AddGCIntoStn(destGC);
       }
@@ -232,7 +232,7 @@ namespace ProcessPac
       Station station = Helper.GetStation();
       // A component that already belongs to a project is not added again, which avoids adding it
       // twice.
-      if (station == null || gc == null || ((ProjectObject) gc).ContainingProject != null)
+      if (station == null || gc == null || gc.ContainingProject != null)
         return;
       station.GraphicComponents.Add(gc);
     }
@@ -268,7 +268,7 @@ namespace ProcessPac
 
     public static bool FileExist(string filePath, out FileInfo destFile)
     {
-      destFile = (FileInfo) null;
+      destFile = null;
       if (!string.IsNullOrEmpty(filePath))
       {
         string directoryName = Path.GetDirectoryName(filePath);
@@ -301,7 +301,7 @@ namespace ProcessPac
         return;
       // Setting a null root clears the control; only a real component is made visible and
       // unpickable.
-      graphicControl.RootObject = (ProjectObject) gc;
+      graphicControl.RootObject = gc;
       if (gc == null)
         return;
       gc.Visible = true;
@@ -421,26 +421,26 @@ namespace ProcessPac
         name = workObjectName;
       }
       RsWorkObject wo = new RsWorkObject();
-      ((ProjectObject) wo).Name = name;
+      wo.Name = name;
       wo.UserFrameMechanicalUnit = string.Empty;
       wo.RobotHold = false;
       wo.UserFrameProgrammed = true;
-      ((RsDataDeclaration) wo).Synchronize = true;
-      ((RsDataDeclaration) wo).StorageType = RapidStorageType.Persistent;
-      ((RsDataDeclaration) wo).ModuleName = ProcessPac.Resources.ppText.CalibData_MODULE_NAME;
+      wo.Synchronize = true;
+      wo.StorageType = RapidStorageType.Persistent;
+      wo.ModuleName = ProcessPac.Resources.ppText.CalibData_MODULE_NAME;
       // An existing work object of the same name is either removed, if the user agrees, or the new
       // one gets a generated wObjN name.
-      RsDataDeclaration taskWobj = Helper.GetTaskWobj(task, ((ProjectObject) wo).Name);
+      RsDataDeclaration taskWobj = Helper.GetTaskWobj(task, wo.Name);
       if (taskWobj != null)
       {
-        if (MessageBox.Show(ResManager.GetString("MSG_AlreadyExistsWobj").Replace("[ToolData]", ((ProjectObject) wo).Name), InterfaceHelper.TextApplicationName, MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) == DialogResult.Yes)
+        if (MessageBox.Show(ResManager.GetString("MSG_AlreadyExistsWobj").Replace("[ToolData]", wo.Name), InterfaceHelper.TextApplicationName, MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) == DialogResult.Yes)
           task.DataDeclarations.Remove(taskWobj);
         else
-          ((ProjectObject) wo).Name = Helper.GetNewUniqueWorkObjectName(task);
+          wo.Name = Helper.GetNewUniqueWorkObjectName(task);
       }
       if (!task.IsValidRapidNameInTaskScope(name))
-        ((ProjectObject) wo).Name = Helper.GetNewUniqueWorkObjectName(task);
-      task.DataDeclarations.Add((RsDataDeclaration) wo);
+        wo.Name = Helper.GetNewUniqueWorkObjectName(task);
+      task.DataDeclarations.Add(wo);
       return wo;
     }
 
@@ -449,10 +449,10 @@ namespace ProcessPac
       foreach (RsDataDeclaration taskWobj in task.FindDataDeclarationsByType(typeof (RsWorkObject)))
       {
         RsWorkObject rsWorkObject = taskWobj as RsWorkObject;
-        if (rsWorkObject != null && ((ProjectObject) rsWorkObject).Name == wobjName)
-          return (RsDataDeclaration) rsWorkObject;
+        if (rsWorkObject != null && rsWorkObject.Name == wobjName)
+          return rsWorkObject;
       }
-      return (RsDataDeclaration) null;
+      return null;
     }
 
     public static string GetNewUniqueWorkObjectName(RsTask task)
@@ -468,7 +468,7 @@ namespace ProcessPac
 
     public static void RemoveTaskWorkObject(RsTask rsTask, RsWorkObject WObj)
     {
-      rsTask.DataDeclarations.Remove((RsDataDeclaration) WObj);
+      rsTask.DataDeclarations.Remove(WObj);
     }
 
     public static RsWorkObject CheckForSameWorkObject(RsTask rsTask, string wobjName)
@@ -482,7 +482,7 @@ namespace ProcessPac
             return taskWobj;
         }
       }
-      return (RsWorkObject) null;
+      return null;
     }
 
     public static List<RsWorkObject> GetTaskWobjs(RsTask task)
@@ -503,30 +503,30 @@ namespace ProcessPac
       bool isStationary)
     {
       RsToolData toolData1 = new RsToolData();
-      ((ProjectObject) toolData1).Name = tdName;
+      toolData1.Name = tdName;
       toolData1.Frame.Matrix = m4Frame;
       // A stationary tool is not held by the robot, so RobotHold is the opposite of isStationary.
       toolData1.RobotHold = !isStationary;
-      ((RsDataDeclaration) toolData1).Synchronize = true;
-      ((RsDataDeclaration) toolData1).ModuleName = ProcessPac.Resources.ppText.CalibData_MODULE_NAME;
-      ((RsDataDeclaration) toolData1).StorageType = RapidStorageType.Persistent;
+      toolData1.Synchronize = true;
+      toolData1.ModuleName = ProcessPac.Resources.ppText.CalibData_MODULE_NAME;
+      toolData1.StorageType = RapidStorageType.Persistent;
       // A same-named tooldata is either replaced, if the user agrees, or the new one is renamed to
       // the first free ToolDataN.
-      RsDataDeclaration rsToolData1 = Helper.GetRsToolData(task, ((ProjectObject) toolData1).Name);
+      RsDataDeclaration rsToolData1 = Helper.GetRsToolData(task, toolData1.Name);
       if (rsToolData1 != null)
       {
-        if (MessageBox.Show(ResManager.GetString("MSG_AlreadyExistsToolData").Replace("[ToolData]", ((ProjectObject) rsToolData1).Name), InterfaceHelper.TextApplicationName, MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) == DialogResult.Yes)
+        if (MessageBox.Show(ResManager.GetString("MSG_AlreadyExistsToolData").Replace("[ToolData]", rsToolData1.Name), InterfaceHelper.TextApplicationName, MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) == DialogResult.Yes)
           task.DataDeclarations.Remove(rsToolData1);
         else
-          ((ProjectObject) toolData1).Name = Helper.GetNewUniqueRsToolDataName(task);
+          toolData1.Name = Helper.GetNewUniqueRsToolDataName(task);
       }
-      task.DataDeclarations.Add((RsDataDeclaration) toolData1);
+      task.DataDeclarations.Add(toolData1);
       // Gives every new tool a fixed load of 1 kg with a small centre of gravity and inertia,
       // instead of leaving it without load data.
       RsLoadData rsLoadData = new RsLoadData(1.0, new Vector3(0.0, 0.0, 0.01), Quaternion.Identity, new Vector3(0.01, 0.01, 0.01));
       toolData1.LoadData = rsLoadData;
       if (toolData1 != null && Helper.GetTaskToolData(task, tdName) == null)
-        task.DataDeclarations.Add((RsDataDeclaration) toolData1);
+        task.DataDeclarations.Add(toolData1);
       return toolData1;
     }
 
@@ -535,10 +535,10 @@ namespace ProcessPac
       foreach (RsDataDeclaration rsToolData in task.FindDataDeclarationsByType(typeof (RsToolData)))
       {
         RsToolData rsToolData1 = rsToolData as RsToolData;
-        if (rsToolData1 != null && ((ProjectObject) rsToolData1).Name == rsToolDataName)
-          return (RsDataDeclaration) rsToolData1;
+        if (rsToolData1 != null && rsToolData1.Name == rsToolDataName)
+          return rsToolData1;
       }
-      return (RsDataDeclaration) null;
+      return null;
     }
 
     public static string GetNewUniqueRsToolDataName(RsTask task)
@@ -562,12 +562,12 @@ namespace ProcessPac
         str = tdName.Substring(num + 1);
       foreach (RsToolData rsToolData in Helper.GetTaskToolData(task))
       {
-        if (((ProjectObject) rsToolData).Name.ToLower() == str.ToLower())
+        if (rsToolData.Name.ToLower() == str.ToLower())
           return rsToolData;
       }
       // A miss is logged as a warning and returns null.
-      MainClass.OutputLog(LogMessageSeverity.Warning, string.Format("Cannot find tooldata: {0} ({1})", (object) tdName, (object) str), string.Format("Cannot find tooldata: {0} ({1})", (object) tdName, (object) str));
-      return (RsToolData) null;
+      MainClass.OutputLog(LogMessageSeverity.Warning, string.Format("Cannot find tooldata: {0} ({1})", tdName, str), string.Format("Cannot find tooldata: {0} ({1})", tdName, str));
+      return null;
     }
 
     public static List<RsToolData> GetTaskToolData(RsTask task)

@@ -656,7 +656,7 @@ namespace ProcessPac
                                 else if (prevAngle > _MaxAngleForReorient * 3.141592653589793 / 180.0 &&
                                     vec.Length() > 2 * _segments.CornerApprDistance)
                                 {
-                                    Matrix4 m11 = (Matrix4)realMatrixArray[realMatrixArray.Count - 1];
+                                    Matrix4 m11 = realMatrixArray[realMatrixArray.Count - 1];
                                     vec.Normalize();
                                     m11.Translation = matrixArray[i - 1].Translation + vec * _segments.CornerApprDistance;
                                     realMatrixArray.Add(UpdatedMatrix(m11, vec, vec));
@@ -686,7 +686,7 @@ namespace ProcessPac
                                     prevAngle > _MaxAngleForReorient * 3.141592653589793 / 180.0 &&
                                     vec.Length() > 2 * _segments.CornerApprDistance)
                                 {
-                                    Matrix4 m11 = UpdatedMatrix((Matrix4)matrixArray[i], vec, vec);
+                                    Matrix4 m11 = UpdatedMatrix(matrixArray[i], vec, vec);
                                     vec.Normalize();
                                     m11.Translation = matrixArray[i - 1].Translation + vec * _segments.CornerApprDistance;
                                     realMatrixArray.Add(UpdatedMatrix(m11, vec, vec));

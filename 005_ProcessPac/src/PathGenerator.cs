@@ -607,7 +607,7 @@ namespace ProcessPac
             {
                 return false;
             }
-            respt = respt / (double)count;
+            respt = respt / count;
             xtop = respt - (sp + ep) * 0.5;
             temp = xtop.Dot(xdir);
             respt = respt - xdir * temp;

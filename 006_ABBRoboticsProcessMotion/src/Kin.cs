@@ -1543,7 +1543,7 @@ namespace ABB.Robotics.Process.Motion
         {
             // Expresses the user frame relative to the robot's global placement rather than as
             // stored in the work object.
-            Matrix4 uLocal = ((GraphicComponent)robot).Transform.GlobalMatrix.Inverse() * rsWobj.UserFrame.GlobalMatrix;
+            Matrix4 uLocal = robot.Transform.GlobalMatrix.Inverse() * rsWobj.UserFrame.GlobalMatrix;
             double[] pDataWobj = new double[] {
                       uLocal.Translation.x,
                       uLocal.Translation.y,

@@ -329,11 +329,11 @@ namespace TpsView_Calibration
             {
                 Task currentTask = SDKWrapper.MotionTask;
                 RapidData data = currentTask.GetRapidData(sCalibrationModuleName, sCirclePtName_1);
-                data.Value = (IRapidData)p1;
+                data.Value = p1;
                 RapidData data2 = currentTask.GetRapidData(sCalibrationModuleName, sCirclePtName_2);
-                data2.Value = (IRapidData)p2;
+                data2.Value = p2;
                 RapidData data3 = currentTask.GetRapidData(sCalibrationModuleName, sCirclePtName_3);
-                data3.Value = (IRapidData)p3;
+                data3.Value = p3;
                 if (currentTask.ExecutionState == ExecutionState.Stopped)
                 {
                     StartResult sr = 0;
@@ -610,7 +610,7 @@ namespace TpsView_Calibration
             {
                 // Captures the current robot position relative to wobj0, then writes it into the
                 // named target. Failures are silently ignored.
-                RobTarget rt = (RobTarget)SDKWrapper.MotionTask.GetRobTarget(string.Empty, "wobj0");
+                RobTarget rt = SDKWrapper.MotionTask.GetRobTarget(string.Empty, "wobj0");
                 Task currentTask = SDKWrapper.MotionTask;
                 RapidData data = currentTask.GetRapidData(CalibrationModuleName, sPtName);
                 data.Value = rt;

@@ -18,7 +18,7 @@ namespace TpsView_Calibration
             {
                 writer = new StreamWriter(FileName);
                 XmlSerializer Serializer = new XmlSerializer(type);
-                Serializer.Serialize(writer, (object)obj);
+                Serializer.Serialize(writer, obj);
                 writer.Close();
             }
             catch (System.Exception)

@@ -401,7 +401,7 @@ namespace TpsView_SelbeVia
                 ConfigurationDatabase config = _controller.Configuration;
                 // The cast throws if the stored value is not a string. This read has no try block,
                 // so the exception reaches the caller.
-                _setModuleName = (string)config.Read("PROC", "CUTTING_UI",
+                _setModuleName = config.Read("PROC", "CUTTING_UI",
                     "Cutting_UI_1", "EDITTING_MODULE");
                 return _setModuleName;
             }
@@ -471,7 +471,7 @@ namespace TpsView_SelbeVia
                     _controller = new Controller();
                 }
                 ConfigurationDatabase config = _controller.Configuration;
-                _cutProcessType = (string)config.Read("PROC", "CUTTING_UI",
+                _cutProcessType = config.Read("PROC", "CUTTING_UI",
                     "Cutting_UI_1", "INSTRUCTION_SET");
                 return _cutProcessType;
             }
@@ -491,7 +491,7 @@ namespace TpsView_SelbeVia
             try
             {
                 ConfigurationDatabase config = _controller.Configuration;
-                configValue = (string)config.Read("PROC", "CUTTING_TUNING_INFO",
+                configValue = config.Read("PROC", "CUTTING_TUNING_INFO",
                     "TUNING_GlobalDATA_ROB_1", keyWord + index);
             }
             catch (SystemException)
@@ -516,7 +516,7 @@ namespace TpsView_SelbeVia
             try
             {
                 ConfigurationDatabase config = _controller.Configuration;
-                configValue = (string)config.Read("PROC", "CUTTING_UI",
+                configValue = config.Read("PROC", "CUTTING_UI",
                     "Cutting_UI_1", keyWord);
             }
             catch (SystemException)
@@ -575,7 +575,7 @@ namespace TpsView_SelbeVia
             try
             {
                 ConfigurationDatabase config = _controller.Configuration;
-                activeTable = (string)config.Read("PROC", "LASER_EQUIP_SETTING",
+                activeTable = config.Read("PROC", "LASER_EQUIP_SETTING",
                     "Laser_Setting_1", "sActiveLsCuttingTable");
             }
             catch (ABB.Robotics.GeneralException exGen)
@@ -631,7 +631,7 @@ namespace TpsView_SelbeVia
             try
             {
                 ConfigurationDatabase config = _controller.Configuration;
-                configValue = (string)config.Read("PROC", "CUTPARAM_UI_DATA",
+                configValue = config.Read("PROC", "CUTPARAM_UI_DATA",
                     keyWord, dataConfig);
             }
             catch (ABB.Robotics.GeneralException exGen)

@@ -73,17 +73,17 @@ namespace TpsView_SelbeVia
 			InitializeComponent();
 
             //call resource manager to set texts into current locale language!
-            this.label3.Text = (string)GRM.TpsRM.GetString("TXT_MAX_FRIC_LEVEL");
-            this.label4.Text = (string)GRM.TpsRM.GetString("TXT_MIN_FRIC_LEVEL");
+            this.label3.Text = GRM.TpsRM.GetString("TXT_MAX_FRIC_LEVEL");
+            this.label4.Text = GRM.TpsRM.GetString("TXT_MIN_FRIC_LEVEL");
 
-            this.columnHeader4.Text = (string)GRM.TpsRM.GetString("TXT_TUNE_RESULT_FD");
-            this.columnHeader5.Text = (string)GRM.TpsRM.GetString("TXT_TUNING_VALUE");
-            this.columnHeader7.Text = (string)GRM.TpsRM.GetString("TXT_TUNE_LVSTATUS");
+            this.columnHeader4.Text = GRM.TpsRM.GetString("TXT_TUNE_RESULT_FD");
+            this.columnHeader5.Text = GRM.TpsRM.GetString("TXT_TUNING_VALUE");
+            this.columnHeader7.Text = GRM.TpsRM.GetString("TXT_TUNE_LVSTATUS");
 
-            this.menuItem_Back.Text = (string)GRM.TpsRM.GetString("TXT_MENU_BACK");
-            this.menuItem_OK.Text = (string)GRM.TpsRM.GetString("TXT_TABLE_OK");
+            this.menuItem_Back.Text = GRM.TpsRM.GetString("TXT_MENU_BACK");
+            this.menuItem_OK.Text = GRM.TpsRM.GetString("TXT_TABLE_OK");
 
-            this.Text = (string)GRM.TpsRM.GetString("TXT_FRIC_PARAM_SETTING");
+            this.Text = GRM.TpsRM.GetString("TXT_FRIC_PARAM_SETTING");
 		}
 
         /// <summary>

@@ -552,7 +552,7 @@ namespace TpsView_SelbeVia
                     {
                         // OK writes the full mode word at once. If the write fails, the error is
                         // shown and the form still closes, and the local change is lost.
-                        _rdCW_State.Value = new Num((double)_CW_Mode);
+                        _rdCW_State.Value = new Num(_CW_Mode);
                     }
                     catch (ABB.Robotics.GeneralException ex)
                     {
@@ -590,7 +590,7 @@ namespace TpsView_SelbeVia
                         // The pending flag and the menu items are reset only after a successful
                         // write. After a failure the change stays pending, so it can be tried
                         // again.
-                        _rdCW_State.Value = new Num((double)_CW_Mode);
+                        _rdCW_State.Value = new Num(_CW_Mode);
                         _bCWModeChange = false;
                         menuItem_OK.Enabled = false;
                         menuItem_Apply.Enabled = false;

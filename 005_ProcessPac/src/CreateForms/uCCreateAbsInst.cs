@@ -435,7 +435,7 @@ namespace ProcessPac.CreateForms
 						{
 							this.m_RobotAxes[iIndex].Visible = true;
 							int iCount = iIndex + 1;
-							m_ToolTip.SetToolTip(m_RobotAxes[iIndex], Mu.Name + ": " + iCount + " : " + ((ProjectObject)(Mu.Mechanism)).Name);
+							m_ToolTip.SetToolTip(m_RobotAxes[iIndex], Mu.Name + ": " + iCount + " : " + Mu.Mechanism.Name);
 						} //for
 					} //if
 					else if(Mu.MechanicalUnitType == MechanicalUnitType.Positioner || Mu.MechanicalUnitType == MechanicalUnitType.Conveyor)

@@ -237,7 +237,7 @@ namespace ProcessPac.CreateForms
             this.m_RefCoordSystem.Location = new System.Drawing.Point(11, 49);
             this.m_RefCoordSystem.Margin = new System.Windows.Forms.Padding(4);
             this.m_RefCoordSystem.Name = "m_RefCoordSystem";
-            this.m_RefCoordSystem.RefCoordSys = ((ABB.Robotics.RobotStudio.Stations.Forms.RefCoordSys)(null));
+            this.m_RefCoordSystem.RefCoordSys = null;
             this.m_RefCoordSystem.ShowGraphicalFrame = true;
             this.m_RefCoordSystem.Size = new System.Drawing.Size(272, 24);
             this.m_RefCoordSystem.TabIndex = 0;
@@ -1484,7 +1484,7 @@ namespace ProcessPac.CreateForms
         /// <param name="View">The Listview</param>
         private void LoadProcessTemplates(ItemListView View)
         {
-            PpBrowser pathBrowserCtrl = (PpBrowser)((Window)MainClass.BrowserToolWindow).Control;
+            PpBrowser pathBrowserCtrl = (PpBrowser)MainClass.BrowserToolWindow.Control;
             _ProcessesNode = pathBrowserCtrl.GetTemplateNode(View.ControllerIndex, View.TaskIndex, NodeBase.ENodeType.ProcessTemplates);
             m_ActiveProcess.Items.Clear();
             if (_ProcessesNode != null)
@@ -1600,7 +1600,7 @@ namespace ProcessPac.CreateForms
         /// <param name="View">The Listview</param>
         private void pvLoadGeometryTemplates(ItemListView View)
         {
-            PpBrowser pathBrowserCtrl = (PpBrowser)((Window)MainClass.BrowserToolWindow).Control;
+            PpBrowser pathBrowserCtrl = (PpBrowser)MainClass.BrowserToolWindow.Control;
             _GemoetryNodes = pathBrowserCtrl.GetTemplateNode(View.ControllerIndex, View.TaskIndex, NodeBase.ENodeType.GeometryTemplates);
             m_ActiveGeometryTmpl.Items.Clear();
             if (_GemoetryNodes != null)

@@ -841,7 +841,7 @@ namespace ProcessPac.CreateForms
 					LgTask AutoSerTask = new LgTask(task);
 					if (pvIsProcedureNameRef(ArgumentData))
 					{ // reference to procedure versionCycle, serviceroutine
-						PpBrowser PV = (PpBrowser) ((Window)MainClass.BrowserToolWindow).Control;
+						PpBrowser PV = (PpBrowser)MainClass.BrowserToolWindow.Control;
 						
 						ArrayList ProcedureNameList = new ArrayList();
 

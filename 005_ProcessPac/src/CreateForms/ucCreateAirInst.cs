@@ -1088,7 +1088,7 @@ namespace ProcessPac.CreateForms
 				Matrix4 invm			=					// IRB Matrix Inv() dont work.
 					new Matrix4(new Vector3(0, 0, 0));
 
-				Matrix4 mechMatrix		= ((GraphicComponent)IRBMech).Transform.Matrix;
+				Matrix4 mechMatrix		= IRBMech.Transform.Matrix;
 				// Brings the world-frame target into the mechanism's base frame.
 				// CalculateInverseKinematics below is given the matrix in that frame.
 				mechMatrix				= mechMatrix.Inverse();
@@ -1121,7 +1121,7 @@ namespace ProcessPac.CreateForms
 
 						ViaJntTarget.Name			= LSTask.GetJointTargetName(AppSettings.Global.CreateDefaults.JointTargetPrefix);
 
-						Task.DataDeclarations.Add((RsDataDeclaration)ViaJntTarget);
+						Task.DataDeclarations.Add(ViaJntTarget);
 
 						RobotAxisValues Values		= new RobotAxisValues();
 						Values.Rax_1				= Axes[0];
@@ -1299,7 +1299,7 @@ namespace ProcessPac.CreateForms
 				Matrix4 invm			=					// IRB Matrix Inv() dont work.
 					new Matrix4(new Vector3(0, 0, 0));
 
-				Matrix4 mechMatrix		= ((GraphicComponent)IRBMech).Transform.Matrix;
+				Matrix4 mechMatrix		= IRBMech.Transform.Matrix;
 				mechMatrix				= mechMatrix.Inverse();
 
 				TargetMApproach	= new LgTargetMath(invm, mechMatrix.Multiply(g_matrix));				
@@ -1327,7 +1327,7 @@ namespace ProcessPac.CreateForms
 
 						ViaJntTarget.Name			= LSTask.GetJointTargetName(AppSettings.Global.CreateDefaults.JointTargetPrefix);
 
-						Task.DataDeclarations.Add((RsDataDeclaration)ViaJntTarget);
+						Task.DataDeclarations.Add(ViaJntTarget);
 
 						RobotAxisValues Values		= new RobotAxisValues();
 						Values.Rax_1				= Axes[0];
@@ -1368,7 +1368,7 @@ namespace ProcessPac.CreateForms
 						RsJointTarget FinalJntTarget			= new RsJointTarget();
 						FinalJntTarget.Name						= LSTask.GetJointTargetName(AppSettings.Global.CreateDefaults.JointTargetPrefix);
 
-						Task.DataDeclarations.Add((RsDataDeclaration)FinalJntTarget);
+						Task.DataDeclarations.Add(FinalJntTarget);
 
 						RobotAxisValues Values				= new RobotAxisValues();
 						Values.Rax_1						= Axes[0];

@@ -200,7 +200,7 @@ namespace ProcessPac.CreateForms
 					this.posInputData[i] = new PosInputData(str, string.Empty, 16, 5, false, true);
 				}
 			}
-			for (int j = 0; j < (int)this.posInputs.Length; j++)
+			for (int j = 0; j < this.posInputs.Length; j++)
 			{
 				this.posInputs[j] = new PosInput(j);
 			}

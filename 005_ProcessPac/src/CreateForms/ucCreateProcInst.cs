@@ -642,7 +642,7 @@ namespace ProcessPac.CreateForms
             get
             {
                 PpBrowser ppBrowser
-                    = (PpBrowser)((Window)MainClass.BrowserToolWindow).Control;
+                    = (PpBrowser)MainClass.BrowserToolWindow.Control;
 
                 return ppBrowser.PpProcessDefinitionByName(
                     this._ControllerIndex, this._TaskIndex, this._ProcessTemplateName);
@@ -1435,7 +1435,7 @@ namespace ProcessPac.CreateForms
             HitPointNormal = new Vector3();
             try
             {
-                ((GraphicComponent)Part).GetNormalToSurface(TestPoint, ref HitPoint, ref HitPointNormal, ref Face);
+                Part.GetNormalToSurface(TestPoint, ref HitPoint, ref HitPointNormal, ref Face);
 
                 Matrix4 LocalToGlobalInvertMatrix = Part.Transform.GlobalMatrix.Inverse();
                 
@@ -1689,10 +1689,10 @@ namespace ProcessPac.CreateForms
             Vector3 Z = HitPointNormal;
             Z.Normalize();
             Vector3 X = new Vector3(
-                ((GraphicComponent)Part).Transform.GlobalMatrix.x);
+                Part.Transform.GlobalMatrix.x);
 
             Vector3 Y = new Vector3(
-                ((GraphicComponent)Part).Transform.GlobalMatrix.y);
+                Part.Transform.GlobalMatrix.y);
 
             // This builds a right-handed orthonormal frame with Z along the surface normal. X is
             // seeded from the part's X axis, or from its Y axis when the normal is parallel to X,
@@ -1750,10 +1750,10 @@ namespace ProcessPac.CreateForms
                     Vector3 Z = HitPointNormal;
                     Z.Normalize();
                     Vector3 X = new Vector3(
-                        ((GraphicComponent)Part).Transform.GlobalMatrix.x);
+                        Part.Transform.GlobalMatrix.x);
 
                     Vector3 Y = new Vector3(
-                        ((GraphicComponent)Part).Transform.GlobalMatrix.y);
+                        Part.Transform.GlobalMatrix.y);
 
                     // Same frame construction as pvConvertNormalToSurfaceToMatrix. Keep the two in
                     // step.
@@ -1811,10 +1811,10 @@ namespace ProcessPac.CreateForms
                     Vector3 Z = HitPointNormal;
                     Z.Normalize();
                     Vector3 X = new Vector3(
-                        ((GraphicComponent)Part).Transform.GlobalMatrix.x);
+                        Part.Transform.GlobalMatrix.x);
 
                     Vector3 Y = new Vector3(
-                        ((GraphicComponent)Part).Transform.GlobalMatrix.y);
+                        Part.Transform.GlobalMatrix.y);
 
                     // Same frame construction as pvConvertNormalToSurfaceToMatrix.
                     if (Z.AlmostEquals(X) || Z.AlmostEquals(-X))
@@ -1866,7 +1866,7 @@ namespace ProcessPac.CreateForms
 
             try
             {
-                ((GraphicComponent)Part).GetNormalToSurface(TestPoint, ref HitPoint, ref HitPointNormal, ref Face);
+                Part.GetNormalToSurface(TestPoint, ref HitPoint, ref HitPointNormal, ref Face);
             }
             catch
             {

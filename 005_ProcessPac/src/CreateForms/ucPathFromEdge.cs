@@ -83,7 +83,7 @@ namespace ProcessPac.CreateForms
             // _btnDelete
             // 
             _btnDelete.Anchor = ((AnchorStyles)((AnchorStyles.Top | AnchorStyles.Right)));
-            _btnDelete.Image = (System.Drawing.Image)Properties.Resources.Remove;
+            _btnDelete.Image = Properties.Resources.Remove;
             _btnDelete.Location = new System.Drawing.Point(226, 115);
             _btnDelete.Name = "_btnDelete";
             _btnDelete.Size = new System.Drawing.Size(25, 23);
@@ -196,7 +196,7 @@ namespace ProcessPac.CreateForms
             // _btnChangeDirection
             // 
             _btnChangeDirection.Anchor = ((AnchorStyles)((AnchorStyles.Top | AnchorStyles.Right)));
-            _btnChangeDirection.Image = (System.Drawing.Image)Properties.Resources.ChangeDirection;
+            _btnChangeDirection.Image = Properties.Resources.ChangeDirection;
             _btnChangeDirection.Location = new System.Drawing.Point(226, 156);
             _btnChangeDirection.Name = "_btnChangeDirection";
             _btnChangeDirection.Size = new System.Drawing.Size(25, 23);
@@ -207,7 +207,7 @@ namespace ProcessPac.CreateForms
             // _btnMoveUp
             // 
             _btnMoveUp.Anchor = ((AnchorStyles)((AnchorStyles.Top | AnchorStyles.Right)));
-            _btnMoveUp.Image = (System.Drawing.Image)Properties.Resources.ArrowUp;
+            _btnMoveUp.Image = Properties.Resources.ArrowUp;
             _btnMoveUp.Location = new System.Drawing.Point(226, 33);
             _btnMoveUp.Name = "_btnMoveUp";
             _btnMoveUp.Size = new System.Drawing.Size(25, 23);
@@ -218,7 +218,7 @@ namespace ProcessPac.CreateForms
             // _btnMoveDown
             // 
             _btnMoveDown.Anchor = ((AnchorStyles)((AnchorStyles.Top | AnchorStyles.Right)));
-            _btnMoveDown.Image = (System.Drawing.Image)Properties.Resources.ArrowDown;
+            _btnMoveDown.Image = Properties.Resources.ArrowDown;
             _btnMoveDown.Location = new System.Drawing.Point(226, 74);
             _btnMoveDown.Name = "_btnMoveDown";
             _btnMoveDown.Size = new System.Drawing.Size(25, 23);

@@ -392,7 +392,7 @@ namespace ProcessPac.EditForms
                 // change. If the data is still null, an error is shown.
                 if (InstructionArgumentDatas == null)
                 {
-                    RsMoveInstruction newMvInst = (RsMoveInstruction)mvInst.GetCopyBasedOnUpdatedTemplate();
+                    RsMoveInstruction newMvInst = mvInst.GetCopyBasedOnUpdatedTemplate();
                     if (newMvInst != null)
                     {
                         // Replace the undated instruction in RS
@@ -431,7 +431,7 @@ namespace ProcessPac.EditForms
                 InstructionArgumentDatas = actInst.GetPpInstructionArgumentDatas();
                 if (InstructionArgumentDatas == null)
                 {
-                    RsActionInstruction newActInst = (RsActionInstruction)actInst.GetCopyBasedOnUpdatedTemplate();
+                    RsActionInstruction newActInst = actInst.GetCopyBasedOnUpdatedTemplate();
                     if (newActInst != null)
                     {
                         // Replace the undated instruction in RS
@@ -898,7 +898,7 @@ namespace ProcessPac.EditForms
                     {
                         PathItem item = _itemLists.ActiveView.ActivePathItem;
                         LgTask.GetRsTask( item.PathProcedure );
-                        LgInstruction instruction = new LgInstruction((RsInstruction)item.PathProcedure.Instructions[item.InstructionIndex]);
+                        LgInstruction instruction = new LgInstruction(item.PathProcedure.Instructions[item.InstructionIndex]);
                         for (int Argument = 0; Argument < this.InstructionArgumentDatas.Length; Argument++)
                         {
                             PpInstructionArgumentData ArgumentData = this.InstructionArgumentDatas[Argument];
@@ -1236,7 +1236,7 @@ namespace ProcessPac.EditForms
         /// </summary>
         private void SetUpdatePathFlagInControl()
         {
-            PpBrowser Browser = ((ABB.Robotics.RobotStudio.Environment.Window)MainClass.BrowserToolWindow).Control as PpBrowser;
+            PpBrowser Browser = MainClass.BrowserToolWindow.Control as PpBrowser;
             if (null == Browser)
                 return;
 
@@ -1382,7 +1382,7 @@ namespace ProcessPac.EditForms
                     // chosen to call itself.
                     if (this.pvIsProcedureNameRef(ArgumentData))
                     {
-                        PpBrowser Form = (PpBrowser)((ABB.Robotics.RobotStudio.Environment.Window)MainClass.BrowserToolWindow).Control;
+                        PpBrowser Form = (PpBrowser)MainClass.BrowserToolWindow.Control;
                         List<string> nameList = new List<string>();
 
                         // Setup Cycles
@@ -1624,7 +1624,7 @@ namespace ProcessPac.EditForms
                 }
                 else // cb.DropDownStyle == ComboBoxStyle.DropDown 
                 {
-                    if ((string)cb.Text == ResManager.GetString("CREATE_NEW_GEN_DATA"))
+                    if (cb.Text == ResManager.GetString("CREATE_NEW_GEN_DATA"))
                     {
                         RsTask Task = (Project.ActiveProject as Station).Irc5Controllers[this._ControllerIndex].Tasks[this._TaskIndex];
 
@@ -2268,7 +2268,7 @@ namespace ProcessPac.EditForms
             {
                 if (null != MainClass.BrowserToolWindow)
                 {
-                    PpBrowser Form = ((ABB.Robotics.RobotStudio.Environment.Window)MainClass.BrowserToolWindow).Control as PpBrowser;
+                    PpBrowser Form = MainClass.BrowserToolWindow.Control as PpBrowser;
                     // A copy of the browser's cached description is used when one exists, so the
                     // editor shows the description the browser holds. Otherwise a description is
                     // built from the declaration.
@@ -2459,7 +2459,7 @@ namespace ProcessPac.EditForms
         private void AddProcessTemplates(ItemListView View)
         {
             // Add instruction templates from the browser.
-            TreeNode Node = ((PpBrowser)((ABB.Robotics.RobotStudio.Environment.Window)MainClass.BrowserToolWindow).Control).GetTemplateNode(View.ControllerIndex, View.TaskIndex, NodeBase.ENodeType.ProcessTemplates);
+            TreeNode Node = ((PpBrowser)MainClass.BrowserToolWindow.Control).GetTemplateNode(View.ControllerIndex, View.TaskIndex, NodeBase.ENodeType.ProcessTemplates);
             if (null != Node)
             {
                 if (Node.Nodes.Count > 0)

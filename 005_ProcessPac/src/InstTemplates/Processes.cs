@@ -397,7 +397,7 @@ namespace ProcessPac.InstTemplates
         {
             // PointCount is only incremented, so calling this twice on one Definition would double
             // the count; the constructor calls it once.
-            RsInstructionDescription Inst = (RsInstructionDescription)Task.InstructionDescriptions[InstTmpl.Name];
+            RsInstructionDescription Inst = Task.InstructionDescriptions[InstTmpl.Name];
 
             if (Inst is RsMoveInstructionDescription)
             {
@@ -456,7 +456,7 @@ namespace ProcessPac.InstTemplates
             bool HasJointTarget = false;
             bool HasTool = false;
 
-            RsInstructionDescription InstDescr = (RsInstructionDescription)Task.InstructionDescriptions[InstTmpl.Name];
+            RsInstructionDescription InstDescr = Task.InstructionDescriptions[InstTmpl.Name];
 
             if (InstDescr != null)
             {

@@ -277,7 +277,7 @@ namespace ProcessPac.ModifyUserControls
             {
                 m_Sliders[i] = new SliderEx();
                 m_Sliders[i].Tag = i;
-                m_grOffset.Controls.Add((Control)m_Sliders[i]);
+                m_grOffset.Controls.Add(m_Sliders[i]);
                 m_Sliders[i].Location = new Point(Space, top);
                 m_Sliders[i].Width = m_grOffset.ClientSize.Width - Space * 2;
                 m_Sliders[i].Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
@@ -419,7 +419,7 @@ namespace ProcessPac.ModifyUserControls
                 else
                     _SearchData = null;
 
-                rsTarget = ((PathItem)View.ActivePathItem).LgTarget.Target;
+                rsTarget = View.ActivePathItem.LgTarget.Target;
                 Data = new LgTargetMath(rsTarget);
 
                 //Create RefCoordSys
@@ -785,14 +785,14 @@ namespace ProcessPac.ModifyUserControls
             if (m_RefPosition.ShowArrow)
             {
                 _RefPositionPosInputData = m_RefPosition.GetActivePosInputData();
-                Data.RefMatrix_SetTranslation((Vector3)e.PickedPosition, m_LinkToTarget.Checked);
+                Data.RefMatrix_SetTranslation(e.PickedPosition, m_LinkToTarget.Checked);
                 DisableGraphicPick();
                 UpdateOutputBoxes(true, true, -1);
             }
             else if (m_TargetPosition.ShowArrow)
             {
                 _TargetPositionPosInputData = m_TargetPosition.GetActivePosInputData();
-                Data.SetTargetMatrixTranslation((Vector3)e.PickedPosition);
+                Data.SetTargetMatrixTranslation(e.PickedPosition);
                 DisableGraphicPick();
                 UpdateOutputBoxes(true, true, -1);
             }
@@ -812,7 +812,7 @@ namespace ProcessPac.ModifyUserControls
 
                     // The reference is changed only when a normal can be found at the picked
                     // point.
-                    if (Face.UpdateNormalVector((Vector3)e.PickedPosition))
+                    if (Face.UpdateNormalVector(e.PickedPosition))
                     {
                         ReferenceModifyType Selected = (ReferenceModifyType)m_RefModifyType.SelectedItem;
                         // Type 5 rotates the reference about its X axis towards the normal. Type 1
@@ -856,7 +856,7 @@ namespace ProcessPac.ModifyUserControls
                     ReferenceModifyType Selected = (ReferenceModifyType)m_RefModifyType.SelectedItem;
                     _AirVectPosInputData[Selected.SetVector] = m_RefOrientVector.GetActivePosInputData();
                     Vector3 VectorBuffer = new Vector3();
-                    VectorBuffer = (Vector3)e.PickedPosition;
+                    VectorBuffer = e.PickedPosition;
                     VectorBuffer = VectorBuffer.Subtract(Data.RefMatrix.Translation);
                     if (VectorBuffer.Length() > 0)
                     {

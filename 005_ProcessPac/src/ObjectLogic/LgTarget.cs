@@ -487,13 +487,13 @@ namespace ProcessPac.ObjectLogic{
             // Stored as a target attribute, so the value survives with the station; a target
             // without the attribute reads as Air (1).
             get { return (ppSupport.ObjAttributes.ReadInt(Target, cKeyInstructionType, (int)e_InstructionType.Air)); }
-            set { ppSupport.ObjAttributes.WriteInt(Target, cKeyInstructionType, (int)value); }
+            set { ppSupport.ObjAttributes.WriteInt(Target, cKeyInstructionType, value); }
         }
 
         public int SearchType
         {
             get { return (ppSupport.ObjAttributes.ReadInt(Target, cKeySearchType, (int)eSearchType.Normal)); }
-            set { ppSupport.ObjAttributes.WriteInt(Target, cKeySearchType, (int)value); }
+            set { ppSupport.ObjAttributes.WriteInt(Target, cKeySearchType, value); }
         }
         
         public bool GasCupSearch
@@ -919,7 +919,7 @@ namespace ProcessPac.ObjectLogic{
             // A missing attribute reads as 2, the value under which SetSyncAsInlineDataSetting
             // takes effect.
             get { return (ppSupport.ObjAttributes.ReadInt(Target, cKeySyncToModuleSetting, 2)); }
-            set { ppSupport.ObjAttributes.WriteInt(Target, cKeySyncToModuleSetting, (int)value); }
+            set { ppSupport.ObjAttributes.WriteInt(Target, cKeySyncToModuleSetting, value); }
         }
         #endregion
 

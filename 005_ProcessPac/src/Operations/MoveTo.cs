@@ -477,7 +477,7 @@ namespace ProcessPac.Operations
 
                                     if (segToolRob.To.ShowConfigurationWarning(segToolRob.Start.JointValues, out showMsg))
                                     {
-                                        MainClass.OutputLog(LogMessageSeverity.Warning, ((ProjectObject)lgTaskToolRob.Task).Name + " ", showMsg);
+                                        MainClass.OutputLog(LogMessageSeverity.Warning, lgTaskToolRob.Task.Name + " ", showMsg);
                                     }
                                 }
                             }

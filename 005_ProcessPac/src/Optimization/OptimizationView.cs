@@ -501,7 +501,7 @@ namespace ProcessPac.Optimization
             aForm.SetPreJoint(m_arrPreJoint, JointPathBefore, HasSetJointPathBefore, m_usePathBeforeAsPreJoint);
             aForm.SetStepAngle(m_stepAngle);
 
-            if (aForm.ShowDialog((IWin32Window)UIEnvironment.MainWindow) == DialogResult.OK)
+            if (aForm.ShowDialog(UIEnvironment.MainWindow) == DialogResult.OK)
             {
                 int[] confOld = m_arrConfig.Clone() as int[];
                 double[] preOld = m_arrPreJoint.Clone() as double[];
@@ -1025,7 +1025,7 @@ namespace ProcessPac.Optimization
                     // The X scale only stretches. It is the graph width divided by the last cut
                     // point's X, for example 600 / 100 = 6. If the graph is narrower, the scale
                     // stays 1 and the panel scrolls instead.
-                    objScale.X = ((double)pbOptimizationGraph.Width / (double)m_ListCutPath[m_ListCutPath.Count - 1].X);
+                    objScale.X = (pbOptimizationGraph.Width / (double)m_ListCutPath[m_ListCutPath.Count - 1].X);
                 }
             }
 
@@ -1050,7 +1050,7 @@ namespace ProcessPac.Optimization
                 // A positive Y scale means the values are too tall and are divided down. For
                 // example, with diff 300 and a height of 200, the scale is 3.0, so 300 maps to 100
                 // pixels above the axis.
-                objScale.Y = ((double)diff / (double)(pbOptimizationGraph.Height / 2));
+                objScale.Y = (diff / (double)(pbOptimizationGraph.Height / 2));
             }
             else
             {
@@ -1058,7 +1058,7 @@ namespace ProcessPac.Optimization
                 // GetRelativePointWithScale multiplies by its magnitude. For example, with a
                 // height of 200 and diff 20, the scale is -5, so 20 maps to 5 * 20 = 100 pixels
                 // above the axis.
-                objScale.Y = -1 * ((double)(pbOptimizationGraph.Height / 2) / (double)diff);
+                objScale.Y = -1 * (pbOptimizationGraph.Height / 2 / (double)diff);
             }
         }
 

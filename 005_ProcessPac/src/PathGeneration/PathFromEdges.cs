@@ -464,8 +464,8 @@ namespace ProcessPac.PathGeneration
 						// Joining an edge with itself turns the single picked edge into a separate
 						// body whose wire can be faceted on its own. The new body is given the
 						// part's global transform so positions match the picked geometry.
-						Body[] jedge = Body.JoinEdges(new Edge[] { edge, edge }, (double)0);
-						Part bodyPart = (Part)((ProjectObject)edge.Body).Parent;
+						Body[] jedge = Body.JoinEdges(new Edge[] { edge, edge }, 0);
+						Part bodyPart = (Part)edge.Body.Parent;
 						jedge[0].Transform.GlobalMatrix = bodyPart.Transform.GlobalMatrix;
 
 						if (jedge[0] != null)
@@ -477,7 +477,7 @@ namespace ProcessPac.PathGeneration
 									// The face is reached three parents up from the edge. A wrong
 									// hierarchy throws, and the catch skips that edge silently, so
 									// the pass can contain fewer wire faces than there were edges.
-									pass.WireFaces.Add(new WireFace(wire, (Face)((ProjectObject)edge).Parent.Parent.Parent, dirReversed));
+									pass.WireFaces.Add(new WireFace(wire, (Face)edge.Parent.Parent.Parent, dirReversed));
 								}
 							}
 						}

@@ -214,9 +214,9 @@ namespace ProcessPac.PathImportExport
 			// The first three entries are World, robot base and UCS, in that order; Reference and
 			// m_ImportReference_SelectedIndexChanged map indexes 0, 1 and 2 to these frames and
 			// treat anything above 2 as a work object name.
-			m_ImportReference.Items.Add(		((RefCoordSysItem)worldRefCoordSys).Text);
-			m_ImportReference.Items.Add(		((RefCoordSysItem)robotBase).Text);
-			m_ImportReference.Items.Add(		((RefCoordSysItem)ucsRefCoordSys).Text);
+			m_ImportReference.Items.Add(worldRefCoordSys.Text);
+			m_ImportReference.Items.Add(robotBase.Text);
+			m_ImportReference.Items.Add(ucsRefCoordSys.Text);
 
 			m_WorkObject.Items.Clear();
 			// The empty first entry means "no work object chosen"; pvDataIsValidInTask checks for

@@ -148,7 +148,7 @@ namespace ProcessPac.PathImportExport
                 // gives null and Descr.DataName throws.
                 for (int i = 0; i < XmlRapidDescription.GenericDataDescriptions.List.Count; i++)
                 {
-                    PpGenericDataDescription Descr = XmlRapidDescription.GenericDataDescriptions.List[i] as PpGenericDataDescription;
+                    PpGenericDataDescription Descr = XmlRapidDescription.GenericDataDescriptions.List[i];
                     this.AddNameToRapidNames(Descr.DataName);
                 }
             }            

@@ -356,7 +356,7 @@ namespace ProcessPac.PathImportExport
                                     LgPath lgPathCalle = new LgPath(pproc);
                                     // Called paths are added checked and enabled, tagged with the
                                     // callee's own path type.
-                                    AddToIncludedPaths(pproc.Name, true, true, (NodeBase.ENodeType)lgPathCalle.PathType);
+                                    AddToIncludedPaths(pproc.Name, true, true, lgPathCalle.PathType);
                                 }
                             }
                         }
@@ -384,7 +384,7 @@ namespace ProcessPac.PathImportExport
                                     if (pproc != null)
                                     {
                                         LgPath lgPathCalle = new LgPath(pproc);
-                                        AddToIncludedPaths(pproc.Name, true, true, (NodeBase.ENodeType)lgPathCalle.PathType);
+                                        AddToIncludedPaths(pproc.Name, true, true, lgPathCalle.PathType);
                                     }
                                 }
                             }
@@ -1072,7 +1072,7 @@ namespace ProcessPac.PathImportExport
                 LgPath lgPath = new LgPath(Task.PathProcedures[i]);
                 if (lgPath.PathType == NodeBase.ENodeType.ServiceCycle)
                 {
-                    AddToIncludedPaths(lgPath.Path.Name, false, true, (NodeBase.ENodeType)lgPath.PathType);
+                    AddToIncludedPaths(lgPath.Path.Name, false, true, lgPath.PathType);
                 }
             }
         }

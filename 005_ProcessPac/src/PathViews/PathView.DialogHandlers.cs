@@ -141,7 +141,7 @@ namespace ProcessPac.PathViews
                                 // is selected once through its own row.
                                 if (ppItem.IsMotionInst && !ppItem.IsCircTarget && !ppItem.IsViaTarget && !ppItem.IsViaJointPos)
                                 {
-                                    Selection.SelectedObjects.Add((ProjectObject)ppItem.PathProcedure.Instructions[ppItem.InstructionIndex]);
+                                    Selection.SelectedObjects.Add(ppItem.PathProcedure.Instructions[ppItem.InstructionIndex]);
                                 }
                             }
                         }

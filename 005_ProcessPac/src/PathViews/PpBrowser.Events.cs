@@ -130,10 +130,10 @@ namespace ProcessPac.PathViews
             {
                 // The tool window may hold another control; a new PathView is created and hooked
                 // up only when the hosted control is not named "PathView".
-                if (((Window)MainClass.PathViewToolWindow).Control.Name != "PathView")
+                if (MainClass.PathViewToolWindow.Control.Name != "PathView")
                 {
                     m_PathView = new PathView();
-                    ((Window)MainClass.PathViewToolWindow).Control = m_PathView;
+                    MainClass.PathViewToolWindow.Control = m_PathView;
                     m_PathView.UserModify += new PathView.PathViewEventHandler(m_PathView_UserModify);
                     // Pumps pending window messages so the newly hosted control is set up before
                     // paths are opened in it.
@@ -226,8 +226,8 @@ namespace ProcessPac.PathViews
                 // The selected path is opened last, after any linked paths, so it is the one
                 // opened most recently.
                 m_PathView.OpenPath(m_ActiveProcTree.SelectedNode);
-                ((Window)MainClass.PathViewToolWindow).VisibleLocked = false;
-                ((Window)MainClass.PathViewToolWindow).Visible = true;
+                MainClass.PathViewToolWindow.VisibleLocked = false;
+                MainClass.PathViewToolWindow.Visible = true;
                 pvActivateWindow(MainClass.PathViewToolWindow);
                 m_PathView.Visible = true;
                 MainClass.UpdateRibbonCmdByDirectStatus(MainClass.RibbonCmdId.MoveTo, true);
@@ -378,10 +378,10 @@ namespace ProcessPac.PathViews
                 #endregion Find path fit edge info
 
                 #region Open PathView, Select path instructions in range and edit process section
-                if (((Window)MainClass.PathViewToolWindow).Control.Name != "PathView")
+                if (MainClass.PathViewToolWindow.Control.Name != "PathView")
                 {
                     m_PathView = new PathView();
-                    ((Window)MainClass.PathViewToolWindow).Control = m_PathView;
+                    MainClass.PathViewToolWindow.Control = m_PathView;
                     m_PathView.UserModify += new PathView.PathViewEventHandler(m_PathView_UserModify);
                     Application.DoEvents();
                 }
@@ -392,7 +392,7 @@ namespace ProcessPac.PathViews
                 m_PathView.OpenPath(m_ActiveProcTree.SelectedNode);
                 m_PathView.SetEditPathProcessSectionMode(false, null);
 
-                ((Window)MainClass.PathViewToolWindow).Visible = true;
+                MainClass.PathViewToolWindow.Visible = true;
                 m_PathView.Visible = true;
 
                 ItemListView activePathView = m_PathView.ItemLists.ActiveView;
@@ -454,7 +454,7 @@ namespace ProcessPac.PathViews
         /// </summary>
         private bool IsPathViewOpen()
         {
-            if (((Window)MainClass.PathViewToolWindow).Control.Name != "PathView" || m_PathView == null)
+            if (MainClass.PathViewToolWindow.Control.Name != "PathView" || m_PathView == null)
                 return false;
             return m_PathView.Visible;
         }
@@ -607,7 +607,7 @@ namespace ProcessPac.PathViews
             {
                 m_PathView.ClosePath(m_seletedPathNode);
                 m_seletedPathNode = null;
-                ((Window)MainClass.PathViewToolWindow).Visible = false;
+                MainClass.PathViewToolWindow.Visible = false;
                 m_PathView.Visible = false;
             }
         }
@@ -623,10 +623,10 @@ namespace ProcessPac.PathViews
             if (theNode == null)
                 return;
 
-            if (((Window)MainClass.PathViewToolWindow).Control.Name != "PathView")
+            if (MainClass.PathViewToolWindow.Control.Name != "PathView")
             {
                 m_PathView = new PathView();
-                ((Window)MainClass.PathViewToolWindow).Control = m_PathView;
+                MainClass.PathViewToolWindow.Control = m_PathView;
                 m_PathView.UserModify += new PathView.PathViewEventHandler(m_PathView_UserModify);
                 
                 Application.DoEvents();
@@ -636,7 +636,7 @@ namespace ProcessPac.PathViews
             // The node is recorded so HidePathView can close it later.
             m_seletedPathNode = theNode;
 
-            ((Window)MainClass.PathViewToolWindow).Visible = true;
+            MainClass.PathViewToolWindow.Visible = true;
             m_PathView.Visible = true;
 
             ShowActiveNode();
@@ -671,10 +671,10 @@ namespace ProcessPac.PathViews
 
         private void pvOpenPathView()
         {
-            if (((Window)MainClass.PathViewToolWindow).Control.Name != "PathView")
+            if (MainClass.PathViewToolWindow.Control.Name != "PathView")
             {
                 m_PathView = new PathView();
-                ((Window)MainClass.PathViewToolWindow).Control = m_PathView;
+                MainClass.PathViewToolWindow.Control = m_PathView;
                 m_PathView.UserModify += new PathView.PathViewEventHandler(m_PathView_UserModify);
                 Application.DoEvents();
             }
@@ -682,7 +682,7 @@ namespace ProcessPac.PathViews
             m_PathView.OpenPath(m_ActiveProcTree.SelectedNode);
             m_PathView.SetEditPathProcessSectionMode(false, null);
 
-            ((Window)MainClass.PathViewToolWindow).Visible = true;
+            MainClass.PathViewToolWindow.Visible = true;
             m_PathView.Visible = true;
             ShowActiveNode();
         }

@@ -38,14 +38,14 @@ namespace ProcessPac.PathViews
       // The added-procedures table starts empty for every robot node built here.
       this._AddedPathProcedures = new Hashtable();
             NodeBase nodeBase = new NodeBase(NodeBase.ENodeType.Robot, ContrIndex, TaskIndex, PathViewListIndex);
-      nodeBase.NodeText = ((ProjectObject) task).Name + " (" + lgTask.MechUnitsAsText + ")";
+      nodeBase.NodeText = task.Name + " (" + lgTask.MechUnitsAsText + ")";
       TreeNode node1 = new TreeNode(nodeBase.NodeText, nodeBase.ImageIndex, nodeBase.ImageIndex);
-      node1.Tag = (object) nodeBase;
+      node1.Tag = nodeBase;
       // The variable is reassigned for each child, so every TreeNode gets its own NodeBase in Tag.
       nodeBase = new NodeBase(NodeBase.ENodeType.PartCycles, ContrIndex, TaskIndex, PathViewListIndex);
       nodeBase.NodeText = ResManager.GetString("BROWSER_PART_CYCLES");
       TreeNode treeNode1 = new TreeNode(nodeBase.NodeText, nodeBase.ImageIndex, nodeBase.ImageIndex);
-      treeNode1.Tag = (object) nodeBase;
+      treeNode1.Tag = nodeBase;
       PpPartCycles partCycles = lgTask.SavedPartCycles;
       // With no saved part cycles the Part Cycles node is still added, but left empty.
       if (partCycles != null)
@@ -54,13 +54,13 @@ namespace ProcessPac.PathViews
             nodeBase = new NodeBase(NodeBase.ENodeType.SetupCycles, ContrIndex, TaskIndex, PathViewListIndex);
       nodeBase.NodeText = ResManager.GetString("BROWSER_SETUP_PROCEDURES");
       TreeNode treeNode2 = new TreeNode(nodeBase.NodeText, nodeBase.ImageIndex, nodeBase.ImageIndex);
-      treeNode2.Tag = (object) nodeBase;
+      treeNode2.Tag = nodeBase;
       this.AddSetupCycles(treeNode2, ContrIndex, TaskIndex, PathViewListIndex);
       node1.Nodes.Add(treeNode2);
             nodeBase = new NodeBase(NodeBase.ENodeType.ServiceCycles, ContrIndex, TaskIndex, PathViewListIndex);
       nodeBase.NodeText = ResManager.GetString("BROWSER_SERVICE_PROCEDURES");
       TreeNode treeNode3 = new TreeNode(nodeBase.NodeText, nodeBase.ImageIndex, nodeBase.ImageIndex);
-      treeNode3.Tag = (object) nodeBase;
+      treeNode3.Tag = nodeBase;
       this.AddServiceCycles(treeNode3, ContrIndex, TaskIndex, PathViewListIndex);
       node1.Nodes.Add(treeNode3);
       // The robot node goes into the view only after all three children are attached.
@@ -76,15 +76,15 @@ namespace ProcessPac.PathViews
     {
       RsTask rsTask = (((Station) Project.ActiveProject).Irc5Controllers[ControllerIndex]).Tasks[TaskIndex];
       LgTask lgTask = new LgTask(rsTask);
-      LgController lgController = new LgController((RsIrc5Controller) ((ProjectObject) rsTask).Parent);
-      LsTableRules lsTableRules = (LsTableRules) null;
+      LgController lgController = new LgController((RsIrc5Controller)rsTask.Parent);
+      LsTableRules lsTableRules = null;
       // The table rule file is read from the controller's own folder, so each controller can have
       // different rules.
       string getRsDirectoryToLoadXmlDetails = AppSettings.GetRSDirectoryToLoadXmlDetails(lgController.BaseDirectory, "LsCuttingParamTables");
       if (Directory.Exists(getRsDirectoryToLoadXmlDetails))
       {
         string str = getRsDirectoryToLoadXmlDetails + "\\" + ResManager.GetString("FileName_TableRuleXml");
-        object Data = (object) null;
+        object Data = null;
         PpHelper.ReadXmlFile(str, typeof (LsTableRules), out Data);
         // A missing file, failed read or wrong type all leave lsTableRules null.
         if (Data != null)
@@ -93,10 +93,10 @@ namespace ProcessPac.PathViews
       // No table rule means no template node at all, not an empty one.
       if (lsTableRules == null)
         return;
-      NodeBase nodeBase = (NodeBase) new NodeCuttingTableRule(ControllerIndex, TaskIndex, PathViewListIndex, lsTableRules);
+      NodeBase nodeBase = new NodeCuttingTableRule(ControllerIndex, TaskIndex, PathViewListIndex, lsTableRules);
       nodeBase.NodeText = ResManager.GetString("BROWSER_CUTTING_PARAM_TABLE_RULE_TEMPLATES");
       TreeNode treeNode = new TreeNode(nodeBase.NodeText, nodeBase.ImageIndex, nodeBase.ImageIndex);
-      treeNode.Tag = (object) nodeBase;
+      treeNode.Tag = nodeBase;
       templatesNode.Nodes.Add(treeNode);
       // The rule node is stored on the task right after it is added to the tree.
       lgTask.SaveCuttingTableRule(treeNode);
@@ -137,7 +137,7 @@ namespace ProcessPac.PathViews
       RsTask rsTask = (((Station) Project.ActiveProject).Irc5Controllers[ControllerIndex]).Tasks[TaskIndex];
       LgTask lgTask = new LgTask(rsTask);
       // The controller object is built but not kept.
-      new LgController((RsIrc5Controller) ((ProjectObject) rsTask).Parent);
+      new LgController((RsIrc5Controller)rsTask.Parent);
       PpMachiningDataStructure dataStructure = lgTask.MachiningDataStructure;
       // A task with no machining data or no calibration list gets no undo step and no nodes.
       if (dataStructure == null)
@@ -145,7 +145,7 @@ namespace ProcessPac.PathViews
       PpCalibDatas calibDatas = dataStructure.CalibDatas;
       if (calibDatas == null)
         return;
-      string undoStepName = UserMessage.GetUndoStepName(((ProjectObject) lgTask.Task).Name, "load calibration", CalibsNode.Text);
+      string undoStepName = UserMessage.GetUndoStepName(lgTask.Task.Name, "load calibration", CalibsNode.Text);
       this.UndoStepStart(undoStepName, false);
       try
       {
@@ -170,18 +170,18 @@ namespace ProcessPac.PathViews
           }
           else
           {
-            NodeBase nodeBase1 = (NodeBase) new NodeCalibration(ControllerIndex, TaskIndex, PathViewListIndex, list.ProcNames, list.CalibDataName, list.pictureName, list.partName);
+            NodeBase nodeBase1 = new NodeCalibration(ControllerIndex, TaskIndex, PathViewListIndex, list.ProcNames, list.CalibDataName, list.pictureName, list.partName);
             TreeNode node = new TreeNode(nodeBase1.NodeText, nodeBase1.ImageIndex, nodeBase1.ImageIndex);
-            node.Tag = (object) nodeBase1;
+            node.Tag = nodeBase1;
             // Targets are looked up again here; the check above has already shown each one exists.
             foreach (PpCalibTarget target in list.Targets)
             {
               RsTarget rsTarget = lgTask.FindTarget(target.TargetName);
               if (rsTarget != null)
               {
-                NodeBase nodeBase2 = (NodeBase) new NodeCalibPoint(ControllerIndex, TaskIndex, PathViewListIndex, rsTarget, target.TargetType);
+                NodeBase nodeBase2 = new NodeCalibPoint(ControllerIndex, TaskIndex, PathViewListIndex, rsTarget, target.TargetType);
                 TreeNode treeNode = new TreeNode(nodeBase2.NodeText, nodeBase2.ImageIndex, nodeBase2.ImageIndex);
-                treeNode.Tag = (object) nodeBase2;
+                treeNode.Tag = nodeBase2;
                 nodeBase2.UpdateTreeNode(treeNode);
                 node.Nodes.Add(treeNode);
               }
@@ -197,9 +197,9 @@ namespace ProcessPac.PathViews
               RsWorkObject rsWorkObject = lgTask.FindWorkObject(name.Split(new[] { "__" }, StringSplitOptions.None).Last());
               if (rsWorkObject != null)
               {
-                NodeBase nodeBase2 = (NodeBase) new NodeCalibWOBJ(ControllerIndex, TaskIndex, PathViewListIndex, rsWorkObject);
+                NodeBase nodeBase2 = new NodeCalibWOBJ(ControllerIndex, TaskIndex, PathViewListIndex, rsWorkObject);
                 TreeNode treeNode = new TreeNode(nodeBase2.NodeText, nodeBase2.ImageIndex, nodeBase2.ImageIndex);
-                treeNode.Tag = (object) nodeBase2;
+                treeNode.Tag = nodeBase2;
                 nodeBase2.UpdateTreeNode(treeNode);
                 node.Nodes.Add(treeNode);
               }
@@ -230,13 +230,13 @@ namespace ProcessPac.PathViews
     {
       RsTask rsTask = (((Station) Project.ActiveProject).Irc5Controllers[ControllerIndex]).Tasks[TaskIndex];
       LgTask lgTask = new LgTask(rsTask);
-      LgController lgController = new LgController((RsIrc5Controller) ((ProjectObject) rsTask).Parent);
+      LgController lgController = new LgController((RsIrc5Controller)rsTask.Parent);
       CuttingParamTables savedCuttingParamTables = lgTask.SavedCuttingParamTables;
       // Names already added are joined with "###". A table is skipped when its name already
       // appears in this string, so saved tables take precedence over .mod files with the same
       // name.
       string str1 = string.Empty;
-      LsVisitor Visitor = (LsVisitor) new VisitorValid();
+      LsVisitor Visitor = new VisitorValid();
       if (savedCuttingParamTables != null && savedCuttingParamTables.tableList != null)
       {
         for (int index = 0; index < savedCuttingParamTables.tableList.Count; ++index)
@@ -277,14 +277,14 @@ namespace ProcessPac.PathViews
       int PathViewListIndex,
       CuttingParamTable paramTable)
     {
-      NodeBase nodeBase = (NodeBase) new NodeCuttingParamTable(ContrIndex, TaskIndex, PathViewListIndex, paramTable);
+      NodeBase nodeBase = new NodeCuttingParamTable(ContrIndex, TaskIndex, PathViewListIndex, paramTable);
       // The table whose name matches _udActiveTableName gets the active marker added to its label.
       if (this._udActiveTableName.Equals(paramTable.Name))
         nodeBase.NodeText = nodeBase.NodeText + "(" + ResManager.GetString("LS_TABLE_ACTIVE") + ")";
       // Table nodes cannot be renamed in the tree.
       nodeBase.AllowLabelEdit = false;
       TreeNode treeNode = new TreeNode(nodeBase.NodeText, nodeBase.ImageIndex, nodeBase.ImageIndex);
-      treeNode.Tag = (object) nodeBase;
+      treeNode.Tag = nodeBase;
       cuttingParamTablesNode.Nodes.Add(treeNode);
       // The whole tables node is saved each time a table is added, so a load of N tables saves N
       // times.
@@ -333,7 +333,7 @@ namespace ProcessPac.PathViews
       // True is returned when the default template is present or was imported. TemplateAdded tells
       // the caller that the process list changed.
       TemplateAdded = false;
-      if (!PpProcessesList.Contains((object) AppSettings.Global.DefaultProcessTemplate))
+      if (!PpProcessesList.Contains(AppSettings.Global.DefaultProcessTemplate))
       {
         // Anything left under the default name is deleted before the import, so the import starts
         // clean.
@@ -347,11 +347,11 @@ namespace ProcessPac.PathViews
           {
             if (process.Validate(LgTask.Task))
             {
-              MainClass.OutputLog(LogMessageSeverity.Information, ((ProjectObject) LgTask.Task).Name + " " + ResManager.GetString("OUTPUT_ImportedProcessTemplate") + ":", AppSettings.Global.DefaultProcessTemplate);
+              MainClass.OutputLog(LogMessageSeverity.Information, LgTask.Task.Name + " " + ResManager.GetString("OUTPUT_ImportedProcessTemplate") + ":", AppSettings.Global.DefaultProcessTemplate);
               TemplateAdded = true;
             }
             else
-              new UserMessage(((ProjectObject) LgTask.Task).Name + " " + ResManager.GetString("OUTPUT_ImportingDefaultProcessTemplate"), process.ErrorMessage);
+              new UserMessage(LgTask.Task.Name + " " + ResManager.GetString("OUTPUT_ImportingDefaultProcessTemplate"), process.ErrorMessage);
           }
         }
         if (!TemplateAdded)
@@ -362,7 +362,7 @@ namespace ProcessPac.PathViews
         }
       }
       // This is reached only when the default template exists, either already or just imported.
-      LgController lgController = new LgController((RsIrc5Controller) ((ProjectObject) LgTask.Task).Parent);
+      LgController lgController = new LgController((RsIrc5Controller)LgTask.Task.Parent);
       string rsDirectoryToLoadXmlDetails = AppSettings.GetRSDirectoryToLoadXmlDetails(lgController.BaseDirectory, "ProcessTemplates");
       if (Directory.Exists(rsDirectoryToLoadXmlDetails))
       {
@@ -377,7 +377,7 @@ namespace ProcessPac.PathViews
           if (arcProcessProperties.Name != string.Empty && LgTask.ImportPpProcessTemplateFile(arcProcessProperties) != null)
           {
             TemplateAdded = true;
-            MainClass.OutputLog(LogMessageSeverity.Information, ((ProjectObject) LgTask.Task).Name + " " + ResManager.GetString("OUTPUT_ImportedProcessTemplate") + ":", System.IO.Path.GetFileNameWithoutExtension(file));
+            MainClass.OutputLog(LogMessageSeverity.Information, LgTask.Task.Name + " " + ResManager.GetString("OUTPUT_ImportedProcessTemplate") + ":", System.IO.Path.GetFileNameWithoutExtension(file));
           }
         }
       }
@@ -392,7 +392,7 @@ namespace ProcessPac.PathViews
       // not the user cancels.
       this.tabContrl.Enabled = false;
       ShellOpenFileDialog shellOpenFileDialog = new ShellOpenFileDialog();
-      shellOpenFileDialog.Title = ResManager.GetString("BROWSER_POPUPMENU_IMPORT_ACTION_INSTRUCTION") + ": " + ((ProjectObject) Task).Name;
+      shellOpenFileDialog.Title = ResManager.GetString("BROWSER_POPUPMENU_IMPORT_ACTION_INSTRUCTION") + ": " + Task.Name;
       shellOpenFileDialog.InitialDirectory = AppSettings.cActionInstructionDirectory;
       shellOpenFileDialog.DefaultExt = "xml";
       shellOpenFileDialog.SetFilter("ActionInstructionDescriptions (*.xml)|*.xml");
@@ -408,7 +408,7 @@ namespace ProcessPac.PathViews
       shellOpenFileDialog.SetPlaces(stringList.ToArray());
       if (shellOpenFileDialog.ShowDialog() == DialogResult.OK)
       {
-        string undoStepName = ((ProjectObject) Task).Name + " " + ResManager.GetString("BROWSER_POPUPMENU_IMPORT_ACTION_INSTRUCTION");
+        string undoStepName = Task.Name + " " + ResManager.GetString("BROWSER_POPUPMENU_IMPORT_ACTION_INSTRUCTION");
         // All selected files share one undo step, and one failure does not stop the rest.
         this.UndoStepStart(undoStepName);
         GraphicHelper.StartProgressBar();
@@ -432,7 +432,7 @@ namespace ProcessPac.PathViews
     {
       this.tabContrl.Enabled = false;
       ShellOpenFileDialog shellOpenFileDialog = new ShellOpenFileDialog();
-      shellOpenFileDialog.Title = ResManager.GetString("BROWSER_POPUPMENU_IMPORT_MOVE_INSTRUCTION") + ": " + ((ProjectObject) Task).Name;
+      shellOpenFileDialog.Title = ResManager.GetString("BROWSER_POPUPMENU_IMPORT_MOVE_INSTRUCTION") + ": " + Task.Name;
       shellOpenFileDialog.InitialDirectory = AppSettings.cMoveInstructionDirectory;
       shellOpenFileDialog.DefaultExt = "xml";
       shellOpenFileDialog.SetFilter("MoveInsrDesc (*.xml)|*.xml");
@@ -448,7 +448,7 @@ namespace ProcessPac.PathViews
       shellOpenFileDialog.SetPlaces(stringList.ToArray());
       if (shellOpenFileDialog.ShowDialog() == DialogResult.OK)
       {
-        string undoStepName = ((ProjectObject) Task).Name + " " + ResManager.GetString("BROWSER_POPUPMENU_IMPORT_MOVE_INSTRUCTION");
+        string undoStepName = Task.Name + " " + ResManager.GetString("BROWSER_POPUPMENU_IMPORT_MOVE_INSTRUCTION");
         this.UndoStepStart(undoStepName);
         GraphicHelper.StartProgressBar();
         ControllerInstructions controllerInstructions = new ControllerInstructions(Task);
@@ -468,7 +468,7 @@ namespace ProcessPac.PathViews
     {
       this.tabContrl.Enabled = false;
       ShellOpenFileDialog shellOpenFileDialog = new ShellOpenFileDialog();
-      shellOpenFileDialog.Title = ResManager.GetString("BROWSER_POPUPMENU_IMPORT_PROCESS_DEFINITION") + ": " + ((ProjectObject) Task).Name;
+      shellOpenFileDialog.Title = ResManager.GetString("BROWSER_POPUPMENU_IMPORT_PROCESS_DEFINITION") + ": " + Task.Name;
       shellOpenFileDialog.InitialDirectory = AppSettings.cProcessDefinitionsDirectory;
       shellOpenFileDialog.DefaultExt = "xml";
       shellOpenFileDialog.SetFilter("MoveInstructions (*.xml)|*.xml");
@@ -485,7 +485,7 @@ namespace ProcessPac.PathViews
       {
         LgTask lgTask = new LgTask(Task);
         string[] fileNames = shellOpenFileDialog.FileNames.ToArray<string>();
-        string undoStepName = ((ProjectObject) Task).Name + " " + ResManager.GetString("BROWSER_POPUPMENU_IMPORT_PROCESS_DEFINITION");
+        string undoStepName = Task.Name + " " + ResManager.GetString("BROWSER_POPUPMENU_IMPORT_PROCESS_DEFINITION");
         this.UndoStepStart(undoStepName);
         GraphicHelper.StartProgressBar();
         for (int index = 0; index < fileNames.Length; ++index)
@@ -493,7 +493,7 @@ namespace ProcessPac.PathViews
           // The data range is loaded only for files whose definitions were imported.
           if (lgTask.ImportRsProcessDefinitions(fileNames[index], true))
           {
-            MainClass.OutputLog(LogMessageSeverity.Information, ((ProjectObject) Task).Name + " " + ResManager.GetString("OUTPUT_ImportedProcessDefinition"), System.IO.Path.GetFileNameWithoutExtension(fileNames[index]));
+            MainClass.OutputLog(LogMessageSeverity.Information, Task.Name + " " + ResManager.GetString("OUTPUT_ImportedProcessDefinition"), System.IO.Path.GetFileNameWithoutExtension(fileNames[index]));
             AppSettings.LoadCutInstructionDataRange(fileNames[index], false);
           }
           else
@@ -527,7 +527,7 @@ namespace ProcessPac.PathViews
       if (shellOpenFileDialog.ShowDialog() == DialogResult.OK)
       {
         string[] fileNames = shellOpenFileDialog.FileNames.ToArray<string>();
-        string str = ((ProjectObject) lgTask.Task).Name + " " + ResManager.GetString("BROWSER_POPUPMENU_IMPORT_CUTTING_PARAM_TABLE_FORM");
+        string str = lgTask.Task.Name + " " + ResManager.GetString("BROWSER_POPUPMENU_IMPORT_CUTTING_PARAM_TABLE_FORM");
         // The undo step name lists every selected file, e.g. "T_ROB1 <import text>, TabA, TabB".
         for (int index = 0; index < fileNames.Length; ++index)
           str = str + ", " + System.IO.Path.GetFileNameWithoutExtension(fileNames[index]);
@@ -546,7 +546,7 @@ namespace ProcessPac.PathViews
             // whatever name is inside it.
             if (table.Name != withoutExtension)
               table.Name = withoutExtension;
-            TreeNode treeNode = (TreeNode) null;
+            TreeNode treeNode = null;
             int index2 = 0;
             // An existing node with the same name is removed, so importing again replaces the
             // table instead of adding a copy. Every child must have a NodeCuttingParamTable as its
@@ -562,7 +562,7 @@ namespace ProcessPac.PathViews
               ++index2;
             }
             this.pvAddCuttingParamTableNode(ParamTables, tag1.ControllerIndex, tag1.TaskIndex, tag1.PathViewListIndex, table);
-            MainClass.OutputLog(LogMessageSeverity.Information, ((ProjectObject) lgTask.Task).Name + " " + ResManager.GetString("OUTPUT_ImportedProcess") + ":", table.Name);
+            MainClass.OutputLog(LogMessageSeverity.Information, lgTask.Task.Name + " " + ResManager.GetString("OUTPUT_ImportedProcess") + ":", table.Name);
           }
           else
             MainClass.OutputLog(LogMessageSeverity.Warning, ResManager.GetString("BROWSER_POPUPMENU_IMPORT_CUTTING_PARAM_TABLE_FORM"), "Name in the file is empty.");

@@ -190,7 +190,7 @@ namespace ProcessPac.PathViews
 					// and the user is told the file is not valid.
 					if(FormExport.UpdateControl(LgTask, XmlRapidDescription, ENodeType, PpPathFile.RapidNames, out Whatreplaced))
 					{
-						if(FormExport.ShowDialog((IWin32Window) UIEnvironment.MainWindow) == DialogResult.OK)
+						if(FormExport.ShowDialog(UIEnvironment.MainWindow) == DialogResult.OK)
 						{
 							//Check if all Templates are used in program if yes start import create path if no show message
 							ArrayList MessageList = new ArrayList();

@@ -120,7 +120,7 @@ namespace ProcessPac.PathViews
             NodeBase nbSelNode = (NodeBase)SelectedTreeNode.Tag;
             LgTask lgTask = new LgTask(((Station)Project.ActiveProject).Irc5Controllers[nbSelNode.ControllerIndex].Tasks[nbSelNode.TaskIndex]);
 
-            TreeNode CreatedNode = CreatePathProcedure((RsTask)lgTask.Task, PathName,
+            TreeNode CreatedNode = CreatePathProcedure(lgTask.Task, PathName,
                 SelectedTreeNode, nbSelNode.NodeType, nbSelNode.ControllerIndex, nbSelNode.TaskIndex,
                 nbSelNode.PathViewListIndex, false, ModuleName);
 
@@ -600,7 +600,7 @@ namespace ProcessPac.PathViews
 
                             // The template check runs before the undo step opens, so a failed
                             // check returns without leaving an open undo step.
-                            if (false == fileInfo.AllTemplatesPresent((RsTask)lgTask.Task, Array))
+                            if (false == fileInfo.AllTemplatesPresent(lgTask.Task, Array))
                             {
                                 Array.Add(" ");
                                 Array.Add(ResManager.GetString("MSG_AddMissingTemplatesAndTryToImportAgain"));
@@ -618,7 +618,7 @@ namespace ProcessPac.PathViews
                             // When service paths must be created automatically, the user confirms
                             // the list first. Cancel aborts before any change, and the undo step
                             // is not yet open.
-                            if (true == fileInfo.ServicePathsToCreate((RsTask)lgTask.Task, Array1))
+                            if (true == fileInfo.ServicePathsToCreate(lgTask.Task, Array1))
                             {
                                 Array1.Add(" ");
                                 Array1.Add(ResManager.GetString("MSG_PressCancelToAbortImport"));
@@ -655,7 +655,7 @@ namespace ProcessPac.PathViews
                             // First generic data
                             if (fileInfo.GenericDataDescriptions != null)
                             {
-                                GenericData.CreateGenericData cGenData = new GenericData.CreateGenericData((RsTask)lgTask.Task);
+                                GenericData.CreateGenericData cGenData = new GenericData.CreateGenericData(lgTask.Task);
                                 // Part data
                                 if (PathDlg.IncludePartData && fileInfo.PartDescription.AdvPartDataDescription != null)
                                 {

@@ -335,7 +335,7 @@ namespace ProcessPac.PathViews
 
 			for (int ii = 0; ii < tabContrl.TabPages.Count; ii++)
 			{
-				ControllerTabPage = (TabPage)tabContrl.TabPages[ii];
+				ControllerTabPage = tabContrl.TabPages[ii];
 				// If no tab's Tag matches, ControllerTabPage is cleared after the loop, so the
 				// robot search below is skipped. An empty tab collection leaves it null.
 				if ((int)ControllerTabPage.Tag == ControllerIndex)

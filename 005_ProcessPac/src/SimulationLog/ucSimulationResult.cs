@@ -1368,7 +1368,7 @@ namespace ProcessPac.SimulationLog
 								// process section, because the items are in time order.
 								for (int j = mFirstMotionItemIndex; j < SimTask.MotionItemList.Count; j++)
 								{
-									SimulationMotionLogItem MotionItem = (SimulationMotionLogItem)SimTask.MotionItemList[j];
+									SimulationMotionLogItem MotionItem = SimTask.MotionItemList[j];
 									if (MotionItem.TimeStamp >= lastSimProc.TimeStamp)
 									{
 										if (MotionItem.TimeStamp <= SimProc.TimeStamp)
@@ -1651,7 +1651,7 @@ namespace ProcessPac.SimulationLog
 			try
 			{
 				MessageWrittenEventArgs ev = (MessageWrittenEventArgs)e;
-				SimulationEventLogItem sev = new SimulationEventLogItem((double)_LastSimulationTimeStamp, ev.Message);
+				SimulationEventLogItem sev = new SimulationEventLogItem(_LastSimulationTimeStamp, ev.Message);
 				SimulationEventLog.Add(sev);
 			}
 			catch (Exception ex)

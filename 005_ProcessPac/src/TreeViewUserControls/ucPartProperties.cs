@@ -689,7 +689,7 @@ namespace ProcessPac.TreeViewUserControls
 				LgPath lgPath = new LgPath(_lgTask.Task.PathProcedures[i]);
 				if (lgPath.PathType == TreeViewNodeData.NodeBase.ENodeType.ServiceCycle)
 				{
-					cycleList.Add((string)((ProjectObject)lgPath.Path).Name);
+					cycleList.Add(lgPath.Path.Name);
 				}
 			}
 			// Only service cycle procedures are offered, sorted by name.

@@ -691,10 +691,10 @@ namespace ProcessPac.TreeViewUserControls
       int SelectedIndex = 0 ;
       m_ValidPosition.Items.Clear();
       // The stored byte values are 0, 1, 2 and 255; 255 is the value for "always".
-      m_ValidPosition.Items.Add(new PpGapValidPosition("GAP_SHOW_NEVER",(byte)0));
-      m_ValidPosition.Items.Add(new PpGapValidPosition("GAP_SHOW_SAFE",(byte)1));
-      m_ValidPosition.Items.Add(new PpGapValidPosition("GAP_SHOW_SERVICE",(byte)2));
-      m_ValidPosition.Items.Add(new PpGapValidPosition("GAP_SHOW_ALWAYS",(byte)255));
+      m_ValidPosition.Items.Add(new PpGapValidPosition("GAP_SHOW_NEVER", 0));
+      m_ValidPosition.Items.Add(new PpGapValidPosition("GAP_SHOW_SAFE", 1));
+      m_ValidPosition.Items.Add(new PpGapValidPosition("GAP_SHOW_SERVICE", 2));
+      m_ValidPosition.Items.Add(new PpGapValidPosition("GAP_SHOW_ALWAYS", 255));
 
       // The list has no match for values other than 0, 1, 2 and 255, so index 0, "GAP_SHOW_NEVER",
       // stays selected.

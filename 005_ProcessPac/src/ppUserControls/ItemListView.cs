@@ -238,7 +238,7 @@ namespace ProcessPac.ppUserControls
     public Process GetPpProcessDefinitionByIndex(int Index, bool SearchForward)
     {
       string nameByIndex = ListViewHelper.StoredProcessTemplateNameByIndex(this.pnItemList, Index, SearchForward);
-      return ((PpBrowser) ((ABB.Robotics.RobotStudio.Environment.Window) MainClass.BrowserToolWindow).Control).PpProcessDefinitionByName(this._RsData.ControllerIndex, this._RsData.TaskIndex, nameByIndex);
+      return ((PpBrowser)MainClass.BrowserToolWindow.Control).PpProcessDefinitionByName(this._RsData.ControllerIndex, this._RsData.TaskIndex, nameByIndex);
     }
 
     public PathItem GetPathItemByIndex(int Index)
@@ -273,12 +273,12 @@ namespace ProcessPac.ppUserControls
     public PathItem GetPathItemBySyncIdentAndIdentNo(int StartIndex, PpSyncMoveData SyncMoveData)
     {
       if (StartIndex < 0 || StartIndex >= this.pnItemList.Controls.Count)
-        return (PathItem) null;
+        return null;
       bool syncMoveOn = SyncMoveData.SyncMoveOn;
-      PathItem pathItem1 = (PathItem) null;
-      PathItem pathItem2 = (PathItem) null;
+      PathItem pathItem1 = null;
+      PathItem pathItem2 = null;
       bool flag1 = false;
-      PathItem control1 = (PathItem) null;
+      PathItem control1 = null;
       for (int index = StartIndex; index < this.pnItemList.Controls.Count; ++index)
       {
         PathItem control2 = (PathItem) this.pnItemList.Controls[index];
@@ -355,7 +355,7 @@ namespace ProcessPac.ppUserControls
       }
       if (pathItem2 != null)
         return pathItem2;
-      return pathItem1 != null ? pathItem1 : (PathItem) null;
+      return pathItem1 != null ? pathItem1 : null;
     }
 
     public int PathViewListIndex => this._pathViewListIndex;
@@ -813,7 +813,7 @@ namespace ProcessPac.ppUserControls
       int processIDx = ListViewHelper.IndexStartProcess(this.pnItemList, ItemIndex, IncludeApproach);
       if (processIDx != -1)
         return (PathItem) this.pnItemList.Controls[processIDx];
-      return (PathItem) null;
+      return null;
     }
 
     public PathItem GetEndOfProcessItem(int ItemIndex, bool IncludeDepart)
@@ -821,7 +821,7 @@ namespace ProcessPac.ppUserControls
       int num = ListViewHelper.IndexEndProcess(this.pnItemList, ItemIndex, IncludeDepart);
       if (num != -1)
         return (PathItem) this.pnItemList.Controls[num];
-      return (PathItem) null;
+      return null;
     }
 
     public PathItem GetNextMotionItem(int ItemIndex)
@@ -829,7 +829,7 @@ namespace ProcessPac.ppUserControls
       int nextMotionItemIndex = this.GetNextMotionItemIndex(ItemIndex);
       if (nextMotionItemIndex != ItemIndex)
         return (PathItem) this.pnItemList.Controls[nextMotionItemIndex];
-      return (PathItem) null;
+      return null;
     }
 
     public bool IsMotionInstruction(int ItemIndex)
@@ -874,7 +874,7 @@ namespace ProcessPac.ppUserControls
       if (this.m_PointerItem == null)
         return;
       this.m_PointerItem.ShowProgPointer = false;
-      this.m_PointerItem = (PathItem) null;
+      this.m_PointerItem = null;
     }
 
     /// <summary>
@@ -894,7 +894,7 @@ namespace ProcessPac.ppUserControls
       }
       this._activeMechUnitsList.Clear();
       this._selectedBrowserNode.BackColor = AppSettings.TreeNodeDefaultBackColor;
-      this._selectedBrowserNode = (TreeNode) null;
+      this._selectedBrowserNode = null;
       this._PathNodeList.Clear();
       this._PathNamesOpenPaths.Clear();
       if (ClearItemList)
@@ -902,12 +902,12 @@ namespace ProcessPac.ppUserControls
       this.SelectedItems.Clear();
       this.vlTaskName.Text = "";
       if (this.ActivePathItem != null)
-        this.ActivePathItem = (PathItem) null;
+        this.ActivePathItem = null;
       if (this.m_CursorItem != null)
-        this.m_CursorItem = (PathItem) null;
+        this.m_CursorItem = null;
       if (this.m_PointerItem == null)
         return;
-      this.m_PointerItem = (PathItem) null;
+      this.m_PointerItem = null;
     }
 
     /// <summary>
@@ -933,7 +933,7 @@ namespace ProcessPac.ppUserControls
       this.vlTaskName.Text = lgTask.Task.Name;
       PpRsTaskInfo getPpRsTaskInfo = lgTask.GetPpRsTaskInfo;
       this.BaseFrameMoved = getPpRsTaskInfo.BaseFrameMoved;
-      this.MovedByMechUnit = (PpActiveMechUnit) null;
+      this.MovedByMechUnit = null;
       // Finds the mech unit in another task of the same controller that moves this task's base
       // frame.
       if (this.BaseFrameMoved)
@@ -1031,9 +1031,9 @@ namespace ProcessPac.ppUserControls
         LgTask lgTask = new LgTask(task);
         this.vlTaskName.BackColor = lgTask.PathColor;
         this.SelectedItems.Clear();
-        this.ActivePathItem = (PathItem) null;
-        this.m_CursorItem = (PathItem) null;
-        this.m_PointerItem = (PathItem) null;
+        this.ActivePathItem = null;
+        this.m_CursorItem = null;
+        this.m_PointerItem = null;
         if (ClearNodeList)
           this._PathNodeList.Clear();
         this._PathNamesOpenPaths.Clear();
@@ -1058,7 +1058,7 @@ namespace ProcessPac.ppUserControls
             tag1.OpenPath(this._selectedBrowserNode.Nodes[index]);
             ItemCount = this.LoadPathProcedure(this.pnItemList, ItemCount, task, tag1.LgPath, SyncMoveData);
             if (ClearNodeList)
-              this._PathNodeList.Add((object) this._selectedBrowserNode.Nodes[index]);
+              this._PathNodeList.Add(this._selectedBrowserNode.Nodes[index]);
             // Keeps the UI responsive while many paths load. This can re-enter paint and scroll
             // handlers, which _SettingAutoScrollPosition suppresses.
             Application.DoEvents();
@@ -1127,7 +1127,7 @@ namespace ProcessPac.ppUserControls
       {
         // Plain Add throws if the path before is already in the table. That cannot happen here,
         // because RefreshItemList clears the table before this method is called.
-        this._PathNamesOpenPaths.Add((object) PathBefore.Name, (object) string.Empty);
+        this._PathNamesOpenPaths.Add(PathBefore.Name, string.Empty);
         if (PathBefore.Instructions.Count > 0)
         {
           int num2 = -1;
@@ -1147,7 +1147,7 @@ namespace ProcessPac.ppUserControls
             if (index == num2)
             {
               if (List.Controls.Count <= ItemCount)
-                List.Controls.Add((Control) new PathItem());
+                List.Controls.Add(new PathItem());
               PathItem control = (PathItem) List.Controls[ItemCount];
               num1 = ItemCount;
               control.Init(ItemCount, RsData, PathBefore, index, false, false, SyncMoveData);
@@ -1160,7 +1160,7 @@ namespace ProcessPac.ppUserControls
             else if (PathBefore.Instructions[index] is RsActionInstruction)
             {
               if (List.Controls.Count <= ItemCount)
-                List.Controls.Add((Control) new PathItem());
+                List.Controls.Add(new PathItem());
               PathItem control = (PathItem) List.Controls[ItemCount];
               control.Init(ItemCount, RsData, PathBefore, index);
               control.PriorPath = true;
@@ -1257,17 +1257,17 @@ namespace ProcessPac.ppUserControls
     {
       // Several nodes can open the same path, so the name is added only once. Hashtable.Add throws
       // on a duplicate key.
-      if (!this._PathNamesOpenPaths.Contains((object) lgPth.Path.Name))
-        this._PathNamesOpenPaths.Add((object) lgPth.Path.Name, (object) string.Empty);
+      if (!this._PathNamesOpenPaths.Contains(lgPth.Path.Name))
+        this._PathNamesOpenPaths.Add(lgPth.Path.Name, string.Empty);
       lgPth.RemoveInvalidInstructions();
       lgPth.VerifyPath();
       RsPathProcedure path = lgPth.Path;
       int num = this.AddPathDivider(List, ItemCount, path);
       if (path.Instructions.Count > 0)
       {
-        PathItem control1 = (PathItem) null;
-        PathItem pathItem1 = (PathItem) null;
-        PathItem pathItem2 = (PathItem) null;
+        PathItem control1 = null;
+        PathItem pathItem1 = null;
+        PathItem pathItem2 = null;
         for (int index = 0; index < path.Instructions.Count; ++index)
         {
           LgInstruction lgInstruction = new LgInstruction(path.Instructions[index]);
@@ -1280,7 +1280,7 @@ namespace ProcessPac.ppUserControls
               if (new LgMoveInstruction((RsMoveInstruction) path.Instructions[index]).CirclePointValid())
               {
                 if (List.Controls.Count <= num)
-                  List.Controls.Add((Control) new PathItem());
+                  List.Controls.Add(new PathItem());
                 PathItem control = (PathItem) List.Controls[num];
                 control.Init(num, this._RsData, path, index, true, false, SyncMoveData);
                 ++num;
@@ -1304,7 +1304,7 @@ namespace ProcessPac.ppUserControls
                 if (lgMoveInstruction.ViaPointValid())
                 {
                   if (List.Controls.Count <= num)
-                    List.Controls.Add((Control) new PathItem());
+                    List.Controls.Add(new PathItem());
                   PathItem control = (PathItem) List.Controls[num];
                   control.Init(num, this._RsData, path, index, false, true, SyncMoveData);
                   ++num;
@@ -1321,7 +1321,7 @@ namespace ProcessPac.ppUserControls
               else if (lgMoveInstruction.HasJointPos)
               {
                 if (List.Controls.Count <= num)
-                  List.Controls.Add((Control) new PathItem());
+                  List.Controls.Add(new PathItem());
                 PathItem control = (PathItem) List.Controls[num];
                 control.Init(num, this._RsData, path, index, false, true, SyncMoveData);
                 ++num;
@@ -1334,7 +1334,7 @@ namespace ProcessPac.ppUserControls
             // gets its own item here, so a MoveC produces two consecutive items: the circle point,
             // then the to point.
             if (List.Controls.Count <= num)
-              List.Controls.Add((Control) new PathItem());
+              List.Controls.Add(new PathItem());
             control1 = (PathItem) List.Controls[num];
             control1.Init(num, this._RsData, path, index, false, false, SyncMoveData);
             ++num;
@@ -1369,15 +1369,15 @@ namespace ProcessPac.ppUserControls
             if (control1.ItemType == 1)
               pathItem1 = control1;
             else
-              pathItem1 = (PathItem) null;
+              pathItem1 = null;
             // Clearing the previous action item on every move means action items only take their
             // process-section flag from the target just before them.
-            pathItem2 = (PathItem) null;
+            pathItem2 = null;
           }
           else if (path.Instructions[index] is RsActionInstruction)
           {
             if (List.Controls.Count <= num)
-              List.Controls.Add((Control) new PathItem());
+              List.Controls.Add(new PathItem());
             pathItem2 = (PathItem) List.Controls[num];
             pathItem2.Init(num, this._RsData, path, index);
             ++num;
@@ -1398,7 +1398,7 @@ namespace ProcessPac.ppUserControls
                 {
                   if (!control1.SyncMoveData.SyncMoveOn)
                     control1.UpdateSyncData(SyncMoveData);
-                  control1 = (PathItem) null;
+                  control1 = null;
                   break;
                 }
                 break;
@@ -1408,7 +1408,7 @@ namespace ProcessPac.ppUserControls
                 {
                   if (!control1.SyncMoveData.SyncMoveOn)
                     control1.UpdateSyncData(SyncMoveData);
-                  control1 = (PathItem) null;
+                  control1 = null;
                   break;
                 }
                 break;
@@ -1462,7 +1462,7 @@ namespace ProcessPac.ppUserControls
     {
       int index = ItemCount;
       if (List.Controls.Count <= index)
-        List.Controls.Add((Control) new PathItem());
+        List.Controls.Add(new PathItem());
       PathItem control = (PathItem) List.Controls[index];
       if (this._activeMechUnitsList.Count > 0)
         control.ActiveMechUnits = this._activeMechUnitsList.LastActiveMechUnits;
@@ -1486,7 +1486,7 @@ namespace ProcessPac.ppUserControls
     public bool PathIsOpen(string PathName)
     {
       if (this._PathNamesOpenPaths.Count > 0)
-        return this._PathNamesOpenPaths.ContainsKey((object) PathName);
+        return this._PathNamesOpenPaths.ContainsKey(PathName);
       return false;
     }
 
@@ -1547,7 +1547,7 @@ namespace ProcessPac.ppUserControls
     /// </summary>
     public void ConvertSelectionToProcess()
     {
-      PathItem pathItem1 = (PathItem) null;
+      PathItem pathItem1 = null;
       int instructionType = 32;
       for (int selectedIndexMin = this.SelectedIndexMin; selectedIndexMin <= this.SelectedIndexMax; ++selectedIndexMin)
       {
@@ -1629,7 +1629,7 @@ namespace ProcessPac.ppUserControls
       }
       else
       {
-        pathItemByIndex.LgTarget.SetAngleXYS((ABB.Robotics.Math.Vector3) lgTargetMath1.AngleXYS);
+        pathItemByIndex.LgTarget.SetAngleXYS(lgTargetMath1.AngleXYS);
       }
     }
 
@@ -1667,7 +1667,7 @@ namespace ProcessPac.ppUserControls
 
     public void ActivateSpecifedItem(int activeIndex)
     {
-      if (this.pnItemList.Controls.Count == 0 || this.SelectedItems.Count == 0 || (!this.SelectedItems.Contains((object) activeIndex) || this.ActiveIndex == activeIndex))
+      if (this.pnItemList.Controls.Count == 0 || this.SelectedItems.Count == 0 || (!this.SelectedItems.Contains(activeIndex) || this.ActiveIndex == activeIndex))
         return;
       PathItem control = (PathItem) this.pnItemList.Controls[activeIndex];
       control.Selected = true;
@@ -1680,7 +1680,7 @@ namespace ProcessPac.ppUserControls
       else if (control.Selected)
         this.ActivePathItem = control;
       else
-        this.ActivePathItem = (PathItem) null;
+        this.ActivePathItem = null;
       if (this.ActivePathItem != null)
       {
         this.pvSetAutoScrollPosition(this.ActivePathItem);
@@ -1690,7 +1690,7 @@ namespace ProcessPac.ppUserControls
         this.SelectedItems.Clear();
         EventArgs e = new EventArgs();
         if (this.TargetSelected != null)
-          this.TargetSelected((object) this, e);
+          this.TargetSelected(this, e);
         this.SelectedItems = clone;
       }
       else
@@ -1708,10 +1708,10 @@ namespace ProcessPac.ppUserControls
       }
       for (int index = firstIndex; index <= lastIndex; ++index)
       {
-        if (!this.SelectedItems.Contains((object) index))
+        if (!this.SelectedItems.Contains(index))
         {
           ((PathItem) this.pnItemList.Controls[index]).Marked = true;
-          this.SelectedItems.Add((object) index);
+          this.SelectedItems.Add(index);
         }
       }
       this._selectedIndexMin = -1;
@@ -1730,7 +1730,7 @@ namespace ProcessPac.ppUserControls
     public void SetEditPathProcessSectionMode(bool bEnable, TreeNode pathProcessNode)
     {
       this._isEditProcessSection = bEnable;
-      this._pathProcessNode = bEnable ? pathProcessNode : (TreeNode) null;
+      this._pathProcessNode = bEnable ? pathProcessNode : null;
     }
 
     public void UpdateBrowseTree()
@@ -1739,7 +1739,7 @@ namespace ProcessPac.ppUserControls
         return;
       if (MainClass.BrowserToolWindow == null)
         return;
-      PpBrowser controlled = ((ABB.Robotics.RobotStudio.Environment.Window) MainClass.BrowserToolWindow).Control as PpBrowser;
+      PpBrowser controlled = MainClass.BrowserToolWindow.Control as PpBrowser;
       if (controlled == null)
         return;
       for (int index = 0; index < this._PathNodeList.Count; ++index)
@@ -1870,7 +1870,7 @@ namespace ProcessPac.ppUserControls
       {
         EventArgs e = new EventArgs();
         if (this.ItemClick != null)
-          this.ItemClick((object) this, e);
+          this.ItemClick(this, e);
         this.pvActivateItem(num, true, false);
       }
     }
@@ -1905,7 +1905,7 @@ namespace ProcessPac.ppUserControls
       {
         EventArgs e = new EventArgs();
         if (this.ItemClick != null)
-          this.ItemClick((object) this, e);
+          this.ItemClick(this, e);
         this.pvActivateItem(num, true, false);
       }
     }
@@ -1914,7 +1914,7 @@ namespace ProcessPac.ppUserControls
     {
       EventArgs e1 = new EventArgs();
       if (this.AnyClick != null)
-        this.AnyClick((object) this, e1);
+        this.AnyClick(this, e1);
       this._selectedIndexMin = -1;
       this._selectedIndexMax = -1;
       switch (e.Action)
@@ -1923,7 +1923,7 @@ namespace ProcessPac.ppUserControls
           EventArgs e2 = new EventArgs();
           if (this.SetViewActive != null)
           {
-            this.SetViewActive((object) this, e2);
+            this.SetViewActive(this, e2);
             break;
           }
           break;
@@ -1931,16 +1931,16 @@ namespace ProcessPac.ppUserControls
         case 2:
           EventArgs e3 = new EventArgs();
           if (this.ItemClick != null)
-            this.ItemClick((object) this, e3);
+            this.ItemClick(this, e3);
           this.pvActivateItem(e.Index, false, false);
           break;
         case 3:
           ((PathItem) this.pnItemList.Controls[e.Index]).Marked = true;
-          this.SelectedItems.Add((object) e.Index);
+          this.SelectedItems.Add(e.Index);
           EventArgs e4 = new EventArgs();
           if (this.UpdateToolbar != null)
           {
-            this.UpdateToolbar((object) this, e4);
+            this.UpdateToolbar(this, e4);
             break;
           }
           break;
@@ -1949,7 +1949,7 @@ namespace ProcessPac.ppUserControls
           EventArgs e5 = new EventArgs();
           if (this.UpdateToolbar != null)
           {
-            this.UpdateToolbar((object) this, e5);
+            this.UpdateToolbar(this, e5);
             break;
           }
           break;
@@ -1959,7 +1959,7 @@ namespace ProcessPac.ppUserControls
           PathItemEventData e6 = new PathItemEventData(e.Index, e.ItemType, e.Action, e.MousePosition);
           if (this.ShowMenu != null)
           {
-            this.ShowMenu((object) this, e6);
+            this.ShowMenu(this, e6);
             break;
           }
           break;
@@ -1968,13 +1968,13 @@ namespace ProcessPac.ppUserControls
           {
             EventArgs e7 = new EventArgs();
             if (this.ItemClick != null)
-              this.ItemClick((object) this, e7);
+              this.ItemClick(this, e7);
             this.pvActivateItem(e.Index, false, false);
           }
           EventArgs e8 = new EventArgs();
           if (this.ItemDoubleClick != null)
           {
-            this.ItemDoubleClick((object) this, e8);
+            this.ItemDoubleClick(this, e8);
             break;
           }
           break;
@@ -1997,7 +1997,7 @@ namespace ProcessPac.ppUserControls
             this.pvSetAutoScrollPosition(this.m_PointerItem);
             break;
           }
-          this.m_PointerItem = (PathItem) null;
+          this.m_PointerItem = null;
           break;
         case 10:
           if (this.m_CursorItem != null && this.m_CursorItem.Index != pathItem.Index)
@@ -2007,7 +2007,7 @@ namespace ProcessPac.ppUserControls
             this.m_CursorItem = pathItem;
             break;
           }
-          this.m_CursorItem = (PathItem) null;
+          this.m_CursorItem = null;
           break;
       }
     }
@@ -2018,13 +2018,13 @@ namespace ProcessPac.ppUserControls
       {
         EventArgs e1 = new EventArgs();
         if (this.SetViewActive != null)
-          this.SetViewActive((object) this, e1);
+          this.SetViewActive(this, e1);
       }
       else if (this._IsActive && !PathView.MouseButtenRightPressed)
       {
         EventArgs e2 = new EventArgs();
         if (this.ReActivateView != null)
-          this.ReActivateView((object) this, e2);
+          this.ReActivateView(this, e2);
       }
       this.ActivateKeyBoardEvents();
     }
@@ -2051,7 +2051,7 @@ namespace ProcessPac.ppUserControls
       // A right click on the background sends ShowMenu with action 8 for the active item.
       PathItemEventData e1 = new PathItemEventData(this.ActiveIndex, 0, 8, new Point(e.X, e.Y));
       if (this.ShowMenu != null)
-        this.ShowMenu((object) this, e1);
+        this.ShowMenu(this, e1);
     }
 
     /// <summary>
@@ -2103,7 +2103,7 @@ namespace ProcessPac.ppUserControls
       else if (control.Selected)
         this.ActivePathItem = control;
       else
-        this.ActivePathItem = (PathItem) null;
+        this.ActivePathItem = null;
       if (this.ActivePathItem != null)
       {
         this.pvSetAutoScrollPosition(this.ActivePathItem);
@@ -2112,7 +2112,7 @@ namespace ProcessPac.ppUserControls
         EventArgs e = new EventArgs();
         if (this.TargetSelected == null)
           return;
-        this.TargetSelected((object) this, e);
+        this.TargetSelected(this, e);
       }
       else
         this.SelectedItems.Clear();
@@ -2190,7 +2190,7 @@ namespace ProcessPac.ppUserControls
         for (int index = this.ActivePathItem.Index; index <= Index; ++index)
         {
           ((PathItem) this.pnItemList.Controls[index]).Marked = true;
-          this.SelectedItems.Add((object) index);
+          this.SelectedItems.Add(index);
         }
       }
       else if (Index < this.ActivePathItem.Index)
@@ -2198,14 +2198,14 @@ namespace ProcessPac.ppUserControls
         for (int index = this.ActivePathItem.Index - 1; index >= Index; --index)
         {
           ((PathItem) this.pnItemList.Controls[index]).Marked = true;
-          this.SelectedItems.Add((object) index);
+          this.SelectedItems.Add(index);
         }
       }
       this._selectedIndexMin = -1;
       this._selectedIndexMax = -1;
       if (this.UpdateToolbar == null)
         return;
-      this.UpdateToolbar((object) this, new EventArgs());
+      this.UpdateToolbar(this, new EventArgs());
     }
 
     private void SetItemListActive()
