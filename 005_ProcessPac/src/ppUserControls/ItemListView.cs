@@ -199,12 +199,12 @@ namespace ProcessPac.ppUserControls
         for (int index = StartIndex + 1; index < this.pnItemList.Controls.Count; ++index)
         {
           PathItem control = (PathItem) this.pnItemList.Controls[index];
-          if (control.ItemType == 4)
+          if (control.ItemType == (int)PathItem.eType.PathDivider)
           {
             ++num;
             return stringCi + lgTask.SeamNamePrefix + num.ToString();
           }
-          if (control.InstructionType == 32)
+          if (control.InstructionType == (int)LgTarget.e_InstructionType.ProcStart)
           {
             ++num;
             if (index > Index)
@@ -282,7 +282,7 @@ namespace ProcessPac.ppUserControls
       for (int index = StartIndex; index < this.pnItemList.Controls.Count; ++index)
       {
         PathItem control2 = (PathItem) this.pnItemList.Controls[index];
-        if (control2.ItemType == 256 || control2.ItemType == 128 || control2.ItemType == 64)
+        if (control2.ItemType == (int)PathItem.eType.WaitSyncTask || control2.ItemType == (int)PathItem.eType.SyncMoveOn || control2.ItemType == (int)PathItem.eType.SyncMoveOff)
         {
           if (control2.SyncMoveData.SyncIdentName == SyncMoveData.SyncIdentName)
           {
@@ -321,9 +321,9 @@ namespace ProcessPac.ppUserControls
             {
               switch (control1.ItemType)
               {
-                case 64:
-                case 128:
-                case 256:
+                case (int)PathItem.eType.SyncMoveOff:
+                case (int)PathItem.eType.SyncMoveOn:
+                case (int)PathItem.eType.WaitSyncTask:
                   flag3 = true;
                   break;
               }
@@ -378,7 +378,7 @@ namespace ProcessPac.ppUserControls
       {
         if (this.ActivePathItem != null)
         {
-          if (this.ActivePathItem.ItemType == 1)
+          if (this.ActivePathItem.ItemType == (int)PathItem.eType.Target)
             return this.ActivePathItem.LgTarget.Target.WorkObject.Name;
           PathItem byIndex1 = ListViewHelper.GetPriorMotionItem(this.pnItemList, this.ActivePathItem.Index, true, true, false);
           if (byIndex1 != null)
@@ -398,7 +398,7 @@ namespace ProcessPac.ppUserControls
       {
         if (this.ActivePathItem != null)
         {
-          if (this.ActivePathItem.ItemType == 1)
+          if (this.ActivePathItem.ItemType == (int)PathItem.eType.Target)
             return this.ActivePathItem.Tool.Name;
           PathItem byIndex1 = ListViewHelper.GetPriorMotionItem(this.pnItemList, this.ActivePathItem.Index, true, true, false);
           if (byIndex1 != null)
@@ -422,7 +422,7 @@ namespace ProcessPac.ppUserControls
           // path.
           return this.SelectedIndexMin >= this._indexStartOfFirstPath;
         }
-        return this.ActivePathItem.ItemType != 4;
+        return this.ActivePathItem.ItemType != (int)PathItem.eType.PathDivider;
       }
     }
 
@@ -457,7 +457,7 @@ namespace ProcessPac.ppUserControls
     {
       get
       {
-        if (ListViewHelper.PathItemByIndex(this.pnItemList, this.SelectedIndexMin).ItemType != 128 || ListViewHelper.PathItemByIndex(this.pnItemList, this.SelectedIndexMax).ItemType != 64)
+        if (ListViewHelper.PathItemByIndex(this.pnItemList, this.SelectedIndexMin).ItemType != (int)PathItem.eType.SyncMoveOn || ListViewHelper.PathItemByIndex(this.pnItemList, this.SelectedIndexMax).ItemType != (int)PathItem.eType.SyncMoveOff)
           return false;
         return true;
       }
@@ -484,7 +484,7 @@ namespace ProcessPac.ppUserControls
         {
           PathItem byIndex = ListViewHelper.PathItemByIndex(this.pnItemList, this.ActivePathItem.Index + 1);
           if (byIndex != null)
-            return byIndex.InstructionType == 32;
+            return byIndex.InstructionType == (int)LgTarget.e_InstructionType.ProcStart;
         }
         return false;
       }
@@ -494,7 +494,7 @@ namespace ProcessPac.ppUserControls
     {
       get
       {
-        if (this.ActivePathItem.InstructionType == 32)
+        if (this.ActivePathItem.InstructionType == (int)LgTarget.e_InstructionType.ProcStart)
           return this.ActivePathItem.RelatedIndex == -1;
         return false;
       }
@@ -504,7 +504,7 @@ namespace ProcessPac.ppUserControls
     {
       get
       {
-        if (this.ActivePathItem.InstructionType == 128)
+        if (this.ActivePathItem.InstructionType == (int)LgTarget.e_InstructionType.ProcEnd)
           return this.ActivePathItem.RelatedIndex == -1 && !this.ActivePathItem.IsCircTarget;
         return false;
       }
@@ -514,11 +514,11 @@ namespace ProcessPac.ppUserControls
     {
       get
       {
-        if (!this.ActivePathItem.IsCircTarget && this.ActivePathItem.InstructionType == 32)
+        if (!this.ActivePathItem.IsCircTarget && this.ActivePathItem.InstructionType == (int)LgTarget.e_InstructionType.ProcStart)
         {
           PathItem byIndex = ListViewHelper.PathItemByIndex(this.pnItemList, this.ActivePathItem.Index - 1);
           if (byIndex != null)
-            return byIndex.InstructionType == 128;
+            return byIndex.InstructionType == (int)LgTarget.e_InstructionType.ProcEnd;
         }
         return false;
       }
@@ -532,7 +532,7 @@ namespace ProcessPac.ppUserControls
         {
           PathItem byIndex = ListViewHelper.PathItemByIndex(this.pnItemList, this.ActivePathItem.Index - 1);
           if (byIndex != null)
-            return byIndex.InstructionType == 128;
+            return byIndex.InstructionType == (int)LgTarget.e_InstructionType.ProcEnd;
         }
         return false;
       }
@@ -574,9 +574,9 @@ namespace ProcessPac.ppUserControls
           return false;
         PathItem control1 = (PathItem) this.pnItemList.Controls[this.SelectedIndexMin];
         PathItem control2 = (PathItem) this.pnItemList.Controls[this.SelectedIndexMax];
-        if (control1.MotionType != 2 || !control1.IsCircTarget || (control1.InstructionType == 32 || control1.InstructionType == 128) || control1.InstructionType == 8 || (control2.MotionType != 2 || control2.IsCircTarget || (control2.InstructionType == 32 || control2.InstructionType == 8)))
+        if (control1.MotionType != 2 || !control1.IsCircTarget || (control1.InstructionType == (int)LgTarget.e_InstructionType.ProcStart || control1.InstructionType == (int)LgTarget.e_InstructionType.ProcEnd) || control1.InstructionType == (int)LgTarget.e_InstructionType.Approach || (control2.MotionType != 2 || control2.IsCircTarget || (control2.InstructionType == (int)LgTarget.e_InstructionType.ProcStart || control2.InstructionType == (int)LgTarget.e_InstructionType.Approach)))
           return false;
-        return control2.InstructionType != 16;
+        return control2.InstructionType != (int)LgTarget.e_InstructionType.Depart;
       }
     }
 
@@ -588,7 +588,7 @@ namespace ProcessPac.ppUserControls
           return false;
         PathItem control1 = (PathItem) this.pnItemList.Controls[this.SelectedIndexMin];
         PathItem control2 = (PathItem) this.pnItemList.Controls[this.SelectedIndexMax];
-        return control1.MotionType == 1 && control1.InstructionType != 32 && (control1.InstructionType != 128 && control1.InstructionType != 8) && (control1.InstructionType != 2 && control2.MotionType == 1 && (control2.InstructionType != 32 && control2.InstructionType != 8 && control2.InstructionType != 16)) && control2.InstructionType != 2;
+        return control1.MotionType == 1 && control1.InstructionType != (int)LgTarget.e_InstructionType.ProcStart && (control1.InstructionType != (int)LgTarget.e_InstructionType.ProcEnd && control1.InstructionType != (int)LgTarget.e_InstructionType.Approach) && (control1.InstructionType != (int)LgTarget.e_InstructionType.Search && control2.MotionType == 1 && (control2.InstructionType != (int)LgTarget.e_InstructionType.ProcStart && control2.InstructionType != (int)LgTarget.e_InstructionType.Approach && control2.InstructionType != (int)LgTarget.e_InstructionType.Depart)) && control2.InstructionType != (int)LgTarget.e_InstructionType.Search;
       }
     }
 
@@ -727,9 +727,9 @@ namespace ProcessPac.ppUserControls
         PathItem control = (PathItem) this.pnItemList.Controls[index];
         if (control.IsMotionInst)
           control.UpdateMotionItem();
-        else if (control.ItemType != 4)
+        else if (control.ItemType != (int)PathItem.eType.PathDivider)
           control.UpdateActionItem();
-        else if (control.ItemType == 4)
+        else if (control.ItemType == (int)PathItem.eType.PathDivider)
           control.UpdatePathDevider();
       }
     }
@@ -746,7 +746,7 @@ namespace ProcessPac.ppUserControls
         for (int index = 1; index < this.pnItemList.Controls.Count; ++index)
         {
           PathItem control = (PathItem) this.pnItemList.Controls[index];
-          if (control.ItemType == 1 && Target.RobTarget.Name == control.LgTarget.Target.RobTarget.Name)
+          if (control.ItemType == (int)PathItem.eType.Target && Target.RobTarget.Name == control.LgTarget.Target.RobTarget.Name)
             return index;
         }
       }
@@ -761,7 +761,7 @@ namespace ProcessPac.ppUserControls
       for (int index = 1; index < this.pnItemList.Controls.Count; ++index)
       {
         PathItem control = (PathItem) this.pnItemList.Controls[index];
-        if (control.ItemType == 1 && TargetName == control.LgTarget.Target.RobTarget.Name)
+        if (control.ItemType == (int)PathItem.eType.Target && TargetName == control.LgTarget.Target.RobTarget.Name)
           return index;
       }
       return -1;
@@ -984,7 +984,7 @@ namespace ProcessPac.ppUserControls
       for (int index = StartItemIndex; index < this.pnItemList.Controls.Count; ++index)
       {
         PathItem control = (PathItem) this.pnItemList.Controls[index];
-        if ((control.ItemType & 4) != 0)
+        if ((control.ItemType & (int)PathItem.eType.PathDivider) != 0)
           break;
         control.IncrementInstructionIndex();
       }
@@ -998,7 +998,7 @@ namespace ProcessPac.ppUserControls
       for (int index = StartItemIndex; index < this.pnItemList.Controls.Count; ++index)
       {
         PathItem control = (PathItem) this.pnItemList.Controls[index];
-        if ((control.ItemType & 4) != 0)
+        if ((control.ItemType & (int)PathItem.eType.PathDivider) != 0)
           break;
         control.DecrementInstructionIndex();
       }
@@ -1344,20 +1344,20 @@ namespace ProcessPac.ppUserControls
             // Links pairs of neighbouring targets: a depart (16) following a process end (128),
             // and an approach (8) in front of a process start (32). RelatedIndex is set on both
             // items. ReferenceTarget always points at the process target.
-            if (pathItem1 != null && control1.ItemType == 1)
+            if (pathItem1 != null && control1.ItemType == (int)PathItem.eType.Target)
             {
               switch (control1.LgTarget.InstructionType)
               {
-                case 16:
-                  if (pathItem1.InstructionType == 128)
+                case (int)LgTarget.e_InstructionType.Depart:
+                  if (pathItem1.InstructionType == (int)LgTarget.e_InstructionType.ProcEnd)
                   {
                     pathItem1.RelatedIndex = control1.Index;
                     control1.LgTarget.ReferenceTarget = pathItem1.LgTarget.Target;
                     control1.RelatedIndex = pathItem1.Index;
                   }
                   break;
-                case 32:
-                  if (pathItem1.InstructionType == 8)
+                case (int)LgTarget.e_InstructionType.ProcStart:
+                  if (pathItem1.InstructionType == (int)LgTarget.e_InstructionType.Approach)
                   {
                     pathItem1.RelatedIndex = control1.Index;
                     pathItem1.LgTarget.ReferenceTarget = control1.LgTarget.Target;
@@ -1366,7 +1366,7 @@ namespace ProcessPac.ppUserControls
                   break;
               }
             }
-            if (control1.ItemType == 1)
+            if (control1.ItemType == (int)PathItem.eType.Target)
               pathItem1 = control1;
             else
               pathItem1 = null;
@@ -1382,7 +1382,7 @@ namespace ProcessPac.ppUserControls
             pathItem2.Init(num, this._RsData, path, index);
             ++num;
             // An action after a process end (128) is not counted as part of the process section.
-            if (pathItem1 != null && pathItem1.InstructionType != 128)
+            if (pathItem1 != null && pathItem1.InstructionType != (int)LgTarget.e_InstructionType.ProcEnd)
               pathItem2.IsProcessSection = pathItem1.IsProcessSection;
             switch (pathItem2.ItemType)
             {
@@ -1591,16 +1591,16 @@ namespace ProcessPac.ppUserControls
             if (refFrameData.Modified)
             {
               pathItem.LgTarget.RefMatrixSet(refFrameData.RefMatrix, true);
-              if (refFrameData.InstructionType == 32)
+              if (refFrameData.InstructionType == (int)LgTarget.e_InstructionType.ProcStart)
                 this.UpdateApproachPointIfPresent(refFrameData.PathItemIndex);
-              if (refFrameData.InstructionType == 128)
+              if (refFrameData.InstructionType == (int)LgTarget.e_InstructionType.ProcEnd)
                 this.UpdateDepartPointIfPresent(refFrameData.PathItemIndex);
             }
             else if (refFrameData.PathItemIndex == ItemIndex)
             {
-              if (refFrameData.InstructionType == 32)
+              if (refFrameData.InstructionType == (int)LgTarget.e_InstructionType.ProcStart)
                 this.UpdateApproachPointIfPresent(refFrameData.PathItemIndex);
-              if (refFrameData.InstructionType == 128)
+              if (refFrameData.InstructionType == (int)LgTarget.e_InstructionType.ProcEnd)
                 this.UpdateDepartPointIfPresent(refFrameData.PathItemIndex);
             }
           }
@@ -1613,7 +1613,7 @@ namespace ProcessPac.ppUserControls
       if (ItemIndexToPoint < 0 || ItemIndexToPoint >= this.pnItemList.Controls.Count)
         return;
       PathItem control = (PathItem) this.pnItemList.Controls[ItemIndexToPoint];
-      if (!control.HasTarget || control.InstructionType != 2 || control.IsViaTarget)
+      if (!control.HasTarget || control.InstructionType != (int)LgTarget.e_InstructionType.Search || control.IsViaTarget)
         return;
       PathItem pathItemByIndex = this.GetPathItemByIndex(ItemIndexToPoint - 1);
       if (pathItemByIndex == null || !pathItemByIndex.HasTarget || !pathItemByIndex.IsViaTarget)
@@ -1645,9 +1645,9 @@ namespace ProcessPac.ppUserControls
         if (refFrameData.Modified)
         {
           ((PathItem) this.pnItemList.Controls[refFrameData.PathItemIndex]).LgTarget.RefMatrixSet(refFrameData.RefMatrix, true);
-          if (refFrameData.InstructionType == 32)
+          if (refFrameData.InstructionType == (int)LgTarget.e_InstructionType.ProcStart)
             this.UpdateApproachPointIfPresent(refFrameData.PathItemIndex);
-          if (refFrameData.InstructionType == 128)
+          if (refFrameData.InstructionType == (int)LgTarget.e_InstructionType.ProcEnd)
             this.UpdateDepartPointIfPresent(refFrameData.PathItemIndex);
         }
       }
@@ -1751,20 +1751,20 @@ namespace ProcessPac.ppUserControls
 
     private void UpdateApproachPointIfPresent(int ItemIndex)
     {
-      if (((PathItem) this.pnItemList.Controls[ItemIndex]).InstructionType != 32)
+      if (((PathItem) this.pnItemList.Controls[ItemIndex]).InstructionType != (int)LgTarget.e_InstructionType.ProcStart)
         return;
       PathItem priorMotionPathItemByIndex = this.GetPriorMotionPathItemByIndex(ItemIndex, true, true, true);
-      if (priorMotionPathItemByIndex == null || priorMotionPathItemByIndex.LgTarget.InstructionType != 8)
+      if (priorMotionPathItemByIndex == null || priorMotionPathItemByIndex.LgTarget.InstructionType != (int)LgTarget.e_InstructionType.Approach)
         return;
       priorMotionPathItemByIndex.LgTarget.SetAppDepPoint(true);
     }
 
     private void UpdateDepartPointIfPresent(int ItemIndex)
     {
-      if (((PathItem) this.pnItemList.Controls[ItemIndex]).InstructionType != 128)
+      if (((PathItem) this.pnItemList.Controls[ItemIndex]).InstructionType != (int)LgTarget.e_InstructionType.ProcEnd)
         return;
       PathItem nextMotionPathItemByIndex = this.GetNextMotionPathItemByIndex(ItemIndex, true);
-      if (nextMotionPathItemByIndex == null || nextMotionPathItemByIndex.LgTarget.InstructionType != 16)
+      if (nextMotionPathItemByIndex == null || nextMotionPathItemByIndex.LgTarget.InstructionType != (int)LgTarget.e_InstructionType.Depart)
         return;
       nextMotionPathItemByIndex.LgTarget.SetAppDepPoint(true);
     }
@@ -1856,7 +1856,7 @@ namespace ProcessPac.ppUserControls
         if (control.IsMotionInst)
         {
           num = Index;
-          if (!Section || (control.InstructionType == 32 || control.InstructionType == 128) && !control.IsCircTarget)
+          if (!Section || (control.InstructionType == (int)LgTarget.e_InstructionType.ProcStart || control.InstructionType == (int)LgTarget.e_InstructionType.ProcEnd) && !control.IsCircTarget)
             break;
         }
       }
@@ -1891,7 +1891,7 @@ namespace ProcessPac.ppUserControls
         if (control.IsMotionInst)
         {
           num = x;
-          if (!Section || control.InstructionType == 32)
+          if (!Section || control.InstructionType == (int)LgTarget.e_InstructionType.ProcStart)
             break;
         }
       }
@@ -2080,7 +2080,7 @@ namespace ProcessPac.ppUserControls
         for (int index = ItemIndex; index < this.pnItemList.Controls.Count; ++index)
         {
           control = (PathItem) this.pnItemList.Controls[index];
-          if (control.ItemType == 4)
+          if (control.ItemType == (int)PathItem.eType.PathDivider)
             break;
         }
       }
