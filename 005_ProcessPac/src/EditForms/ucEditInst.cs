@@ -322,7 +322,7 @@ namespace ProcessPac.EditForms
             base.ActivateControl(View);
 
             PathItem item = View.ActivePathItem;
-            if (View.RangeSelected || item == null || !item.IsValid || item.ItemType == 4)
+            if (View.RangeSelected || item == null || !item.IsValid || item.ItemType == (int)PathItem.eType.PathDivider)
             {
                 DeactivateControl();
                 return;
@@ -474,7 +474,7 @@ namespace ProcessPac.EditForms
                 {
                     // Only this instruction type gets the full template list. Other process moves
                     // show their process read-only in a label.
-                    if (_InstructionType == 32)
+                    if (_InstructionType == (int)LgTarget.e_InstructionType.ProcStart)
                     {
                         m_ActiveProcess.Items.Add(Process);
                         m_ActiveProcess.SelectedIndex = 0;
@@ -1359,7 +1359,7 @@ namespace ProcessPac.EditForms
                             if( currentValue != Target.RobTarget.Name )
                             {
                                 LgTarget lgTarget = new LgTarget( Target );
-                                if( lgTarget.TargetReferenceType == 0 )
+                                if( lgTarget.TargetReferenceType == (int)LgTarget.eTargetReferenceType.Air )
                                     cb2.Items.Add( Target.RobTarget.Name );
                             }
                         }

@@ -364,7 +364,7 @@ namespace ProcessPac.ModifyUserControls
 
             // Range selections, missing or invalid items and items of type 4 cannot be edited
             // here, so the panel is deactivated.
-            if (View.RangeSelected || Item == null || !Item.IsValid || Item.ItemType == 4)
+            if (View.RangeSelected || Item == null || !Item.IsValid || Item.ItemType == (int)PathItem.eType.PathDivider)
             {
                 DeactivateControl();
                 return;
@@ -379,7 +379,7 @@ namespace ProcessPac.ModifyUserControls
 
             // Only items of type 1 are edited fully. Other items get an inverted default matrix
             // with the controls disabled.
-            if (Item.ItemType == 1)
+            if (Item.ItemType == (int)PathItem.eType.Target)
             {
                 _RefCoordSystem.Enabled = true;
                 DisableGraphicPick();
@@ -397,7 +397,7 @@ namespace ProcessPac.ModifyUserControls
                 // A search target that is not a via target gets SearchData. Its clearance limits
                 // and wire or gas-cup mode depend on whether the move instruction carries the wire
                 // argument, and if it does, on whether that argument is on.
-                if (_TargetReferenceType == 1 && !_IsViaTarget) // Search Target and Not Via Target
+                if (_TargetReferenceType == (int)LgTarget.eTargetReferenceType.NormalSearch && !_IsViaTarget) // Search Target and Not Via Target
                 {
                     LgMoveInstruction moveInstr = new LgMoveInstruction((RsMoveInstruction)Item.PathProcedure.Instructions[Item.InstructionIndex]);
                     ProcessPacToolGeometryProperties Prop = new LgPpTool(moveInstr.ToolData).Properties;
@@ -516,7 +516,7 @@ namespace ProcessPac.ModifyUserControls
             // The target is always written back. The via-point update, the clear distance and the
             // approach or depart update apply only to the instruction types listed.
             item.LgTarget.SetTargetMatrix(Data);
-            if (item.InstructionType == 2 && !item.IsViaTarget)
+            if (item.InstructionType == (int)LgTarget.e_InstructionType.Search && !item.IsViaTarget)
             {
                 _itemLists.ActiveView.AdjustViaPoint(item.Index);
                 // The clear distance from the slider is saved only for wire search, type 0.
@@ -657,10 +657,10 @@ namespace ProcessPac.ModifyUserControls
                     carOrientVectorControl.Visible = true;
                     switch (Selected.TargetReferenceType)
                     {
-                        case 1:
+                        case (int)LgTarget.eTargetReferenceType.NormalSearch:
                             m_RefOrientVector.ActivateControl(_SearchVectPosInputData, AppSettings.Global.TemporaryObjectSizes.SphereRadius, Data.RefMatrix, Selected.SetVector, false);
                             break;
-                        case 5:
+                        case (int)LgTarget.eTargetReferenceType.Process:
                             m_RefOrientVector.ActivateControl(_ProcessVectPosInputData, AppSettings.Global.TemporaryObjectSizes.SphereRadius, Data.RefMatrix, Selected.SetVector, false);
                             break;
                         default:
@@ -703,7 +703,7 @@ namespace ProcessPac.ModifyUserControls
                 // checked. Otherwise only the target moves.
                 Data.TargetMatrix = Task.ActiveTool.Frame.GlobalMatrix;
 
-                if (_InstructionType == 1 && m_LinkToTarget.Checked)
+                if (_InstructionType == (int)LgTarget.e_InstructionType.Air && m_LinkToTarget.Checked)
                     Data.SetRefMatrixInvertOfTarget();
                 
                 DisableGraphicPick();
@@ -817,14 +817,14 @@ namespace ProcessPac.ModifyUserControls
                         ReferenceModifyType Selected = (ReferenceModifyType)m_RefModifyType.SelectedItem;
                         // Type 5 rotates the reference about its X axis towards the normal. Type 1
                         // sets X directly. Other types set the axis chosen by SetVector.
-                        if (Selected.TargetReferenceType == 5)
+                        if (Selected.TargetReferenceType == (int)LgTarget.eTargetReferenceType.Process)
                         {
                             _ProcessVectPosInputData = m_RefOrientVector.GetActivePosInputData();
                             Data.RefMatrix_RotateAround_X_To_Vector(Face.NormalVector, m_LinkToTarget.Checked);
                             DisableGraphicPick();
                             UpdateOutputBoxes(true, true, -1);
                         }
-                        else if (Selected.TargetReferenceType == 1)
+                        else if (Selected.TargetReferenceType == (int)LgTarget.eTargetReferenceType.NormalSearch)
                         {
                             _SearchVectPosInputData = m_RefOrientVector.GetActivePosInputData();
                             Data.RefMatrix_SetX(Face.NormalVector, m_LinkToTarget.Checked);
@@ -931,7 +931,7 @@ namespace ProcessPac.ModifyUserControls
             if (!_blockEventFlag && m_RefModifyType.Items.Count > 0)
             {
                 ReferenceModifyType Selected = (ReferenceModifyType)m_RefModifyType.SelectedItem;
-                if (Selected.TargetReferenceType == 5)
+                if (Selected.TargetReferenceType == (int)LgTarget.eTargetReferenceType.Process)
                     Data.RefMatrix_RotateAround_X_To_Vector(m_RefOrientVector.FaceNormal, m_LinkToTarget.Checked);
                 else
                 {
