@@ -2025,7 +2025,7 @@ namespace ProcessPac
             string wobjName = LogicTask.Task.ActiveWorkObject.Name;
             string toolName = LogicTask.Task.ActiveTool.Name;
 
-            if(item.ItemType == 1) {
+            if(item.ItemType == (int)PathItem.eType.Target) {
                 wobjName = item.LgTarget.Target.WorkObject.Name;
                 toolName = item.Tool.Name;
             } else {
@@ -2458,7 +2458,7 @@ namespace ProcessPac
                 RsInstruction preProcSecMoveInstruction = null;
                 // For item type 4 a temporary copy of the first instruction is inserted as an
                 // anchor, and it is removed again below.
-                if(item.ItemType == 4) {
+                if(item.ItemType == (int)PathItem.eType.PathDivider) {
                     if(station.ActiveTask.ActivePathProcedure.Instructions.Count > 0) {
                         preProcSecMoveInstruction = station.ActiveTask.ActivePathProcedure.Instructions[0];
                         RsInstruction testPoint = (RsInstruction)preProcSecMoveInstruction.Copy();

@@ -768,7 +768,7 @@ namespace ProcessPac.CreateForms
 			// ItemType 4 marks the placeholder row of an empty path. If the procedure still has
 			// instructions, a copy of the first one is put in front of it to act as an anchor. The
 			// copy is removed again after CreateAirMove returns, whether it returns true or false.
-			if (PthItem.ItemType == 4)
+			if (PthItem.ItemType == (int)PathItem.eType.PathDivider)
 			{
 				// [Special case] Add non-targeting instruction to an empty path
 				// Add to dummy instruction at path top
@@ -845,7 +845,7 @@ namespace ProcessPac.CreateForms
 			// PathViewを更新するための情報変更
 			RsInstruction InstructionBefore = null;
 
-			if (PthItem.ItemType == 4)
+			if (PthItem.ItemType == (int)PathItem.eType.PathDivider)
 			{
 				// [Special case] Add non-targeting instruction to an empty path
 				// Add to dummy instruction at path top
