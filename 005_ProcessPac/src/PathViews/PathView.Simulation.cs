@@ -94,7 +94,7 @@ namespace ProcessPac.PathViews
                         LgMoveInstruction lgInst = new LgMoveInstruction((RsMoveInstruction)instructions[instInfo.CurIndex]);
                         // Only instructions of type 32 get the saved attribute back; other move
                         // types keep their current FreeFormPathInfo.
-                        if (lgInst.InstructionType != 32)
+                        if (lgInst.InstructionType != (int)LgTarget.e_InstructionType.ProcStart)
                         {
                             continue;
                         }

@@ -778,8 +778,8 @@ namespace ProcessPac.PathViews.UserControls.Edit
 					}
 				}
 				else if (itm.InstructionType != _CurPathItem.InstructionType
-					|| itm.InstructionType == 8
-					|| itm.InstructionType == 16)
+					|| itm.InstructionType == (int)LgTarget.e_InstructionType.Approach
+					|| itm.InstructionType == (int)LgTarget.e_InstructionType.Depart)
 				{
 					continue;
 				}
