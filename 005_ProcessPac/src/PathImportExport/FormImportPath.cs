@@ -236,7 +236,7 @@ namespace ProcessPac.PathImportExport
 				// Reference type 3 means the path was exported relative to a work object; that
 				// work object is preselected by an exact, case-sensitive name match, while the
 				// used work object fallback below compares case-insensitively.
-				if(XmlRapidDescription.ReferenceType == 3)
+				if(XmlRapidDescription.ReferenceType == (int)PpPathFile.eReferenceType.WorkObject)
 				{
 					if(WrkObj.Name == XmlRapidDescription.ReferenceName)
 					{
@@ -258,7 +258,7 @@ namespace ProcessPac.PathImportExport
 
 			// For reference types other than 3 the stored type is used directly as the combo
 			// index, so it must stay 0, 1 or 2 to match the three fixed frames added above.
-			if(XmlRapidDescription.ReferenceType != 3)
+			if(XmlRapidDescription.ReferenceType != (int)PpPathFile.eReferenceType.WorkObject)
 			{
 				SelectedIndex = XmlRapidDescription.ReferenceType;
 			}
