@@ -563,11 +563,11 @@ namespace ProcessPac.ModifyUserControls
 
             switch (TargetReferenceType)
             {
-                case 4: // VTP
+                case (int)LgTarget.eTargetReferenceType.ApproachDepart: // VTP
                     SetSliderAngularLimit(m_Sliders[1], Math.PI / 2, -Math.PI / 2);
                     _grOffset.Enabled = true;
                     break;
-                case 1: // ST
+                case (int)LgTarget.eTargetReferenceType.NormalSearch: // ST
                     presentControl.Enabled = false;
                     _grOffset.Enabled = true;
                     if (IsViaTarget)
@@ -598,11 +598,11 @@ namespace ProcessPac.ModifyUserControls
                         m_RefModifyType.Enabled = true;
                     }
                     break;
-                case 5:
+                case (int)LgTarget.eTargetReferenceType.Process:
                     SetSliderAngularLimit(m_Sliders[1], Math.PI / 2, -Math.PI / 2);
                     // The stored type is set again to 5. When a face is picked, type 5 then uses
                     // the rotate-about-X behaviour.
-                    _TargetReferenceType = 5;
+                    _TargetReferenceType = (int)LgTarget.eTargetReferenceType.Process;
                     _grReference.Enabled = true;
                     _grOffset.Enabled = true;
                     refPositionControl.Enabled = true;

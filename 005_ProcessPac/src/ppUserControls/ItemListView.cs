@@ -544,11 +544,11 @@ namespace ProcessPac.ppUserControls
       {
         switch (this.ActivePathItem.InstructionType)
         {
-          case 8:
-          case 32:
-          case 64:
+          case (int)LgTarget.e_InstructionType.Approach:
+          case (int)LgTarget.e_InstructionType.ProcStart:
+          case (int)LgTarget.e_InstructionType.ProcVia:
             return false;
-          case 128:
+          case (int)LgTarget.e_InstructionType.ProcEnd:
             return this.ActivePathItem.RelatedIndex == -1;
           default:
             return !this.ActivePathItem.IsProcessSection;
@@ -1166,10 +1166,10 @@ namespace ProcessPac.ppUserControls
               control.PriorPath = true;
               switch (control.ItemType)
               {
-                case 32:
+                case (int)PathItem.eType.RecoveryPosSet:
                   ++ItemCount;
                   break;
-                case 64:
+                case (int)PathItem.eType.SyncMoveOff:
                   SyncMoveData = control.SyncMoveData;
                   if (index > num2)
                   {
@@ -1177,10 +1177,10 @@ namespace ProcessPac.ppUserControls
                     break;
                   }
                   break;
-                case 128:
+                case (int)PathItem.eType.SyncMoveOn:
                   SyncMoveData = control.SyncMoveData;
                   break;
-                case 256:
+                case (int)PathItem.eType.WaitSyncTask:
                   if (index > num2)
                   {
                     SyncMoveData = control.SyncMoveData;
@@ -1196,7 +1196,7 @@ namespace ProcessPac.ppUserControls
                     break;
                   }
                   break;
-                case 512:
+                case (int)PathItem.eType.ActUnit:
                   PpActiveMechUnits copy = this._activeMechUnitsList.LastActiveMechUnits.Copy();
                   string lgArgValue1 = new LgActionInstruction((RsActionInstruction) PathBefore.Instructions[index]).GetArgumentValueByArgName("MechUnit");
                   if (lgArgValue1.Length > 0)
@@ -1211,7 +1211,7 @@ namespace ProcessPac.ppUserControls
                     break;
                   }
                   break;
-                case 1024:
+                case (int)PathItem.eType.DeactUnit:
                   PpActiveMechUnits lastActiveMechUnits = this._activeMechUnitsList.LastActiveMechUnits.Copy();
                   string lgArgValue2 = new LgActionInstruction((RsActionInstruction) PathBefore.Instructions[index]).GetArgumentValueByArgName("MechUnit");
                   if (lgArgValue2.Length > 0)
@@ -1386,10 +1386,10 @@ namespace ProcessPac.ppUserControls
               pathItem2.IsProcessSection = pathItem1.IsProcessSection;
             switch (pathItem2.ItemType)
             {
-              case 64:
+              case (int)PathItem.eType.SyncMoveOff:
                 SyncMoveData = pathItem2.SyncMoveData;
                 break;
-              case 128:
+              case (int)PathItem.eType.SyncMoveOn:
                 SyncMoveData = pathItem2.SyncMoveData;
                 // When sync data starts or stops after a motion item that has none of its own,
                 // that item takes it. control1 is then cleared so later sync items do not
@@ -1402,7 +1402,7 @@ namespace ProcessPac.ppUserControls
                   break;
                 }
                 break;
-              case 256:
+              case (int)PathItem.eType.WaitSyncTask:
                 SyncMoveData = pathItem2.SyncMoveData;
                 if (control1 != null)
                 {
@@ -1412,7 +1412,7 @@ namespace ProcessPac.ppUserControls
                   break;
                 }
                 break;
-              case 512:
+              case (int)PathItem.eType.ActUnit:
                 PpActiveMechUnits copy = this._activeMechUnitsList.LastActiveMechUnits.Copy();
                 string lgArgValue1 = new LgActionInstruction((RsActionInstruction) path.Instructions[index]).GetArgumentValueByArgName("MechUnit");
                 if (lgArgValue1.Length > 0)
@@ -1428,7 +1428,7 @@ namespace ProcessPac.ppUserControls
                   break;
                 }
                 break;
-              case 1024:
+              case (int)PathItem.eType.DeactUnit:
                 PpActiveMechUnits lastActiveMechUnits = this._activeMechUnitsList.LastActiveMechUnits.Copy();
                 string lgArgValue2 = new LgActionInstruction((RsActionInstruction) path.Instructions[index]).GetArgumentValueByArgName("MechUnit");
                 if (lgArgValue2.Length > 0)

@@ -766,9 +766,9 @@ namespace ProcessPac.PathViews.UserControls.Edit
 					bool doChange = false;
 					switch (itm.InstructionType)
 					{
-						case 32:
-						case 64:
-						case 128:
+						case (int)LgTarget.e_InstructionType.ProcStart:
+						case (int)LgTarget.e_InstructionType.ProcVia:
+						case (int)LgTarget.e_InstructionType.ProcEnd:
 							doChange = true;
 							break;
 					}
