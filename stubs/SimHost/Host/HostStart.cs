@@ -58,7 +58,7 @@ namespace SimHost
         /// <summary>Creates the add-in from its assembly file, then OnLoad, CanActivate and, when allowed, OnActivate.</summary>
         public void LoadAddIn(string assemblyFile)
         {
-            if (!File.Exists(assemblyFile)) throw new FileNotFoundException("Add-in assembly not found; build 005_ProcessPac into the host's folder", assemblyFile);
+            if (!File.Exists(assemblyFile)) throw new FileNotFoundException("Add-in assembly not found; build ProcessPac into the host's folder", assemblyFile);
             Assembly assembly = Assembly.LoadFrom(assemblyFile);
             AddIn = (HostedAddInBase)Activator.CreateInstance(assembly.GetType(AddInType, true));
             Log("Add-in loaded: " + AddInType + " from " + assemblyFile);
