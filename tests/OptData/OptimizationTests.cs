@@ -59,24 +59,7 @@ namespace Tests.OptData
                 s.Activate();
                 List<LgMoveInstruction> moves = OptDataStation.Section(s, "Path_10",
                     new Vector3(0.1, 0.1, 0.005), new Vector3(3.0, 0.1, 0.005), new Vector3(0.3, 0.1, 0.005));
-                OptimizationView view = View(s, moves);
-                view.Dock = DockStyle.Fill;
-                host.Controls.Add(view);
-                // The run fills the lists the chart paints from on a worker thread, so the chart is
-                // shown when the run is over; until then only the view's window is there to report to.
-                System.IntPtr window = view.Handle;
-
-                view.InitDisplaySetting();
-                CommandBarButton run = CommandBarButton.FromID("OptView_Run");
-                for (int i = 0; i < 400 && run.Caption != ResManager.GetString("OptView_Update"); i++)
-                {
-                    Application.DoEvents();
-                    Thread.Sleep(25);
-                }
-                Assert.Equal(ResManager.GetString("OptView_Update"), run.Caption);
-                host.Show();
-
-                Control chart = (Control)typeof(OptimizationView).GetField("pbOptimizationGraph", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
+                Control chart = RunAndShowChart(s, host, moves);
                 using (Bitmap bmp = new Bitmap(chart.Width, chart.Height))
                 {
                     chart.DrawToBitmap(bmp, new Rectangle(Point.Empty, bmp.Size));
@@ -101,25 +84,34 @@ namespace Tests.OptData
             using (Form host = new Form { Width = 700, Height = 300 })
             {
                 s.Activate();
-                OptimizationView view = View(s, OptDataStation.Section(s, "Path_10", new Vector3(0.3, 0.1, 0.005)));
-                view.Dock = DockStyle.Fill;
-                host.Controls.Add(view);
-                System.IntPtr window = view.Handle;
-
-                view.InitDisplaySetting();
-                CommandBarButton run = CommandBarButton.FromID("OptView_Run");
-                for (int i = 0; i < 400 && run.Caption != ResManager.GetString("OptView_Update"); i++)
-                {
-                    Application.DoEvents();
-                    Thread.Sleep(25);
-                }
-                Assert.Equal(ResManager.GetString("OptView_Update"), run.Caption);
-                host.Show();
-
-                Control chart = (Control)typeof(OptimizationView).GetField("pbOptimizationGraph", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
+                Control chart = RunAndShowChart(s, host, OptDataStation.Section(s, "Path_10", new Vector3(0.3, 0.1, 0.005)));
                 using (Bitmap bmp = new Bitmap(chart.Width, chart.Height))
                     chart.DrawToBitmap(bmp, new Rectangle(Point.Empty, bmp.Size));
             }
+        }
+
+        // Runs the sweep in a view docked in host, shows host once the run is over, and returns
+        // the view's chart.
+        static Control RunAndShowChart(AddInSession s, Form host, List<LgMoveInstruction> moves)
+        {
+            OptimizationView view = View(s, moves);
+            view.Dock = DockStyle.Fill;
+            host.Controls.Add(view);
+            // The run fills the lists the chart paints from on a worker thread, so the chart is
+            // shown when the run is over; until then only the view's window is there to report to.
+            System.IntPtr window = view.Handle;
+
+            view.InitDisplaySetting();
+            CommandBarButton run = CommandBarButton.FromID("OptView_Run");
+            for (int i = 0; i < 400 && run.Caption != ResManager.GetString("OptView_Update"); i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(25);
+            }
+            Assert.Equal(ResManager.GetString("OptView_Update"), run.Caption);
+            host.Show();
+
+            return (Control)typeof(OptimizationView).GetField("pbOptimizationGraph", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
         }
 
         static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();
