@@ -389,9 +389,9 @@ namespace TpsView_Calibration
                 double a = pt1.x * (pt2.y - pt3.y) - pt1.y * (pt2.x - pt3.x) + pt2.x * pt3.y - pt3.x * pt2.y;
                 double b = (pt1.x * pt1.x + pt1.y * pt1.y) * (pt3.y - pt2.y) + (pt2.x * pt2.x + pt2.y * pt2.y) * (pt1.y - pt3.y) + (pt3.x * pt3.x + pt3.y * pt3.y) * (pt2.y - pt1.y);
                 double c = (pt1.x * pt1.x + pt1.y * pt1.y) * (pt2.x - pt3.x) + (pt2.x * pt2.x + pt2.y * pt2.y) * (pt3.x - pt1.x) + (pt3.x * pt3.x + pt3.y * pt3.y) * (pt1.x - pt2.x);
-                // With a == 0, double division gives Infinity or NaN rather than throwing, so the
-                // method still returns true. Example: (1,0),(0,1),(-1,0) give a=-2, b=0, c=0, so
-                // the centre is (0,0).
+                // With a == 0 there is no circle, and the method returns false with the centre
+                // untouched. Example: (1,0),(0,1),(-1,0) give a=-2, b=0, c=0, so the centre is (0,0).
+                if (a == 0) return retVal;
                 double x = -b / (2 * a);
                 double y = -c / (2 * a);
                 // Turns -0.0 into 0.

@@ -200,6 +200,17 @@ namespace Tests.Views
         }
 
         [Fact]
+        public void CircleCentreOfCollinearOrRepeatedPointsIsRefused()
+        {
+            Vector3 centre = new Vector3(1, 2, 3);
+            Assert.False(CalibrationHelper.Instance().CalcCircleCenter(
+                new Vector3(0, 0, 0), new Vector3(1, 1, 0), new Vector3(2, 2, 0), ref centre));
+            Assert.False(CalibrationHelper.Instance().CalcCircleCenter(
+                new Vector3(5, 5, 0), new Vector3(5, 5, 0), new Vector3(1, 2, 0), ref centre));
+            Assert.Equal(new[] { 1.0, 2.0, 3.0 }, new[] { centre.x, centre.y, centre.z });
+        }
+
+        [Fact]
         public void ResultThatIsNotANumberIsRefused()
         {
             SDKWrapper.GetController();
