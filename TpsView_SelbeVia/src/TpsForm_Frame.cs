@@ -453,9 +453,8 @@ namespace TpsView_SelbeVia
 			if (_currentVect == "x")
 			{
 				RDScopeItem rdSI = _midLayer.GetParam(3);
-				// Point 2 is only ever set by Modify Position. If the operator presses OK after
-				// capturing only point 1, _robTarget2 still holds its default and the vector runs
-				// from point 1 toward it.
+				// Point 2 is only ever set by Modify Position. OK is enabled only once point 2 has
+				// been captured for the selected frame.
 				bool success = _PosCalculate(_robTarget2.Trans, ref rdSI);
 
 				if (!success)
@@ -519,7 +518,7 @@ namespace TpsView_SelbeVia
 			{
                 _robTarget1 = SDKWrapper.GetCurrentRobotTarget();
 				status.Text = _robTarget1.Trans.ToString();
-                menuItem_OK.Enabled = true;
+                menuItem_OK.Enabled = listViewItem_P2.SubItems[1].Text != "-";
 			}
 			else
 			{

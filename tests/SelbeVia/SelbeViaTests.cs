@@ -240,6 +240,24 @@ namespace Tests.SelbeVia
         }
 
         [Fact]
+        public void FrameOkWaitsForPoint2()
+        {
+            var tuning = Tuning();
+            Click(tuning, "button_frame");
+            var frame = Field<Control>(tuning, "form_Frame");
+            TpsListView points = Field<TpsListView>(frame, "listView_Points");
+            points.SelectedIndex = 0;
+            Click(frame, "menuItem_ModifyPos");
+            // Only P1 is captured: there is no vector to write yet.
+            Assert.False(Field<Control>(frame, "menuItem_OK").Enabled);
+            points.SelectedIndex = 1;
+            Click(frame, "menuItem_ModifyPos");
+            points.SelectedIndex = 0;
+            Click(frame, "menuItem_ModifyPos");
+            Assert.True(Field<Control>(frame, "menuItem_OK").Enabled);
+        }
+
+        [Fact]
         public void P5_ProcessBlockApplyWritesCwState()
         {
             Click(Open(), "btn_BlockState");
