@@ -1811,9 +1811,7 @@ namespace ProcessPac.ObjectLogic
 
 		/// <summary>
 		/// Builds a plain default-template instruction, choosing "MoveAbs" or "MoveExt" for joint
-		/// positions by mechanism type. Speed and zone are written through
-		/// SetArgumentValueByArgName, which acts on MoveInstruction, so they land on this
-		/// instruction and not on NewMoveInst.
+		/// positions by mechanism type. Speed v1000 and zone fine are written on NewMoveInst.
 		/// </summary>
 		public RsMoveInstruction GetAsSimpleInst()
 		{
@@ -1840,8 +1838,8 @@ namespace ProcessPac.ObjectLogic
 				NewMoveInst = new RsMoveInstruction(_Task, "Move", "Default", MotionType, WObjName, ToPointName, ToolName);
 			}
 			
-			SetArgumentValueByArgName("Speed", "v1000");
-			SetArgumentValueByArgName("Zone", "fine");
+			new LgMoveInstruction(NewMoveInst).SetArgumentValueByArgName("Speed", "v1000");
+			new LgMoveInstruction(NewMoveInst).SetArgumentValueByArgName("Zone", "fine");
 
 			return NewMoveInst;
 		}		
