@@ -1822,11 +1822,11 @@ namespace ProcessPac.ObjectLogic
 			{
 				if(_Task.Mechanism.MechanismType == MechanismType.Device)
 				{
-					NewMoveInst = new RsMoveInstruction(_Task, "MoveAbs", "Default", JointPosName);					
+					NewMoveInst = new RsMoveInstruction(_Task, "MoveExt", "Default", JointPosName);					
 				}
 				else
 				{
-					NewMoveInst = new RsMoveInstruction(_Task, "MoveExt", "Default", JointPosName);
+					NewMoveInst = new RsMoveInstruction(_Task, "MoveAbs", "Default", JointPosName);
 				}
 			}
 			else if(HasCircPoint)
