@@ -132,6 +132,32 @@ namespace Tests.PathView
             }
         }
 
+        // The start of a second process section, right after the end of the first, becomes a via
+        // move: an argument left out on the old move is not taken out of the new one, which keeps
+        // the work object it is built with.
+        [Fact]
+        public void ConvertToViaKeepsTheWorkObjectOfTheNewMove()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                View view = OpenPathWithMoves(s, "MoveL", 6);
+                foreach (int first in new[] { 1, 4 })
+                {
+                    SelectRange(view, first, first + 2);
+                    Menu(view, MenuNames.PathView_Convert_Air_To_Weld);
+                    Press(Panel(view, "m_ucConvertToProcess"), "mOk");
+                }
+                ((RsMoveInstruction)Path(s).Instructions[3]).InstructionArguments["WObj"].Enabled = false;
+                view.ItemLists.ActiveView.ActiveIndex = 4;
+                Menu(view, MenuNames.PathView_Convert_To_Via);
+
+                RsMoveInstruction via = (RsMoveInstruction)Path(s).Instructions[3];
+                Assert.Equal("ProcessAsMove_3", via.ProcessDefinitionName);
+                Assert.True(via.InstructionArguments["WObj"].Enabled);
+                Assert.Equal("wobjTable", via.InstructionArguments["WObj"].Value);
+            }
+        }
+
         // The optimize panel's button, with its first operation (tool X towards the robot base),
         // turns the target about its tool Z and leaves it in place.
         [Fact]

@@ -1498,7 +1498,7 @@ namespace ProcessPac.ObjectLogic
 								MotionType, WObjName, ToPointName, ToolName);
 				}
 				
-				CopyInstructionArg(_Task, this.MoveInstruction, NewInst, false, false, false, false);
+				CopyInstructionArg(_Task, this.MoveInstruction, NewInst, true, false, false, false);
 			}
 		
 			return NewInst;
