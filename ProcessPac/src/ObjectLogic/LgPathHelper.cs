@@ -383,6 +383,8 @@ namespace ProcessPac.ObjectLogic
                                                                             target.Name, 
                                                                             lgTech.ActiveTool.Name);
 
+                    new LgMoveInstruction(mInstruction).SetSeamName(SeamName);
+
                     if (InstBefore == null)
                     {
         				lgTech.ActivePathProcedure.Instructions.Add(mInstruction);
