@@ -103,6 +103,37 @@ namespace Tests.PathView
             }
         }
 
+        // The circle point of a circular move whose end lies straight on along the incoming move
+        // is adjusted onto that straight line, midway between the move's start and end.
+        [Fact]
+        public void AdjustCirclePointOnAStraightLinePutsItMidway()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                View view = OpenPathWithMoves(s, "MoveL", 6);
+                SelectRange(view, 1, 6);
+                Menu(view, MenuNames.PathView_Convert_Air_To_Weld);
+                Press(Panel(view, "m_ucConvertToProcess"), "mOk");
+                view.ItemLists.ActiveView.ActiveIndex = 3;
+                CtrlClick(view, 4);
+                Menu(view, MenuNames.PathView_Convert_Linear_To_Circular);
+                Vector3 p1 = Target(s, 0).Transform.GlobalMatrix.Translation, p2 = Target(s, 1).Transform.GlobalMatrix.Translation;
+                Vector3 end = p2.Add(p2.Subtract(p1));
+                RsTarget to = s.Station.Irc5Controllers[0].Tasks[0].Targets["p4"];
+                foreach (Transform t in new[] { to.Transform, to.ReferenceFrame })
+                {
+                    Matrix4 m = t.GlobalMatrix;
+                    m.Translation = end;
+                    t.GlobalMatrix = m;
+                }
+
+                view.ItemLists.ActiveView.ActiveIndex = 3;
+                Menu(view, MenuNames.PathView_Adjust_CircPoint);
+                Vector3 circle = s.Station.Irc5Controllers[0].Tasks[0].Targets["p3"].Transform.GlobalMatrix.Translation;
+                Assert.Equal(0, circle.Subtract(p2.Add(end).Divide(2)).Length(), 6);
+            }
+        }
+
         [Fact]
         public void AirToProcessMakesAProcessSectionAndProcessToAirUndoesIt()
         {

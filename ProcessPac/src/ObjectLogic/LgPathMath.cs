@@ -112,7 +112,10 @@ namespace ProcessPac.ObjectLogic
 			DiffLineCp.Normalize();
 			var DiffLineL = DiffLineCp.Multiply(L);
 
-			var NewViaPoint = Cp.Add(DiffLineL);
+			// A tangent along the chord makes the divisor in CalcCircleCenter zero: the center runs
+			// off to infinity (or is not a number) and the arc is the straight chord itself, so a
+			// radius over a million half chords, or none, puts the via point at the chord's middle.
+			var NewViaPoint = L < QPrev.Subtract(DiffLine).Length() * 1e6 ? Cp.Add(DiffLineL) : DiffLine;
 
 			RefFrameData.RefMatrix.Translation = NewViaPoint;
 			RefFrameData.Modified = true;
@@ -148,8 +151,9 @@ namespace ProcessPac.ObjectLogic
 			
 			var ang = res.Angle(new Vector3(0, 1, 0));
 			// The angle between chord and y is 90 degrees minus the tangent-chord angle, and r =
-			// chord * sin(ang) / sin(pi - 2*ang). A straight chord along xv gives ang = 90
-			// degrees, so the divisor sin(-pi/2) = -1 flips r negative.
+			// chord * sin(ang) / sin(pi - 2*ang). A chord along xv gives ang = 90 degrees and a
+			// zero divisor sin(0), so r and the center are not finite; the caller then keeps the
+			// via point on the chord.
 			var r = res.Length() * Math.Sin(ang) / Math.Sin(Math.PI - 2 * ang);
 			
 			var cp = x2.Multiply(r);
