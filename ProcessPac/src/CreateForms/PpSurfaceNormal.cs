@@ -36,11 +36,11 @@ namespace ProcessPac.CreateForms
 			DistAnce = HitPoint.Subtract(OrgPoint).Length();
 		}
 		
-		public Int32 Weight
+		public Int64 Weight
 		{
-			// Truncates Angle times ten, then adds Index to break ties. Example: Angle 0.37, Index
-			// 5 gives 3 + 5 = 8, so a larger index can outweigh a small angle difference.
-			get { return (Int32)(Angle * 10) + Index; }
+			// Truncates Angle times ten into the high 32 bits, so Index in the low ones only breaks
+			// ties. Example: Angle 0.37, Index 5 gives 3 * 2^32 + 5, below Angle 0.4 at any index.
+			get { return (Int64)(Angle * 10) * 0x100000000L + Index; }
 		}
 
 		// Is used when a PpSurfaceNormals is sorted
