@@ -475,8 +475,8 @@ namespace ProcessPac.PathGeneration
 								foreach (Wire wire in shell.Wires)
 								{
 									// The face is reached three parents up from the edge. A wrong
-									// hierarchy throws, and the catch skips that edge silently, so
-									// the pass can contain fewer wire faces than there were edges.
+									// hierarchy throws, and the catch skips that edge and logs the
+									// error, so the pass can contain fewer wire faces than edges.
 									pass.WireFaces.Add(new WireFace(wire, (Face)edge.Parent.Parent.Parent, dirReversed));
 								}
 							}
@@ -485,6 +485,7 @@ namespace ProcessPac.PathGeneration
 					catch (Exception ex)
 					{
 						string error = ex.Message;
+						MainClass.OutputLog(LogMessageSeverity.Error, InterfaceHelper.TextApplicationName, "CreateCurve: " + error);
 					}
 				}
 			}
