@@ -12,6 +12,7 @@ using ABB.Robotics.RobotStudio.Stations.Forms;
 using ProcessPac;
 using ProcessPac.PathViews;
 using Tests.AddIn;
+using Tests.Browser;
 using Xunit;
 using static Tests.PathView.PathViewTests;
 
@@ -81,6 +82,66 @@ namespace Tests.Cut
                 Vector3[] points = Regex.Matches(File.ReadAllText(file), @"\[\[(-?[0-9.]+),(-?[0-9.]+),0\],")
                     .Cast<Match>().Select(m => new Vector3(double.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture), double.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture), 0)).ToArray();
                 Assert.Equal(350, points.Max(p => points.Max(q => p.Distance(q))), 0);
+            }
+        }
+
+        // A hole cut process of the user's, imported from the browser's menu: its linear cut
+        // names an outside direction (oCW), its joint cut moves to a joint target.
+        const string HoleCuts =
+            "<ProcessDefinitions><MoveInstructionDescription Name='LsCutCircleOutL' MotionType='Linear'>" +
+            "<InstructionParameterGroup Name='FeatureId'><InstructionParameter Name='FeatureId' DataType='num' /></InstructionParameterGroup>" +
+            "<InstructionParameterGroup Name='ToPoint'><InstructionParameter Name='ToPoint' DataType='robtarget' PointType='ToPoint' /></InstructionParameterGroup>" +
+            "<InstructionParameterGroup Name='CutDirection' Optional='true'><InstructionParameter Name='CutDirection' DataType='cwdirection' /></InstructionParameterGroup>" +
+            "<InstructionParameterGroup Name='Ilc' Optional='true'><InstructionParameter Name='Ilc' DataType='switch' /></InstructionParameterGroup>" +
+            "<InstructionParameterGroup Name='Tool'><InstructionParameter Name='Tool' DataType='tooldata' /></InstructionParameterGroup>" +
+            "<InstructionTemplate Name='LsCutCircleOutL'><InstructionArgument Name='FeatureId' Value='0' /><InstructionArgument Name='ToPoint' Value='' />" +
+            "<InstructionArgument Name='CutDirection' Value='oCW' /><InstructionArgument Name='Ilc' Value='' Enabled='false' /><InstructionArgument Name='Tool' Value='tool0' /></InstructionTemplate>" +
+            "</MoveInstructionDescription><MoveInstructionDescription Name='LsCutCircleOutJ' MotionType='Joint'>" +
+            "<InstructionParameterGroup Name='ToJointPos'><InstructionParameter Name='ToJointPos' DataType='jointtarget' PointType='ToJointPoint' /></InstructionParameterGroup>" +
+            "<InstructionParameterGroup Name='Tool'><InstructionParameter Name='Tool' DataType='tooldata' /></InstructionParameterGroup>" +
+            "<InstructionTemplate Name='LsCutCircleOutJ'><InstructionArgument Name='ToJointPos' Value='' /><InstructionArgument Name='Tool' Value='tool0' /></InstructionTemplate>" +
+            "</MoveInstructionDescription></ProcessDefinitions>";
+
+        const string HoleCutProcess =
+            "<ProcessDefinitions><ProcessDefinition Name='LsCutCircleOut'><ProcessTemplate Name='Default' ActiveMotionType='Linear'>" +
+            "<Template MotionType='Linear' Instruction='LsCutCircleOutL' Name='LsCutCircleOutL' /><Template MotionType='Joint' Instruction='LsCutCircleOutJ' Name='LsCutCircleOutJ' />" +
+            "</ProcessTemplate></ProcessDefinition></ProcessDefinitions>";
+
+        static void ImportHoleCutProcess(AddInSession s)
+        {
+            foreach (var (file, xml, menu) in new[] { ("LsCutCircleOutL.xml", HoleCuts, "BROWSER_POPUPMENU_IMPORT_MOVE_INSTRUCTION"), ("LsCutCircleOut.xml", HoleCutProcess, "BROWSER_POPUPMENU_IMPORT_PROCESS_DEFINITION") })
+            {
+                File.WriteAllText(System.IO.Path.Combine(s.Dir, file), xml);
+                BrowserMenu.AnswerFileDialog(System.IO.Path.Combine(s.Dir, file));
+                s.Browser.Menu(s.Browser.Node(ProcessPac.TreeViewNodeData.NodeBase.ENodeType.Robot), menu, "...");
+            }
+        }
+
+        // The hole panel, opened from the toolbar on the active item, with the given cut instruction.
+        static CommonUCInterface OpenHole(ProcessPac.PathViews.PathView view, string instruction)
+        {
+            Tool(view, MenuNames.PathView_Create_CutHole_Instruction);
+            CommonUCInterface panel = Panel(view, "m_ucCreateCutHole");
+            ComboBox process = (ComboBox)Get(panel, "cbActiveProcess");
+            process.SelectedItem = process.Items.Cast<object>().Single(i => i.ToString() == instruction);
+            return panel;
+        }
+
+        // The preview after the last pick and the create each read the outside direction; the cut
+        // gets the outside sense of the picked hole.
+        [Fact]
+        public void OutsideCutDirectionOfTheTemplateIsWrittenToTheCut()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                ProcessPac.PathViews.PathView view = OpenNewPath(s);
+                AddAirMove(view, "MoveL");
+                ImportHoleCutProcess(s);
+                CommonUCInterface panel = OpenHole(view, "LsCutCircleOutL");
+                PickOnPlate(s, new[] { 1.29, -0.1, 1.25, -0.06, 1.21, -0.1 });
+                Press(panel, "btnOK");
+
+                Assert.Equal("oCCW", Argument(Path(s).Instructions[1], "CutDirection"));
             }
         }
 

@@ -1183,6 +1183,7 @@ namespace ProcessPac.CreateForms
 
         private void UpdateCutDirectionForInstArgument(RsInstructionArgument instArg)
         {
+            eCutDirection direction = this.cutDirection;
             if (!string.IsNullOrEmpty(instArg.Value))
             {
                 char value = instArg.Value[0];
@@ -1190,18 +1191,17 @@ namespace ProcessPac.CreateForms
                 // value skips the remapping but still gets the enum name written below.
                 if (value.CompareTo('o') == 0)        //i.e CCW or CW noToArc
                 {
-                    int iValue = (int)this.cutDirection;  //0(aka iCW) or 1 (iCCW)
-                    // Maps iCW (0) to (0*0+1)*0 = 0 and iCCW (1) to (1*1+1)*1 = 2, so a leading
-                    // 'o' leaves a clockwise value unchanged and turns a counter-clockwise value
-                    // into 2. The field itself is overwritten, so calling this again on an 'o'
-                    // argument starts from the already mapped value.
-                    iValue = (iValue * iValue + 1) * iValue;    //will generate CW=0=>1 and CCW=1=>2  -> iCW_inoArc = 1 and iCCW = 2
-                    this.cutDirection = (eCutDirection)iValue;
+                    int iValue = (int)this.cutDirection;  //1 (iCW) or -1 (iCCW)
+                    // Maps iCW (1) to (1*1+1)*1 = 2 (oCW) and iCCW (-1) to (1+1)*-1 = -2 (oCCW).
+                    // The field keeps the picked direction, so calling this again on an 'o'
+                    // argument maps the same value again.
+                    iValue = (iValue * iValue + 1) * iValue;    //will generate iCW=1=>2 and iCCW=-1=>-2 -> oCW and oCCW
+                    direction = (eCutDirection)iValue;
                 }
             }
-            // The argument is always rewritten with the enum member name of the current direction,
+            // The argument is always rewritten with the enum member name of the direction,
             // whether or not its value started with 'o'.
-            instArg.Value = Enum.GetName(typeof(eCutDirection), this.cutDirection);
+            instArg.Value = Enum.GetName(typeof(eCutDirection), direction);
         }
 
         /// <summary>
