@@ -145,6 +145,27 @@ namespace Tests.Cut
             }
         }
 
+        // A joint cut at the start of the path on a hole out of the robot's reach is refused; the
+        // path keeps only its move.
+        [Fact]
+        public void UnreachableJointCutAtThePathStartLeavesThePathAsItWas()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                ProcessPac.PathViews.PathView view = OpenNewPath(s);
+                AddAirMove(view, "MoveL");
+                ImportHoleCutProcess(s);
+                // The user clicks the path's divider at the top of the list.
+                Call(view.ItemLists.ActiveView, "pathItem_ItemClick", null, new ProcessPac.PathLists.PathItemEventData(0, 0, (int)ProcessPac.PathLists.PathItemEventData.eAction.Click, System.Drawing.Point.Empty));
+                CommonUCInterface panel = OpenHole(view, "LsCutCircleOutJ");
+                PickOnPlate(s, new[] { 1.69, 0.09, 1.67, 0.07, 1.65, 0.09 });
+                AddInSession.AnswerNextDialog(DialogResult.OK);
+                Press(panel, "btnOK");
+
+                Assert.Equal(new[] { "MoveL" }, Instructions(s));
+            }
+        }
+
         [Fact]
         public void CuttingInstructionAddsAMoveToThePickedPointAfterTheActiveOne()
         {

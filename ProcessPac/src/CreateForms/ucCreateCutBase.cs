@@ -625,7 +625,7 @@ namespace ProcessPac.CreateForms
                     {
                         // A copy of the first instruction is inserted before it, so the path is
                         // non-empty while the cut instruction is created. It is removed from index
-                        // 0 after a successful create; on failure the copy stays in the path.
+                        // 0 after the create, whether it succeeds or fails.
                         instBefore = station.ActiveTask.ActivePathProcedure.Instructions[0];
                         RsInstruction dummy = (RsInstruction)instBefore.Copy();
                         station.ActiveTask.ActivePathProcedure.Instructions.Add(dummy, instBefore);
@@ -662,6 +662,10 @@ namespace ProcessPac.CreateForms
                         station.ActiveTask.ActivePathProcedure.Instructions.Remove(inst);
                     }
                     base._itemLists.ActiveView.RefreshItemList(instructionIndex, false);
+                }
+                else if (tempInstruction)
+                {
+                    station.ActiveTask.ActivePathProcedure.Instructions.Remove(station.ActiveTask.ActivePathProcedure.Instructions[0]);
                 }
 
             }
