@@ -162,6 +162,33 @@ namespace Tests.EditPanels
             }
         }
 
+        // The user drags the first axis slider over six values and lets go: the robot stands at
+        // the value the slider shows.
+        [Fact]
+        public void DraggedAxisSliderMovesTheRobotToTheShownValue()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                View view = OpenNewPath(s);
+                Tool(view, "PathView_Create_AbsJoint_Instruction");
+                Press(Panel(view, "m_ucCreateAbsInst"), "m_OK");
+                CommonUCInterface panel = Open(view, MenuNames.PathView_Edit_JointTarget, "m_ucEditAxesValues");
+                SliderEx slider = ((SliderEx[])Get(panel, "m_RobotAxes"))[0];
+                OnScreen(panel, () =>
+                {
+                    Mouse(slider, "OnMouseDown", slider.Width / 3);
+                    for (int i = 1; i <= 5; i++)
+                        Mouse(slider, "OnMouseMove", slider.Width / 3 + i * 10);
+                    Mouse(slider, "OnMouseUp", slider.Width / 3 + 50);
+                });
+
+                Assert.Equal(slider.Value, Globals.RadToDeg(Task(s).Mechanism.GetJointValues()[0]), 3);
+            }
+        }
+
+        static void Mouse(Control control, string handler, int x) =>
+            typeof(Control).GetMethod(handler, Any).Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, control.Height / 2, 0) });
+
         static double Turn(Matrix4 from, Matrix4 to) => Globals.RadToDeg(Math.Acos(Math.Min(1, new Vector3(from.x).Dot(new Vector3(to.x)))));
 
         // The reference frame (RCS) of the selected targets is moved, then turned about its own z,

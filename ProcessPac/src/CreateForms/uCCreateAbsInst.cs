@@ -765,7 +765,7 @@ namespace ProcessPac.CreateForms
 				// because of high speed movements with the mouse.
 				// Even worse: (Macro goals are) not precise.
 				// So compare last value with this value and make a move if necessary.  
-				if(this._RobotAxesValueChangeCount > 1)
+				if(this._RobotAxesValueChangeCount != 1)
 					this.MoveRobot(false);
 				//
 				this._RobotAxesValueChangeCount = 0;
@@ -809,7 +809,7 @@ namespace ProcessPac.CreateForms
 			// because of high speed movements with the mouse.
 			// Even worse: (Macro goals are) not precise.
 			// So compare last value with this value and make a move if necessary.  
-			if(this._ExtAxesValueChangeCount > 1)
+			if(this._ExtAxesValueChangeCount != 1)
 			{
 				SliderEx Slider = (SliderEx)sender;
 				ExtAxesMapping ExtAxMap = (ExtAxesMapping)Slider.Tag;

@@ -407,9 +407,10 @@ namespace ProcessPac.EditForms
 				Control SenderControl = (Control)sender;
 				UndoStart(SenderControl.Name);
 				_LeftMouseButtonDown = false;
-				// A count above 1 means the last drag changes were skipped by the throttle, so the
-				// robot is moved once more to land on the final slider position.
-				if (_RobotAxesValueChangeCount > 1) MoveRobot(false);
+				// A count other than 1 (0 after a multiple of six changes) means the last drag
+				// changes were skipped by the throttle, so the robot is moved once more to land on
+				// the final slider position.
+				if (_RobotAxesValueChangeCount != 1) MoveRobot(false);
 				_RobotAxesValueChangeCount = 0;
 			}
 		}
@@ -480,7 +481,7 @@ namespace ProcessPac.EditForms
 			if (!_blockEventFlag)
 			{
 				_LeftMouseButtonDown = false;
-				if (_ExtAxesValueChangeCount > 1)
+				if (_ExtAxesValueChangeCount != 1)
 				{
 					SliderEx SenderControl  = (SliderEx)sender;
 					ExtAxesMapping ExtAxMap = (ExtAxesMapping)SenderControl.Tag;
