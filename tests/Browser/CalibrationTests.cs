@@ -76,6 +76,28 @@ namespace Tests.Browser
             });
         }
 
+        // A name and a point changed after the preview are those of the created calibration.
+        [Fact]
+        public void NameAndPointChangedAfterThePreviewAreCreated()
+        {
+            Run(s =>
+            {
+                PpBrowser b = s.Browser;
+                b.Menu(b.Node(Type.CalibrationList), "TXT_CALIB_TITLE", "...");
+                CreateCalibEditor editor = Assert.IsType<CreateCalibEditor>(ToolControlServices.ActiveToolControl);
+                Find<TextBox>(editor, "textBox_picName").Text = "Pic1.png";
+                AnswerScreenShot();
+                Click(editor.button_capture);
+                Find<TextBox>(editor, "_tbName").Text = "CalibB";
+                Find<PositionControl>(editor, "_pt0").Value = new Vector3(1.2, -0.1, 0.205);
+                Click(editor._btnCreate);
+
+                Assert.Equal("CalibB", b.Node(Type.Calibration).Text);
+                Vector3 p1 = Task(s).Targets["CalibB__CAD_P1"].Transform.GlobalMatrix.Translation;
+                Assert.Equal(new[] { 1.2, -0.1, 0.205 }, new[] { Math.Round(p1.x, 6), Math.Round(p1.y, 6), Math.Round(p1.z, 6) });
+            });
+        }
+
         // The editor's title and the warning for a name that is no RAPID name show their texts,
         // not their resource keys.
         [Fact]

@@ -494,6 +494,13 @@ namespace ProcessPac.PpSettingCtrl
 
         }
 
+        private void CalibInput_Changed(object sender, EventArgs e)
+        {
+            // A changed name or point drops the cached node too, so the next create rebuilds it
+            // with the new values.
+            ReSetTnCalibProc();
+        }
+
 
         #region undo step
 
@@ -637,6 +644,7 @@ namespace ProcessPac.PpSettingCtrl
                     PSelPt.VerticalLayout = false;
                     PSelPt.Enter += new EventHandler(this.PtsEnter);
                     PSelPt.Leave += new EventHandler(this.PtsLeave);
+                    PSelPt.ValueChanged += new EventHandler(this.CalibInput_Changed);
 
                     // initialize location, relative to previous box
                     int nLeft, nTop, nWidth, nTabIndex;
@@ -1135,6 +1143,7 @@ namespace ProcessPac.PpSettingCtrl
             // 
             resources.ApplyResources(this._tbName, "_tbName");
             this._tbName.Name = "_tbName";
+            this._tbName.TextChanged += new EventHandler(this.CalibInput_Changed);
             // 
             // _btnCreate
             // 
