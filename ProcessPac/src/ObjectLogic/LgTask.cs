@@ -40,6 +40,7 @@ namespace ProcessPac.ObjectLogic
         private const string cKeyPathColor = "ppKeyPathColor";
                      
         private const string cKeyDefaultTargetPrefix = "ppKeyDefaultTargetPrefix";
+        private const string cKeyDefaultJointTargetPrefix = "ppKeyDefaultJointTargetPrefix";
         /// <summary>
         /// Shared by all instances and tasks. It records which move instruction descriptions have
         /// been imported since the list was last cleared.
@@ -1780,11 +1781,11 @@ namespace ProcessPac.ObjectLogic
         {
             get
             {
-                return ObjAttributes.ReadString(Task, cKeyDefaultTargetPrefix, AppSettings.Global.CreateDefaults.JointTargetPrefix);
+                return ObjAttributes.ReadString(Task, cKeyDefaultJointTargetPrefix, AppSettings.Global.CreateDefaults.JointTargetPrefix);
             }
             set
             {
-                ObjAttributes.WriteString(Task, cKeyDefaultTargetPrefix, value);
+                ObjAttributes.WriteString(Task, cKeyDefaultJointTargetPrefix, value);
             }
         }
         public string VcServiceModuleName
