@@ -64,5 +64,30 @@ namespace Tests.Browser
                 Assert.Equal("mPart_1", s.Station.Irc5Controllers[0].Tasks[0].PathProcedures["Typed_1"].ModuleName);
             }
         }
+
+        // A part imported beside itself gets a new part name whose path names are all free: here
+        // Part_2 is passed over, as Part_2_Pth_2 is taken by a renamed path.
+        [Fact]
+        public void ImportedPartGetsANameWhoseEveryPathNameIsFree()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                s.Activate();
+                PpBrowser b = s.Browser;
+                TreeNode part = PartAndPathTests.CreatePart(s);
+                b.Menu(part, "BROWSER_POPUPMENU_CREATE_PROCESS_PATH");
+                string file = Path.Combine(s.Dir, "Part_1.xml");
+                BrowserMenu.AnswerFileDialog(file, f => PathView.PathViewTests.Press(f, "m_OK"));
+                b.Menu(part, "PTH_MENU_EXPORT_PART", "...");
+                b.Menu(part.Nodes[1], "BROWSER_POPUPMENU_RENAME");
+                typeof(PpBrowser).GetMethod("ActiveProcTree_AfterLabelEdit", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(b, new object[] { b.m_ActiveProcTree, new NodeLabelEditEventArgs(part.Nodes[1], "Part_2_Pth_2") });
+
+                string proposed = null;
+                BrowserMenu.AnswerFileDialog(file, f => { proposed = f.Controls.Find("m_NewPathPartName", true).Single().Text; PathView.PathViewTests.Press(f, "m_OK"); });
+                b.Menu(b.Node(Type.PartCycles), "PTH_MENU_IMPORT_PART", "...");
+                Assert.Equal("Part_3", proposed);
+            }
+        }
     }
 }

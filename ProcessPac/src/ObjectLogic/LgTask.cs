@@ -1403,9 +1403,9 @@ namespace ProcessPac.ObjectLogic
                 {
                     return true;
                 }
-                if (RapidNames != null)
+                if (RapidNames != null && RapidNames.ListContains(SubProcName))
                 {
-                    return RapidNames.ListContains(SubProcName);
+                    return true;
                 }
                 if (Task.FindPathProcedureFromModuleScope(SubProcName, moduleName) != null)
                 {
