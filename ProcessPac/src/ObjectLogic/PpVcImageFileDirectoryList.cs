@@ -69,9 +69,9 @@ namespace ProcessPac.ObjectLogic
 
 		public void Sort()
 		{
-			// ArrayList.Sort needs the items to implement IComparable, which
-			// PpVcImageFileDirectory does not.
-			_List.Sort();
+			// PpVcImageFileDirectory does not implement IComparable, so the folders are ordered
+			// by Name with a comparer.
+			_List.Sort(System.Collections.Generic.Comparer<PpVcImageFileDirectory>.Create((a, b) => string.Compare(a.Name, b.Name)));
 		}
 	}
 }
