@@ -72,6 +72,7 @@ namespace ProcessPac.SimulationLog
                     // gives 50, and a value at MinLimits gives 0. Equal min and max limits divide
                     // by zero and yield infinity or NaN, not an exception.
                     JointRange.Add((jv[i] - MinLimits[i]) / (MaxLimits[i] - MinLimits[i]) * 100.0);
+                    JointSpeed.Add(0.0);
                 }
             }
             catch (System.Exception ex)
@@ -105,6 +106,7 @@ namespace ProcessPac.SimulationLog
                 {
                     JointValues.Add(jv[i] / pi * 180.0);
                     JointRange.Add((jv[i] - MinLimits[i]) / (MaxLimits[i] - MinLimits[i]) * 100.0);
+                    JointSpeed.Add(0.0);
                 }
             }
             catch (System.Exception ex)
@@ -167,8 +169,8 @@ namespace ProcessPac.SimulationLog
         }
 
         /// <summary>
-        /// JointSpeed is cleared in the constructors and never filled here, so it must already hold
-        /// at least as many entries as LastItem.JointSpeed, or the indexer throws.
+        /// The constructors fill JointSpeed with a zero per joint, and this assigns them by index,
+        /// so it must hold at least as many entries as LastItem.JointSpeed, or the indexer throws.
         /// </summary>
         public void UpdateAngleSpeed(SimulationMotionLogItem LastItem)
         {
