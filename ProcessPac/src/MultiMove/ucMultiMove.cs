@@ -217,6 +217,11 @@ namespace ProcessPac.MultiMove
 
             _ItemLists = ItemLists;
             _ToolRobotView = _ItemLists.ActiveView;
+            _Views = new ArrayList();
+            for (int i = 0; i < _ItemLists.List.Count; i++)
+            {
+                _Views.Add(_ItemLists.List[i]);
+            }
 
             Station Stat = ((Station)Project.ActiveProject);
 
@@ -251,8 +256,8 @@ namespace ProcessPac.MultiMove
             _MultiObject.KinematicsCollection[0].Enabled = true;
 
 
-            // Reads _Views, which DeactivateControl sets to null and which is not assigned
-            // anywhere in this class.
+            // Reads _Views, filled above from the item lists' views; DeactivateControl sets it to
+            // null.
             _ObjectRobotView = GetObjecItemView(_Views, startItem.SyncMoveData);
 
             RsTask SyncTask = Stat.Irc5Controllers[_ObjectRobotView.ControllerIndex].Tasks[_ObjectRobotView.TaskIndex];
