@@ -1271,7 +1271,7 @@ namespace ProcessPac
             if (string.Compare(e.Control.Id, "EDITDELETE", StringComparison.OrdinalIgnoreCase) == 0)
             {
                 PpBrowser pb = BrowserToolWindow.Control as PpBrowser;
-                nodeToRemove = pb.m_ActiveProcTree.SelectedNode;
+                nodeToRemove = pb?.m_ActiveProcTree.SelectedNode;
                 if (nodeToRemove == null)
                 {
                     return;

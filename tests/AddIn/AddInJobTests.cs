@@ -57,6 +57,21 @@ namespace Tests.AddIn
             }
         }
 
+        // When the start finds no running controller for the station, it says so and builds no
+        // browser; the host's Delete command then leaves the empty browser window alone.
+        [Fact]
+        public void HostDeleteAfterAStartWithoutControllerDoesNothing()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                System.Environment.SetEnvironmentVariable("RC_SYSTEM_DIR", s.Dir);
+                AddInSession.AnswerNextDialog(DialogResult.OK);
+                Assert.Throws<System.InvalidOperationException>(() => s.Activate());
+                Assert.IsNotType<PpBrowser>(MainClass.BrowserToolWindow.Control);
+                AddInSession.Press(CommandBarButton.FromID("EDITDELETE"));
+            }
+        }
+
         [Fact]
         public void RibbonCommandsReachTheirHandlers()
         {
