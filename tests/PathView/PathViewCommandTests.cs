@@ -80,6 +80,19 @@ namespace Tests.PathView
             }
         }
 
+        // Six moves are made process moves, and moves 3 and 4 are joined into one circular move.
+        private static View PathWithCircularMove(AddInSession s)
+        {
+            View view = OpenPathWithMoves(s, "MoveL", 6);
+            SelectRange(view, 1, 6);
+            Menu(view, MenuNames.PathView_Convert_Air_To_Weld);
+            Press(Panel(view, "m_ucConvertToProcess"), "mOk");
+            view.ItemLists.ActiveView.ActiveIndex = 3;
+            CtrlClick(view, 4);
+            Menu(view, MenuNames.PathView_Convert_Linear_To_Circular);
+            return view;
+        }
+
         // Moves 3 and 4 of six process moves become one circular move through their points; the
         // view's undo step is closed, so its item menu opens again.
         [Fact]
@@ -87,13 +100,7 @@ namespace Tests.PathView
         {
             using (AddInSession s = new AddInSession())
             {
-                View view = OpenPathWithMoves(s, "MoveL", 6);
-                SelectRange(view, 1, 6);
-                Menu(view, MenuNames.PathView_Convert_Air_To_Weld);
-                Press(Panel(view, "m_ucConvertToProcess"), "mOk");
-                view.ItemLists.ActiveView.ActiveIndex = 3;
-                CtrlClick(view, 4);
-                Menu(view, MenuNames.PathView_Convert_Linear_To_Circular);
+                View view = PathWithCircularMove(s);
 
                 Assert.Equal(new[] { "MoveL", "MoveL", "MoveC", "MoveL", "MoveL" }, Instructions(s));
                 RsMoveInstruction circular = (RsMoveInstruction)Path(s).Instructions[2];
@@ -110,13 +117,7 @@ namespace Tests.PathView
         {
             using (AddInSession s = new AddInSession())
             {
-                View view = OpenPathWithMoves(s, "MoveL", 6);
-                SelectRange(view, 1, 6);
-                Menu(view, MenuNames.PathView_Convert_Air_To_Weld);
-                Press(Panel(view, "m_ucConvertToProcess"), "mOk");
-                view.ItemLists.ActiveView.ActiveIndex = 3;
-                CtrlClick(view, 4);
-                Menu(view, MenuNames.PathView_Convert_Linear_To_Circular);
+                View view = PathWithCircularMove(s);
                 Vector3 p1 = Target(s, 0).Transform.GlobalMatrix.Translation, p2 = Target(s, 1).Transform.GlobalMatrix.Translation;
                 Vector3 end = p2.Add(p2.Subtract(p1));
                 RsTarget to = s.Station.Irc5Controllers[0].Tasks[0].Targets["p4"];
