@@ -41,8 +41,9 @@ namespace Tests.Browser
         static void AnswerScreenShot() =>
             AddInSession.AnswerNextDialog(DialogResult.OK, f => Click(Find<Button>(f, "m_OK")));
 
-        // As the user creates one: picture name, work object (the first is selected), Preview, Create.
-        static TreeNode CreateCalibration(AddInSession s)
+        // As the user creates one: picture name, work object (the first is selected), Preview, the
+        // given changes after the preview, if any, then Create.
+        static TreeNode CreateCalibration(AddInSession s, Action<CreateCalibEditor> afterPreview = null)
         {
             PpBrowser b = s.Browser;
             b.Menu(b.Node(Type.CalibrationList), "TXT_CALIB_TITLE", "...");
@@ -51,6 +52,7 @@ namespace Tests.Browser
             Assert.Equal("wobjTable", editor.comboBox_wobj.SelectedItem.ToString());
             AnswerScreenShot();
             Click(editor.button_capture);
+            afterPreview?.Invoke(editor);
             Click(editor._btnCreate);
             Assert.Null(ToolControlServices.ActiveToolControl);
             return b.Node(Type.Calibration);
@@ -82,17 +84,13 @@ namespace Tests.Browser
         {
             Run(s =>
             {
-                PpBrowser b = s.Browser;
-                b.Menu(b.Node(Type.CalibrationList), "TXT_CALIB_TITLE", "...");
-                CreateCalibEditor editor = Assert.IsType<CreateCalibEditor>(ToolControlServices.ActiveToolControl);
-                Find<TextBox>(editor, "textBox_picName").Text = "Pic1.png";
-                AnswerScreenShot();
-                Click(editor.button_capture);
-                Find<TextBox>(editor, "_tbName").Text = "CalibB";
-                Find<PositionControl>(editor, "_pt0").Value = new Vector3(1.2, -0.1, 0.205);
-                Click(editor._btnCreate);
+                TreeNode calib = CreateCalibration(s, editor =>
+                {
+                    Find<TextBox>(editor, "_tbName").Text = "CalibB";
+                    Find<PositionControl>(editor, "_pt0").Value = new Vector3(1.2, -0.1, 0.205);
+                });
 
-                Assert.Equal("CalibB", b.Node(Type.Calibration).Text);
+                Assert.Equal("CalibB", calib.Text);
                 Vector3 p1 = Task(s).Targets["CalibB__CAD_P1"].Transform.GlobalMatrix.Translation;
                 Assert.Equal(new[] { 1.2, -0.1, 0.205 }, new[] { Math.Round(p1.x, 6), Math.Round(p1.y, 6), Math.Round(p1.z, 6) });
             });
