@@ -3549,7 +3549,7 @@ namespace ProcessPac.ObjectLogic
                 }
                 catch (Exception ex)
                 {
-                    MainClass.OutputLog(LogMessageSeverity.Error, Task.Name + ": " + target.ModuleName, "synchronize to VC failed. " + ex.ToString());
+                    MainClass.OutputLog(LogMessageSeverity.Error, Task.Name + ": " + (target?.ModuleName ?? moduleName), "synchronize to VC failed. " + ex.ToString());
                 }
                  
                 try
