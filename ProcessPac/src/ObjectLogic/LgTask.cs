@@ -149,7 +149,7 @@ namespace ProcessPac.ObjectLogic
             {
                 return false;
             }
-            InstTemplates.CuttingParamTableList TableList = SavedCuttingParamTables.tableList;
+            InstTemplates.CuttingParamTableList TableList = SavedCuttingParamTables?.tableList ?? new InstTemplates.CuttingParamTableList();
             for(int i=0;i< TableList.Count; i++)
             {
                 if (NewName == TableList[i].Name)
