@@ -2605,6 +2605,10 @@ namespace ProcessPac.ObjectLogic
                 return null;
             }
             RsInstructionTemplate InstTemplate = GetRsInstructionTemplate(Task.ProcessDefinitions[DefinitionName], TemplateName, MotionType);
+            if (InstTemplate == null)
+            {
+                return null;
+            }
             RsMoveInstructionDescription MoveInstDesc = GetRsMoveInstructionDescription(InstTemplate.Name);
             if (MoveInstDesc != null)
             {
