@@ -4086,9 +4086,9 @@ namespace ProcessPac.ObjectLogic
                 RsInstruction ProcCallInstruction = null;
                 foreach (RsInstruction instruction in pathProcedure.Instructions)
                 {
-                    // Matches action instructions whose name equals the calibration module name
-                    // and whose first argument is the work object.
-                    if (instruction is RsActionInstruction && instruction.Name == VcCalibDataModuleName && instruction.InstructionArguments[0].Value == wobjName)
+                    // Matches the CalibWOBJ action instruction whose first argument is the work
+                    // object.
+                    if (instruction is RsActionInstruction && instruction.Name == "CalibWOBJ" && instruction.InstructionArguments[0].Value == wobjName)
                     {
                         ProcCallInstruction = instruction;
                         break;
